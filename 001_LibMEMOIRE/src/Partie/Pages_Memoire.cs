@@ -1,0 +1,21 @@
+using LibCONSTANTES.TablesStatiques.Pages;
+using LibMETIER.IHM;
+using LibMETIER.IHM.Pages;
+using LibMETIER.Options;
+using LibMEMOIRE.Coachs;
+using LibMEMOIRE.Equipes;
+using LibMEMOIRE.Evenements;
+using LibMEMOIRE.IHM;
+using LibMEMOIRE.Joueurs;
+using LibTRANSVERSE.Helper;
+
+namespace LibMEMOIRE.Partie
+{
+    /// <summary>
+    /// L'ensemble des variables pour les pages
+    /// </summary>
+    public class Pages_Memoire
+    {
+
+    }
+}

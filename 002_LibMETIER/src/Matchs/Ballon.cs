@@ -1,0 +1,127 @@
+namespace LibMETIER.Matchs
+{
+    using global::LibMETIER.Matchs.Joue;
+    using global::LibTRANSVERSE.Classes;
+    using global::LibTRANSVERSE.Helper;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// The ball. Its states are recorded one per tick, in the same indexing as the people.
+    /// </summary>
+    public class Ballon
+    {
+        private const string nomClasse = "Ballon";
+        private object _representation3D;
+
+        public JoueurMatchJoue JoueurQuiPossedeLaBalle { get; set; }
+
+        private List<EtatBalle> _ListeDesEtats { get; set; }
+
+        public object Representation3D
+        {
+            get
+            {
+                return this._representation3D;
+            }
+            set
+            {
+                this._representation3D = value;
+            }
+        }
+
+        public Ballon()
+        {
+            this._ListeDesEtats = new List<EtatBalle>();
+        }
+
+        /// <summary>
+        /// Ignores the side flag and returns the same player position object, not a copy.
+        /// </summary>
+        public static Position GetPositionBalleFromJoueur(Position _positionJoueur, bool droite)
+        {
+            return _positionJoueur;
+        }
+
+        public void AjouterPosition(Position position, double largeur_balle, byte etat, bool isGameplayBallVisible, object representation3DQuiALaBalle)
+        {
+            this._ListeDesEtats.Add(new EtatBalle(position, etat, largeur_balle, isGameplayBallVisible, representation3DQuiALaBalle));
+        }
+
+        public void AjouterPosition(EtatBalle eb)
+        {
+            this._ListeDesEtats.Add(new EtatBalle(eb.PositionDeLaBalle, eb.EtatDeLaBalle, eb.LargeurBalle, eb.IsGameplayBallVisible, eb.Representation3DQuiALaBalle));
+        }
+
+        /// <summary>
+        /// An out-of-range tick yields the off-court position (-50, -50). The other getters below
+        /// throw instead.
+        /// </summary>
+        public Position GetPositionFromTicks(int key)
+        {
+            if (this._ListeDesEtats.Count > key)
+            {
+                return this._ListeDesEtats[key].PositionDeLaBalle;
+            }
+            return new Position(-50.0, -50.0);
+        }
+
+        public double GetLargeurBalleFromTicks(int key)
+        {
+            return this._ListeDesEtats[key].LargeurBalle;
+        }
+
+        public EtatBalle GetEtatBalleFromTicks(int key)
+        {
+            return this._ListeDesEtats[key];
+        }
+
+        /// <summary>
+        /// Throws when no state has been recorded yet.
+        /// </summary>
+        public Position GetLastPosition()
+        {
+            return this._ListeDesEtats[this._ListeDesEtats.Count - 1].PositionDeLaBalle;
+        }
+
+        public double GetLastLargeurBalle()
+        {
+            return this._ListeDesEtats[this._ListeDesEtats.Count - 1].LargeurBalle;
+        }
+
+        public int GetEnCours()
+        {
+            return this._ListeDesEtats.Count;
+        }
+
+        public byte GetLastAction()
+        {
+            return this._ListeDesEtats[this._ListeDesEtats.Count - 1].EtatDeLaBalle;
+        }
+
+        public EtatBalle GetLastEtat()
+        {
+            return this._ListeDesEtats[this._ListeDesEtats.Count - 1];
+        }
+
+        /// <summary>
+        /// Throws when meltaNiaSupprimer exceeds Count. The entries are then left nulled and the
+        /// exception is logged.
+        /// </summary>
+        public virtual void SupprimerLesXPremiers(int meltaNiaSupprimer)
+        {
+            try
+            {
+                for (int i = 0; i < meltaNiaSupprimer && i < this._ListeDesEtats.Count; i++)
+                {
+                    this._ListeDesEtats[i] = null;
+                }
+                this._ListeDesEtats.RemoveRange(0, meltaNiaSupprimer);
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod("SupprimerLesXPremiers"));
+            }
+        }
+    }
+}

@@ -1,0 +1,66 @@
+#region Using Directives
+
+using LibMETIER.Matchs.Reqs;
+using LibCONSTANTES;
+using LibMETIER.Matchs.Joue.Actions.Deplacements;
+using LibMETIER.Matchs.Joue.Actions.Decisions;
+using LibTRANSVERSE;
+using LibTRANSVERSE.Classes.Non_Static;
+using LibMETIER.Systemes;
+using LibMETIER.Ligues;
+using LibMETIER.Systemes.ElementsSystemes.Joueurs;
+using LibMETIER.Systemes.ElementsSystemes;
+using LibMETIER.Matchs.Arbitrages;
+using LibMETIER.Systemes.ElementsSystemes.Arbitres;
+using LibMETIER.Systemes.ElementsSystemes.PositionsStrategiques;
+using LibMETIER.Systemes.ElementsSystemes.CalculsStatistiques;
+using LibTRANSVERSE.Classes;
+using LibTRANSVERSE.Helper;
+
+#endregion
+
+namespace LibMETIER.Matchs.Joue.Reqs
+{
+	//-----------------------------
+	// LES ENTREES ET SORTIES DE LA CLASSE
+	//-----------------------------
+    public class ReqFaitTonBoulotCoach : ReqFaitTonBoulot
+	{
+       #region Variable
+
+        /// <summary>
+        /// Set directly by the caller. It is not used within this class.
+        /// </summary>
+        public byte RangEquipeDuCoachConcerne;
+
+        #endregion
+
+        #region Constructor
+
+		/// <summary>
+		/// CoachConcerne stays null until it is assigned after construction.
+		/// </summary>
+		public ReqFaitTonBoulotCoach()
+		{}
+
+        #endregion
+
+        #region Methode
+
+        /// <summary>
+        /// This returns the coach as the generic human. It is null if CoachConcerne was never set.
+        /// </summary>
+        public override HumainMatch retournerPersonneConcernee()
+        {
+            return CoachConcerne;
+        }
+
+        #endregion
+
+        #region Properties
+
+        public LibMETIER.Matchs.Joue.Coachs.CoachMatchJoue CoachConcerne { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Data.SQLite;
+
+namespace LibMETIER.Scouting.Items {
+    /// <summary>
+    /// Experience note with no linked object, only a value. Type code 12 must match the factory
+    /// switch.
+    /// </summary>
+    public class ItemScoutingExperience : ItemScouting {
+        public ItemScoutingExperience(int idRapport, byte valeur) : base(idRapport, 12, valeur, 0) {
+        }
+        public ItemScoutingExperience(SQLiteDataReader r) : base(r) {
+        }
+        public override Int32 IdCompetitionAssociee {
+            get { return 0;}
+        }
+        public override Int32 IdJoueurAssocie {
+            get { return 0; }
+        }
+        public override Int32 IdCoachAssocie {
+            get { return 0; }
+        }
+        public override Int32 IdEquipeAssociee {
+            get { return 0; }
+        }
+
+        public override String CleLoca {
+            get { return "SCOUTING_EXPERIENCE"; }
+        }
+    }
+}

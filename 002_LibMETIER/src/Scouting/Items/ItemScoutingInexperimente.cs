@@ -1,0 +1,30 @@
+using System;
+using System.Data.SQLite;
+
+namespace LibMETIER.Scouting.Items {
+    /// <summary>
+    /// Inexperience note with no linked object, only a value. Type code 97 must match the factory
+    /// switch.
+    /// </summary>
+    public class ItemScoutingInexperimente : ItemScouting {
+        public ItemScoutingInexperimente(int idRapport, byte valeur) : base(idRapport, 97, valeur, 0) {
+        }
+        public ItemScoutingInexperimente(SQLiteDataReader r) : base(r) {
+        }
+        public override Int32 IdCompetitionAssociee {
+            get { return 0; }
+        }
+        public override Int32 IdJoueurAssocie {
+            get { return 0; }
+        }
+        public override Int32 IdCoachAssocie {
+            get { return 0; }
+        }
+        public override Int32 IdEquipeAssociee {
+            get { return 0; }
+        }
+        public override String CleLoca {
+            get { return "SCOUTING_INEXPERIENCED"; }
+        }
+    }
+}
