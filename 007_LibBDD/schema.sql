@@ -1,0 +1,816 @@
+-- Schema of a game: every table and column that the libraries read and write.
+-- A game is one SQLite file (.pbmsave); LibBDD.Connexion_Bdd opens it.
+-- DYN_ tables change during a game, STA_ tables hold the rules and the world.
+-- PRAGMA user_version stays 0: texts are stored plain (1 would mean compressed, see
+-- Connexion_Bdd.IsDatabaseCrypted).
+-- Dates counted in seconds (DateMetier.RechercherNombreSecondesDansLaDate) are INTEGER.
+-- Where the table of a reader is not named by the code (its DAO is still missing), the choice is
+-- said in the comment above the table.
+
+-- ---------------------------------------------------------------------------------------------
+-- The game
+-- ---------------------------------------------------------------------------------------------
+
+-- The settings of the game (one row).
+CREATE TABLE DYN_param_partie (
+    entrainement_on INTEGER,
+    display_important_messages INTEGER,
+    frequence_auto_save INTEGER,
+    avoid_club_offers INTEGER,
+    avoid_international_offers INTEGER,
+    path_mod_associe TEXT,
+    id_mod_associe TEXT
+);
+
+-- The current date of the game (one row).
+CREATE TABLE DYN_date (
+    date_jour INTEGER,
+    date_mois INTEGER,
+    date_annee INTEGER
+);
+
+-- The events waiting in the calendar: a function name and its arguments.
+CREATE TABLE DYN_evenement (
+    id INTEGER PRIMARY KEY,
+    date_jour INTEGER,
+    date_mois INTEGER,
+    date_annee INTEGER,
+    fonction TEXT,
+    arg_id INTEGER,
+    arg_id2 INTEGER,
+    arg_id3 INTEGER,
+    arg_id4 INTEGER,
+    arg_id5 INTEGER,
+    arg_id6 INTEGER,
+    arg_id7 INTEGER,
+    arg_id8 INTEGER,
+    arg_id9 INTEGER,
+    arg_id10 TEXT
+);
+
+-- The players that the user follows.
+CREATE TABLE DYN_Liste (
+    id_joueur INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The world
+-- ---------------------------------------------------------------------------------------------
+
+-- The countries (Pays).
+CREATE TABLE DYN_pays (
+    id INTEGER PRIMARY KEY,
+    abreviation TEXT,
+    nom_pays TEXT,
+    id_continent INTEGER,
+    isNationalite INTEGER,
+    isPaysCompose INTEGER,
+    superficie INTEGER,
+    coefficient_cout_loyer REAL
+);
+
+-- The countries that make up a composed country (id_pays_mere).
+CREATE TABLE DYN_pays_compose (
+    id_pays_mere INTEGER,
+    id_pays_fils INTEGER
+);
+
+-- The regions of a country (RegionDuPays).
+CREATE TABLE STA_pays_region (
+    id INTEGER PRIMARY KEY,
+    id_pays INTEGER,
+    nom TEXT,
+    abreviation TEXT
+);
+
+-- The languages spoken in a country (LangueDuPays; no SQL yet: named like STA_pays_region).
+CREATE TABLE STA_pays_langue (
+    id INTEGER PRIMARY KEY,
+    id_pays INTEGER,
+    id_langue INTEGER,
+    ordre INTEGER,
+    pourcentage REAL
+);
+
+-- The border points of a country on the map (FrontierePays; no SQL yet).
+CREATE TABLE STA_pays_frontiere (
+    id INTEGER PRIMARY KEY,
+    id_pays INTEGER,
+    latitude REAL,
+    longitude REAL,
+    index_ligne INTEGER,
+    ordre_point INTEGER
+);
+
+-- The border points of a region on the map (FrontiereRegion; no SQL yet).
+CREATE TABLE STA_pays_region_frontiere (
+    id INTEGER PRIMARY KEY,
+    id_pays INTEGER,
+    id_region INTEGER,
+    latitude REAL,
+    longitude REAL,
+    index_ligne INTEGER,
+    ordre_point INTEGER,
+    type_affichage INTEGER
+);
+
+-- How the islands of a country are shown on the map (AffichageIle; no SQL yet).
+CREATE TABLE STA_pays_affichage_ile (
+    id_pays INTEGER,
+    index_ligne INTEGER,
+    affichage_multipays INTEGER,
+    scale_image REAL
+);
+
+-- The continents (Continent; no SQL yet).
+CREATE TABLE STA_continent (
+    id INTEGER PRIMARY KEY,
+    id_continent_parent INTEGER
+);
+
+-- The cities, with their name in each language (Ville; no SQL yet).
+CREATE TABLE STA_ville (
+    id INTEGER PRIMARY KEY,
+    id_pays INTEGER,
+    id_region INTEGER,
+    latitude REAL,
+    longitude REAL,
+    nom_ville_fr TEXT,
+    nom_ville_en TEXT,
+    nom_ville_da TEXT,
+    nom_ville_de TEXT,
+    nom_ville_es TEXT,
+    nom_ville_hn TEXT,
+    nom_ville_it TEXT,
+    nom_ville_no TEXT,
+    nom_ville_tu TEXT
+);
+
+-- The languages (Langue; no SQL yet).
+CREATE TABLE STA_langue (
+    id INTEGER PRIMARY KEY,
+    abrev TEXT,
+    nom_langue TEXT
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The competitions
+-- ---------------------------------------------------------------------------------------------
+
+-- The competitions of clubs (CompetitionClub).
+CREATE TABLE DYN_championnat (
+    id INTEGER PRIMARY KEY,
+    championnat_pays INTEGER,
+    type INTEGER,
+    joue INTEGER
+);
+
+-- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
+-- the STA_competition_ tables that ReglesCompetition reads).
+CREATE TABLE STA_competition_regles (
+    ligue_id INTEGER PRIMARY KEY,
+    debut_championnat TEXT,
+    matchs_amicaux_presaison INTEGER,
+    etranger_max INTEGER,
+    usa_max INTEGER,
+    faute_max INTEGER,
+    ligne_trois_points REAL,
+    quart_temps_duree INTEGER,
+    nb_quart_temps INTEGER,
+    duree_possession INTEGER,
+    type_salary_cap INTEGER,
+    equipe_espoirs INTEGER,
+    duree_prolongation INTEGER,
+    has_cursus INTEGER,
+    nb_annees_max_cursus INTEGER,
+    age_max_espoirs INTEGER,
+    age_min_espoirs INTEGER,
+    cle_loca_cursus TEXT,
+    nombre_points_victoire INTEGER,
+    nombre_points_defaite INTEGER,
+    nb_joueurs_autorises INTEGER,
+    duree_min_pigistes_medicaux INTEGER,
+    duree_montee_balle INTEGER,
+    fautes_collectives_2_lancers INTEGER,
+    fautes_collectives_1_lancer INTEGER,
+    nombre_arbitres INTEGER,
+    nationalite_joueurs_nationaux INTEGER
+);
+
+-- The phases of a competition (PhaseCompetition, PhaseElimination; no SQL yet: named like
+-- STA_competition_phase_brackets, whose id_phase points here).
+CREATE TABLE STA_competition_phases (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    ordre INTEGER,
+    nom_phase TEXT,
+    description_phase TEXT,
+    type_phase INTEGER,
+    provenance_equipes INTEGER,
+    ecart_matchs INTEGER,
+    date_debut INTEGER,
+    type_date_debut INTEGER,
+    type_repartition INTEGER,
+    nombre_matchs INTEGER,
+    type_classement INTEGER,
+    nombre_equipe_total INTEGER,
+    recompenses_journees_annulees INTEGER,
+    recompenses_semaines_annulees INTEGER,
+    recompenses_mois_annulees INTEGER,
+    type_mvp_phase INTEGER,
+    type_groupe INTEGER,
+    nombre_equipe_par_groupe INTEGER,
+    numero_depart_groupes INTEGER,
+    nombre_groupes INTEGER,
+    nombre_equipes_qualifiees INTEGER,
+    type_nommage_groupes INTEGER,
+    priorite_matchs INTEGER,
+    isActive INTEGER,
+    date_premier_match INTEGER,
+    date_dernier_match INTEGER,
+    nombre_matchs_finale INTEGER,
+    tour_max INTEGER
+);
+
+-- Where the teams of a phase's brackets come from.
+CREATE TABLE STA_competition_phase_brackets (
+    id_phase INTEGER,
+    type_provenance_equipe INTEGER,
+    id_competition_equipe_qualifiee INTEGER
+);
+
+-- The relegations and promotions at the end of a phase (CompetitionRelegationPromotion).
+CREATE TABLE STA_competition_relegations (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    type INTEGER,
+    ordre_phase INTEGER,
+    position INTEGER,
+    type_position INTEGER,
+    groupe INTEGER,
+    id_conference INTEGER,
+    id_competition_future INTEGER
+);
+
+-- The teams that cannot go down or up (CompetitionEquipeNonRelegable).
+CREATE TABLE STA_competition_equipes_non_relegables (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_equipe INTEGER,
+    peut_monter INTEGER,
+    peut_descendre INTEGER
+);
+
+-- The awards that a competition hands out (CompetitionInformationsRecompenses).
+CREATE TABLE STA_competition_recompenses_informations (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    ordre_phase_generer_recompenses_annuelles INTEGER,
+    type_recompense_mvp_journee INTEGER,
+    type_5_a_generer_journee INTEGER,
+    nombre_5_a_generer_journee INTEGER,
+    type_recompense_mvp_semaine INTEGER,
+    type_5_a_generer_semaine INTEGER,
+    nombre_5_a_generer_semaine INTEGER,
+    type_recompense_mvp_mois INTEGER,
+    type_5_a_generer_mois INTEGER,
+    nombre_5_a_generer_mois INTEGER,
+    type_recompense_mvp_annee INTEGER,
+    cle_loca_mvp_annee TEXT,
+    type_5_a_generer_annee INTEGER,
+    nombre_5_a_generer_annee INTEGER,
+    type_5_jeune_a_generer_annee INTEGER,
+    nombre_5_jeune_a_generer_annee INTEGER,
+    type_recompense_jeune_annee INTEGER,
+    cle_loca_jeune_annee TEXT,
+    type_recompense_jeune_mois INTEGER,
+    cle_loca_jeune_mois TEXT,
+    age_maximum_jeune INTEGER,
+    type_choix_jeune INTEGER,
+    type_recompense_6_eme_homme INTEGER,
+    cle_loca_6_eme_homme_annee TEXT,
+    type_recompense_defenseur_annee INTEGER,
+    cle_loca_defenseur_annee TEXT,
+    type_recompense_meilleure_progression_annee INTEGER,
+    cle_loca_recompense_meilleure_progression TEXT,
+    type_recompense_coach_annee INTEGER,
+    cle_loca_coach_annee TEXT
+);
+
+-- The final ranking imposed on a competition (ClassementFinalImpose).
+CREATE TABLE STA_competition_classement_final_impose (
+    id_competition INTEGER,
+    phase INTEGER,
+    position_equipe_phase INTEGER,
+    groupe_equipe INTEGER,
+    conference_equipe INTEGER,
+    position_finale INTEGER
+);
+
+-- The objectives that a competition sets its teams (ObjectifCompetition; no SQL yet: the missing
+-- Objectif_DAO calls them the STA objectives of a competition).
+CREATE TABLE STA_competition_objectifs (
+    id_competition INTEGER,
+    phase_objectif INTEGER,
+    position_budget_renomee INTEGER,
+    type_objectif INTEGER,
+    id_competition_objectif INTEGER
+);
+
+-- The draft of a competition (DraftInformations, a class still missing: only the key is known).
+CREATE TABLE STA_draft_informations (
+    id_competition INTEGER
+);
+
+-- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
+-- missing PeriodesRecrutement_DAO, which writes them during the game).
+CREATE TABLE DYN_periode_recrutement (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_periode_theorique INTEGER,
+    type_periode INTEGER,
+    date_debut_negociations INTEGER,
+    date_debut_signature INTEGER,
+    date_fin INTEGER,
+    limites_contrats_possibles TEXT,
+    limites_nb_joueurs INTEGER,
+    limites_contrats_sans_limites TEXT,
+    renouvellement_autorise INTEGER,
+    trades_autorises INTEGER,
+    limite_nb_joueurs_effectif INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The teams
+-- ---------------------------------------------------------------------------------------------
+
+-- The clubs (EquipeClub; Equipe.InitialisationCohesion reads the cohesion of the team's row).
+CREATE TABLE DYN_equipe (
+    id_equipe INTEGER PRIMARY KEY,
+    nom_court_equipe TEXT,
+    championnat_id INTEGER,
+    joue INTEGER,
+    type_recrutement INTEGER,
+    equipe_associee INTEGER,
+    id_salle INTEGER,
+    cohesion_attaque REAL,
+    cohesion_defense_individuelle REAL,
+    cohesion_defense_zone REAL
+);
+
+-- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
+CREATE TABLE DYN_equipe_nationale (
+    id_equipe INTEGER PRIMARY KEY,
+    pays_id INTEGER,
+    cohesion_attaque REAL,
+    cohesion_defense_individuelle REAL,
+    cohesion_defense_zone REAL
+);
+
+-- The arenas; their three XML trees are stored compressed (SalleXML).
+CREATE TABLE DYN_salle (
+    id_salle INTEGER PRIMARY KEY,
+    nom_stade TEXT,
+    id_ville INTEGER,
+    propriete TEXT,
+    affluence TEXT,
+    recettes TEXT,
+    demandeTravaux INTEGER,
+    travaux INTEGER
+);
+
+-- The line-up of a team: a player's place, role and playing time (CompositionEquipe).
+CREATE TABLE DYN_composition (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    id_joueur INTEGER,
+    temps_jeu INTEGER,
+    tactique INTEGER,
+    poste INTEGER,
+    role INTEGER
+);
+
+-- The formation that a team plays.
+CREATE TABLE DYN_formation (
+    id_equipe INTEGER PRIMARY KEY,
+    formation INTEGER
+);
+
+-- How a player of a team shares his shots: three points, two points, inside, drive.
+CREATE TABLE DYN_shoot (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    Tpts INTEGER,
+    Dpts INTEGER,
+    Ins INTEGER,
+    Pen INTEGER
+);
+
+-- The players that a team needs and looks for.
+CREATE TABLE DYN_besoin_equipe (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    poste INTEGER,
+    status INTEGER,
+    prix INTEGER,
+    age INTEGER,
+    moyenne REAL,
+    moyenne_max REAL,
+    type INTEGER,
+    etranger INTEGER,
+    exception INTEGER,
+    phase INTEGER,
+    importance INTEGER,
+    nationalite INTEGER
+);
+
+-- The players proposed for a team's need.
+CREATE TABLE DYN_besoin_equipe_joueurs (
+    id_besoin INTEGER,
+    id_joueur INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The people
+-- ---------------------------------------------------------------------------------------------
+
+-- The players: civil state, ratings, aptitudes and state (Joueur, JoueurAttributs,
+-- JoueurAptitudes).
+CREATE TABLE DYN_joueur (
+    joueur_id INTEGER PRIMARY KEY,
+    joueur_nom TEXT,
+    sexe INTEGER,
+    age INTEGER,
+    nationalite INTEGER,
+    nationalite_bis INTEGER,
+    team_id INTEGER,
+    statut INTEGER,
+    retraite INTEGER,
+    blesse INTEGER,
+    fatigue INTEGER,
+    forme INTEGER,
+    loyaute INTEGER,
+    disponibilite_transfert INTEGER,
+    moyenne REAL,
+    joueur_valeur INTEGER,
+    aptitude_meneur REAL,
+    aptitude_arriere REAL,
+    aptitude_ailier REAL,
+    aptitude_interieur REAL,
+    aptitude_pivot REAL,
+    main_droite INTEGER,
+    main_gauche INTEGER,
+    attribut_3_points REAL,
+    attribut_2_points REAL,
+    attribut_lancer_franc REAL,
+    attribut_tir_interieur REAL,
+    attribut_penetration REAL,
+    attribut_creation_shoot REAL,
+    attribut_dribble REAL,
+    attribut_passe REAL,
+    attribut_defense_int REAL,
+    attribut_defense_ext REAL,
+    attribut_interception REAL,
+    attribut_contre REAL,
+    attribut_rebond_def REAL,
+    attribut_rebond_off REAL,
+    attribut_collectif REAL,
+    attribut_sang_froid REAL,
+    attribut_placement REAL,
+    attribut_influence REAL,
+    attribut_regularite REAL,
+    attribut_experience REAL,
+    attribut_vitesse REAL,
+    attribut_endurance REAL,
+    attribut_detente REAL,
+    attribut_puissance REAL,
+    attribut_explosivite REAL,
+    attribut_acc REAL,
+    cache_potentiel REAL,
+    cache_frequence_blessure REAL,
+    cache_motivation REAL
+);
+
+-- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
+CREATE TABLE DYN_joueur_langue (
+    id_joueur INTEGER,
+    id_langue INTEGER,
+    apprentissage REAL
+);
+
+-- The years that a player has spent in a competition with a cursus (JoueurCursus).
+CREATE TABLE DYN_joueur_cursus (
+    id_joueur INTEGER,
+    id_competition INTEGER,
+    annees_effectuees INTEGER
+);
+
+-- The players who have said they will retire.
+CREATE TABLE DYN_retraite (
+    id_joueur INTEGER
+);
+
+-- The factors of a player's morale (FacteurMoral; no SQL yet: named after the missing Moral_DAO).
+CREATE TABLE DYN_facteur_moral (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    signe_facteur INTEGER,
+    type_facteur INTEGER,
+    valeur INTEGER,
+    iteration INTEGER,
+    date_debut INTEGER,
+    date_derniere_iteration INTEGER,
+    date_fin INTEGER,
+    date_dernier_mail INTEGER,
+    id_competition_associee INTEGER,
+    id_equipe_associee INTEGER,
+    id_joueur_associe INTEGER,
+    id_coach_associe INTEGER,
+    complement_associe TEXT,
+    index_phase_associee INTEGER
+);
+
+-- The coaches; attribut_controle_user = 1 marks the user's coach (Coach).
+CREATE TABLE DYN_coach (
+    id_coach INTEGER PRIMARY KEY,
+    nom TEXT,
+    prenom TEXT,
+    equipe_id INTEGER,
+    equipe_nationale_id INTEGER,
+    attribut_controle_user INTEGER,
+    type_jeu INTEGER,
+    attribut_gestion_joueur REAL,
+    attribut_formation REAL,
+    attribut_experience REAL,
+    attribut_tactique REAL,
+    attribut_entrainement REAL,
+    attribut_sincerite REAL,
+    attribut_gestion_arbitre REAL,
+    attribut_patience REAL,
+    attribut_sang_froid REAL,
+    renomee REAL,
+    retraite INTEGER
+);
+
+-- The languages that a coach speaks (LangueDuCoach).
+CREATE TABLE DYN_coach_langue (
+    id_coach INTEGER,
+    id_langue INTEGER,
+    apprentissage REAL
+);
+
+-- The languages that a referee speaks (LangueDeLHumain reads them for type 2; nothing builds one yet).
+CREATE TABLE DYN_arbitre_langue (
+    id_arbitre INTEGER,
+    id_langue INTEGER,
+    apprentissage REAL
+);
+
+-- What an entity likes, type 2 being a coach (Affinite, a class still missing: only the columns
+-- that the SQL names are known).
+CREATE TABLE DYN_affinite (
+    id_entite_qui_aime INTEGER,
+    type_entite_qui_aime INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The contracts
+-- ---------------------------------------------------------------------------------------------
+
+-- The contracts of the players, offered, running or archived (accepte).
+CREATE TABLE DYN_contrat (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    accepte INTEGER,
+    debut_annee INTEGER,
+    id_besoin_associe INTEGER
+);
+
+-- The contracts of the coaches.
+CREATE TABLE DYN_contrat_coach (
+    id_coach INTEGER,
+    id_equipe INTEGER,
+    accepte INTEGER,
+    type_contrat INTEGER
+);
+
+-- The contracts offered to young prospects.
+CREATE TABLE DYN_contrat_espoir (
+    id_joueur INTEGER,
+    accepte INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The matches
+-- ---------------------------------------------------------------------------------------------
+
+-- The calendar: who plays whom and when (CalendrierMatch).
+CREATE TABLE DYN_calendrier (
+    match_id INTEGER PRIMARY KEY,
+    date INTEGER,
+    equipe_home INTEGER,
+    equipe_away INTEGER
+);
+
+-- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
+CREATE TABLE DYN_resultat (
+    id_match INTEGER PRIMARY KEY,
+    home_score INTEGER,
+    away_score INTEGER,
+    homme_match INTEGER,
+    avance_max_home INTEGER,
+    avance_max_away INTEGER,
+    score_qt TEXT
+);
+
+-- Which match is which game of which playoff series.
+CREATE TABLE DYN_playoff_correspondance (
+    id_match INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    tour INTEGER,
+    index_match INTEGER,
+    conference INTEGER,
+    groupe INTEGER
+);
+
+-- The box score of a player in a match.
+CREATE TABLE DYN_stat (
+    match_id INTEGER,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    points INTEGER,
+    rebond_def INTEGER,
+    rebond_off INTEGER,
+    passe_decisive INTEGER,
+    evaluation INTEGER
+);
+
+-- The points that a team scores and concedes on average in a competition (coupe = 1 in a cup).
+CREATE TABLE DYN_stat_equipe_moyenne (
+    id_championnat INTEGER,
+    id_equipe INTEGER,
+    coupe INTEGER,
+    attaque REAL,
+    defense REAL
+);
+
+-- The running series of a team in a competition (StatistiqueComplementaireEquipe; no SQL yet).
+CREATE TABLE DYN_stat_equipe_complementaire (
+    id_equipe INTEGER,
+    id_championnat INTEGER,
+    serie INTEGER
+);
+
+-- A player's totals over a season of a competition (StatistiquesArchivesJoueur; no SQL yet:
+-- named after the missing StatistiquesArchivesJoueurs_DAO).
+CREATE TABLE DYN_stat_archive_joueur (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    pays_id INTEGER,
+    type_competition INTEGER,
+    saison_debut INTEGER,
+    saison_fin INTEGER,
+    match_joue INTEGER,
+    minutes INTEGER,
+    points INTEGER,
+    tirs_reussis INTEGER,
+    tirs_tentes INTEGER,
+    troispts_reussis INTEGER,
+    troispts_tentes INTEGER,
+    lf_reussis INTEGER,
+    lf_tentes INTEGER,
+    reb_def INTEGER,
+    reb_off INTEGER,
+    passes INTEGER,
+    interceptions INTEGER,
+    contres INTEGER,
+    balles_perdues INTEGER,
+    fautes INTEGER,
+    fautes_provoquees INTEGER,
+    evaluation INTEGER
+);
+
+-- A player's best marks in a match, by type of record.
+CREATE TABLE DYN_record_joueur (
+    id_joueur INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    type INTEGER,
+    valeur INTEGER,
+    id_equipe INTEGER,
+    id_equipe_contre INTEGER,
+    date INTEGER
+);
+
+-- The awards won by players (RecompenseIndividuelleJoueur; no SQL yet: named after the missing
+-- Recompense_Indiv_DAO.PersistRecompenseIndivJoueur).
+CREATE TABLE DYN_recompense_individuelle_joueur (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    id_conference INTEGER,
+    groupe INTEGER,
+    annee INTEGER,
+    mois INTEGER,
+    journee INTEGER,
+    type_recompense INTEGER,
+    periodicite INTEGER
+);
+
+-- The awards won by coaches (RecompenseIndividuelleCoach; no SQL yet, as above).
+CREATE TABLE DYN_recompense_individuelle_coach (
+    id INTEGER PRIMARY KEY,
+    id_coach INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    id_conference INTEGER,
+    groupe INTEGER,
+    annee INTEGER,
+    mois INTEGER,
+    journee INTEGER,
+    type_recompense INTEGER,
+    periodicite INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The scouting
+-- ---------------------------------------------------------------------------------------------
+
+-- A scout's mission to watch one player, from date_debut to date_fin.
+CREATE TABLE DYN_rapport_joueur (
+    id INTEGER PRIMARY KEY,
+    scout_id INTEGER,
+    joueur_id INTEGER,
+    date_debut INTEGER,
+    date_fin INTEGER
+);
+
+-- A scout's mission to look for players in a country, with its criteria (ScoutingPays).
+CREATE TABLE DYN_rapport_pays (
+    id INTEGER PRIMARY KEY,
+    scout_id INTEGER,
+    pays_id INTEGER,
+    date_debut INTEGER,
+    date_fin INTEGER,
+    is_fini INTEGER,
+    age_minimum INTEGER,
+    age_maximum INTEGER,
+    sexe INTEGER,
+    recherche_ailier INTEGER,
+    recherche_arriere INTEGER,
+    recherche_interieur INTEGER,
+    recherche_meneur INTEGER,
+    recherche_pivot INTEGER,
+    exclure_joueurs_faibles INTEGER,
+    exclure_joueurs_forts INTEGER,
+    inclure_agents_libres INTEGER,
+    statut_joueurs INTEGER
+);
+
+-- The report written on a player for a team (RapportScouting).
+CREATE TABLE DYN_rapport_observer (
+    id INTEGER PRIMARY KEY,
+    scout_id INTEGER,
+    joueur_id INTEGER,
+    equipe_id INTEGER,
+    pays_id INTEGER,
+    nb INTEGER,
+    date INTEGER,
+    niveau REAL,
+    potentiel REAL,
+    frequence_blessure REAL,
+    salaire INTEGER,
+    interet_vie INTEGER,
+    interet_argent INTEGER,
+    interet_renomee INTEGER,
+    isRapportAutomatique INTEGER,
+    mental_travail INTEGER,
+    mental_comprehension INTEGER,
+    mental_confiance INTEGER,
+    mental_sociabilite INTEGER,
+    mental_besoin_social INTEGER,
+    mental_patience INTEGER,
+    mental_diplomatie INTEGER
+);
+
+-- The remarks of a report, by type (ItemScouting).
+CREATE TABLE DYN_rapport_observer_items (
+    id INTEGER PRIMARY KEY,
+    id_rapport INTEGER,
+    type_item INTEGER,
+    valeur INTEGER,
+    objet_associe INTEGER
+);
+
+-- The reports on young prospects; fini = 1 once read.
+CREATE TABLE DYN_rapport_espoir (
+    id_espoir INTEGER,
+    fini INTEGER
+);
