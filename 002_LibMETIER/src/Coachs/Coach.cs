@@ -2,7 +2,6 @@ using LibCONSTANTES.Constantes;
 using LibBDD;
 using LibLOCA;
 using LibMETIER.Contrats;
-using LibMETIER.Clubs;
 using LibMETIER.Competitions;
 using LibTRANSVERSE.Helper;
 using System;
@@ -12,6 +11,7 @@ using LibMETIER.Geographie;
 using LibMETIER.Humains.Affinites;
 using LibTRANSVERSE.Helper;
 using System.Data.Common;
+using LibMETIER.Enumerations;
 
 namespace LibMETIER.Coachs
 {
@@ -241,7 +241,7 @@ namespace LibMETIER.Coachs
         /// </summary>
         public Coach(Coach coach, string nom, string prenom, DateTime dateNaissance, byte age, int idEquipe, int idEquipeNationale)
             : base(nom, prenom, Convert.ToByte(dateNaissance.Day), Convert.ToByte(dateNaissance.Month), Convert.ToInt16(dateNaissance.Year), age, coach.NationaliteId,
-                    coach.NationaliteBisId, coach.Sexe, coach.TypeCoiffure, coach.CouleurCheveux, coach.CouleurCheveux, coach.TypeBarbe)
+                    coach.NationaliteBisId, coach.Sexe, coach.TypeCoiffure, coach.CouleurCheveux, coach.CouleurDePeau, coach.TypeBarbe)
         {
 
             // The copy takes new identity and team ids from the arguments and the skills, fame,
