@@ -17,10 +17,12 @@ namespace LibMETIER.Competitions
         protected int _id;
         protected string _nomCompetition;
         protected byte _typeCompetition;
+        protected ReglesCompetition _regles;
 
         protected Competition()
         {
             _nomCompetition = "";
+            _regles = new ReglesCompetition();
         }
 
         public int Id
@@ -39,6 +41,15 @@ namespace LibMETIER.Competitions
         {
             get { return _typeCompetition; }
             set { _typeCompetition = value; }
+        }
+
+        /// <summary>
+        /// Les règles de la compétition : durée des matchs, phases, montées et descentes ...
+        /// </summary>
+        public ReglesCompetition Regles
+        {
+            get { return _regles; }
+            set { _regles = value; }
         }
     }
 }

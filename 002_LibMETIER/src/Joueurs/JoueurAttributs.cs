@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 
-using LibCONSTANTES.Entrainements;
 
 using LibCONSTANTES.Joueurs;
 

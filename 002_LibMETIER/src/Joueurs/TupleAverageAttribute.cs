@@ -1,4 +1,3 @@
-using LibMETIER.Matchs.Joueurs.Defenseur;
 
 namespace LibMETIER.Joueurs
 {

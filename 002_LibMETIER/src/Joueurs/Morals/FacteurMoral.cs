@@ -1,8 +1,6 @@
 using System;
 using System.Data.SQLite;
 using System.Xml.Serialization;
-using LibCONSTANTES.Langues;
-using LibCONSTANTES.Textes.Pools;
 
 using LibTRANSVERSE.Helper;
 using LibBDD;

@@ -1,14 +1,10 @@
 using System;
 using System.Data.SQLite;
 
-using LibCONSTANTES.GameConstants;
 using LibBDD;
 using LibTRANSVERSE.Helper;
 using LibLOCA;
 using LibMETIER.Humains;
-using LibMETIER.Helpers;
-using LibTRANSVERSE.Extensions;
-using LibCONSTANTES.Player;
 using LibMETIER.Dates;
 using LibMETIER.Competitions;
 using LibMETIER.Humains.Affinites;

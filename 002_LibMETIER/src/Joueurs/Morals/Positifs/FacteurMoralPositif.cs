@@ -1,8 +1,6 @@
 using System;
 using System.Data.SQLite;
 using System.Xml.Serialization;
-using LibCONSTANTES.Langues;
-using LibCONSTANTES.Textes.Pools;
 
 using LibTRANSVERSE.Helper;
 using LibBDD;
@@ -11,14 +9,8 @@ using LibMETIER.Dates;
 using LibMETIER.Joueurs.Morals.Negatifs;
 using LibMETIER.Joueurs.Morals.Positifs;
 using LibMETIER.Contrats;
-using LibMETIER.Helpers;
-using LibMETIER.Scouts;
 using LibMETIER.Humains.Affinites;
-using LibCONSTANTES.Player;
-using LibCONSTANTES.GameConstants;
-using LibMETIER.Competitions.Matchs;
 using LibMETIER.Competitions;
-using LibCONSTANTES.Competitions;
 
 namespace LibMETIER.Joueurs.Morals.Positifs
 {

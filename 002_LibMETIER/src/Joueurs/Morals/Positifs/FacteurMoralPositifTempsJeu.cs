@@ -1,9 +1,5 @@
-using LibCONSTANTES.Player;
-using LibMETIER.Helpers;
-using LibMETIER.Teams;
 using System;
 using LibLOCA;
-using LibTRANSVERSE.Extensions;
 using LibTRANSVERSE.Helper;
 using System.Data.SQLite;
 using LibMETIER.Dates;

@@ -1,0 +1,9 @@
+namespace LibMETIER.Classements
+{
+    /// <summary>
+    /// La ligne d'une équipe dans le classement d'une phase
+    /// </summary>
+    public class Classement
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace LibMETIER.Classements
+{
+    /// <summary>
+    /// Une équipe qualifiée d'office pour une phase de compétition
+    /// </summary>
+    public class CompetitionEquipeQualifiee
+    {
+    }
+}

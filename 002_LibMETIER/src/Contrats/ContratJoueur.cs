@@ -1,0 +1,9 @@
+namespace LibMETIER.Contrats
+{
+    /// <summary>
+    /// Le contrat d'un joueur avec une équipe
+    /// </summary>
+    public class ContratJoueur
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using System.Data.SQLite;
+
+namespace LibMETIER.Joueurs.Morals.Negatifs
+{
+    /// <summary>
+    /// Facteur moral négatif : l'équipe a perdu une finale
+    /// </summary>
+    public class FacteurMoralFinalePerdue : FacteurMoralNegatif
+    {
+        #region Méthodes
+
+        /// <summary>
+        /// Constructeur depuis la BDD
+        /// </summary>
+        /// <param name="r"></param>
+        public FacteurMoralFinalePerdue(SQLiteDataReader r)
+            : base(r)
+        { }
+
+        /// <summary>
+        /// clé de chaine permettant de définir la description du facteur
+        /// </summary>
+        public override string CleLocalisationDescription
+        {
+            get
+            {
+                return "JOUEUR_MORAL_NEGATIF_FINALE_PERDUE";
+            }
+        }
+
+        /// <summary>
+        /// clé de chaine permettant de définir le nom du facteur
+        /// </summary>
+        public override string CleLocalisationNomFacteur
+        {
+            get
+            {
+                return "JOUEUR_MORAL_NEGATIF_FINALE_PERDUE_TITRE";
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace LibMETIER.Scouting
+{
+    /// <summary>
+    /// Le rapport d'un scout sur un joueur
+    /// </summary>
+    public class RapportScouting
+    {
+    }
+}
