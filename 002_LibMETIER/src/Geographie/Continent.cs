@@ -1,7 +1,6 @@
 using System;
 using System.Data.SQLite;
 using System.Collections.Generic;
-using LibTRANSVERSE.Communs;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES;
 using LibLOCA;
