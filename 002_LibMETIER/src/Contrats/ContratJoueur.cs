@@ -5,5 +5,9 @@ namespace LibMETIER.Contrats
     /// </summary>
     public class ContratJoueur
     {
+        /// <summary>
+        /// Le salaire annuel du contrat
+        /// </summary>
+        public int SalaireAnnuel { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using LibMETIER.Competitions;
-using LibMETIER.Equipes.Coachs;
 using LibMETIER.Joueurs;
 using LibTRANSVERSE.Helper;
 using System;
