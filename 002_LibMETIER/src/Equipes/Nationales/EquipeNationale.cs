@@ -1,0 +1,33 @@
+using System;
+using System.Data.SQLite;
+using LibTRANSVERSE.Helper;
+
+namespace LibMETIER.Equipes.Nationales
+{
+    /// <summary>
+    /// La sélection nationale d'un pays (une ligne de DYN_equipe_nationale)
+    /// </summary>
+    public class EquipeNationale : Equipe
+    {
+        /// <summary>
+        /// Lit une sélection nationale
+        /// </summary>
+        /// <param name="r">La ligne de DYN_equipe_nationale</param>
+        /// <param name="connev">La connexion</param>
+        public EquipeNationale(SQLiteDataReader r, SQLiteConnection connev) : base(r, connev)
+        {
+            try
+            {
+                id_equipe = Convert.ToInt32(r["id_equipe"]);
+                nom_equipe = Convert.ToString(r["nom_equipe"]);
+                nom_court_equipe = Convert.ToString(r["nom_court_equipe"]);
+                PaysId = Convert.ToInt32(r["pays_id"]);
+                InitialisationCohesion(r, connev);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+            }
+        }
+    }
+}
