@@ -12,6 +12,33 @@ namespace LibMETIER.Matchs
     public class Ballon
     {
         private const string nomClasse = "Ballon";
+
+        /// <summary>
+        /// Largeur du ballon quand il n'est dans aucune main.
+        /// </summary>
+        public const double DEFAULT_TAILLE_BALLON = 0.7;
+
+        /// <summary>
+        /// Etats du ballon enregistrés à chaque tick (EtatBalle.EtatDeLaBalle), à côté du ballon en
+        /// l'air de Comportements_CONSTANTES.
+        /// </summary>
+        public static class BallonEtatUID
+        {
+            public const byte eSansAction = 0;
+            public const byte eDeplacementAvecBallon = 1;
+            public const byte eDeplacementSansBallon = 2;
+            public const byte eAuSol = 4;
+        }
+
+        /// <summary>
+        /// Types de passe (TypePasse des passes et des réceptions).
+        /// </summary>
+        public enum ClassDataContractBasketEnumTypePasseBallon : byte
+        {
+            PasseNormale = 0,
+            PasseLobee = 1,
+            PasseATerre = 2
+        }
         private object _representation3D;
 
         public JoueurMatchJoue JoueurQuiPossedeLaBalle { get; set; }

@@ -167,7 +167,7 @@ namespace LibMETIER.Matchs
         /// A null position repeats the last known position, so the person stays still for that
         /// tick.
         /// </summary>
-        public virtual void AjouterPosition(Position positionActuelle, Position _positionQueJeRegarde, IElementAction actionAssociee)
+        public virtual void AjouterPosition(Position positionActuelle, Position _positionQueJeRegarde, IElementAction actionAssociee = null)
         {
             if (positionActuelle == null)
             {

@@ -1,9 +1,5 @@
 using LibCONSTANTES.Competitions;
-using LibCONSTANTES.Habillages;
 using LibCONSTANTES.Joueurs;
-using LibCONSTANTES.Matchs.Prefabs;
-using LibCONSTANTES.Matchs.Terrain;
-using LibCONSTANTES.Types;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs.Joue;

@@ -1,4 +1,3 @@
-using LibCONSTANTES.Matchs.Moteur;
 
 namespace LibMETIER.Matchs
 {

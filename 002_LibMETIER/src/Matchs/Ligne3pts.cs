@@ -1,5 +1,3 @@
-using LibCONSTANTES.Matchs.Terrain;
-using LibCONSTANTES.Types;
 using LibMETIER.Equipes;
 using LibTRANSVERSE.Classes;
 

@@ -1,5 +1,4 @@
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.Matchs.Terrain;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Matchs.Reqs;
@@ -16,6 +15,15 @@ namespace LibMETIER.Matchs
     /// </summary>
     public abstract class Match
     {
+        /// <summary>
+        /// Rang des deux équipes du match.
+        /// </summary>
+        public enum Equipes
+        {
+            HOME = 0,
+            AWAY = 1
+        }
+
         //1) Sur quel match précis porte ce matchjoue
         CalendrierMatch _objetMatch;
 
@@ -123,7 +131,7 @@ namespace LibMETIER.Matchs
         /// </summary>
         /// <param name="_position"></param>
         /// <returns></returns>
-        public static Position InverserCoordonnees(Position _position, bool balle)
+        public static Position InverserCoordonnees(Position _position, bool balle = false)
         {
 
             int coefficient = -1;
@@ -149,7 +157,7 @@ namespace LibMETIER.Matchs
         /// </summary>
         /// <param name="_position"></param>
         /// <returns></returns>
-        public static Position InverserCoordonneesX(Position _position, bool balle)
+        public static Position InverserCoordonneesX(Position _position, bool balle = false)
         {
             int coefficient = -1;
 

@@ -102,7 +102,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                     Parent.Equipes[RangEquipeDuJoueurQuiALaBalle].Joueurs[JoueurQuiALaBalle - 1].AjouterObjectifARealiser(new ObjectifARealiser
                     {
                         EstAtteint = false,
-                        ElementDESystemeAAccomplir = new Passe { DestinatairePasse = numJoueurQuipenetre, GuidPasse = guid, TypePasse = TypePasse.AuSol }
+                        ElementDESystemeAAccomplir = new Passe { DestinatairePasse = numJoueurQuipenetre, GuidPasse = guid, TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre }
                     });
                     #endregion
 
@@ -122,7 +122,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                     Parent.Equipes[RangEquipeDuJoueurQuiALaBalle].Joueurs[numJoueurQuipenetre - 1].AjouterObjectifARealiser(new ObjectifARealiser
                     {
                         EstAtteint = false,
-                        ElementDESystemeAAccomplir = new ReceptionPasse { ExpediteurPasse = JoueurQuiALaBalle, GuidPasse = guid, TypePasse = TypePasse.AuSol }
+                        ElementDESystemeAAccomplir = new ReceptionPasse { ExpediteurPasse = JoueurQuiALaBalle, GuidPasse = guid, TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre }
                     });
 
                     Parent.Equipes[RangEquipeDuJoueurQuiALaBalle].Joueurs[numJoueurQuipenetre - 1].AjouterObjectifARealiser(new ObjectifARealiser()
@@ -149,7 +149,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                 FaireMonterLesAutresJoueurs(numJoueurQuipenetre);
                 AjouterLeCommentaire();
 
-                Parent.EtatDuMatch = ConstantesEtatDuMatch.EnCours;
+                Parent.EtatDuMatch = MatchJoue.CONSTANTE_AUCUN_EVT;
             }
             catch (Exception ex)
             {

@@ -756,7 +756,7 @@ namespace LibMETIER.Matchs.ActionsFutures
 				{
 					if (balle)
 					{
-						Parent.BallonDuMatch.AjouterPosition(Parent.BallonDuMatch.GetLastPosition(), Parent.BallonDuMatch.GetLastLargeurBalle(), Ballon.BallonEtatUID.eSansAction, true);
+						Parent.BallonDuMatch.AjouterPosition(Parent.BallonDuMatch.GetLastPosition(), Parent.BallonDuMatch.GetLastLargeurBalle(), Ballon.BallonEtatUID.eSansAction, true, null);
 					}
 					Parent.Score.AjouterEtatScoreActuel();
 				}

@@ -1,13 +1,5 @@
-using LibBDD.Classes;
-using LibBDD.Dynamiques;
-using LibBDD.Impacts.Exterieurs;
 using LibCONSTANTES.Constantes;
-using LibCONSTANTES.Impacts.Exterieurs;
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.Matchs.Sanctions;
-using LibCONSTANTES.Matchs.StatistiquesMatch;
-using LibCONSTANTES.Representations.Annotations;
-using LibCONSTANTES.Representations.AvatarRepresentations;
 using LibCONSTANTES.Systemes;
 using LibLOCA;
 using LibMETIER.Matchs.Joue;
@@ -15,19 +7,9 @@ using LibMETIER.Statistiques;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
-using LibMETIER.Systemes.ElementsSystemes.Contacts;
-using LibMETIER.Systemes.ElementsSystemes.Defenses;
-using LibMETIER.Systemes.ElementsSystemes.EtatsJoueurs;
-using LibMETIER.Systemes.ElementsSystemes.Expressions;
-using LibMETIER.Systemes.ElementsSystemes.Feintes;
-using LibMETIER.Systemes.ElementsSystemes.Fouls;
-using LibMETIER.Systemes.ElementsSystemes.Monteedeballes;
 using LibMETIER.Systemes.ElementsSystemes.Rebonds;
-using LibMETIER.Systemes.ElementsSystemes.Repartitions;
-using LibMETIER.Utils;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
-using Path = LibCONSTANTES.Constantes.Path;
 using System;
 using System.Data.SQLite;
 using UnityEngine;
@@ -108,7 +90,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                             {
                                 DestinatairePasse = 1,
                                 GuidPasse = guid_passe,
-                                TypePasse = TYPE_PASSE.PASSE_SOL
+                                TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre
                             }
                         });
 
@@ -131,7 +113,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                             {
                                 ExpediteurPasse = JoueurQuiPrendLeRebond,
                                 GuidPasse = guid_passe,
-                                TypePasse = TYPE_PASSE.PASSE_SOL
+                                TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre
                             }
                         });
                     }
@@ -152,7 +134,7 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                     Parent.MettreEnPlaceLaMonteeDeBalle(systeme_choisi);
 
-                    Parent.EtatDuMatch = TypeEtat.ETAT_MATCH_DEPUIS_DEFINITIONS_ETATS;
+                    Parent.EtatDuMatch = MatchJoue.CONSTANTE_AUCUN_EVT;
                 }
             }
             catch (Exception exp)
@@ -385,7 +367,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                 Parent.AjouterLogAction(
                     Parent.Equipes[RangEquipeDuJoueurQuiPrendLeRebond].RechercherIdJoueurAPartirDuRang(JoueurQuiPrendLeRebond - 1),
                     Parent.Equipes[RangEquipeDuJoueurQuiPrendLeRebond].ObjetEquipe.IdEquipe,
-                    (int)ACTIONS_STRING.REBOND_OFFENSIF,
+                    (int)LogType.REBOND_OFFENSIF,
                     Parent.Score.TempsEcoule,
                     Parent.Score.GetPointsHome(),
                     Parent.Score.GetPointsAway());

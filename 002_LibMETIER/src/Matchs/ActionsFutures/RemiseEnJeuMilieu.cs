@@ -1,8 +1,6 @@
 using LibCONSTANTES.Matchs;
 using LibMETIER.Matchs.Evenements;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.ArbitresRoles;
-using LibMETIER.Matchs.ReflexionArbitres.Strategies;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;

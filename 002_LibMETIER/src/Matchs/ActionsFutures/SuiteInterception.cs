@@ -83,7 +83,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                         {
                             DestinatairePasse = 1,
                             GuidPasse = GuidPasse,
-                            TypePasse = GeometriePasse.LATERALE_PLONGEANTE
+                            TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre
                         }
 
                     });
@@ -112,7 +112,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                         {
                             ExpediteurPasse = JoueurQuiFaitLInterception,
                             GuidPasse = GuidPasse,
-                            TypePasse = GeometriePasse.LATERALE_PLONGEANTE
+                            TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre
                         }
 
                     });

@@ -54,7 +54,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                     Parent.Equipes[RangEquipeDuJoueurQuiAttrappeLaBalle].Joueurs[JoueurQuiAttrappeLaBalle - 1].AjouterObjectifARealiser(new ObjectifARealiser
                     {
                         EstAtteint = false,
-                        ElementDESystemeAAccomplir = new Passe { DestinatairePasse = 1, GuidPasse = guid, TypePasse = TypePasse.AuSol}
+                        ElementDESystemeAAccomplir = new Passe { DestinatairePasse = 1, GuidPasse = guid, TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre}
                     });
                     #endregion
 
@@ -70,7 +70,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                     Parent.Equipes[RangEquipeDuJoueurQuiAttrappeLaBalle].Joueurs[0].AjouterObjectifARealiser(new ObjectifARealiser
                     {
                         EstAtteint = false,
-                        ElementDESystemeAAccomplir = new ReceptionPasse { ExpediteurPasse = JoueurQuiAttrappeLaBalle, GuidPasse = guid, TypePasse = TypePasse.AuSol }
+                        ElementDESystemeAAccomplir = new ReceptionPasse { ExpediteurPasse = JoueurQuiAttrappeLaBalle, GuidPasse = guid, TypePasse = (byte)Ballon.ClassDataContractBasketEnumTypePasseBallon.PasseATerre }
                     });
                     #endregion
                 }
@@ -85,7 +85,7 @@ namespace LibMETIER.Matchs.ActionsFutures
                 // The ball-advance setup runs after the catch and pass objectives, so they come
                 // first in each player's list.
                 Parent.MettreEnPlaceLaMonteeDeBalle(SystemeCalcule);
-                Parent.EtatDuMatch = ConstantesEtatDuMatch.EnCours;
+                Parent.EtatDuMatch = MatchJoue.CONSTANTE_AUCUN_EVT;
             }
             catch (Exception ex)
             {
@@ -220,11 +220,11 @@ namespace LibMETIER.Matchs.ActionsFutures
                     // scaled by 0.7 and divided by 100, then rounded to an integer.
                     int taille = Convert.ToInt32(Math.Round( 0.7 * Tir.Taille_Balle_Rebond(100.0 * i / nombreCycles, distanceEntreDeuxPositions) / 100,0));
 
-                    BallonDuMatch.AjouterPosition(new Position(xi, yi), taille, (byte)TypePositionBallon.AuSol, true, null);
+                    BallonDuMatch.AjouterPosition(new Position(xi, yi), taille, Ballon.BallonEtatUID.eAuSol, true, null);
                 }
 
                 //sur le dernier point, il a la possibilité d'être attrapé
-                BallonDuMatch.AjouterPosition(new Position(p2.X, p2.Y), 0.7, (byte)TypePositionBallon.AuSol, false, joueurMatchJoueur.Representation3D);
+                BallonDuMatch.AjouterPosition(new Position(p2.X, p2.Y), 0.7, Ballon.BallonEtatUID.eAuSol, false, joueurMatchJoueur.Representation3D);
                
             }
             catch (Exception ex)

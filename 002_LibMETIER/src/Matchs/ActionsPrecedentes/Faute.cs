@@ -1,16 +1,11 @@
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
 using LibLOCA;
-using LibLOCA.Classes;
 using LibMETIER.Matchs.ActionsFutures;
-using LibMETIER.Matchs.Actions_EDITEUR;
 using LibMETIER.Matchs.Evenements;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
-using LibMETIER.Systemes.ElementsSystemes.DefenseLogique.Actions;
-using LibMETIER.Systemes.ElementsSystemes.Joueurs;
-using LibMETIER.Systemes.ElementsSystemes.MatchModules;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using System;
@@ -59,7 +54,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                 Parent.Salle.EtatSalleObjet.TrouverLEtatDelaSalleApresUneFaute(RangEquipeDuJoueurQuiFaitLaFaute, Parent.BallonDuMatch.GetEnCours());
 
-                Parent.EtatDuMatch = EtatMatch.REMISE_EN_JEU;
+                Parent.EtatDuMatch = MatchJoue.CONSTANTE_REMISE_EN_JEU;
             }
             catch (Exception ex)
             {

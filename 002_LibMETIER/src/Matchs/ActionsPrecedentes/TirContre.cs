@@ -4,8 +4,6 @@ using LibLOCA;
 using LibMETIER.Matchs.ActionsFutures;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes.ElementsSystemes;
-using LibMETIER.Systemes.ElementsSystemes.Joueurs;
-using LibMETIER.Systemes.ElementsSystemes.MatchModules;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using System;

@@ -9,12 +9,11 @@ using LibMETIER.Systemes.ElementsSystemes.Rebonds;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
-using LibMETIER.Matchs.Actions.Echauffement;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Statistiques;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
-using LibMETIER.Matchs.Joue.Bruitage;
+using static LibMETIER.Matchs.Joue.Bruitage;
 
 
 

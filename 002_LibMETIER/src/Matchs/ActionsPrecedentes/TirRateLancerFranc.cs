@@ -81,7 +81,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                 byte numEquipeAtt = Parent.GetRangEquipeQuiALaBalle();
                 Parent.AjouterLogAction(Parent.Equipes[numEquipeAtt].RechercherIdJoueurAPartirDuRang((JoueurQuiTireLesLancers - 1)),
                     Parent.Equipes[numEquipeAtt].ObjetEquipe.IdEquipe, 
-                    (int)LibEnumerationMetier.ActionRapport.LANCER_FRANC_RATE,
+                    (int)LogType.LANCER_FRANC_RATE,
                     Parent.Score.TempsEcoule, 
                     Parent.Score.GetPointsHome(), 
                     Parent.Score.GetPointsAway());

@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using LibCONSTANTES.Bruitages;
 using LibCONSTANTES.Systemes;
 using LibLOCA;
 using LibMETIER.Matchs.ActionsFutures;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Matchs.Joue.Bruitage;
+using static LibMETIER.Matchs.Joue.Bruitage;
 using LibMETIER.Statistiques;
+using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibMETIER.Systemes.ElementsSystemes.Rebonds;
@@ -219,7 +219,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     // Without a foul, the other team gets the ball for the inbound.
                     Parent.Score.InverserPossession();
 
-                    ActionFutureRetour = new RemiseEnJeuApresTirReussi(Parent);
+                    ActionFutureRetour = new RemiseEnJeuFond(Parent);
                     Parent.EtatDuMatch = MENU_MATCH.REMISE_EN_JEU_APRES_TIR_REUSSI;
 
                     Parent.AjouterUnBruitage(_enCoursBallePanier, TypeDeBruitage.PANIER_REUSSI, null);
@@ -253,7 +253,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                 Parent.Score.InverserPossession();
 
-                ActionFutureRetour = new RemiseEnJeuApresTirReussi(Parent);
+                ActionFutureRetour = new RemiseEnJeuFond(Parent);
             }
 
             return ActionFutureRetour;
@@ -467,7 +467,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                             z = 3.05;
                         }
 
-                        BallonDuMatch.AjouterPosition(new Position(x, y, z), 1, Enums.Sens.AVANT, true);
+                        BallonDuMatch.AjouterPosition(new Position(x, y, z), 1, LibCONSTANTES.Matchs.Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
 
                         // Queues the commentary two ticks before the end. Flights too short to
                         // reach that tick add it after the loop.
@@ -483,7 +483,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                         Parent.Score.AjouterUnCommentaire(GetCommentaire());
                     }
 
-                    BallonDuMatch.AjouterPosition(new Position(PosArrivee), 0.7, Enums.Sens.AVANT, true);
+                    BallonDuMatch.AjouterPosition(new Position(PosArrivee), 0.7, LibCONSTANTES.Matchs.Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
 
                     _enCoursBallePanier = BallonDuMatch.GetEnCours();
 
@@ -506,7 +506,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     {
                         double newz = zcurrent - step;
 
-                        BallonDuMatch.AjouterPosition(new Position(PosArrivee.X, PosArrivee.Y, newz), 0.7, Enums.Sens.AVANT, true);
+                        BallonDuMatch.AjouterPosition(new Position(PosArrivee.X, PosArrivee.Y, newz), 0.7, LibCONSTANTES.Matchs.Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
 
                         zcurrent = newz;
                     }
@@ -518,7 +518,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                         _enCoursFaute = Parent.Aleatoire.Next(_enCoursDebut, BallonDuMatch.GetEnCours());
                     }
 
-                    BallonDuMatch.AjouterPosition(new Position(PosArrivee.X, PosArrivee.Y, PosAuFinalCentre.Z), 0.7, Enums.Sens.AVANT, true);
+                    BallonDuMatch.AjouterPosition(new Position(PosArrivee.X, PosArrivee.Y, PosAuFinalCentre.Z), 0.7, LibCONSTANTES.Matchs.Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
                     // The extra final position counts as one more cycle after the flight.
                     nb_cycles_apres_trajectoire = NbCyclesApresTrajectoire + 1;
 
@@ -537,7 +537,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     Position pos_finale = new Position(PosArriveeReelle);
                     pos_finale.Z = 0.35;
 
-                    BallonDuMatch.AjouterPosition(new Position(PosArriveeReelle.X, PosArriveeReelle.Y, pos_finale.Z), 0.7, Enums.Sens.AVANT, true);
+                    BallonDuMatch.AjouterPosition(new Position(PosArriveeReelle.X, PosArriveeReelle.Y, pos_finale.Z), 0.7, LibCONSTANTES.Matchs.Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
 
                     Parent.Salle.EtatSalleObjet.TrouverLEtatDelaSalleApresUnTirReussi(Parent.Score.EquipeQuiPossedeLaBalle, BallonDuMatch.GetEnCours());
                 }

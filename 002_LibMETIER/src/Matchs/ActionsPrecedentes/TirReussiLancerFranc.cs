@@ -70,9 +70,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                     // The next action and the match state both move to the inbound after a made
                     // basket.
-                    aF = new RemiseEnJeuApresTirReussi(Parent);
+                    aF = new RemiseEnJeuFond(Parent);
 
-                    Parent.EtatDuMatch = EtatMatch.REMISE_EN_JEU_APRES_TIR_REUSSI;
+                    Parent.EtatDuMatch = LibCONSTANTES.Systemes.MENU_MATCH.REMISE_EN_JEU_APRES_TIR_REUSSI;
 
                 }
             }

@@ -5,7 +5,6 @@ using System.Linq;
 
 using LibBDD;
 using LibTRANSVERSE.Helper;
-using LibLOCA.Tirages;
 using LibCONSTANTES.Competitions.Clubs;
 using LibMETIER.Joueurs;
 
@@ -527,7 +526,7 @@ namespace LibMETIER.Matchs.Joue
         /// percentage after the first quarter, a large deficit by quarter, or a low score late in a
         /// quarter. Fatigue and morale can then cancel the decision.
         /// </summary>
-        public bool UnTirReussiEstIlNecessaire(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UnTirReussiEstIlNecessaire(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -651,7 +650,7 @@ namespace LibMETIER.Matchs.Joue
         /// twos, and only half the time. Even then, the player must have morale under 90 or fatigue
         /// under 50.
         /// </summary>
-        public bool UnTirRateEstIlNecessaire(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UnTirRateEstIlNecessaire(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -739,7 +738,7 @@ namespace LibMETIER.Matchs.Joue
         /// needs fewer than 2; under 240000 ms it needs fewer than 1. When FauteMax is 6, both
         /// limits go up by one.
         /// </summary>
-        public bool UneFauteEstElleNecessaire(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UneFauteEstElleNecessaire(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -778,7 +777,7 @@ namespace LibMETIER.Matchs.Joue
         /// Forbids a foul once the team's fouls exceed 7, 7, 8 and 9 in quarters 1 to 4, plus one
         /// when FauteMax is 6. Otherwise it spaces fouls using the team's recorded actions.
         /// </summary>
-        public bool UneFauteEstElleInterdite(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UneFauteEstElleInterdite(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -853,7 +852,7 @@ namespace LibMETIER.Matchs.Joue
 
         #region public bool UneInterceptionEstElleNecessaire(ReqFaitTonBoulotJoueur req)
 
-        public bool UneInterceptionEstElleNecessaire(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UneInterceptionEstElleNecessaire(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -881,7 +880,7 @@ namespace LibMETIER.Matchs.Joue
         /// Caps steals per team, cumulative over the match: more than 5, 10, 15 and 20 after
         /// quarters 1 to 4. Later periods are not capped.
         /// </summary>
-        public bool UneInterceptionEstElleInterdite(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UneInterceptionEstElleInterdite(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -907,7 +906,7 @@ namespace LibMETIER.Matchs.Joue
 
         #region public bool UnContreEstIlNecessaire(ReqFaitTonBoulotJoueur req)
 
-        public bool UnContreEstIlNecessaire(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UnContreEstIlNecessaire(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 
@@ -955,7 +954,7 @@ namespace LibMETIER.Matchs.Joue
         /// Caps blocks per team, cumulative over the match: more than 3, 5, 7 and 9 in quarters 1
         /// to 4.
         /// </summary>
-        public bool UnContreEstIlInterdit(Reqs.ReqFaitTonBoulotJoueur req)
+        public bool UnContreEstIlInterdit(LibMETIER.Matchs.Reqs.ReqFaitTonBoulotJoueur req)
         {
             bool retour = false;
 

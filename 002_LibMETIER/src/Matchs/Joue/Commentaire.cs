@@ -1,5 +1,4 @@
 using System;
-using LibCONSTANTES.Matchs.EvenementsMatch;
 using LibLOCA;
 using UnityEngine;
 

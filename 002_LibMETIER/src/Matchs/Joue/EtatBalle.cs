@@ -1,4 +1,3 @@
-using LibMETIER.Equipe.Joue;
 using LibMETIER.Joueurs;
 
 namespace LibMETIER.Matchs.Joue

@@ -1,7 +1,5 @@
 using System;
-using LibMETIER.Saisons.Cde;
 using LibTRANSVERSE.Helper;
-using LibBDD.TableauxDB;
 using System.Data.SQLite;
 
 namespace LibMETIER.Matchs.Joue

@@ -5,7 +5,6 @@ using LibMETIER.Matchs.Joue;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
 
-using LibCONSTANTES.Sports.Position;
 
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Classes;
@@ -282,9 +281,9 @@ namespace LibMETIER.Matchs.Joue
                             else
                             {
                                 if (at != null)
-                                    _parent.Equipes[k].Joueurs[j].RemettreALaMemePosition(at);
+                                    Position_Utils.RemettreALaMemePosition(_parent.Equipes[k].Joueurs[j], at);
                                 else
-                                    _parent.Equipes[k].Joueurs[j].RemettreALaMemePosition();
+                                    Position_Utils.RemettreALaMemePosition(_parent.Equipes[k].Joueurs[j]);
                             }
                         }
                     }
@@ -315,7 +314,7 @@ namespace LibMETIER.Matchs.Joue
 
                     while (Parent.Arbitres[k].GetEnCours() < encours_max + 1)
                     {
-                        Parent.Arbitres[k].RemettreALaMemePosition(at);
+                        Position_Utils.RemettreALaMemePosition(Parent.Arbitres[k], at);
                     }
                 }
 
@@ -345,7 +344,7 @@ namespace LibMETIER.Matchs.Joue
 
                     while (Parent.Equipes[k].Coach.GetEnCours() < encours_max + 1)
                     {
-                        Parent.Equipes[k].Coach.RemettreALaMemePosition(at);
+                        Position_Utils.RemettreALaMemePosition(Parent.Equipes[k].Coach, at);
                     }
                 }
             }

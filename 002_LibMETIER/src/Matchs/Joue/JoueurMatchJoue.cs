@@ -5,7 +5,6 @@ using LibCONSTANTES;
 using LibLOCA;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
-using LibMETIER.Competitions.C3X3_Royal;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs.Joue.PathFinder;

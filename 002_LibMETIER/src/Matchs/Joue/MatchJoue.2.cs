@@ -7,7 +7,6 @@ using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Matchs.Joue.Coachs;
 using LibMETIER.Matchs.Reqs;
-using LibMETIER.Ordres;
 using LibMETIER.Statistiques;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;

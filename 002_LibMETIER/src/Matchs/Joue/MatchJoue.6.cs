@@ -1,18 +1,10 @@
-using LibBDD.Data;
 using LibCONSTANTES.Matchs;
-using LibMETIER.Matchs.Joue.Actions;
 using LibMETIER.Matchs.Joue.Arbitres;
-using LibMETIER.Matchs.Joue.ControleurOverTime;
-using LibMETIER.Matchs.Joue.IA;
-using LibMETIER.Matchs.Joue.IA.Systemes;
-using LibMETIER.Matchs.Joue.PathFinder.PathFinderFast;
+using LibMETIER.Matchs.Joue.PathFinder;
 using LibMETIER.Matchs.Joue.Scores;
-using LibMETIER.Matchs.Joue.Terrain;
-using LibMETIER.Matchs.Simules;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Extensions.Linq;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
@@ -731,12 +723,12 @@ namespace LibMETIER.Matchs.Joue
 
         public Position GetPositionCibleFondCercle(bool droite)
         {
-            return this.Cible.GetPositionCibleFondCercle(droite);
+            return Cible.GetPositionCibleFondCercle(droite);
         }
 
         public Position GetPositionCibleDebutCercle(bool droite)
         {
-            return this.Cible.GetPositionCibleDebutCercle(droite);
+            return Cible.GetPositionCibleDebutCercle(droite);
         }
 
         #endregion

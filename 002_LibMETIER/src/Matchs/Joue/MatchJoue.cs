@@ -4,36 +4,23 @@ using System.Linq;
 using System.Collections.Generic;
 
 using LibTRANSVERSE;
-using LibTRANSVERSE.Extensions;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
+using Helper = LibTRANSVERSE.Helper;
 
-using LibBDD.Database;
 
 using LibCONSTANTES;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Personnages;
-using LibCONSTANTES.Personnages.Coach;
-using LibCONSTANTES.Personnages.Joueur;
-using LibCONSTANTES.Personnages.Referees;
 
-using LibLOCA.UserHistory;
 
-using LibMETIER.Personnages;
-using LibMETIER.Personnages.Joueurs;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.ActionsFutures;
 using LibMETIER.Matchs.Evenements;
 using LibMETIER.Matchs.Joue.Scores;
 using LibMETIER.Calendrier;
-using LibMETIER.Competition.Phases;
-using LibMETIER.Championnats.Poule;
 using LibMETIER.Systemes;
-using LibMETIER.Systemes.Reseau;
 using LibMETIER.Systemes.ElementsSystemes.Defense.Zone;
-using LibMETIER.Systemes.ArbreDecisionSystemes;
-using LibTRANSVERSE.Helper.Path;
 
 
 

@@ -1,8 +1,5 @@
 using LibMETIER.Competitions;
 using LibTRANSVERSE.Classes;
-using LibMETIER.Equipe.Joue;
-using LibMETIER.Effectifs;
-using LibBDD.TableauxDB;
 using System.Data.SQLite;
 
 namespace LibMETIER.Matchs.Joue

@@ -1,5 +1,4 @@
 using LibMETIER.Equipes.Salle;
-using LibMETIER.Matchs.Simules;
 using System;
 
 namespace LibMETIER.Matchs.Joue

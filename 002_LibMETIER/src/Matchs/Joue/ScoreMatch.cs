@@ -128,7 +128,7 @@ namespace LibMETIER.Matchs.Joue
 		#region Getters
 		public int GetPoints(int rang_equipe)
 		{
-			if (rang_equipe == (int)E_EQUIPE.HOME)
+			if (rang_equipe == (int)Match.Equipes.HOME)
 			{
 				return ScoreHome;
 			}
@@ -270,7 +270,7 @@ namespace LibMETIER.Matchs.Joue
 		{
 			if (statistiques.Points > 0)
 			{
-				if (rang_equipe == (int)E_EQUIPE.HOME)
+				if (rang_equipe == (int)Match.Equipes.HOME)
 				{
 					AddPointsScoreHome(statistiques.Points);
 				}
@@ -285,7 +285,7 @@ namespace LibMETIER.Matchs.Joue
 			}
 			else if (statistiques.Fautes > 0)
 			{
-				if (rang_equipe == (int)E_EQUIPE.HOME)
+				if (rang_equipe == (int)Match.Equipes.HOME)
 				{
 					AddFauteHome();
 				}
@@ -444,7 +444,7 @@ namespace LibMETIER.Matchs.Joue
 
         public int GetFautes(int rang_equipe)
 		{
-			if (rang_equipe == (int) E_EQUIPE.HOME)
+			if (rang_equipe == (int) Match.Equipes.HOME)
 			{
 				return FauteHome;
 			}
@@ -466,11 +466,11 @@ namespace LibMETIER.Matchs.Joue
         {
             try
             {
-                if (rang_equipe == (int)E_EQUIPE.HOME)
+                if (rang_equipe == (int)Match.Equipes.HOME)
                 {
                     _tempsmortHome--;
                 }
-                else if (rang_equipe == (int)E_EQUIPE.AWAY)
+                else if (rang_equipe == (int)Match.Equipes.AWAY)
                 {
                     _tempsmortAway--;
                 }

@@ -1,7 +1,5 @@
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
-using LibTRANSVERSE.Localisation;
-using LibCONSTANTES.Messages;
 using LibMETIER.Matchs.Evenements;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;

@@ -1,6 +1,5 @@
 using LibMETIER.Matchs.Joue;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Interfaces.DepthCloning;
 using System;
 
 namespace LibMETIER.Matchs.Reqs

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
-using LibMETIER.Matchs.ReflexionArbitres.Strategies;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Interfaces.DepthCloning;
 
 namespace LibMETIER.Matchs.Reqs
 {

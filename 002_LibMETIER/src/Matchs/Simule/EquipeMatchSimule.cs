@@ -1,4 +1,3 @@
-using LibCONSTANTES.Exceptions;
 using LibMETIER.Calendrier;
 using LibMETIER.Coachs;
 using LibMETIER.Competitions;

@@ -1,10 +1,7 @@
 using LibCONSTANTES.Constantes;
 using LibMETIER.Competitions;
-using LibMETIER.Coaching;
 using LibMETIER.Equipes;
 using LibMETIER.Statistiques;
-using LibMETIER.Statistiques.Detail.Collectif;
-using LibMETIER.Statistiques.Detail.Individuel;
 using LibTRANSVERSE.Helper;
 using System;
 using System.Collections;

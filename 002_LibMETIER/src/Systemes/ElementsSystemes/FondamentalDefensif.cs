@@ -2,9 +2,7 @@ using System;
 using System.Xml.Serialization;
 
 using LibTRANSVERSE.Classes;
-using LibMETIER.Objets;
 using LibCONSTANTES.Systemes;
-using LibCONSTANTES.Objets;
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Helper;
 
@@ -13,14 +11,13 @@ using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Matchs.Reqs;
-using LibMETIER.Matchs.Joue.Bruitage;
+using static LibMETIER.Matchs.Joue.Bruitage;
 
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibMETIER.Systemes.ElementsSystemes.Defense;
 using LibMETIER.Systemes.ElementsSystemes.Defense.Individuelle;
 using LibMETIER.Systemes.ElementsSystemes.Defense.Zone;
-using LibMETIER.Systemes.ElementsSystemes.Transition;
 using LibMETIER.Statistiques;
 
 namespace LibMETIER.Systemes.ElementsSystemes
@@ -441,7 +438,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
         protected virtual void RapprocheMoiPourFaireFaute(ReqFaitTonBoulotJoueur req)
         {
         }
-        protected void MettreAJourLAnimationChoisie(AnimationDetails _anim, Position OrientationDuJoueur, Double _vitesseAnimation)
+        protected void MettreAJourLAnimationChoisie(AnimationDetails _anim, Position OrientationDuJoueur, Double _vitesseAnimation = 1d)
         {
             // The animation changes at most once every 10 iterations, so players do not flicker
             // between poses. The first call always applies because the counter starts at 0.

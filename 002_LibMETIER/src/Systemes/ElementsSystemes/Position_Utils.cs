@@ -1,21 +1,14 @@
 using System;
 using System.Collections.Generic;
-using LibBDD.Organisation;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.PathFinder;
 using LibMETIER.Matchs.Reqs;
-using LibMETIER.Organisation;
-using LibMETIER.SequencesJeu.Structure;
-using LibMETIER.SequencesJeu;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
-using LibTRANSVERSE.AccesAssembly;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.Enumeres;
 using LibCONSTANTES.Systemes;
 using LibCONSTANTES.Matchs;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Interfaces;
 using LibMETIER.Matchs.Joue.Reqs;
 
 namespace LibMETIER.Systemes.ElementsSystemes
@@ -495,7 +488,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
         /// <summary>
         /// Stock les points de passage d'un humain
         /// </summary>
-        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, double vitesse, bool defenseur, bool PuisJeAllerDehors)
+        public static Position GetPositionDeplacement(ReqFaitTonBoulotJoueur req, Position _positionAAtteindre, double vitesse, bool defenseur = true, bool PuisJeAllerDehors = false)
         {
             Position retour = req.JoueurConcerne.GetLastPosition();
             try

@@ -3,21 +3,14 @@ using System;
 using LibCONSTANTES.Matchs;
 using LibMETIER.Coachs;
 using LibMETIER.Joueurs;
-using LibMETIER.Matchs.Coachs.Actions;
 using LibMETIER.Matchs.Joue.Coachs;
-using LibMETIER.Matchs.Joue.Menus;
 using LibMETIER.Matchs.Joue.Reqs;
-using LibMETIER.Matchs.Joueurs;
-using LibMETIER.Matchs.Joueurs.Comportements;
-using LibMETIER.Matchs.Joueurs.Comportements.Coachs;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Coach;
-using LibMETIER.Systemes.ElementsSystemes.Joueurs;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using LibMETIER.Matchs.Joueurs.Defenseur;
 
 namespace LibMETIER.Matchs.Joue.Coachs
 {

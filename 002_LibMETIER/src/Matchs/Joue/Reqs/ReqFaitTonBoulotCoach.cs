@@ -2,18 +2,10 @@
 
 using LibMETIER.Matchs.Reqs;
 using LibCONSTANTES;
-using LibMETIER.Matchs.Joue.Actions.Deplacements;
-using LibMETIER.Matchs.Joue.Actions.Decisions;
 using LibTRANSVERSE;
-using LibTRANSVERSE.Classes.Non_Static;
 using LibMETIER.Systemes;
-using LibMETIER.Ligues;
-using LibMETIER.Systemes.ElementsSystemes.Joueurs;
 using LibMETIER.Systemes.ElementsSystemes;
-using LibMETIER.Matchs.Arbitrages;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
-using LibMETIER.Systemes.ElementsSystemes.PositionsStrategiques;
-using LibMETIER.Systemes.ElementsSystemes.CalculsStatistiques;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 

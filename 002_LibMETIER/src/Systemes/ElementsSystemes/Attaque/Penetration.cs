@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using LibMETIER.Systemes.Currents;
 using LibMETIER.Matchs;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibTRANSVERSE.Classes;

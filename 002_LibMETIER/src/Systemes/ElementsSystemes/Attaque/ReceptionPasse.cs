@@ -10,6 +10,7 @@ using LibMETIER.Matchs.Reqs;
 using LibMETIER.Systemes.ElementsSystemes.Arbitres;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
+using Helper = LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Systemes.ElementsSystemes.Attaque
 {

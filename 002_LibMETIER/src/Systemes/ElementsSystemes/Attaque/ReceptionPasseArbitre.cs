@@ -5,14 +5,10 @@ using System.Xml.Serialization;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Comportements;
-using LibMETIER.ElementsComportements;
-using LibMETIER.SystemesTransverse;
 using LibTRANSVERSE.Classes;
-using LibMETIER.Matchs.Mouvements;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Matchs.Joue.Bruitage;
+using static LibMETIER.Matchs.Joue.Bruitage;
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
 

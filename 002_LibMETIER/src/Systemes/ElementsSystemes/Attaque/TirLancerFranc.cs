@@ -3,13 +3,8 @@ using System.Xml.Serialization;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue;
-using LibMETIER.Comportements;
-using LibMETIER.ElementsComportements;
-using LibMETIER.SystemesTransverse;
 using LibTRANSVERSE.Classes;
-using LibMETIER.Matchs.Mouvements;
 using LibLOCA;
-using LibMETIER.Matchs.Joue.Bruitage;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Matchs;
 

@@ -3,7 +3,6 @@ using LibTRANSVERSE.Classes;
 using System.Xml.Serialization;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs;
-using LibTRANSVERSE.Constantes;
 using LibMETIER.Matchs.Joue;
 using LibBDD;
 using LibLOCA;
@@ -569,22 +568,22 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense
                         // Outside the zone the animation follows the speed: each band is the
                         // reference speed plus a margin, and the playback rate is the speed
                         // divided by a per-band factor, e.g. 3 m/s at walk gives 2.0.
-                        if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Vitesse.Marche) + 0.2)
+                        if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Systemes_CONSTANTES.DEPLACEMENT_LENT) + 0.2)
                         {
                             anim_courante = Representations_CONSTANTES.MarcheSansBallon;
                             vit_anim_courante = ((float)_vitesse) / 1.5f;
                         }
-                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Vitesse.CourseLente) + 0.5)
+                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Systemes_CONSTANTES.DEPLACEMENT_LENT_PLUS) + 0.5)
                         {
                             anim_courante = Representations_CONSTANTES.CourseLenteSansBallon;
                             vit_anim_courante = ((float)_vitesse) / 2;
                         }
-                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Vitesse.CourseRapide) + 0.5)
+                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Systemes_CONSTANTES.DEPLACEMENT_NORMAL) + 0.5)
                         {
                             anim_courante = Representations_CONSTANTES.CourseNormaleSansBallon;
                             vit_anim_courante = ((float)_vitesse) / 3.2f;
                         }
-                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Vitesse.Sprint) + 0.3)
+                        else if (_vitesse <= Systemes_CONSTANTES.GetVitesseMs(Systemes_CONSTANTES.DEPLACEMENT_NORMAL_PLUS) + 0.3)
                         {
                             anim_courante = Representations_CONSTANTES.CourseNormaleSansBallon;
                             vit_anim_courante = ((float)_vitesse) / 4.8f;

@@ -535,11 +535,11 @@ namespace LibMETIER.Systemes.ElementsSystemes.Rebonds
 
                     // Final realignment over the after-trajectory cycles minus 2, the 2 already
                     // spent before the simulation.
-                    Boolean positions_memes = Position_Utils.RemettreToutLeMondeALaMemePosition(nb_cycles_apres_trajectoires-2, false, matchParent, true, true); // on realigne tout le monde
+                    Position_Utils.RemettreToutLeMondeALaMemePosition(nb_cycles_apres_trajectoires-2, false, matchParent, true, true); // on realigne tout le monde
                 }
                 else
                 {
-                    Boolean positions_memes = Position_Utils.RemettreToutLeMondeALaMemePosition(nb_cycles_trajectoire_tirs, false, matchParent, true, true); // on realigne tout le monde
+                    Position_Utils.RemettreToutLeMondeALaMemePosition(nb_cycles_trajectoire_tirs, false, matchParent, true, true); // on realigne tout le monde
                 }
             }
             catch (Exception e)

@@ -1,7 +1,6 @@
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using System;
-using LibTRANSVERSE.Serializer;
 using System.Xml.Serialization;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;
@@ -275,11 +274,11 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Individuelle
                         double distanceDefense = distanceSafetyCercle;
                         // Distance kept from the basket equals the destination's distance minus
                         // the sag; for example a destination 8 away with sag 5.25 gives 2.75.
-                        double distanceDefensePanier = Position.RetourneDistanceEntreDeuxPositions(positionAAtteindreSelonAction,
+                        double distanceDefensePanierAction = Position.RetourneDistanceEntreDeuxPositions(positionAAtteindreSelonAction,
                         positionCible) - distanceDefense;
 
                         Position positionAAdopter = Position.DecalerPositionSelonNorme(positionCible,
-                            positionAAtteindreSelonAction, distanceDefensePanier, isDroite);
+                            positionAAtteindreSelonAction, distanceDefensePanierAction, isDroite);
                         
                         calculPosition = Position_Utils.GetPositionDeplacement(req, positionAAdopter,
                             Systemes_CONSTANTES.GetVitesseMs(vitesseDeDeplacement), true);

@@ -1,7 +1,6 @@
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;
 using System;
-using LibTRANSVERSE.Serializer;
 using System.Xml.Serialization;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Reqs;

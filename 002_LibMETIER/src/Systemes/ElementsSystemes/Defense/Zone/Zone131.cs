@@ -120,7 +120,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
                     // The reference position is shifted toward the target by the ratio 1.1 / 1.5,
                     // about 0.73 of the normalised offset.
                     Position posAller = Position.DecalerPositionSelonNorme(req.Parent.GetPositionCible(useDroite), ppRef, 1.1 / 1.5, useDroite);
-                    Position posPossession = req.Parent.BallonDuMatch.GetLastEtat();
+                    Position posPossession = req.Parent.BallonDuMatch.GetLastPosition();
                     // If the shifted point falls outside the attacking half, the defender aims at
                     // the centre of the half court instead, at half the court height.
                     if (!Match.IsPositionDansDemiTerrainOffensif(req, req.RangEquipeAdverse, posAller))

@@ -1,12 +1,6 @@
 using LibCONSTANTES.Matchs;
 using LibCONSTANTES.Systemes;
 using LibMETIER.Matchs;
-using LibMETIER.Matchs.Attaque;
-using LibMETIER.Matchs.Commun.Boxes;
-using LibMETIER.Matchs.Defense;
-using LibMETIER.Matchs.Defense.Box;
-using LibMETIER.Matchs.Defense.FonctionsBasketFondamentalEtDerivees;
-using LibMETIER.Matchs.Defense.ItemOptions;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;

@@ -4,7 +4,6 @@ using LibCONSTANTES.Systemes;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Matchs;
 using LibMETIER.Matchs;
-using LibMETIER.Matchs.EnManche.Calculs;
 using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
@@ -200,7 +199,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
                     Position positionencore = Position.DecalerPositionSelonNorme(
                         req.Parent.GetPositionCible(isdroite),
                         GetPositionDeReference(req), 0.7333333333333334, isdroite);
-                    Position positionballon = req.Parent.BallonDuMatch.GetLastEtat().Position;
+                    Position positionballon = req.Parent.BallonDuMatch.GetLastPosition();
 
                     if (!Match.IsPositionDansDemiTerrainOffensif(req,
                      req.RangEquipeAdverse, positionencore, 0))

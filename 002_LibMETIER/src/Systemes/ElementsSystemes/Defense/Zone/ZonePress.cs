@@ -5,7 +5,6 @@ using LibMETIER.Matchs.Reqs;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
 using LibCONSTANTES.Systemes;
 using LibCONSTANTES.Matchs;
-using LibCONSTANTES.Executable;
 using LibCONSTANTES.Joueurs;
 using LibTRANSVERSE.Classes;
 using LibTRANSVERSE.Helper;

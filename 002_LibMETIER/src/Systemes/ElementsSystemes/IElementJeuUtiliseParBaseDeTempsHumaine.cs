@@ -1,0 +1,4 @@
+namespace LibMETIER.Systemes.ElementsSystemes
+{
+    public interface IElementJeuUtiliseParBaseDeTempsHumaine { }
+}
