@@ -14,18 +14,7 @@ namespace Tests
         [Fact]
         public void UneBaseCreeeDuSchemaSOuvreEnPartieEtSesParametresSeLisent()
         {
-            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dossier);
-            Connexion_Bdd.FOLDER_LOCAL_DATABASE = dossier;
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
-            using (SQLiteConnection c = new SQLiteConnection("Data Source=" + Path.Combine(dossier, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave")))
-            {
-                c.Open();
-                new SQLiteCommand(schema, c).ExecuteNonQuery();
-                new SQLiteCommand("INSERT INTO DYN_param_partie VALUES(1, 0, 5, 1, 0, '', '')", c).ExecuteNonQuery();
-            }
-
-            Connexion_Bdd.MettreString("Carriere");
+            BaseDeTest.CreerPartie("INSERT INTO DYN_param_partie VALUES(1, 0, 5, 1, 0, '', '');");
             DatabaseInfos infos = Connexion_Bdd.getCurrentSQLiteConnection();
             Assert.False(Connexion_Bdd.IsOpenDatabaseCrypted);
             // The query and the columns of Charger_SVC.ChargerParametresPartie
