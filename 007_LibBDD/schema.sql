@@ -165,6 +165,32 @@ CREATE TABLE DYN_championnat (
     joue INTEGER
 );
 
+-- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
+-- playoffs, and how many of its teams go to them.
+CREATE TABLE STA_conference_championnat (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    nom TEXT,
+    has_playoffs INTEGER,
+    nombre_equipes_playoffs INTEGER
+);
+
+-- The divisions of a conference (DivisionChampionnat).
+CREATE TABLE STA_division_championnat (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_conference INTEGER,
+    nom TEXT
+);
+
+-- The conference and division in which a team plays in a competition (EquipeDivision).
+CREATE TABLE DYN_equipe_conference (
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_conference INTEGER,
+    id_division INTEGER
+);
+
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
 -- the STA_competition_ tables that ReglesCompetition reads).
 CREATE TABLE STA_competition_regles (
@@ -609,7 +635,17 @@ CREATE TABLE DYN_calendrier (
     match_id INTEGER PRIMARY KEY,
     date INTEGER,
     equipe_home INTEGER,
-    equipe_away INTEGER
+    equipe_away INTEGER,
+    id_competition INTEGER,
+    id_salle INTEGER,
+    pays_id INTEGER,
+    type_competition INTEGER,
+    journee INTEGER,
+    id_phase INTEGER,
+    cote_home REAL,
+    cote_away REAL,
+    archives INTEGER,
+    groupe INTEGER
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
@@ -623,6 +659,60 @@ CREATE TABLE DYN_resultat (
     score_qt TEXT
 );
 
+-- The final ranking of a competition for a season, phase_elimination being the order of the phase
+-- where the team ended (ClassementFinal).
+CREATE TABLE DYN_classement_final (
+    id_competition INTEGER,
+    id_equipe INTEGER,
+    position INTEGER,
+    annee INTEGER,
+    phase_elimination INTEGER
+);
+
+-- The standings of a phase played as one table (ClassementClassique); etats_historique holds
+-- "journee,position,points" after each matchday, joined by ';'.
+CREATE TABLE DYN_classement_classique (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    position INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
+-- The standings of a phase played in conferences and divisions (ClassementConference).
+CREATE TABLE DYN_classement_conference (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    position_division INTEGER,
+    position_conference INTEGER,
+    conference INTEGER,
+    division INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
+-- The standings of a phase played in pools, groupe being the pool (ClassementPoule).
+CREATE TABLE DYN_classement_poule (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    groupe INTEGER,
+    position INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
 -- Which match is which game of which playoff series.
 CREATE TABLE DYN_playoff_correspondance (
     id_match INTEGER,
@@ -632,7 +722,8 @@ CREATE TABLE DYN_playoff_correspondance (
     tour INTEGER,
     index_match INTEGER,
     conference INTEGER,
-    groupe INTEGER
+    groupe INTEGER,
+    match_nb INTEGER
 );
 
 -- The box score of a player in a match.

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using LibBDD;
+using LibMETIER.Dates;
+using LibTRANSVERSE.Helper;
+
+namespace LibDAO
+{
+	/// <summary>
+	/// Ce que font toutes les requêtes des DAO : ouvrir la connexion de la partie si besoin, passer
+	/// les paramètres, lire les lignes ou exécuter, refermer la connexion si on l'a ouverte, et
+	/// journaliser l'erreur au nom de la classe et de la méthode appelantes
+	/// </summary>
+	internal static class Requete_DAO
+	{
+		internal static SQLiteParameter P(string nom, object valeur)
+		{
+			return new SQLiteParameter(nom, valeur);
+		}
+
+		/// <summary>La date telle qu'elle est stockée, en secondes</summary>
+		internal static int Secondes(DateTime date)
+		{
+			return DateMetier.RechercherNombreSecondesDansLaDate(date);
+		}
+
+		/// <summary>Les ids séparés par des virgules, pour un IN (...) ; "-1" si la liste est vide</summary>
+		internal static string ListeIds(IEnumerable<int> ids)
+		{
+			return ids.Any() ? String.Join(",", ids.Select(u => Convert.ToString(u))) : "-1";
+		}
+
+		/// <summary>Lit les lignes que rend la requête</summary>
+		internal static List<T> Lire<T>(string requete, Func<SQLiteDataReader, T> lecture, string nomClasse, string methode, params SQLiteParameter[] parametres)
+		{
+			List<T> liste = new List<T>();
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
+				{
+					command.Parameters.AddRange(parametres);
+					using (SQLiteDataReader reader = command.ExecuteReader())
+					{
+						while (reader.Read())
+							liste.Add(lecture(reader));
+						reader.Close();
+					}
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, $"{nomClasse} > " + MethodInfoHelper.GetCurrentMethod(methode)); }
+			return liste;
+		}
+
+		/// <summary>La première colonne de la première ligne, ou 0</summary>
+		internal static int LireEntier(string requete, string nomClasse, string methode, params SQLiteParameter[] parametres)
+		{
+			return Lire(requete, r => r.IsDBNull(0) ? 0 : Convert.ToInt32(r[0]), nomClasse, methode, parametres).FirstOrDefault();
+		}
+
+		/// <summary>Exécute la requête ; rend la première colonne de la première ligne qu'elle rend, ou 0</summary>
+		internal static int Executer(string requete, string nomClasse, string methode, params SQLiteParameter[] parametres)
+		{
+			int retour = 0;
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
+				{
+					command.Parameters.AddRange(parametres);
+					object valeur = command.ExecuteScalar();
+					if (valeur != null && valeur != DBNull.Value)
+						retour = Convert.ToInt32(valeur);
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, $"{nomClasse} > " + MethodInfoHelper.GetCurrentMethod(methode)); }
+			return retour;
+		}
+	}
+}
