@@ -1,4 +1,3 @@
-using LibMETIER.IHM.Pages;
 using System.Collections.Generic;
 
 namespace LibMEMOIRE.Achievements

@@ -1,6 +1,4 @@
-using LibMETIER.IHM.Pages;
 using LibMETIER.Evenements;
-using LibCONSTANTES.TablesStatiques.Pages;
 
 namespace LibMEMOIRE.Calendriers
 {

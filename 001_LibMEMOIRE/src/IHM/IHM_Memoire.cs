@@ -1,7 +1,6 @@
 using LibMETIER.Joueurs;
 using LibMETIER.Messagerie;
 using LibMETIER.Simulations;
-using LibTRANSVERSE.Trace;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -6,7 +6,6 @@ using LibMETIER.Joueurs;
 using LibMEMOIRE.Equipes;
 using LibMETIER.Equipes;
 using LibCONSTANTES.Joueurs;
-using LibMETIER.IHM.Pages;
 using LibMEMOIRE.IHM;
 
 namespace LibMEMOIRE.Joueurs

@@ -1,6 +1,4 @@
-using LibCONSTANTES.TablesStatiques.Pages;
 using LibMETIER.IHM;
-using LibMETIER.IHM.Pages;
 using LibMETIER.Options;
 using LibMEMOIRE.Coachs;
 using LibMEMOIRE.Equipes;

@@ -1,10 +1,8 @@
 using LibCONSTANTES.Joueurs;
 using LibCONSTANTES.Parties;
-using LibCONSTANTES.TablesStatiques.Pages;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Evenements;
 using LibMETIER.Geographie;
-using LibMETIER.IHM.Pages;
 using LibMETIER.Joueurs;
 using LibMETIER.Options;
 using LibMEMOIRE.Championnats;

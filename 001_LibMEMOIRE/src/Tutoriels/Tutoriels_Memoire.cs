@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LibCONSTANTES.Messageries;
 using LibMETIER.Tutoriels;
 using LibTRANSVERSE.Helper;
 

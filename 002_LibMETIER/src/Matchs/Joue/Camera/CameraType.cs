@@ -13,6 +13,10 @@ namespace LibMETIER.Matchs.Joue.Camera
         _North,
         _South,
         _SouthEast,
-        _West
+        _West,
+        /// <summary>
+        /// La vue par défaut : la première vue disponible de CameraInfo
+        /// </summary>
+        DEFAULT = _2D_Vertical
     }
 }

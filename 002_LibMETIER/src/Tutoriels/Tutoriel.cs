@@ -1,0 +1,9 @@
+namespace LibMETIER.Tutoriels
+{
+    /// <summary>
+    /// Un tutoriel du jeu
+    /// </summary>
+    public class Tutoriel
+    {
+    }
+}
