@@ -12,8 +12,6 @@ using LibDAO.Joueurs;
 using LibLOCA;
 using LibMEMOIRE;
 using LibMEMOIRE.Achievements;
-using LibMEMOIRE.Competitions.Nationales;
-using LibMEMOIRE.Equipes.Clubs;
 using LibMEMOIRE.Evenements;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Partie;

@@ -13,8 +13,6 @@ using LibDAO.Joueurs;
 using LibDAO.ModeDeJeu;
 using LibDAO.Sauvegardes;
 using LibLOCA;
-using LibMEMOIRE.Carriere;
-using LibMEMOIRE.Finances;
 using LibMEMOIRE.Joueurs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
-using LibMEMOIRE.Matchs;
 
 using LibCONSTANTES.Competitions;
 using LibTRANSVERSE.Classes;

@@ -4,8 +4,6 @@ using LibCONSTANTES.Messageries;
 using LibDAO.Messageries;
 using LibLOCA;
 using LibMEMOIRE;
-using LibMEMOIRE.InformationsClubEnCours;
-using LibMEMOIRE.InformationsPartieEnCours;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.MELTANIA;

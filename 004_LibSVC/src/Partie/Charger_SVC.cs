@@ -7,7 +7,6 @@ using LibDAO.Joueurs;
 using LibDAO.Parties;
 using LibDAO.Stats;
 using LibLOCA;
-using LibMEMOIRE.Competitions;
 using LibMEMOIRE.Contrats;
 using LibMEMOIRE.Evenements;
 using LibMEMOIRE.Joueurs;

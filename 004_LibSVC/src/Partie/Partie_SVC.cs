@@ -35,7 +35,6 @@ using LibDAO.Competitions.Classements;
 using LibMETIER.Staffs;
 using LibMETIER.Joueurs;
 using LibMETIER.Recompenses;
-using LibMEMOIRE.Ligues;
 using LibCONSTANTES.Parties;
 using LibDAO.Equipes.Clubs;
 using LibDAO.Contrats;
@@ -44,16 +43,11 @@ using LibMETIER.Evenements;
 using LibMEMOIRE.Equipes;
 using LibSVC.Joueurs.Ratios;
 using LibMETIER.Salles;
-using LibMEMOIRE.Equipes.Clubs;
-using LibMEMOIRE.Equipes.ALL_EQUIPES_NATIONALES;
 using LibCONSTANTES.Evenements;
-using LibMEMOIRE.Calendrier;
 using LibMEMOIRE.IHM;
 using LibSVC.Coachs.ObservationsMatch;
 using LibSVC.Scouting.Toolbox;
-using LibMEMOIRE.Scouting;
 using LibMEMOIRE.Coachs;
-using LibMEMOIRE.Competitions.Phases;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Matchs;
@@ -62,7 +56,6 @@ using LibSVC.Partie.Evenements;
 using LibSVC.Partie.Evenements.Calculateurs;
 using LibSVC.Evenements;
 using LibSVC.Simulations;
-using LibMEMOIRE.Equipes.Strategies;
 
 namespace LibSVC.Partie
 {

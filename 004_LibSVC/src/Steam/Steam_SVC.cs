@@ -1,6 +1,5 @@
 using LibCONSTANTES.Options;
 using LibCONSTANTES.Systemes;
-using LibMEMOIRE.Modding;
 using LibMEMOIRE.Partie;
 using LibMEMOIRE.Steam;
 using LibMETIER.Modding;

@@ -32,7 +32,6 @@ using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibSVC.Promoteur;
 using LibSVC.Tactiques;
-using LibMEMOIRE.Chargement;
 using LibTRANSVERSE.Helper;
 using LibDAO.Tactiques;
 using LibBDD;

@@ -6,7 +6,6 @@ using LibDAO.Calendriers;
 using LibDAO.Competitions;
 using LibLOCA;
 using LibMEMOIRE.Calendriers;
-using LibMEMOIRE.Competitions;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
