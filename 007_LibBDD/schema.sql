@@ -29,6 +29,27 @@ CREATE TABLE DYN_date (
     date_annee INTEGER
 );
 
+-- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail; no SQL
+-- yet: named after the missing Messagerie_DAO).
+CREATE TABLE DYN_email (
+    id INTEGER PRIMARY KEY,
+    sujet TEXT,
+    auteur TEXT,
+    type INTEGER,
+    date INTEGER,
+    lu INTEGER,
+    info_complet TEXT,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER,
+    info5 INTEGER,
+    info6 INTEGER,
+    info7 INTEGER,
+    info8 INTEGER,
+    info9 INTEGER,
+    interaction INTEGER
+);
+
 -- The events waiting in the calendar: a function name and its arguments.
 CREATE TABLE DYN_evenement (
     id INTEGER PRIMARY KEY,
@@ -162,7 +183,8 @@ CREATE TABLE DYN_championnat (
     id INTEGER PRIMARY KEY,
     championnat_pays INTEGER,
     type INTEGER,
-    joue INTEGER
+    joue INTEGER,
+    nom TEXT
 );
 
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
@@ -317,9 +339,12 @@ CREATE TABLE STA_competition_objectifs (
     id_competition_objectif INTEGER
 );
 
--- The draft of a competition (DraftInformations, a class still missing: only the key is known).
+-- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
-    id_competition INTEGER
+    id_competition INTEGER,
+    date_jour INTEGER,
+    date_mois INTEGER,
+    nb_tours INTEGER
 );
 
 -- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
@@ -355,7 +380,8 @@ CREATE TABLE DYN_equipe (
     id_salle INTEGER,
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
-    cohesion_defense_zone REAL
+    cohesion_defense_zone REAL,
+    nom_equipe TEXT
 );
 
 -- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
@@ -364,7 +390,9 @@ CREATE TABLE DYN_equipe_nationale (
     pays_id INTEGER,
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
-    cohesion_defense_zone REAL
+    cohesion_defense_zone REAL,
+    nom_equipe TEXT,
+    nom_court_equipe TEXT
 );
 
 -- The arenas; their three XML trees are stored compressed (SalleXML).
@@ -434,8 +462,8 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
--- The players: civil state, ratings, aptitudes and state (Joueur, JoueurAttributs,
--- JoueurAptitudes).
+-- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
+-- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
 CREATE TABLE DYN_joueur (
     joueur_id INTEGER PRIMARY KEY,
     joueur_nom TEXT,
@@ -488,7 +516,33 @@ CREATE TABLE DYN_joueur (
     attribut_acc REAL,
     cache_potentiel REAL,
     cache_frequence_blessure REAL,
-    cache_motivation REAL
+    cache_motivation REAL,
+    joueur_prenom TEXT,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    taille INTEGER,
+    poids INTEGER,
+    team_id_disposition INTEGER,
+    couleur_peau INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    type_barbe INTEGER,
+    renomee_monde INTEGER,
+    renomee_nationale INTEGER,
+    id_pays_selection_choisie INTEGER,
+    id_ville_naissance INTEGER,
+    caractere_comportement INTEGER,
+    travail INTEGER,
+    comprehension INTEGER,
+    confiance INTEGER,
+    sociabilite INTEGER,
+    besoin_sociabilite INTEGER,
+    patience INTEGER,
+    diplomatie INTEGER,
+    interet_argent INTEGER,
+    interet_renommee_equipe INTEGER,
+    interet_ville INTEGER
 );
 
 -- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
@@ -549,7 +603,17 @@ CREATE TABLE DYN_coach (
     attribut_patience REAL,
     attribut_sang_froid REAL,
     renomee REAL,
-    retraite INTEGER
+    retraite INTEGER,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    nationalite INTEGER,
+    nationalite_bis INTEGER,
+    sexe INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    couleur_peau INTEGER,
+    type_barbe INTEGER
 );
 
 -- The languages that a coach speaks (LangueDuCoach).
@@ -566,11 +630,14 @@ CREATE TABLE DYN_arbitre_langue (
     apprentissage REAL
 );
 
--- What an entity likes, type 2 being a coach (Affinite, a class still missing: only the columns
--- that the SQL names are known).
+-- What an entity likes and how much, type 2 being a coach (Affinite).
 CREATE TABLE DYN_affinite (
     id_entite_qui_aime INTEGER,
-    type_entite_qui_aime INTEGER
+    type_entite_qui_aime INTEGER,
+    id_entite_aimee INTEGER,
+    type_entite_aimee INTEGER,
+    type_affinite INTEGER,
+    valeur_affinite INTEGER
 );
 
 -- ---------------------------------------------------------------------------------------------
@@ -609,7 +676,13 @@ CREATE TABLE DYN_calendrier (
     match_id INTEGER PRIMARY KEY,
     date INTEGER,
     equipe_home INTEGER,
-    equipe_away INTEGER
+    equipe_away INTEGER,
+    id_competition INTEGER,
+    id_salle INTEGER,
+    pays_id INTEGER,
+    type_competition INTEGER,
+    journee INTEGER,
+    id_phase INTEGER
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
