@@ -1,0 +1,9 @@
+namespace LibMETIER.Evenements
+{
+    /// <summary>
+    /// La réponse de la fonction d'un événement
+    /// </summary>
+    public class RepEvenement
+    {
+    }
+}
