@@ -1,11 +1,43 @@
+using System;
+
 namespace LibMETIER.Evenements
 {
     /// <summary>
-    /// Un événement de la partie, prévu à une date : la fonction qu'il lance ce jour-là et ses
-    /// arguments (Arg_id à Arg_id9 des identifiants, Arg_id10 un texte)
+    /// Un événement daté de la partie : à sa date, sa fonction est lancée avec ses arguments
+    /// (Arg_id à Arg_id9 entiers, Arg_id10 texte). Chaque événement sait s'enregistrer (Persist).
     /// </summary>
     public abstract class IEvenement
     {
+        public int Id { get; set; }
+        public byte Date_jour { get; set; }
+        public byte Date_mois { get; set; }
+        public short Date_annee { get; set; }
+        public FonctionEvenement Fonction { get; set; }
+        public int Arg_id { get; set; }
+        public int Arg_id2 { get; set; }
+        public int Arg_id3 { get; set; }
+        public int Arg_id4 { get; set; }
+        public int Arg_id5 { get; set; }
+        public int Arg_id6 { get; set; }
+        public int Arg_id7 { get; set; }
+        public int Arg_id8 { get; set; }
+        public int Arg_id9 { get; set; }
+        public string Arg_id10 { get; set; }
+
+        /// <summary>
+        /// La date de l'événement, faite de son jour, son mois et son année
+        /// </summary>
+        public DateTime Date
+        {
+            get { return new DateTime(Date_annee, Date_mois, Date_jour); }
+            set
+            {
+                Date_jour = (byte)value.Day;
+                Date_mois = (byte)value.Month;
+                Date_annee = (short)value.Year;
+            }
+        }
+
         protected IEvenement()
         {
         }
@@ -31,31 +63,7 @@ namespace LibMETIER.Evenements
         }
 
         /// <summary>
-        /// L'identifiant de l'événement, 0 tant qu'il n'est pas enregistré
-        /// </summary>
-        public int Id { get; set; }
-        public byte Date_jour { get; set; }
-        public byte Date_mois { get; set; }
-        public short Date_annee { get; set; }
-
-        /// <summary>
-        /// Ce que l'événement fait le jour venu
-        /// </summary>
-        public FonctionEvenement Fonction { get; set; }
-
-        public int Arg_id { get; set; }
-        public int Arg_id2 { get; set; }
-        public int Arg_id3 { get; set; }
-        public int Arg_id4 { get; set; }
-        public int Arg_id5 { get; set; }
-        public int Arg_id6 { get; set; }
-        public int Arg_id7 { get; set; }
-        public int Arg_id8 { get; set; }
-        public int Arg_id9 { get; set; }
-        public string Arg_id10 { get; set; }
-
-        /// <summary>
-        /// Enregistre l'événement dans la partie
+        /// Enregistre l'événement : l'ajoute s'il n'a pas encore d'identifiant, sinon le met à jour
         /// </summary>
         public abstract void Persist();
     }

@@ -1,18 +1,17 @@
 namespace LibCONSTANTES.Parties
 {
     /// <summary>
-    /// Les versions du jeu et ce qu'elles activent
+    /// Les versions du jeu qu'une activation peut ouvrir
     /// </summary>
     public class Activations_CONSTANTES
     {
         /// <summary>
-        /// Version du jeu : simplifiée par défaut, complète, ou l'édition DM 6 U17
+        /// Le type de version : simplifiée (par défaut) ou l'édition DM_6_U17
         /// </summary>
         public enum TYPE_VERSION
         {
-            SIMPLIFIE = 0,
-            COMPLETE = 1,
-            DM_6_U17 = 2
+            SIMPLIFIE,
+            DM_6_U17
         }
     }
 }
