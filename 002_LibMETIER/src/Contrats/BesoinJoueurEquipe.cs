@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
 
@@ -17,6 +18,14 @@ namespace LibMETIER.Contrats
         private int _prix;
         private double _moyenne;
         private byte _type;
+        private byte _age;
+        private double _moyenneMax;
+        private byte _exception;
+        private byte _etranger;
+        private byte _phase;
+        private byte _importance;
+        private byte _nationalite;
+        private List<int> _joueurs = new List<int>();
 
         /// <summary>
         /// Lit une ligne de DYN_besoin_equipe
@@ -32,6 +41,13 @@ namespace LibMETIER.Contrats
                 _prix = Convert.ToInt32(r["prix"]);
                 _moyenne = Convert.ToDouble(r["moyenne"]);
                 _type = Convert.ToByte(r["type"]);
+                _age = Convert.ToByte(r["age"]);
+                _moyenneMax = Convert.ToDouble(r["moyenne_max"]);
+                _exception = Convert.ToByte(r["exception"]);
+                _etranger = Convert.ToByte(r["etranger"]);
+                _phase = Convert.ToByte(r["phase"]);
+                _importance = Convert.ToByte(r["importance"]);
+                _nationalite = Convert.ToByte(r["nationalite"]);
             }
             catch (Exception e)
             {
@@ -39,7 +55,7 @@ namespace LibMETIER.Contrats
             }
         }
 
-        public int Id { get { return _id; } }
+        public int Id { get { return _id; } set { _id = value; } }
         public int Id_equipe { get { return _idEquipe; } }
         public byte Poste { get { return _poste; } }
         /// <summary>
@@ -55,5 +71,37 @@ namespace LibMETIER.Contrats
         /// </summary>
         public double Moyenne { get { return _moyenne; } }
         public byte Type { get { return _type; } }
+        /// <summary>
+        /// La tranche d'âge recherchée (Enumerations.AgeBesoinEquipe)
+        /// </summary>
+        public byte Age { get { return _age; } }
+        /// <summary>
+        /// La moyenne maximum du joueur recherché, 0 sans limite
+        /// </summary>
+        public double MoyenneMax { get { return _moyenneMax; } }
+        /// <summary>
+        /// L'exception à la règle des étrangers acceptée (Enumerations.EtranglerParticulier)
+        /// </summary>
+        public byte Exception { get { return _exception; } }
+        /// <summary>
+        /// La nationalité recherchée (Enumerations.EtrangerBesoinEquipe)
+        /// </summary>
+        public byte Etranger { get { return _etranger; } }
+        /// <summary>
+        /// Où en est la recherche (Enumerations.PhaseBesoinEquipe)
+        /// </summary>
+        public byte Phase { get { return _phase; } set { _phase = value; } }
+        /// <summary>
+        /// La place du joueur recherché dans l'équipe (Enumerations.ImportanceBesoinJoueurEquipe)
+        /// </summary>
+        public byte Importance { get { return _importance; } }
+        /// <summary>
+        /// Le pays dont le joueur recherché doit être, 0 aucun
+        /// </summary>
+        public byte Nationalite { get { return _nationalite; } set { _nationalite = value; } }
+        /// <summary>
+        /// Les joueurs retenus pour ce besoin (DYN_besoin_equipe_joueurs)
+        /// </summary>
+        public List<int> Joueurs { get { return _joueurs; } }
     }
 }

@@ -1,57 +1,11 @@
 using LibBDD;
 using LibMETIER.Competitions.MELTANIA;
-using LibMETIER.Competitions.COUPE;
-using LibMETIER.Competitions.FIVB;
-using LibMETIER.Competitions.JO;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Helper.Language;
-using LibTRANSVERSE.Helper.Libelle;
-using LibTRANSVERSE.Tools;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using LibMETIER.Contrats;
-using LibMETIER.Gestion;
-using LibMETIER.Divers;
-using LibMETIER.Divers.Player;
-using LibMETIER.Departements.DEPTransfert;
-using LibMETIER.Departements.DEPPreparateur;
-using LibMETIER.Departements.DEPDevJeune;
-using LibMETIER.Departements.DEPCommerAffiliation;
-using LibMETIER.Departements;
-using LibMETIER.Departements.DEPComptabilite;
-using LibMETIER.Departements.DEPMedecin;
-using LibMETIER.Departements.DEPRecrutement;
-using LibMETIER.Departements.DEPMarketingDev;
-using LibMETIER.Departements.DEPScoutingRecrutement;
-using LibMETIER.Departements.DEPAnalysteVideo;
-using LibMETIER.Departements.DEPMarketingComm;
-using LibMETIER.Divers.Cursus;
-using LibMETIER.Divers.PJInfo;
-using LibMETIER.EquipeType;
-using LibMETIER.Equipes.Selection;
 using LibMETIER.Equipes;
-using LibMETIER.Games;
-using LibMETIER.Journee;
-using LibMETIER.Journee.Entrainement;
-using LibMETIER.Journee.Event;
-using LibMETIER.MatchReferences;
-using LibMETIER.Personnels.Joueurs;
-using LibMETIER.Personnels;
-using LibMETIER.Playoff;
-using LibMETIER.Stat;
-using LibMETIER.Tactique.CentreDeFormation;
-using LibMETIER.Tactique.Composition;
-using LibMETIER.Tactique.Conseil;
-using LibMETIER.Tactique.Dessin;
-using LibMETIER.Tactique.Enumerations;
-using LibMETIER.Tactique.Interchangeabilite;
-using LibMETIER.Tactique.Joueur;
-using LibMETIER.Tactique.Rotations;
-using LibMETIER.Tactique.ScoutingAdverse;
-using LibMETIER.Tactique.SystemeJeu;
-using LibMETIER.Tactique.Tactique;
-using LibMETIER.Tactique.Variations;
 using System.Linq;
 
 namespace LibDAO.Contrats
@@ -684,7 +638,7 @@ namespace LibDAO.Contrats
                     cmd.Parameters.Add(new SQLiteParameter("@statut", System.Data.DbType.Byte) { Value = (byte)Enumerations.StatutJoueur.PRO });
                     cmd.Parameters.Add(new SQLiteParameter("@id_equipe", System.Data.DbType.Int32) { Value = bje.Id_equipe });
                     cmd.Parameters.Add(new SQLiteParameter("@annee", System.Data.DbType.Int16) { Value = annee });
-                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", System.Data.DbType.Int32) { Value = (int)LibTRANSVERSE.Constants.ConstantesGlobales.IdCompetition.ID_MELTANIA });
+                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", System.Data.DbType.Int32) { Value = LibMETIER.Competitions.Competition.Championnat_MELTANIA_ID });
 
                     if (filtreMoyenne.Length > 0)
                     {
@@ -890,7 +844,7 @@ namespace LibDAO.Contrats
                     cmd.Parameters.Add(new SQLiteParameter("@sexe", System.Data.DbType.Byte) { Value = (byte)sexe });
                     cmd.Parameters.Add(new SQLiteParameter("@statut", System.Data.DbType.Byte) { Value = (byte)Enumerations.StatutJoueur.PRO });
                     cmd.Parameters.Add(new SQLiteParameter("@id_equipe", System.Data.DbType.Int32) { Value = bje.Id_equipe });
-                    cmd.Parameters.Add(new SQLiteParameter("@champ", System.Data.DbType.Int32) { Value = (int)LibTRANSVERSE.Constants.ConstantesGlobales.IdCompetition.ID_MELTANIA });
+                    cmd.Parameters.Add(new SQLiteParameter("@champ", System.Data.DbType.Int32) { Value = LibMETIER.Competitions.Competition.Championnat_MELTANIA_ID });
                     cmd.Parameters.Add(new SQLiteParameter("@annee", System.Data.DbType.Int16) { Value = annee });
                     cmd.Parameters.Add(new SQLiteParameter("@accepte", System.Data.DbType.Byte) { Value = (byte)Enumerations.ReponseOffreContrat.ACCEPTE });
                     cmd.Parameters.Add(new SQLiteParameter("@excep1", System.Data.DbType.Byte) { Value = (byte)Enumerations.EtranglerParticulier.CPE });

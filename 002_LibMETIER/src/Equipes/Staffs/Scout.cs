@@ -9,5 +9,10 @@ namespace LibMETIER.Equipes.Staffs
         /// L'identifiant du membre du staff
         /// </summary>
         public int IdScout { get; set; }
+
+        /// <summary>
+        /// La renommée du scout, de 0 à 100 : plus elle est grande, meilleurs sont les joueurs qu'il trouve
+        /// </summary>
+        public byte Renommee { get; set; }
     }
 }
