@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using LibMETIER.Systemes.ElementsSystemes;
 
@@ -15,9 +16,20 @@ namespace LibMETIER.Systemes
         /// </summary>
         public const int NOMBRE_DE_SEQUENCES = 6;
 
+        [XmlIgnore]
+        public List<ObjectifARealiser>[] ObjectifsJoueurs { get; set; }
+
+        /// <summary>
+        /// Les mêmes séquences dans le fichier XML du système, en tableau de tableaux : le
+        /// sérialiseur de Mono ne sait pas relire un tableau de listes.
+        /// </summary>
         [XmlArray("ObjectifsJoueurs")]
         [XmlArrayItem("Sequence")]
-        public List<ObjectifARealiser>[] ObjectifsJoueurs { get; set; }
+        public ObjectifARealiser[][] SequencesXml
+        {
+            get { return ObjectifsJoueurs.Select(u => u.ToArray()).ToArray(); }
+            set { ObjectifsJoueurs = value.Select(u => new List<ObjectifARealiser>(u)).ToArray(); }
+        }
 
         public SequencesSysteme()
         {

@@ -158,6 +158,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                             // A time left of zero or less becomes 1 ms, which gives 0 ticks; the
                             // shot-clock logic further down raises that back to at least 1.
                             tempsRestantAvantFinMi_i = 1;
+                            nombreDElementsJusquaLaFinDeLaMi_i = 0;
                         }
                         duree_de_l_action_en_ticks = Convert.ToInt32(tempsRestantAvantFinMi_i / Systemes_CONSTANTES.INTERVAL_TICK);
 
