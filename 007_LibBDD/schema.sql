@@ -307,14 +307,29 @@ CREATE TABLE STA_competition_classement_final_impose (
     position_finale INTEGER
 );
 
--- The objectives that a competition sets its teams (ObjectifCompetition; no SQL yet: the missing
--- Objectif_DAO calls them the STA objectives of a competition).
+-- The objectives that a competition sets its teams (ObjectifCompetition).
 CREATE TABLE STA_competition_objectifs (
     id_competition INTEGER,
     phase_objectif INTEGER,
     position_budget_renomee INTEGER,
     type_objectif INTEGER,
     id_competition_objectif INTEGER
+);
+
+-- The objective of a team in a competition for the season (Objectif): the board's and the
+-- coach's (type, order of the phase to reach, competition aimed at), the mark of success and the
+-- weight of the competition.
+CREATE TABLE DYN_objectif (
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    objectif_dirigeant INTEGER,
+    ordre_phase_objectif INTEGER,
+    id_competition_objectif INTEGER,
+    objectif_coach INTEGER,
+    ordre_phase_objectif_coach INTEGER,
+    id_competition_objectif_coach INTEGER,
+    note_satisfaction INTEGER,
+    poid_competition INTEGER
 );
 
 -- The draft of a competition (DraftInformations, a class still missing: only the key is known).
@@ -635,7 +650,8 @@ CREATE TABLE DYN_playoff_correspondance (
     groupe INTEGER
 );
 
--- The box score of a player in a match.
+-- The box score of a player in a match (StatistiquesJoueur): the competition, phase and country
+-- of the match, cinq_majeur = 1 for a starter, temps_de_jeu in milliseconds.
 CREATE TABLE DYN_stat (
     match_id INTEGER,
     id_joueur INTEGER,
@@ -644,7 +660,24 @@ CREATE TABLE DYN_stat (
     rebond_def INTEGER,
     rebond_off INTEGER,
     passe_decisive INTEGER,
-    evaluation INTEGER
+    evaluation INTEGER,
+    id_competition INTEGER,
+    type_competition INTEGER,
+    pays_id INTEGER,
+    cinq_majeur INTEGER,
+    id_phase INTEGER,
+    tirs_tentes INTEGER,
+    tirs_reussis INTEGER,
+    troispts_tentes INTEGER,
+    troispts_reussis INTEGER,
+    lf_tentes INTEGER,
+    lf_reussis INTEGER,
+    contres INTEGER,
+    interceptions INTEGER,
+    fautes INTEGER,
+    fautes_provoquees INTEGER,
+    balles_perdues INTEGER,
+    temps_de_jeu INTEGER
 );
 
 -- The points that a team scores and concedes on average in a competition (coupe = 1 in a cup).
@@ -656,15 +689,14 @@ CREATE TABLE DYN_stat_equipe_moyenne (
     defense REAL
 );
 
--- The running series of a team in a competition (StatistiqueComplementaireEquipe; no SQL yet).
+-- The running series of a team in a competition (StatistiqueComplementaireEquipe).
 CREATE TABLE DYN_stat_equipe_complementaire (
     id_equipe INTEGER,
     id_championnat INTEGER,
     serie INTEGER
 );
 
--- A player's totals over a season of a competition (StatistiquesArchivesJoueur; no SQL yet:
--- named after the missing StatistiquesArchivesJoueurs_DAO).
+-- A player's totals over a season of a competition (StatistiquesArchivesJoueur).
 CREATE TABLE DYN_stat_archive_joueur (
     id_joueur INTEGER,
     id_equipe INTEGER,
@@ -706,8 +738,31 @@ CREATE TABLE DYN_record_joueur (
     date INTEGER
 );
 
--- The awards won by players (RecompenseIndividuelleJoueur; no SQL yet: named after the missing
--- Recompense_Indiv_DAO.PersistRecompenseIndivJoueur).
+-- The best marks on a match of each team's players, by type of record (co-holders share a type).
+CREATE TABLE DYN_record_equipe (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    type INTEGER,
+    valeur INTEGER,
+    id_equipe_contre INTEGER,
+    date INTEGER
+);
+
+-- The best marks on a match in each competition and phase, by type of record.
+CREATE TABLE DYN_record_competition (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    type INTEGER,
+    valeur INTEGER,
+    id_equipe_contre INTEGER,
+    date INTEGER
+);
+
+-- The awards won by players (RecompenseIndividuelleJoueur).
 CREATE TABLE DYN_recompense_individuelle_joueur (
     id INTEGER PRIMARY KEY,
     id_joueur INTEGER,
@@ -723,7 +778,7 @@ CREATE TABLE DYN_recompense_individuelle_joueur (
     periodicite INTEGER
 );
 
--- The awards won by coaches (RecompenseIndividuelleCoach; no SQL yet, as above).
+-- The awards won by coaches (RecompenseIndividuelleCoach).
 CREATE TABLE DYN_recompense_individuelle_coach (
     id INTEGER PRIMARY KEY,
     id_coach INTEGER,

@@ -69,6 +69,15 @@ namespace LibMETIER.Statistiques
 		}
 
 		/// <summary>
+		/// Le record d'un joueur fait sur un match : ses statistiques du match (joueur, compétition,
+		/// phase, équipe), la date du match, l'équipe adverse, le type et la valeur du record
+		/// </summary>
+		public StatistiquesRecordJoueur(StatistiquesJoueur stats, DateTime date, int id_equipe_contre, byte type_record, int valeur)
+			: this(stats.IdJoueur, stats.IdCompetition, stats.IdPhase, type_record, valeur, stats.IdEquipe, id_equipe_contre, date)
+		{
+		}
+
+		/// <summary>
 		/// Lit une ligne de DYN_record_joueur, dont la date est en secondes (DateMetier)
 		/// </summary>
 		public StatistiquesRecordJoueur(SQLiteDataReader r)
