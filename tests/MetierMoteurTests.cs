@@ -39,7 +39,7 @@ namespace Tests
             using (var connexion = new SQLiteConnection("Data Source=:memory:"))
             {
                 connexion.Open();
-                using (var lecteur = new SQLiteCommand("SELECT 1 AS match_id, 0 AS id_competition, 10 AS equipe_home, 20 AS equipe_away, 0 AS id_salle, 0 AS date, 0 AS pays_id, 0 AS type_competition, 1 AS journee, 0 AS id_phase", connexion).ExecuteReader())
+                using (var lecteur = new SQLiteCommand("SELECT 1 AS match_id, 0 AS id_competition, 10 AS equipe_home, 20 AS equipe_away, 0 AS id_salle, 0 AS date, 0 AS pays_id, 0 AS type_competition, 1 AS journee, 0 AS id_phase, 0 AS cote_home, 0 AS cote_away, 0 AS archives, 0 AS groupe", connexion).ExecuteReader())
                 {
                     lecteur.Read();
                     return new CalendrierMatch(lecteur);
