@@ -355,7 +355,9 @@ CREATE TABLE DYN_equipe (
     id_salle INTEGER,
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
-    cohesion_defense_zone REAL
+    cohesion_defense_zone REAL,
+    budget INTEGER,
+    masse_salariale INTEGER
 );
 
 -- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
@@ -377,6 +379,88 @@ CREATE TABLE DYN_salle (
     recettes TEXT,
     demandeTravaux INTEGER,
     travaux INTEGER
+);
+
+-- The season budget of a club: its planned income, its payroll and what is left (Budget).
+CREATE TABLE DYN_budget (
+    id_equipe INTEGER PRIMARY KEY,
+    budget_init INTEGER,
+    budget_actuel INTEGER,
+    masse_salariale INTEGER,
+    sponsor INTEGER,
+    sponsor_collectivite INTEGER,
+    subvention INTEGER,
+    droit_tv INTEGER,
+    centre_formation INTEGER
+);
+
+-- A club's budget, taken month by month (BudgetMois).
+CREATE TABLE DYN_budget_mois (
+    id_equipe INTEGER,
+    budget INTEGER,
+    mois INTEGER,
+    annee INTEGER,
+    PRIMARY KEY (id_equipe, mois, annee)
+);
+
+-- The bank transactions of the clubs: income (prix > 0) or expense, of a Banque_CONSTANTES type,
+-- settled or not (Banque).
+CREATE TABLE DYN_banque (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    type INTEGER,
+    prix INTEGER,
+    jour INTEGER,
+    mois INTEGER,
+    annee INTEGER,
+    fait INTEGER,
+    complement INTEGER
+);
+
+-- The budget of a youth team by its renown, per competition; id_competition 0 holds the default
+-- (RepartitionBudgetJeunes).
+CREATE TABLE STA_repartition_budget_jeunes (
+    id_competition INTEGER,
+    reputation INTEGER,
+    nombre_joueurs_par_equipe INTEGER,
+    budget_par_bourse INTEGER,
+    budget_staff INTEGER
+);
+
+-- The staff of a club: who holds each post, 0 for none (Staff).
+CREATE TABLE DYN_staff (
+    id_equipe INTEGER PRIMARY KEY,
+    id_entraineur_adjoint INTEGER,
+    id_preparateur INTEGER,
+    id_kine INTEGER,
+    id_scout1 INTEGER,
+    id_scout2 INTEGER,
+    id_scout3 INTEGER
+);
+
+-- The members of the staffs, free (id_equipe 0) or hired: type_staff 1 assistant coach, 2 fitness
+-- coach, 3 physio, 4 scout; id_pays_visite is the country a scout is watching, -1 for none
+-- (MembreStaffEquipe and its kinds).
+CREATE TABLE DYN_membre_staff (
+    id INTEGER PRIMARY KEY,
+    type_staff INTEGER,
+    renommee INTEGER,
+    id_equipe INTEGER,
+    salaire_mensuel INTEGER,
+    date_fin_contrat INTEGER,
+    id_pays_visite INTEGER,
+    nom TEXT,
+    prenom TEXT,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    nationalite INTEGER,
+    nationalite_bis INTEGER,
+    sexe INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    couleur_peau INTEGER,
+    type_barbe INTEGER
 );
 
 -- The line-up of a team: a player's place, role and playing time (CompositionEquipe).

@@ -1,0 +1,57 @@
+using System;
+using System.Data.SQLite;
+using LibTRANSVERSE.Helper;
+
+namespace LibMETIER.Equipes.Staffs
+{
+    /// <summary>
+    /// Membre du staff : un scout, qui observe des joueurs et des pays (TypeStaff 4)
+    /// </summary>
+    [Serializable]
+    public class Scout : MembreStaffEquipe
+    {
+        private int _idPaysVisite = -1;
+
+        /// <summary>
+        /// Un nouveau membre, libre tant que equipe_id vaut 0
+        /// </summary>
+        public Scout(byte renommee, int equipe_id, int salaire_mensuel, DateTime date_fin_contrat, string nom, string prenom,
+            byte jour_naissance, byte mois_naissance, short annee_naissance, byte age, int nationalite_id, int nationalite_bis_id, byte sexe,
+            byte type_coiffure, byte couleur_cheveux, byte couleur_peau, byte type_barbe)
+            : base(4, renommee, equipe_id, salaire_mensuel, date_fin_contrat, nom, prenom, jour_naissance, mois_naissance, annee_naissance, age,
+                  nationalite_id, nationalite_bis_id, sexe, type_coiffure, couleur_cheveux, couleur_peau, type_barbe)
+        {
+        }
+
+        /// <summary>
+        /// Lit le membre
+        /// </summary>
+        /// <param name="r">La ligne de DYN_membre_staff</param>
+        /// <param name="date_actuelle">La date de la partie</param>
+        public Scout(SQLiteDataReader r, DateTime date_actuelle) : base(r, date_actuelle)
+        {
+            try
+            {
+                _idPaysVisite = Convert.ToInt32(r["id_pays_visite"]);
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+            }
+        }
+
+        public int IdScout
+        {
+            get { return Id; }
+        }
+
+        /// <summary>
+        /// Le pays où le scout est parti observer (-1 s'il n'est parti nulle part)
+        /// </summary>
+        public int IdPaysVisite
+        {
+            get { return _idPaysVisite; }
+            set { _idPaysVisite = value; }
+        }
+    }
+}
