@@ -345,6 +345,8 @@ CREATE TABLE DYN_periode_recrutement (
 -- ---------------------------------------------------------------------------------------------
 
 -- The clubs (EquipeClub; Equipe.InitialisationCohesion reads the cohesion of the team's row).
+-- equipe_associee is the club a team belongs to, type_association how (1 its youth, 2 its reserve);
+-- budget and masse_salariale sum up its Budget; vacances is 1 while the team is on holiday.
 CREATE TABLE DYN_equipe (
     id_equipe INTEGER PRIMARY KEY,
     nom_court_equipe TEXT,
@@ -357,7 +359,27 @@ CREATE TABLE DYN_equipe (
     cohesion_defense_individuelle REAL,
     cohesion_defense_zone REAL,
     budget INTEGER,
-    masse_salariale INTEGER
+    masse_salariale INTEGER,
+    nom_equipe TEXT,
+    abrev_nom TEXT,
+    abrev_logo TEXT,
+    type_association INTEGER,
+    age_min INTEGER,
+    age_max INTEGER,
+    categorie_age_calendrier INTEGER,
+    capacite_salle INTEGER,
+    id_ville INTEGER,
+    president TEXT,
+    couleur_home INTEGER,
+    couleur_away INTEGER,
+    ennemie1 INTEGER,
+    ennemie2 INTEGER,
+    sexe INTEGER,
+    coach_id INTEGER,
+    pays_id INTEGER,
+    renomee REAL,
+    renomee_nationale REAL,
+    vacances INTEGER
 );
 
 -- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
@@ -366,7 +388,18 @@ CREATE TABLE DYN_equipe_nationale (
     pays_id INTEGER,
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
-    cohesion_defense_zone REAL
+    cohesion_defense_zone REAL,
+    nom_equipe TEXT,
+    nom_court_equipe TEXT,
+    en_selection INTEGER,
+    effectif_modifiable INTEGER
+);
+
+-- The players called up by a national team: its starters and its reservists (reserviste = 1).
+CREATE TABLE DYN_selection (
+    id_equipe INTEGER,
+    id_joueur INTEGER,
+    reserviste INTEGER
 );
 
 -- The arenas; their three XML trees are stored compressed (SalleXML).

@@ -1,5 +1,6 @@
 using System;
 using System.Data.SQLite;
+using LibMETIER.Geographie;
 using LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Equipes.Nationales
@@ -22,6 +23,8 @@ namespace LibMETIER.Equipes.Nationales
                 nom_equipe = Convert.ToString(r["nom_equipe"]);
                 nom_court_equipe = Convert.ToString(r["nom_court_equipe"]);
                 PaysId = Convert.ToInt32(r["pays_id"]);
+                EstEnSelection = Convert.ToBoolean(r["en_selection"]);
+                EstCeQueLEffectifEstModifiable = Convert.ToBoolean(r["effectif_modifiable"]);
                 InitialisationCohesion(r, connev);
             }
             catch (Exception e)
@@ -29,5 +32,20 @@ namespace LibMETIER.Equipes.Nationales
                 Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
             }
         }
+
+        /// <summary>
+        /// Le pays de la sélection
+        /// </summary>
+        public Pays PaysAssocie { get; set; }
+
+        /// <summary>
+        /// La sélection est réunie : ses joueurs sont en sélection
+        /// </summary>
+        public bool EstEnSelection { get; set; }
+
+        /// <summary>
+        /// L'effectif peut encore être changé
+        /// </summary>
+        public bool EstCeQueLEffectifEstModifiable { get; set; }
     }
 }
