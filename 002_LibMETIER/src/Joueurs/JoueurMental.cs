@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
 
@@ -23,6 +24,7 @@ namespace LibMETIER.Joueurs
         private byte _interetPourArgent;
         private byte _interetPourRenommeeEquipe;
         private byte _interetPourVille;
+        private List<JoueurInteret> _listeInterets = new List<JoueurInteret>();
 
         public JoueurMental()
         {
@@ -56,6 +58,11 @@ namespace LibMETIER.Joueurs
         }
 
         public int IdJoueur { get { return _idJoueur; } set { _idJoueur = value; } }
+
+        /// <summary>
+        /// L'intérêt de chaque équipe qui s'intéresse au joueur
+        /// </summary>
+        public List<JoueurInteret> ListeInterets { get { return _listeInterets; } set { _listeInterets = value; } }
         public byte Caractere_comportement { get { return _caractereComportement; } set { _caractereComportement = value; } }
         public byte Loyaute { get { return _loyaute; } set { _loyaute = value; } }
         public int Travail { get { return _travail; } set { _travail = value; } }
