@@ -184,7 +184,85 @@ CREATE TABLE DYN_championnat (
     championnat_pays INTEGER,
     type INTEGER,
     joue INTEGER,
-    nom TEXT
+    nom TEXT,
+    reputation INTEGER,
+    sexe INTEGER,
+    categorie_age_calendrier INTEGER
+);
+
+-- How far a competition has gone this season (the order of its current phase; 255 once ranked).
+CREATE TABLE DYN_avancement_championnat (
+    id_competition INTEGER PRIMARY KEY,
+    avancement INTEGER
+);
+
+-- Where an international competition is played each year (id_pays, the host country).
+CREATE TABLE DYN_competition_nationale_lieu (
+    id_competition INTEGER,
+    annee INTEGER,
+    id_pays INTEGER
+);
+
+-- The national teams qualified for an international competition, and how.
+CREATE TABLE DYN_competition_nationale_qualifiee (
+    id_competition INTEGER,
+    id_equipe INTEGER,
+    annee INTEGER,
+    type_qualification INTEGER
+);
+
+-- The news of a league: type, subject and the ids it concerns (InformationChampionnat).
+CREATE TABLE DYN_information_championnat (
+    id INTEGER PRIMARY KEY,
+    date INTEGER,
+    ligue_id INTEGER,
+    sujet TEXT,
+    type INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER,
+    info5 INTEGER,
+    info6 INTEGER,
+    info7 INTEGER,
+    info8 INTEGER,
+    info9 INTEGER,
+    info10 TEXT
+);
+
+-- The trophies: a team's and its coach's final place in a competition for a season (Trophee).
+CREATE TABLE DYN_trophee (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    id_championnat INTEGER,
+    position INTEGER,
+    pays_id INTEGER,
+    saison_debut INTEGER,
+    saison_fin INTEGER,
+    id_coach INTEGER
+);
+
+-- The level of the players of a competition by reputation band and sex (CompetitionNiveauMoyen):
+-- categorie 0 for professionals (with their yearly salaries), 1 for prospects of an age.
+CREATE TABLE STA_competition_niveau_moyen (
+    reputation INTEGER,
+    sexe INTEGER,
+    categorie INTEGER,
+    age INTEGER,
+    min_star REAL,
+    max_star REAL,
+    min_bon REAL,
+    max_bon REAL,
+    min_remplacant REAL,
+    max_remplacant REAL,
+    min_mauvais REAL,
+    max_mauvais REAL,
+    nb_joueur INTEGER,
+    taille_moyenne REAL,
+    salaire_annuel_titulaire INTEGER,
+    salaire_annuel_bon INTEGER,
+    salaire_annuel_remplacant INTEGER,
+    salaire_annuel_mauvais INTEGER
 );
 
 -- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own

@@ -18,6 +18,10 @@ namespace LibMETIER.Competitions
         protected string _nomCompetition;
         protected byte _typeCompetition;
         protected ReglesCompetition _regles;
+        protected byte _typeDeSimulation;
+        protected byte _reputation;
+        protected byte _sexe;
+        protected byte _categorieAgeCalendrier;
 
         protected Competition()
         {
@@ -41,6 +45,43 @@ namespace LibMETIER.Competitions
         {
             get { return _typeCompetition; }
             set { _typeCompetition = value; }
+        }
+
+        /// <summary>
+        /// Le prestige de la compétition, de 0 à REPUTATION_MAX
+        /// </summary>
+        public byte Reputation
+        {
+            get { return _reputation; }
+            set { _reputation = value; }
+        }
+
+        /// <summary>
+        /// Le sexe des joueurs de la compétition
+        /// </summary>
+        public byte Sexe
+        {
+            get { return _sexe; }
+            set { _sexe = value; }
+        }
+
+        /// <summary>
+        /// 0 pour une compétition de professionnels, 1 pour une compétition d'espoirs
+        /// </summary>
+        public byte CategorieAgeCalendrier
+        {
+            get { return _categorieAgeCalendrier; }
+            set { _categorieAgeCalendrier = value; }
+        }
+
+        /// <summary>
+        /// Comment la compétition se joue dans la partie : 0 si elle n'est pas jouable, sinon le type
+        /// de simulation choisi (Competitions_SVC.TypesSimulationCompetition)
+        /// </summary>
+        public byte TypeDeSimulation
+        {
+            get { return _typeDeSimulation; }
+            set { _typeDeSimulation = value; }
         }
 
         /// <summary>

@@ -28,6 +28,10 @@ namespace LibMETIER.Competitions.Clubs
                     _nomCompetition = String_Utils.DecompressString(_nomCompetition);
                 _typeCompetition = Convert.ToByte(r["type"]);
                 _championnatPays = Convert.ToInt32(r["championnat_pays"]);
+                _typeDeSimulation = Convert.ToByte(r["joue"]);
+                _reputation = Convert.ToByte(r["reputation"]);
+                _sexe = Convert.ToByte(r["sexe"]);
+                _categorieAgeCalendrier = Convert.ToByte(r["categorie_age_calendrier"]);
 
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM STA_competition_regles WHERE ligue_id=@id", connev))
                 {
