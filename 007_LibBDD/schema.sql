@@ -458,6 +458,26 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
+-- each date is a rule ("day;month", or "round;months;days" as its type says) turned into a date
+-- each season.
+CREATE TABLE STA_competition_periodes_recrutement (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    type_date_debut_negociations INTEGER,
+    date_debut_negociations TEXT,
+    type_date_debut_signature INTEGER,
+    date_debut_signature TEXT,
+    type_date_fin INTEGER,
+    date_fin TEXT,
+    limites_contrats_possibles TEXT,
+    limites_contrats_sans_limites TEXT,
+    limites_nb_joueurs INTEGER,
+    renouvellement_autorise INTEGER,
+    trades_autorises INTEGER,
+    type_periode INTEGER
+);
+
 -- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
