@@ -1,16 +1,19 @@
+using System;
+
 namespace LibCONSTANTES.Devises
 {
     /// <summary>
-    /// Une monnaie dans laquelle le joueur voit les sommes de la partie (la base les garde en euros)
+    /// Une monnaie d'affichage des sommes : les sommes sont stockées en euros et affichées au cours de la devise
     /// </summary>
+    [Serializable]
     public class Devise
     {
         /// <summary>
-        /// Une monnaie
+        /// Une devise
         /// </summary>
-        /// <param name="nom">Son nom</param>
+        /// <param name="nom">Le nom de la devise</param>
         /// <param name="abreviation">Son symbole</param>
-        /// <param name="valeur_pour_un_euro">Ce que vaut un euro dans cette monnaie</param>
+        /// <param name="valeur_pour_un_euro">Ce que vaut un euro dans cette devise</param>
         public Devise(string nom, string abreviation, double valeur_pour_un_euro)
         {
             NomDevise = nom;
@@ -18,13 +21,13 @@ namespace LibCONSTANTES.Devises
             ValeurPourUnEuro = valeur_pour_un_euro;
         }
 
-        public string NomDevise { get; }
+        public string NomDevise { get; private set; }
 
-        public string AbreviationDevise { get; }
+        public string AbreviationDevise { get; private set; }
 
         /// <summary>
-        /// Ce que vaut un euro dans cette monnaie
+        /// Ce que vaut un euro dans cette devise
         /// </summary>
-        public double ValeurPourUnEuro { get; }
+        public double ValeurPourUnEuro { get; private set; }
     }
 }
