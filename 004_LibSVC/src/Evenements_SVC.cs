@@ -63,7 +63,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using System.Threading;
-namespace LibSVC
+namespace LibSVC.Evenements
 {
     /// <summary>
     /// Static service that runs dated game events and the yearly season steps: calendars,
@@ -117,9 +117,10 @@ namespace LibSVC
         /// <summary>
         /// Builds an event from separate day, month and year values and stores it in the database
         /// and the in-memory list. The day and month are cast to byte and the year to short without
-        /// any check, so they must already be valid calendar values.
+        /// any check, so they must already be valid calendar values. Arguments left out are 0, and
+        /// the text argument is empty.
         /// </summary>
-        public static void AjouterEvenement(int _id, int _date_jour, int _date_mois, int _date_annee, FonctionEvenement _fonction, int _arg_id, int _arg_id2, int _arg_id3, int _arg_id4, int _arg_id5, int _arg_id6, int _arg_id7, int _arg_id8, int _arg_id9, String _arg_id10)
+        public static void AjouterEvenement(int _id, int _date_jour, int _date_mois, int _date_annee, FonctionEvenement _fonction, int _arg_id = 0, int _arg_id2 = 0, int _arg_id3 = 0, int _arg_id4 = 0, int _arg_id5 = 0, int _arg_id6 = 0, int _arg_id7 = 0, int _arg_id8 = 0, int _arg_id9 = 0, String _arg_id10 = "")
         {
             try
             {
@@ -142,7 +143,7 @@ namespace LibSVC
         /// Same as the overload above, but takes the date from a DateTime, so the day and month are
         /// always valid.
         /// </summary>
-        public static void AjouterEvenement(int _id, DateTime date, FonctionEvenement _fonction, int _arg_id, int _arg_id2, int _arg_id3, int _arg_id4, int _arg_id5, int _arg_id6, int _arg_id7, int _arg_id8, int _arg_id9, String _arg_id10)
+        public static void AjouterEvenement(int _id, DateTime date, FonctionEvenement _fonction, int _arg_id = 0, int _arg_id2 = 0, int _arg_id3 = 0, int _arg_id4 = 0, int _arg_id5 = 0, int _arg_id6 = 0, int _arg_id7 = 0, int _arg_id8 = 0, int _arg_id9 = 0, String _arg_id10 = "")
         {
             try
             {

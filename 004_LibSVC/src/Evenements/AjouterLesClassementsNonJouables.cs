@@ -2,7 +2,6 @@ using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 using LibSVC.Equipes;
 using LibSVC.Messageries;
 

@@ -1,10 +1,6 @@
-using LibDAO.AccesLocal;
 using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
-using LibMETIER.Joueurs.Contrat;
-using LibMETIER.Messages;
 using LibSVC.Joueurs;
 
 namespace LibSVC.Evenements

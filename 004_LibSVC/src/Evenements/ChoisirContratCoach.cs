@@ -1,4 +1,3 @@
-using LibDAO.AccesLocal;
 using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;

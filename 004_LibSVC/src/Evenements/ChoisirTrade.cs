@@ -2,7 +2,6 @@ using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.MELTANIA;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 
 namespace LibSVC.Evenements
 {

@@ -1,7 +1,6 @@
 using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 

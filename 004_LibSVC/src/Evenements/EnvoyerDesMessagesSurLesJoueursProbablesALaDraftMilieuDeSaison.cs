@@ -1,7 +1,6 @@
 using LibDAO.Evenements;
 using LibMETIER.Equipes;
 using LibMETIER.Evenements;
-using LibSVC.Contrats.Extras;
 using LibSVC.Equipes;
 using LibSVC.Messageries;
 using System;

@@ -7,9 +7,7 @@ using System.Linq;
 using LibTRANSVERSE.Helper;
 using LibBDD;
 using LibSVC.Evenements;
-using LibMETIER.Structure.Calendrier;
 using LibMEMOIRE.Partie;
-using LibCONSTANTES.Enumerations;
 
 namespace LibSVC.Evenements
 {

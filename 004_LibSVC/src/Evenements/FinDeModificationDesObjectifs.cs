@@ -1,9 +1,7 @@
 using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 using LibMETIER.Objectifs;
-using LibMETIER.Objectifs.Filles;
 
 namespace LibSVC.Evenements
 {

@@ -1,6 +1,5 @@
 using LibDAO.Evenements;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 using LibMETIER.Scouting;
 
 namespace LibSVC.Evenements

@@ -3,7 +3,6 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Phases;
 

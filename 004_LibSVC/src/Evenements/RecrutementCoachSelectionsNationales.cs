@@ -1,9 +1,6 @@
 using LibDAO.Evenements;
 using LibMEMOIRE.Partie;
 using LibMETIER.Evenements;
-using LibMETIER.Goodies;
-using LibMETIER.Personnes;
-using LibSVC.AppelSVC;
 
 namespace LibSVC.Evenements
 {

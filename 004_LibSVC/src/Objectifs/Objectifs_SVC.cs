@@ -23,6 +23,7 @@ using LibSVC.Competitions.Phases;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
 using LibSVC.Messageries;
+using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
 using LibDAO.Objectifs;
 using LibDAO.Calendriers;
