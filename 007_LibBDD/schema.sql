@@ -29,6 +29,27 @@ CREATE TABLE DYN_date (
     date_annee INTEGER
 );
 
+-- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail; no SQL
+-- yet: named after the missing Messagerie_DAO).
+CREATE TABLE DYN_email (
+    id INTEGER PRIMARY KEY,
+    sujet TEXT,
+    auteur TEXT,
+    type INTEGER,
+    date INTEGER,
+    lu INTEGER,
+    info_complet TEXT,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER,
+    info5 INTEGER,
+    info6 INTEGER,
+    info7 INTEGER,
+    info8 INTEGER,
+    info9 INTEGER,
+    interaction INTEGER
+);
+
 -- The events waiting in the calendar: a function name and its arguments.
 CREATE TABLE DYN_evenement (
     id INTEGER PRIMARY KEY,
@@ -162,7 +183,8 @@ CREATE TABLE DYN_championnat (
     id INTEGER PRIMARY KEY,
     championnat_pays INTEGER,
     type INTEGER,
-    joue INTEGER
+    joue INTEGER,
+    nom TEXT
 );
 
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
@@ -307,8 +329,7 @@ CREATE TABLE STA_competition_classement_final_impose (
     position_finale INTEGER
 );
 
--- The objectives that a competition sets its teams (ObjectifCompetition; no SQL yet: the missing
--- Objectif_DAO calls them the STA objectives of a competition).
+-- The objectives that a competition sets its teams (ObjectifCompetition).
 CREATE TABLE STA_competition_objectifs (
     id_competition INTEGER,
     phase_objectif INTEGER,
@@ -317,9 +338,28 @@ CREATE TABLE STA_competition_objectifs (
     id_competition_objectif INTEGER
 );
 
--- The draft of a competition (DraftInformations, a class still missing: only the key is known).
+-- The objective of a team in a competition for the season (Objectif): the board's and the
+-- coach's (type, order of the phase to reach, competition aimed at), the mark of success and the
+-- weight of the competition.
+CREATE TABLE DYN_objectif (
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    objectif_dirigeant INTEGER,
+    ordre_phase_objectif INTEGER,
+    id_competition_objectif INTEGER,
+    objectif_coach INTEGER,
+    ordre_phase_objectif_coach INTEGER,
+    id_competition_objectif_coach INTEGER,
+    note_satisfaction INTEGER,
+    poid_competition INTEGER
+);
+
+-- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
-    id_competition INTEGER
+    id_competition INTEGER,
+    date_jour INTEGER,
+    date_mois INTEGER,
+    nb_tours INTEGER
 );
 
 -- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
@@ -358,9 +398,9 @@ CREATE TABLE DYN_equipe (
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
     cohesion_defense_zone REAL,
+    nom_equipe TEXT,
     budget INTEGER,
     masse_salariale INTEGER,
-    nom_equipe TEXT,
     abrev_nom TEXT,
     abrev_logo TEXT,
     type_association INTEGER,
@@ -551,8 +591,8 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
--- The players: civil state, ratings, aptitudes and state (Joueur, JoueurAttributs,
--- JoueurAptitudes).
+-- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
+-- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
 CREATE TABLE DYN_joueur (
     joueur_id INTEGER PRIMARY KEY,
     joueur_nom TEXT,
@@ -605,7 +645,33 @@ CREATE TABLE DYN_joueur (
     attribut_acc REAL,
     cache_potentiel REAL,
     cache_frequence_blessure REAL,
-    cache_motivation REAL
+    cache_motivation REAL,
+    joueur_prenom TEXT,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    taille INTEGER,
+    poids INTEGER,
+    team_id_disposition INTEGER,
+    couleur_peau INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    type_barbe INTEGER,
+    renomee_monde INTEGER,
+    renomee_nationale INTEGER,
+    id_pays_selection_choisie INTEGER,
+    id_ville_naissance INTEGER,
+    caractere_comportement INTEGER,
+    travail INTEGER,
+    comprehension INTEGER,
+    confiance INTEGER,
+    sociabilite INTEGER,
+    besoin_sociabilite INTEGER,
+    patience INTEGER,
+    diplomatie INTEGER,
+    interet_argent INTEGER,
+    interet_renommee_equipe INTEGER,
+    interet_ville INTEGER
 );
 
 -- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
@@ -666,7 +732,17 @@ CREATE TABLE DYN_coach (
     attribut_patience REAL,
     attribut_sang_froid REAL,
     renomee REAL,
-    retraite INTEGER
+    retraite INTEGER,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    nationalite INTEGER,
+    nationalite_bis INTEGER,
+    sexe INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    couleur_peau INTEGER,
+    type_barbe INTEGER
 );
 
 -- The languages that a coach speaks (LangueDuCoach).
@@ -683,11 +759,14 @@ CREATE TABLE DYN_arbitre_langue (
     apprentissage REAL
 );
 
--- What an entity likes, type 2 being a coach (Affinite, a class still missing: only the columns
--- that the SQL names are known).
+-- What an entity likes and how much, type 2 being a coach (Affinite).
 CREATE TABLE DYN_affinite (
     id_entite_qui_aime INTEGER,
-    type_entite_qui_aime INTEGER
+    type_entite_qui_aime INTEGER,
+    id_entite_aimee INTEGER,
+    type_entite_aimee INTEGER,
+    type_affinite INTEGER,
+    valeur_affinite INTEGER
 );
 
 -- ---------------------------------------------------------------------------------------------
@@ -726,7 +805,13 @@ CREATE TABLE DYN_calendrier (
     match_id INTEGER PRIMARY KEY,
     date INTEGER,
     equipe_home INTEGER,
-    equipe_away INTEGER
+    equipe_away INTEGER,
+    id_competition INTEGER,
+    id_salle INTEGER,
+    pays_id INTEGER,
+    type_competition INTEGER,
+    journee INTEGER,
+    id_phase INTEGER
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
@@ -752,7 +837,8 @@ CREATE TABLE DYN_playoff_correspondance (
     groupe INTEGER
 );
 
--- The box score of a player in a match.
+-- The box score of a player in a match (StatistiquesJoueur): the competition, phase and country
+-- of the match, cinq_majeur = 1 for a starter, temps_de_jeu in milliseconds.
 CREATE TABLE DYN_stat (
     match_id INTEGER,
     id_joueur INTEGER,
@@ -761,7 +847,24 @@ CREATE TABLE DYN_stat (
     rebond_def INTEGER,
     rebond_off INTEGER,
     passe_decisive INTEGER,
-    evaluation INTEGER
+    evaluation INTEGER,
+    id_competition INTEGER,
+    type_competition INTEGER,
+    pays_id INTEGER,
+    cinq_majeur INTEGER,
+    id_phase INTEGER,
+    tirs_tentes INTEGER,
+    tirs_reussis INTEGER,
+    troispts_tentes INTEGER,
+    troispts_reussis INTEGER,
+    lf_tentes INTEGER,
+    lf_reussis INTEGER,
+    contres INTEGER,
+    interceptions INTEGER,
+    fautes INTEGER,
+    fautes_provoquees INTEGER,
+    balles_perdues INTEGER,
+    temps_de_jeu INTEGER
 );
 
 -- The points that a team scores and concedes on average in a competition (coupe = 1 in a cup).
@@ -773,15 +876,14 @@ CREATE TABLE DYN_stat_equipe_moyenne (
     defense REAL
 );
 
--- The running series of a team in a competition (StatistiqueComplementaireEquipe; no SQL yet).
+-- The running series of a team in a competition (StatistiqueComplementaireEquipe).
 CREATE TABLE DYN_stat_equipe_complementaire (
     id_equipe INTEGER,
     id_championnat INTEGER,
     serie INTEGER
 );
 
--- A player's totals over a season of a competition (StatistiquesArchivesJoueur; no SQL yet:
--- named after the missing StatistiquesArchivesJoueurs_DAO).
+-- A player's totals over a season of a competition (StatistiquesArchivesJoueur).
 CREATE TABLE DYN_stat_archive_joueur (
     id_joueur INTEGER,
     id_equipe INTEGER,
@@ -823,8 +925,31 @@ CREATE TABLE DYN_record_joueur (
     date INTEGER
 );
 
--- The awards won by players (RecompenseIndividuelleJoueur; no SQL yet: named after the missing
--- Recompense_Indiv_DAO.PersistRecompenseIndivJoueur).
+-- The best marks on a match of each team's players, by type of record (co-holders share a type).
+CREATE TABLE DYN_record_equipe (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    type INTEGER,
+    valeur INTEGER,
+    id_equipe_contre INTEGER,
+    date INTEGER
+);
+
+-- The best marks on a match in each competition and phase, by type of record.
+CREATE TABLE DYN_record_competition (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_phase INTEGER,
+    type INTEGER,
+    valeur INTEGER,
+    id_equipe_contre INTEGER,
+    date INTEGER
+);
+
+-- The awards won by players (RecompenseIndividuelleJoueur).
 CREATE TABLE DYN_recompense_individuelle_joueur (
     id INTEGER PRIMARY KEY,
     id_joueur INTEGER,
@@ -840,7 +965,7 @@ CREATE TABLE DYN_recompense_individuelle_joueur (
     periodicite INTEGER
 );
 
--- The awards won by coaches (RecompenseIndividuelleCoach; no SQL yet, as above).
+-- The awards won by coaches (RecompenseIndividuelleCoach).
 CREATE TABLE DYN_recompense_individuelle_coach (
     id INTEGER PRIMARY KEY,
     id_coach INTEGER,
