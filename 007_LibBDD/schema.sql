@@ -187,6 +187,32 @@ CREATE TABLE DYN_championnat (
     nom TEXT
 );
 
+-- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
+-- playoffs, and how many of its teams go to them.
+CREATE TABLE STA_conference_championnat (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    nom TEXT,
+    has_playoffs INTEGER,
+    nombre_equipes_playoffs INTEGER
+);
+
+-- The divisions of a conference (DivisionChampionnat).
+CREATE TABLE STA_division_championnat (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_conference INTEGER,
+    nom TEXT
+);
+
+-- The conference and division in which a team plays in a competition (EquipeDivision).
+CREATE TABLE DYN_equipe_conference (
+    id_equipe INTEGER,
+    id_competition INTEGER,
+    id_conference INTEGER,
+    id_division INTEGER
+);
+
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
 -- the STA_competition_ tables that ReglesCompetition reads).
 CREATE TABLE STA_competition_regles (
@@ -385,6 +411,8 @@ CREATE TABLE DYN_periode_recrutement (
 -- ---------------------------------------------------------------------------------------------
 
 -- The clubs (EquipeClub; Equipe.InitialisationCohesion reads the cohesion of the team's row).
+-- equipe_associee is the club a team belongs to, type_association how (1 its youth, 2 its reserve);
+-- budget and masse_salariale sum up its Budget; vacances is 1 while the team is on holiday.
 CREATE TABLE DYN_equipe (
     id_equipe INTEGER PRIMARY KEY,
     nom_court_equipe TEXT,
@@ -396,7 +424,28 @@ CREATE TABLE DYN_equipe (
     cohesion_attaque REAL,
     cohesion_defense_individuelle REAL,
     cohesion_defense_zone REAL,
-    nom_equipe TEXT
+    nom_equipe TEXT,
+    budget INTEGER,
+    masse_salariale INTEGER,
+    abrev_nom TEXT,
+    abrev_logo TEXT,
+    type_association INTEGER,
+    age_min INTEGER,
+    age_max INTEGER,
+    categorie_age_calendrier INTEGER,
+    capacite_salle INTEGER,
+    id_ville INTEGER,
+    president TEXT,
+    couleur_home INTEGER,
+    couleur_away INTEGER,
+    ennemie1 INTEGER,
+    ennemie2 INTEGER,
+    sexe INTEGER,
+    coach_id INTEGER,
+    pays_id INTEGER,
+    renomee REAL,
+    renomee_nationale REAL,
+    vacances INTEGER
 );
 
 -- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
@@ -407,7 +456,16 @@ CREATE TABLE DYN_equipe_nationale (
     cohesion_defense_individuelle REAL,
     cohesion_defense_zone REAL,
     nom_equipe TEXT,
-    nom_court_equipe TEXT
+    nom_court_equipe TEXT,
+    en_selection INTEGER,
+    effectif_modifiable INTEGER
+);
+
+-- The players called up by a national team: its starters and its reservists (reserviste = 1).
+CREATE TABLE DYN_selection (
+    id_equipe INTEGER,
+    id_joueur INTEGER,
+    reserviste INTEGER
 );
 
 -- The arenas; their three XML trees are stored compressed (SalleXML).
@@ -420,6 +478,88 @@ CREATE TABLE DYN_salle (
     recettes TEXT,
     demandeTravaux INTEGER,
     travaux INTEGER
+);
+
+-- The season budget of a club: its planned income, its payroll and what is left (Budget).
+CREATE TABLE DYN_budget (
+    id_equipe INTEGER PRIMARY KEY,
+    budget_init INTEGER,
+    budget_actuel INTEGER,
+    masse_salariale INTEGER,
+    sponsor INTEGER,
+    sponsor_collectivite INTEGER,
+    subvention INTEGER,
+    droit_tv INTEGER,
+    centre_formation INTEGER
+);
+
+-- A club's budget, taken month by month (BudgetMois).
+CREATE TABLE DYN_budget_mois (
+    id_equipe INTEGER,
+    budget INTEGER,
+    mois INTEGER,
+    annee INTEGER,
+    PRIMARY KEY (id_equipe, mois, annee)
+);
+
+-- The bank transactions of the clubs: income (prix > 0) or expense, of a Banque_CONSTANTES type,
+-- settled or not (Banque).
+CREATE TABLE DYN_banque (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    type INTEGER,
+    prix INTEGER,
+    jour INTEGER,
+    mois INTEGER,
+    annee INTEGER,
+    fait INTEGER,
+    complement INTEGER
+);
+
+-- The budget of a youth team by its renown, per competition; id_competition 0 holds the default
+-- (RepartitionBudgetJeunes).
+CREATE TABLE STA_repartition_budget_jeunes (
+    id_competition INTEGER,
+    reputation INTEGER,
+    nombre_joueurs_par_equipe INTEGER,
+    budget_par_bourse INTEGER,
+    budget_staff INTEGER
+);
+
+-- The staff of a club: who holds each post, 0 for none (Staff).
+CREATE TABLE DYN_staff (
+    id_equipe INTEGER PRIMARY KEY,
+    id_entraineur_adjoint INTEGER,
+    id_preparateur INTEGER,
+    id_kine INTEGER,
+    id_scout1 INTEGER,
+    id_scout2 INTEGER,
+    id_scout3 INTEGER
+);
+
+-- The members of the staffs, free (id_equipe 0) or hired: type_staff 1 assistant coach, 2 fitness
+-- coach, 3 physio, 4 scout; id_pays_visite is the country a scout is watching, -1 for none
+-- (MembreStaffEquipe and its kinds).
+CREATE TABLE DYN_membre_staff (
+    id INTEGER PRIMARY KEY,
+    type_staff INTEGER,
+    renommee INTEGER,
+    id_equipe INTEGER,
+    salaire_mensuel INTEGER,
+    date_fin_contrat INTEGER,
+    id_pays_visite INTEGER,
+    nom TEXT,
+    prenom TEXT,
+    jour_naissance INTEGER,
+    mois_naissance INTEGER,
+    annee_naissance INTEGER,
+    nationalite INTEGER,
+    nationalite_bis INTEGER,
+    sexe INTEGER,
+    type_coiffure INTEGER,
+    couleur_cheveux INTEGER,
+    couleur_peau INTEGER,
+    type_barbe INTEGER
 );
 
 -- The line-up of a team: a player's place, role and playing time (CompositionEquipe).
@@ -697,7 +837,11 @@ CREATE TABLE DYN_calendrier (
     pays_id INTEGER,
     type_competition INTEGER,
     journee INTEGER,
-    id_phase INTEGER
+    id_phase INTEGER,
+    cote_home REAL,
+    cote_away REAL,
+    archives INTEGER,
+    groupe INTEGER
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
@@ -711,6 +855,60 @@ CREATE TABLE DYN_resultat (
     score_qt TEXT
 );
 
+-- The final ranking of a competition for a season, phase_elimination being the order of the phase
+-- where the team ended (ClassementFinal).
+CREATE TABLE DYN_classement_final (
+    id_competition INTEGER,
+    id_equipe INTEGER,
+    position INTEGER,
+    annee INTEGER,
+    phase_elimination INTEGER
+);
+
+-- The standings of a phase played as one table (ClassementClassique); etats_historique holds
+-- "journee,position,points" after each matchday, joined by ';'.
+CREATE TABLE DYN_classement_classique (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    position INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
+-- The standings of a phase played in conferences and divisions (ClassementConference).
+CREATE TABLE DYN_classement_conference (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    position_division INTEGER,
+    position_conference INTEGER,
+    conference INTEGER,
+    division INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
+-- The standings of a phase played in pools, groupe being the pool (ClassementPoule).
+CREATE TABLE DYN_classement_poule (
+    id_competition INTEGER,
+    id_phase INTEGER,
+    annee INTEGER,
+    id_equipe INTEGER,
+    groupe INTEGER,
+    position INTEGER,
+    victoires INTEGER,
+    defaites INTEGER,
+    points INTEGER,
+    etats_historique TEXT
+);
+
 -- Which match is which game of which playoff series.
 CREATE TABLE DYN_playoff_correspondance (
     id_match INTEGER,
@@ -720,7 +918,8 @@ CREATE TABLE DYN_playoff_correspondance (
     tour INTEGER,
     index_match INTEGER,
     conference INTEGER,
-    groupe INTEGER
+    groupe INTEGER,
+    match_nb INTEGER
 );
 
 -- The box score of a player in a match (StatistiquesJoueur): the competition, phase and country

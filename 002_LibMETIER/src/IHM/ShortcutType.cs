@@ -1,7 +1,7 @@
 namespace LibMETIER.IHM
 {
     /// <summary>
-    /// Les actions auxquelles le joueur peut associer un raccourci clavier
+    /// Les actions de l'interface auxquelles le joueur associe ses propres touches (Parameters.CustomShorcuts)
     /// </summary>
     public enum ShortcutType
     {
