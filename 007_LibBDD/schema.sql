@@ -162,7 +162,8 @@ CREATE TABLE DYN_championnat (
     id INTEGER PRIMARY KEY,
     championnat_pays INTEGER,
     type INTEGER,
-    joue INTEGER
+    joue INTEGER,
+    reputation INTEGER
 );
 
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
@@ -505,6 +506,35 @@ CREATE TABLE DYN_joueur_cursus (
     annees_effectuees INTEGER
 );
 
+-- The interest of a team in a player (JoueurInteret); date_fin in seconds.
+CREATE TABLE DYN_joueur_interet (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    statut INTEGER,
+    valeur_interet INTEGER,
+    nombre_approches_equipe INTEGER,
+    nombre_propositions_contrat INTEGER,
+    date_fin INTEGER
+);
+
+-- The approaches that the user's team made to a player (ManifestationInteret); date_action in
+-- seconds, with its week and year to count the hours of a week.
+CREATE TABLE DYN_manifestation_interet (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    date_action INTEGER,
+    semaine INTEGER,
+    annee INTEGER,
+    type_manifestation INTEGER,
+    duree_heures INTEGER,
+    cout INTEGER,
+    sujet_conversation INTEGER,
+    information_complementaire INTEGER,
+    effet INTEGER
+);
+
 -- The players who have said they will retire.
 CREATE TABLE DYN_retraite (
     id_joueur INTEGER
@@ -577,27 +607,134 @@ CREATE TABLE DYN_affinite (
 -- The contracts
 -- ---------------------------------------------------------------------------------------------
 
--- The contracts of the players, offered, running or archived (accepte).
+-- The contracts of the players (ContratJoueur): offered (accepte 2), signed to start later (3),
+-- running (0), ended (4) or refused (5); ids are unique over this table and DYN_contrat_espoir.
 CREATE TABLE DYN_contrat (
     id_joueur INTEGER,
     id_equipe INTEGER,
     accepte INTEGER,
     debut_annee INTEGER,
-    id_besoin_associe INTEGER
+    id_besoin_associe INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    type_contrat INTEGER,
+    statut INTEGER,
+    responsabilite INTEGER,
+    promesse INTEGER,
+    voiture INTEGER,
+    logement INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER,
+    clause_liberatoire INTEGER,
+    liberation_non_qualification_europe INTEGER,
+    liberation_relegation INTEGER,
+    augmentation_annuelle REAL,
+    type_exception INTEGER,
+    type_negociation INTEGER,
+    id_joueur_blesse INTEGER
 );
 
--- The contracts of the coaches.
+-- The contracts of the coaches (ContratCoach), type_contrat 0 with a club, 1 with a national team.
 CREATE TABLE DYN_contrat_coach (
     id_coach INTEGER,
     id_equipe INTEGER,
     accepte INTEGER,
-    type_contrat INTEGER
+    type_contrat INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    debut_annee INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER
 );
 
--- The contracts offered to young prospects.
+-- The contracts offered to young prospects (ContratJoueurEspoir), same columns as DYN_contrat.
 CREATE TABLE DYN_contrat_espoir (
     id_joueur INTEGER,
+    accepte INTEGER,
+    id_equipe INTEGER,
+    debut_annee INTEGER,
+    id_besoin_associe INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    type_contrat INTEGER,
+    statut INTEGER,
+    responsabilite INTEGER,
+    promesse INTEGER,
+    voiture INTEGER,
+    logement INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER,
+    clause_liberatoire INTEGER,
+    liberation_non_qualification_europe INTEGER,
+    liberation_relegation INTEGER,
+    augmentation_annuelle REAL,
+    type_exception INTEGER,
+    type_negociation INTEGER
+);
+
+-- The loans (Pret): idt_emission borrows the player from idt_reception until date (seconds);
+-- accepte 0 offered, 1 running, 2 ended.
+CREATE TABLE DYN_pret (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    idt_emission INTEGER,
+    idt_reception INTEGER,
+    date INTEGER,
     accepte INTEGER
+);
+
+-- The transfer offers (Transfert): idt_emission wants to buy the player from idt_reception;
+-- accepte 0 waits for the club, then 1 plus one per refusal of the player; valide 1 once the
+-- player has moved (an old transfer, kept).
+CREATE TABLE DYN_transfert (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    idt_emission INTEGER,
+    idt_reception INTEGER,
+    montant INTEGER,
+    accepte INTEGER,
+    date INTEGER,
+    valide INTEGER
+);
+
+-- The names of the exceptions to the MELTANIA salary cap (ContratsMELTANIA_DAO).
+CREATE TABLE STA_meltania_exception (
+    type_exception INTEGER PRIMARY KEY,
+    nom TEXT
+);
+
+-- The yearly salary of a MELTANIA first-round draft pick by pick and season after the draft.
+CREATE TABLE STA_meltania_rookie_scale (
+    position INTEGER,
+    saison INTEGER,
+    salaire INTEGER
+);
+
+-- The names of the MELTANIA contract types (ContratsMELTANIA_DAO).
+CREATE TABLE STA_meltania_type_contrat (
+    type_contrat INTEGER PRIMARY KEY,
+    nom TEXT
 );
 
 -- ---------------------------------------------------------------------------------------------

@@ -1,0 +1,13 @@
+namespace LibCONSTANTES.Contrats
+{
+    /// <summary>
+    /// Où en est un besoin d'équipe (la phase d'un BesoinJoueurEquipe)
+    /// </summary>
+    public class PhaseBesoinContrat
+    {
+        /// <summary>Le besoin est analysé</summary>
+        public const byte ANALYSE = 0;
+        /// <summary>Un joueur a été trouvé et un contrat lui est proposé</summary>
+        public const byte JOUEUR = 1;
+    }
+}
