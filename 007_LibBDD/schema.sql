@@ -486,6 +486,30 @@ CREATE TABLE STA_draft_informations (
     nb_tours INTEGER
 );
 
+-- The players registered for a competition's draft of a year, by the registration rule that
+-- brought them (DraftJoueurInscrit).
+CREATE TABLE DYN_draft_inscrit (
+    annee INTEGER,
+    id_joueur INTEGER,
+    id_competition INTEGER,
+    id_regle INTEGER
+);
+
+-- The draft picks: the team that holds one (idt), the team it was first given to, its round,
+-- year, place set by the lottery and the player chosen (DraftPick).
+CREATE TABLE DYN_draft_pick (
+    id INTEGER PRIMARY KEY,
+    idt INTEGER,
+    tour INTEGER,
+    annee INTEGER,
+    position INTEGER,
+    idt_initiale INTEGER,
+    joueur_choisi INTEGER,
+    id_championnat INTEGER,
+    idt_transfert INTEGER,
+    idt_origine_joueur INTEGER
+);
+
 -- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
 -- missing PeriodesRecrutement_DAO, which writes them during the game).
 CREATE TABLE DYN_periode_recrutement (
