@@ -18,6 +18,15 @@ namespace LibMETIER.Classements
         }
 
         /// <summary>
+        /// Une équipe à une position, sans résultats (classement provisoire)
+        /// </summary>
+        public Classement(int id_equipe, short position)
+        {
+            IdEquipe = id_equipe;
+            Position = position;
+        }
+
+        /// <summary>
         /// Lit les colonnes communes à tous les classements (DYN_classement_classique, _poule, _conference)
         /// </summary>
         public Classement(SQLiteDataReader r)

@@ -506,6 +506,58 @@ namespace LibMETIER.Competitions.Phases
         /// <summary>
         /// Rechercher la prochaine date respectant les normes d'une phase
         /// </summary>
+        /// <summary>
+        /// Chooses the weekday for a match. Match-day rows are filtered by group first, then by
+        /// conference, else all rows are used, each set sorted by Ordre. Within the set, an exact
+        /// match index wins over index 0, and an exact round wins over round 0. With no match-day
+        /// rows, or nothing found, the current day is kept.
+        /// </summary>
+        public virtual DayOfWeek RechercherLeJourAuquelSeDisputeLeMatch(int index_match, int groupe, int id_conference, int tour, DayOfWeek current_day)
+        {
+            DayOfWeek jour_du_match = current_day;
+            if (_listeJoursDeMatch.Count > 0)
+            {
+                List<CompetitionJourDeMatch> list_jour_de_match = null;
+                if (groupe > 0)
+                {
+                    // A positive group takes precedence over the conference, even if both are
+                    // given.
+                    list_jour_de_match = _listeJoursDeMatch.Where(u => u.Groupe == groupe).OrderBy(u => u.Ordre).ToList(); ;
+                }
+                else if (id_conference > 0)
+                {
+                    list_jour_de_match = _listeJoursDeMatch.Where(u => u.IdConference == id_conference).OrderBy(u => u.Ordre).ToList(); ;
+                }
+                else
+                {
+                    list_jour_de_match = _listeJoursDeMatch.OrderBy(u => u.Ordre).ToList();
+                }
+                if (list_jour_de_match != null)
+                {
+                    if (list_jour_de_match.Where(u => u.IndexMatch == index_match).Count() > 0)
+                    {
+                        list_jour_de_match = list_jour_de_match.Where(u => u.IndexMatch == index_match).ToList();
+                    }
+                    else
+                    {
+                        // Index 0 acts as the wildcard for any match without its own rows.
+                        list_jour_de_match = list_jour_de_match.Where(u => u.IndexMatch == 0).ToList();
+                    }
+                    if (list_jour_de_match.Where(u => u.Tour == tour).Count() > 0)
+                    {
+                        // When several rows share the round, the one with the lowest Ordre is
+                        // used.
+                        return list_jour_de_match.Where(u => u.Tour == tour).FirstOrDefault().JourDeLaSemaine;
+                    }
+                    else if (list_jour_de_match.Where(u => u.Tour == 0).Count() > 0)
+                    {
+                        return list_jour_de_match.Where(u => u.Tour == 0).FirstOrDefault().JourDeLaSemaine;
+                    }
+                }
+            }
+            return jour_du_match;
+        }
+
         public DateTime RechercherLaProchaineDate(DateTime date_actuelle, Int32 journee, Int16 annee_debut, byte tour, int incrementation = 1)
         {
             // Default result: the current date moved by the increment, which is one day unless
