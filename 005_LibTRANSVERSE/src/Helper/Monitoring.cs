@@ -5,9 +5,9 @@ namespace LibTRANSVERSE.Helper
     /// <summary>
     /// Trace des erreurs et des exceptions, dans la console du moteur
     /// </summary>
-    public class Monitoring
+    public static class Monitoring
     {
-        public static void Exception(Exception e, String contexte)
+        public static void Exception(this Exception e, String contexte)
         {
             UnityEngine.Debug.LogError(contexte + " : " + e);
         }
