@@ -187,7 +187,14 @@ CREATE TABLE DYN_championnat (
     nom TEXT,
     reputation INTEGER,
     sexe INTEGER,
-    categorie_age_calendrier INTEGER
+    categorie_age_calendrier INTEGER,
+    abrev_champ TEXT,
+    abrev_logo TEXT,
+    division INTEGER,
+    id_continent INTEGER,
+    nom_organisateur TEXT,
+    type_association INTEGER,
+    peut_etre_jouable INTEGER
 );
 
 -- How far a competition has gone this season (the order of its current phase; 255 once ranked).
@@ -263,6 +270,14 @@ CREATE TABLE STA_competition_niveau_moyen (
     salaire_annuel_bon INTEGER,
     salaire_annuel_remplacant INTEGER,
     salaire_annuel_mauvais INTEGER
+);
+
+-- The competitions linked to a competition (CompetitionAssociee): type_association 1 for its
+-- prospects' competition.
+CREATE TABLE STA_competition_associee (
+    id_competition INTEGER,
+    id_competition_parente INTEGER,
+    type_association INTEGER
 );
 
 -- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
@@ -362,7 +377,32 @@ CREATE TABLE STA_competition_phases (
 CREATE TABLE STA_competition_phase_brackets (
     id_phase INTEGER,
     type_provenance_equipe INTEGER,
-    id_competition_equipe_qualifiee INTEGER
+    id_competition_equipe_qualifiee INTEGER,
+    id INTEGER,
+    tour INTEGER,
+    position_equipe_phase_precedente INTEGER,
+    position_conference_phase_precedente INTEGER,
+    groupe_equipe_phase_precedente INTEGER,
+    ordre_phase INTEGER,
+    index_match_precedent INTEGER,
+    tour_precedent INTEGER,
+    index_match INTEGER,
+    domicile INTEGER,
+    id_conference INTEGER,
+    id_groupe INTEGER,
+    id_equipe_qualifiee INTEGER
+);
+
+-- The teams qualified outright for a phase: the team that ends at a place (of a group, a
+-- conference) of a phase of another competition (CompetitionEquipeQualifiee).
+CREATE TABLE STA_competition_equipes_qualifiees (
+    id INTEGER PRIMARY KEY,
+    id_phase INTEGER,
+    id_competition_origine INTEGER,
+    phase_origine INTEGER,
+    groupe_origine INTEGER,
+    position_origine INTEGER,
+    id_conference_origine INTEGER
 );
 
 -- The relegations and promotions at the end of a phase (CompetitionRelegationPromotion).

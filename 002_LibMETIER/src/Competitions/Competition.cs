@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace LibMETIER.Competitions
 {
     /// <summary>
@@ -13,6 +15,10 @@ namespace LibMETIER.Competitions
         /// La réputation d'une compétition va de 0 à REPUTATION_MAX
         /// </summary>
         public const byte REPUTATION_MAX = 100;
+        /// <summary>
+        /// Le type des matchs des étoiles, qu'on laisse hors des statistiques
+        /// </summary>
+        public const byte TYPE_COMP_ALL_STAR = 60;
 
         protected int _id;
         protected string _nomCompetition;
@@ -23,10 +29,95 @@ namespace LibMETIER.Competitions
         protected byte _sexe;
         protected byte _categorieAgeCalendrier;
 
+        protected int _championnatPays;
+        protected string _abrevChamp;
+        protected string _abrevLogo;
+        protected byte _division;
+        protected int _idContinent;
+        protected string _nomOrganisateur;
+        protected bool _isActive;
+        protected List<CompetitionAssociee> _competitionsAssociees;
+
         protected Competition()
         {
             _nomCompetition = "";
+            _abrevChamp = "";
+            _abrevLogo = "";
+            _nomOrganisateur = "";
             _regles = new ReglesCompetition();
+            _competitionsAssociees = new List<CompetitionAssociee>();
+        }
+
+        /// <summary>
+        /// Le pays de la compétition (0 pour une compétition sans pays)
+        /// </summary>
+        public int ChampionnatPays
+        {
+            get { return _championnatPays; }
+            set { _championnatPays = value; }
+        }
+
+        /// <summary>
+        /// Le nom court de la compétition
+        /// </summary>
+        public string AbrevChamp
+        {
+            get { return _abrevChamp; }
+            set { _abrevChamp = value; }
+        }
+
+        /// <summary>
+        /// Le nom du logo de la compétition
+        /// </summary>
+        public string AbrevLogo
+        {
+            get { return _abrevLogo; }
+            set { _abrevLogo = value; }
+        }
+
+        /// <summary>
+        /// Le niveau de la compétition dans son pays (1 pour la première division)
+        /// </summary>
+        public byte Division
+        {
+            get { return _division; }
+            set { _division = value; }
+        }
+
+        /// <summary>
+        /// Le continent de la compétition (0 pour une compétition mondiale)
+        /// </summary>
+        public int IdContinent
+        {
+            get { return _idContinent; }
+            set { _idContinent = value; }
+        }
+
+        /// <summary>
+        /// Le nom de l'organisme qui organise la compétition
+        /// </summary>
+        public string NomOrganisateur
+        {
+            get { return _nomOrganisateur; }
+            set { _nomOrganisateur = value; }
+        }
+
+        /// <summary>
+        /// La compétition se joue dans la partie
+        /// </summary>
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { _isActive = value; }
+        }
+
+        /// <summary>
+        /// Les compétitions liées à celle-ci (sa compétition d'espoirs ...)
+        /// </summary>
+        public List<CompetitionAssociee> CompetitionsAssociees
+        {
+            get { return _competitionsAssociees; }
+            set { _competitionsAssociees = value; }
         }
 
         public int Id

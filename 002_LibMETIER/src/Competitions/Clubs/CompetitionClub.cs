@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
 
@@ -9,7 +10,7 @@ namespace LibMETIER.Competitions.Clubs
     /// </summary>
     public class CompetitionClub : Competition
     {
-        private int _championnatPays;
+        private List<int> _listEquipes = new List<int>();
 
         /// <summary>
         /// Lit une compétition de clubs et ses règles (STA_competition_regles)
@@ -32,6 +33,24 @@ namespace LibMETIER.Competitions.Clubs
                 _reputation = Convert.ToByte(r["reputation"]);
                 _sexe = Convert.ToByte(r["sexe"]);
                 _categorieAgeCalendrier = Convert.ToByte(r["categorie_age_calendrier"]);
+                _abrevChamp = Convert.ToString(r["abrev_champ"]);
+                _abrevLogo = Convert.ToString(r["abrev_logo"]);
+                _division = Convert.ToByte(r["division"]);
+                _idContinent = Convert.ToInt32(r["id_continent"]);
+                _nomOrganisateur = Convert.ToString(r["nom_organisateur"]);
+                TypeAssociation = Convert.ToByte(r["type_association"]);
+                CetteCompetitionPeutElleEtreJouable = Convert.ToBoolean(r["peut_etre_jouable"]);
+
+                using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM STA_competition_associee WHERE id_competition_parente=@id", connev))
+                {
+                    cmd.Parameters.AddWithValue("@id", _id);
+                    using (SQLiteDataReader lecteur = cmd.ExecuteReader())
+                    {
+                        while (lecteur.Read())
+                            _competitionsAssociees.Add(new CompetitionAssociee(Convert.ToInt32(lecteur["id_competition"]), _id, Convert.ToByte(lecteur["type_association"])));
+                        lecteur.Close();
+                    }
+                }
 
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM STA_competition_regles WHERE ligue_id=@id", connev))
                 {
@@ -53,12 +72,49 @@ namespace LibMETIER.Competitions.Clubs
         }
 
         /// <summary>
-        /// Le pays du championnat
+        /// 1 pour une compétition d'espoirs associée à une compétition de professionnels, 0 sinon
         /// </summary>
-        public int ChampionnatPays
+        public byte TypeAssociation { get; set; }
+
+        /// <summary>
+        /// Vrai si le joueur peut choisir de jouer cette compétition
+        /// </summary>
+        public bool CetteCompetitionPeutElleEtreJouable { get; set; }
+
+        /// <summary>
+        /// Les équipes de la compétition (RemplirListeEquipe)
+        /// </summary>
+        public List<int> ListEquipes
         {
-            get { return _championnatPays; }
-            set { _championnatPays = value; }
+            get { return _listEquipes; }
+            set { _listEquipes = value; }
+        }
+
+        /// <summary>
+        /// Remplit la liste des équipes depuis celles qui jouent la compétition (DYN_equipe)
+        /// </summary>
+        /// <param name="connev">La connexion de la partie</param>
+        /// <param name="annee">L'année en cours</param>
+        public void RemplirListeEquipe(SQLiteConnection connev, int annee)
+        {
+            try
+            {
+                _listEquipes = new List<int>();
+                using (SQLiteCommand cmd = new SQLiteCommand("SELECT id_equipe FROM DYN_equipe WHERE championnat_id=@id ORDER BY id_equipe", connev))
+                {
+                    cmd.Parameters.AddWithValue("@id", _id);
+                    using (SQLiteDataReader lecteur = cmd.ExecuteReader())
+                    {
+                        while (lecteur.Read())
+                            _listEquipes.Add(Convert.ToInt32(lecteur["id_equipe"]));
+                        lecteur.Close();
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod("RemplirListeEquipe"));
+            }
         }
     }
 }

@@ -6,8 +6,18 @@ namespace LibMETIER.Competitions.Nationales
     public class CompetitionInternationale : Competition
     {
         /// <summary>
-        /// La compétition se joue dans la partie
+        /// Le type de la compétition de sélections (coupe du monde, championnat continental ...)
         /// </summary>
-        public bool IsActive { get; set; }
+        public byte Type { get; set; }
+
+        /// <summary>
+        /// Le nombre d'années entre deux éditions
+        /// </summary>
+        public byte Frequence { get; set; } = 1;
+
+        /// <summary>
+        /// Vrai si un pays accueille chaque édition (CompetitionsNationales_DAO.RechercherLeLieuDeLaCompetition)
+        /// </summary>
+        public bool AUnPaysOrganisateur { get; set; }
     }
 }
