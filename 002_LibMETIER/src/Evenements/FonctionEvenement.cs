@@ -11,5 +11,19 @@ namespace LibMETIER.Evenements
         /// Lance la fonction avec l'événement de la requête
         /// </summary>
         public abstract RepEvenement Start(ReqEvenement req);
+
+        /// <summary>
+        /// Deux fonctions sont les mêmes quand elles portent le même nom : les événements du jour se
+        /// regroupent ainsi par fonction
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is FonctionEvenement autre && autre.Nom == Nom;
+        }
+
+        public override int GetHashCode()
+        {
+            return Nom == null ? 0 : Nom.GetHashCode();
+        }
     }
 }

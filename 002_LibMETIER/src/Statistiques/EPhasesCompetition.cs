@@ -1,10 +1,10 @@
 namespace LibMETIER.Statistiques
 {
 	/// <summary>
-	/// Le filtre de phase des statistiques d'une compétition : Toutes (0) prend toutes les phases
+	/// Le filtre de phase des statistiques d'une compétition : Toutes (255) prend toutes les phases, et marque les totaux de toutes les phases
 	/// </summary>
 	public enum EPhasesCompetition : byte
 	{
-		Toutes = 0
+		Toutes = 255
 	}
 }

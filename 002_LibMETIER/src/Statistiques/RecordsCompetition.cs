@@ -136,10 +136,10 @@ namespace LibMETIER.Statistiques
 		/// Adds one record to the list matching its TypeRecord and keeps only the best value. Each
 		/// list holds records that all share the same Valeur, so index 0 stands for the whole list.
 		/// A higher value always wins, including for turnovers and attempts. A TypeRecord with no
-		/// matching case falls through the switch and the record is silently ignored. fromBdd is
+		/// matching case falls through the switch and the record is silently ignored. prendreEnCompte_Match2TourComme2Matchs is
 		/// not read here.
 		/// </summary>
-		public void UpdateUnRecord(StatistiquesRecordJoueur record, bool fromBdd = false)
+		public void UpdateUnRecord(StatistiquesRecordJoueur record, bool prendreEnCompte_Match2TourComme2Matchs = false)
 		{
 			// The switch key is the type carried by the record itself; the caller does not choose
 			// the list.
@@ -376,7 +376,7 @@ namespace LibMETIER.Statistiques
 		/// same source twice lists its records twice. The identifiers of the other set are not
 		/// compared or copied.
 		/// </summary>
-		public void MergerLesRecords(RecordsCompetition record, bool fromBdd = false)
+		public void MergerLesRecords(RecordsCompetition record, bool prendreEnCompte_Match2TourComme2Matchs = false)
 		{
 			// Any exception, including a null argument, is logged and swallowed. Types handled
 			// before the failure stay merged and the rest are skipped, so the object can end up

@@ -1,13 +1,10 @@
 using LibBDD;
 using LibCONSTANTES;
-using LibCONSTANTES.Errors;
-using LibDAO.Statics;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Totaux;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Polyglots;
 using System;
 using System.Collections.Generic;
 using System.Linq;

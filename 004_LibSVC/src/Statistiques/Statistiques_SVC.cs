@@ -10,7 +10,6 @@ using LibMETIER.Matchs;
 using LibMETIER.Statistiques;
 using LibMETIER;
 using LibMETIER.Equipes;
-using LibDAO.Matchs;
 using LibDAO.Statistiques;
 using LibDAO;
 using LibDAO.Calendriers;

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
-using LibCONSTANTES.Paires;
 using LibMETIER.Competitions;
 using LibTRANSVERSE.Helper;
-using LibCONSTANTES.Pays;
-using LibCONSTANTES.OptionsMonnaie;
+using Helper = LibTRANSVERSE.Helper;
 using LibMETIER.Calendrier;
 using LibCONSTANTES.Constantes;
-using LibCONSTANTES.Statistiques;
 using LibMETIER.Classements;
-using LibMETIER.Classements.Groupes;
-using LibMETIER.Cles;
-using LibCONSTANTES.Calendrier;
 
 
 namespace LibSVC.Recompenses.Helpers
