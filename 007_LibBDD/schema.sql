@@ -380,6 +380,16 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
+-- renown in its league and in the world, which go to the team at the end of the season.
+CREATE TABLE DYN_satisfaction (
+    id_equipe INTEGER PRIMARY KEY,
+    satisfaction_dirigeant REAL,
+    satisfaction_supporter REAL,
+    renommee_champ REAL,
+    renommee_mondiale REAL
+);
+
 -- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
@@ -458,7 +468,8 @@ CREATE TABLE DYN_equipe_nationale (
     nom_equipe TEXT,
     nom_court_equipe TEXT,
     en_selection INTEGER,
-    effectif_modifiable INTEGER
+    effectif_modifiable INTEGER,
+    renomee REAL
 );
 
 -- The players called up by a national team: its starters and its reservists (reserviste = 1).
