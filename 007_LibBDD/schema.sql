@@ -29,8 +29,9 @@ CREATE TABLE DYN_date (
     date_annee INTEGER
 );
 
--- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail; no SQL
--- yet: named after the missing Messagerie_DAO).
+-- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail,
+-- Messagerie_DAO); from type 10000 an email waits for an answer (interaction), from 5000 it is
+-- important until read (lu).
 CREATE TABLE DYN_email (
     id INTEGER PRIMARY KEY,
     sujet TEXT,
@@ -579,6 +580,26 @@ CREATE TABLE DYN_formation (
     formation INTEGER
 );
 
+-- The teams that have their tactics (TactiqueEquipe).
+CREATE TABLE DYN_tactique_equipe (
+    id_equipe INTEGER PRIMARY KEY
+);
+
+-- The individual tactic of a player in a team (TactiqueJoueur).
+CREATE TABLE DYN_tactique_joueur (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    PRIMARY KEY (id_joueur, id_equipe)
+);
+
+-- The plays registered in the game: the name of their XML file and their protection (0 editable,
+-- 1 shipped and visible, 2 hidden) (Systeme).
+CREATE TABLE DYN_systeme (
+    id_systeme INTEGER PRIMARY KEY,
+    nom TEXT,
+    protection INTEGER
+);
+
 -- How a player of a team shares his shots: three points, two points, inside, drive.
 CREATE TABLE DYN_shoot (
     id_joueur INTEGER,
@@ -842,6 +863,15 @@ CREATE TABLE DYN_calendrier (
     cote_away REAL,
     archives INTEGER,
     groupe INTEGER
+);
+
+-- The shots a team is expected to take in a match of a competition lasting duree_match;
+-- id_competition 0 holds the default for that length (InformationsTirsMatchs).
+CREATE TABLE STA_informations_tirs_matchs (
+    id_competition INTEGER,
+    duree_match INTEGER,
+    tirs_minimum REAL,
+    tirs_maximum REAL
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).

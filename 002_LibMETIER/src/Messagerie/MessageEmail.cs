@@ -78,12 +78,19 @@ namespace LibMETIER.Messagerie
         public byte Lu { get { return _lu; } set { _lu = value; } }
         public string InfoComplet { get { return _infoComplet; } }
         /// <summary>
-        /// Les informations 2 à 9 de l'email (index 2 à 9)
+        /// Les informations 2 à 9 de l'email
         /// </summary>
-        public int GetInfo(int numero) { return _infos[numero - 2]; }
+        public int Info2 { get { return _infos[0]; } set { _infos[0] = value; } }
+        public int Info3 { get { return _infos[1]; } set { _infos[1] = value; } }
+        public int Info4 { get { return _infos[2]; } set { _infos[2] = value; } }
+        public int Info5 { get { return _infos[3]; } set { _infos[3] = value; } }
+        public int Info6 { get { return _infos[4]; } set { _infos[4] = value; } }
+        public int Info7 { get { return _infos[5]; } set { _infos[5] = value; } }
+        public int Info8 { get { return _infos[6]; } set { _infos[6] = value; } }
+        public int Info9 { get { return _infos[7]; } set { _infos[7] = value; } }
         /// <summary>
         /// Vrai quand le joueur a répondu à l'email
         /// </summary>
-        public bool Interaction { get { return _interaction; } set { _interaction = value; } }
+        public bool InteractionEffectuee { get { return _interaction; } set { _interaction = value; } }
     }
 }

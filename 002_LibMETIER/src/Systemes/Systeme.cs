@@ -94,6 +94,24 @@ namespace LibMETIER.Systemes
         }
 
         /// <summary>
+        /// Lit l'inscription d'un système en base (une ligne de DYN_systeme) : son identifiant, son nom et sa
+        /// protection ; ses séquences restent dans son fichier XML
+        /// </summary>
+        public Systeme(System.Data.SQLite.SQLiteDataReader r) : this()
+        {
+            try
+            {
+                IdSysteme = Convert.ToInt32(r["id_systeme"]);
+                Nom = Convert.ToString(r["nom"]);
+                Protection = Convert.ToByte(r["protection"]);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+            }
+        }
+
+        /// <summary>
         /// Le premier objectif du poste qui l'emmène à une position (sa place au départ du
         /// système), à défaut son premier objectif.
         /// </summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Data.SQLite;
+using LibTRANSVERSE.Helper;
+
 namespace LibMETIER.Matchs.Joue.Scores
 {
     /// <summary>
@@ -7,6 +11,26 @@ namespace LibMETIER.Matchs.Joue.Scores
     /// </summary>
     public class InformationsTirsMatchs
     {
+        public InformationsTirsMatchs()
+        {
+        }
+
+        /// <summary>
+        /// Lit les bornes d'une compétition (une ligne de STA_informations_tirs_matchs)
+        /// </summary>
+        public InformationsTirsMatchs(SQLiteDataReader r)
+        {
+            try
+            {
+                TirsMinimum = Convert.ToDouble(r["tirs_minimum"]);
+                TirsMaximum = Convert.ToDouble(r["tirs_maximum"]);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+            }
+        }
+
         public double TirsMinimum { get; set; }
 
         public double TirsMaximum { get; set; }
