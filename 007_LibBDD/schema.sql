@@ -580,6 +580,27 @@ CREATE TABLE DYN_formation (
     formation INTEGER
 );
 
+-- The logo of a club: the images it is made of and the club's colours, ARGB joined by ';'
+-- (LogoEquipe).
+CREATE TABLE DYN_logo_equipe (
+    id_equipe INTEGER PRIMARY KEY,
+    id_forme INTEGER,
+    id_motif INTEGER,
+    id_outline INTEGER,
+    id_symbole INTEGER,
+    couleurs TEXT,
+    date INTEGER
+);
+
+-- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
+-- shape id_forme (RessourceGenerationImage).
+CREATE TABLE STA_ressource_generation_image (
+    id INTEGER PRIMARY KEY,
+    type INTEGER,
+    nom_image TEXT,
+    id_forme INTEGER
+);
+
 -- The teams that have their tactics (TactiqueEquipe).
 CREATE TABLE DYN_tactique_equipe (
     id_equipe INTEGER PRIMARY KEY
@@ -1170,4 +1191,17 @@ CREATE TABLE DYN_rapport_observer_items (
 CREATE TABLE DYN_rapport_espoir (
     id_espoir INTEGER,
     fini INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The achievements: they live in a file of their own, success.db in the player's documents
+-- (Achievements_CONSTANTES.GetLienAchievements), which holds this table.
+-- ---------------------------------------------------------------------------------------------
+
+-- An achievement: its key, the kind that says how its name and text are read, its icon
+-- (Achievement).
+CREATE TABLE STA_achievement (
+    cle TEXT PRIMARY KEY,
+    type_achievement INTEGER,
+    type_icone INTEGER
 );

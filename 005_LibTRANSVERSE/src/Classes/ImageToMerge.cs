@@ -4,6 +4,13 @@ namespace LibTRANSVERSE.Classes
 {
     public class ImageToMerge
     {
+        /// <summary>
+        /// Une couche posée par-dessus les précédentes (ColorMergeType.Over)
+        /// </summary>
+        public ImageToMerge(Texture2D texture, Color color) : this(texture, color, ColorMergeType.Over)
+        {
+        }
+
         public ImageToMerge(Texture2D texture, Color color, ColorMergeType mergeType)
         {
             Texture = texture;
@@ -21,6 +28,10 @@ namespace LibTRANSVERSE.Classes
         /// <summary>Progressive color layering of source onto destination.</summary>
         Over = 0,
         /// <summary>Multipy functions identically to the Photoshop Multiply layer mode.</summary>
-        Multiply
+        Multiply,
+        /// <summary>The source's colours multiply the destination's, whose transparency stays.</summary>
+        MaskRGB,
+        /// <summary>The destination takes the source's brightness and keeps its own hue.</summary>
+        Luminosity
     }
 }
