@@ -886,6 +886,55 @@ CREATE TABLE DYN_calendrier (
     groupe INTEGER
 );
 
+-- The newspaper of a championship on a date (Journal).
+CREATE TABLE DYN_journal (
+    id INTEGER PRIMARY KEY,
+    id_championnat INTEGER,
+    date INTEGER
+);
+
+-- An article of a newspaper: the key of its title and the ids the title shows (Article).
+CREATE TABLE DYN_journal_article (
+    id INTEGER PRIMARY KEY,
+    id_journal INTEGER,
+    type_article TEXT,
+    id_titre TEXT,
+    importance INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- An after-match interview of a player or a coach, and the article that reports it (0 for none)
+-- (Interview).
+CREATE TABLE DYN_interview (
+    id INTEGER PRIMARY KEY,
+    id_article INTEGER,
+    type_interview TEXT,
+    id_match INTEGER,
+    id_joueur INTEGER,
+    id_coach INTEGER,
+    id_titre_interview TEXT,
+    date INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- A question of an interview and the answer given: the keys of their texts and the ids they show
+-- (QuestionReponse).
+CREATE TABLE DYN_interview_question (
+    id_interview INTEGER,
+    id_question TEXT,
+    id_reponse TEXT,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
 -- The shots a team is expected to take in a match of a competition lasting duree_match;
 -- id_competition 0 holds the default for that length (InformationsTirsMatchs).
 CREATE TABLE STA_informations_tirs_matchs (
