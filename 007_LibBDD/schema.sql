@@ -185,7 +185,85 @@ CREATE TABLE DYN_championnat (
     championnat_pays INTEGER,
     type INTEGER,
     joue INTEGER,
-    nom TEXT
+    nom TEXT,
+    reputation INTEGER,
+    sexe INTEGER,
+    categorie_age_calendrier INTEGER
+);
+
+-- How far a competition has gone this season (the order of its current phase; 255 once ranked).
+CREATE TABLE DYN_avancement_championnat (
+    id_competition INTEGER PRIMARY KEY,
+    avancement INTEGER
+);
+
+-- Where an international competition is played each year (id_pays, the host country).
+CREATE TABLE DYN_competition_nationale_lieu (
+    id_competition INTEGER,
+    annee INTEGER,
+    id_pays INTEGER
+);
+
+-- The national teams qualified for an international competition, and how.
+CREATE TABLE DYN_competition_nationale_qualifiee (
+    id_competition INTEGER,
+    id_equipe INTEGER,
+    annee INTEGER,
+    type_qualification INTEGER
+);
+
+-- The news of a league: type, subject and the ids it concerns (InformationChampionnat).
+CREATE TABLE DYN_information_championnat (
+    id INTEGER PRIMARY KEY,
+    date INTEGER,
+    ligue_id INTEGER,
+    sujet TEXT,
+    type INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER,
+    info5 INTEGER,
+    info6 INTEGER,
+    info7 INTEGER,
+    info8 INTEGER,
+    info9 INTEGER,
+    info10 TEXT
+);
+
+-- The trophies: a team's and its coach's final place in a competition for a season (Trophee).
+CREATE TABLE DYN_trophee (
+    id INTEGER PRIMARY KEY,
+    id_equipe INTEGER,
+    id_championnat INTEGER,
+    position INTEGER,
+    pays_id INTEGER,
+    saison_debut INTEGER,
+    saison_fin INTEGER,
+    id_coach INTEGER
+);
+
+-- The level of the players of a competition by reputation band and sex (CompetitionNiveauMoyen):
+-- categorie 0 for professionals (with their yearly salaries), 1 for prospects of an age.
+CREATE TABLE STA_competition_niveau_moyen (
+    reputation INTEGER,
+    sexe INTEGER,
+    categorie INTEGER,
+    age INTEGER,
+    min_star REAL,
+    max_star REAL,
+    min_bon REAL,
+    max_bon REAL,
+    min_remplacant REAL,
+    max_remplacant REAL,
+    min_mauvais REAL,
+    max_mauvais REAL,
+    nb_joueur INTEGER,
+    taille_moyenne REAL,
+    salaire_annuel_titulaire INTEGER,
+    salaire_annuel_bon INTEGER,
+    salaire_annuel_remplacant INTEGER,
+    salaire_annuel_mauvais INTEGER
 );
 
 -- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
@@ -381,12 +459,56 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
+-- each date is a rule ("day;month", or "round;months;days" as its type says) turned into a date
+-- each season.
+CREATE TABLE STA_competition_periodes_recrutement (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    type_date_debut_negociations INTEGER,
+    date_debut_negociations TEXT,
+    type_date_debut_signature INTEGER,
+    date_debut_signature TEXT,
+    type_date_fin INTEGER,
+    date_fin TEXT,
+    limites_contrats_possibles TEXT,
+    limites_contrats_sans_limites TEXT,
+    limites_nb_joueurs INTEGER,
+    renouvellement_autorise INTEGER,
+    trades_autorises INTEGER,
+    type_periode INTEGER
+);
+
 -- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
     date_jour INTEGER,
     date_mois INTEGER,
     nb_tours INTEGER
+);
+
+-- The players registered for a competition's draft of a year, by the registration rule that
+-- brought them (DraftJoueurInscrit).
+CREATE TABLE DYN_draft_inscrit (
+    annee INTEGER,
+    id_joueur INTEGER,
+    id_competition INTEGER,
+    id_regle INTEGER
+);
+
+-- The draft picks: the team that holds one (idt), the team it was first given to, its round,
+-- year, place set by the lottery and the player chosen (DraftPick).
+CREATE TABLE DYN_draft_pick (
+    id INTEGER PRIMARY KEY,
+    idt INTEGER,
+    tour INTEGER,
+    annee INTEGER,
+    position INTEGER,
+    idt_initiale INTEGER,
+    joueur_choisi INTEGER,
+    id_championnat INTEGER,
+    idt_transfert INTEGER,
+    idt_origine_joueur INTEGER
 );
 
 -- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
@@ -756,6 +878,35 @@ CREATE TABLE DYN_joueur_cursus (
     annees_effectuees INTEGER
 );
 
+-- The interest of a team in a player (JoueurInteret); date_fin in seconds.
+CREATE TABLE DYN_joueur_interet (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    statut INTEGER,
+    valeur_interet INTEGER,
+    nombre_approches_equipe INTEGER,
+    nombre_propositions_contrat INTEGER,
+    date_fin INTEGER
+);
+
+-- The approaches that the user's team made to a player (ManifestationInteret); date_action in
+-- seconds, with its week and year to count the hours of a week.
+CREATE TABLE DYN_manifestation_interet (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    date_action INTEGER,
+    semaine INTEGER,
+    annee INTEGER,
+    type_manifestation INTEGER,
+    duree_heures INTEGER,
+    cout INTEGER,
+    sujet_conversation INTEGER,
+    information_complementaire INTEGER,
+    effet INTEGER
+);
+
 -- The players who have said they will retire.
 CREATE TABLE DYN_retraite (
     id_joueur INTEGER
@@ -841,27 +992,134 @@ CREATE TABLE DYN_affinite (
 -- The contracts
 -- ---------------------------------------------------------------------------------------------
 
--- The contracts of the players, offered, running or archived (accepte).
+-- The contracts of the players (ContratJoueur): offered (accepte 2), signed to start later (3),
+-- running (0), ended (4) or refused (5); ids are unique over this table and DYN_contrat_espoir.
 CREATE TABLE DYN_contrat (
     id_joueur INTEGER,
     id_equipe INTEGER,
     accepte INTEGER,
     debut_annee INTEGER,
-    id_besoin_associe INTEGER
+    id_besoin_associe INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    type_contrat INTEGER,
+    statut INTEGER,
+    responsabilite INTEGER,
+    promesse INTEGER,
+    voiture INTEGER,
+    logement INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER,
+    clause_liberatoire INTEGER,
+    liberation_non_qualification_europe INTEGER,
+    liberation_relegation INTEGER,
+    augmentation_annuelle REAL,
+    type_exception INTEGER,
+    type_negociation INTEGER,
+    id_joueur_blesse INTEGER
 );
 
--- The contracts of the coaches.
+-- The contracts of the coaches (ContratCoach), type_contrat 0 with a club, 1 with a national team.
 CREATE TABLE DYN_contrat_coach (
     id_coach INTEGER,
     id_equipe INTEGER,
     accepte INTEGER,
-    type_contrat INTEGER
+    type_contrat INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    debut_annee INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER
 );
 
--- The contracts offered to young prospects.
+-- The contracts offered to young prospects (ContratJoueurEspoir), same columns as DYN_contrat.
 CREATE TABLE DYN_contrat_espoir (
     id_joueur INTEGER,
+    accepte INTEGER,
+    id_equipe INTEGER,
+    debut_annee INTEGER,
+    id_besoin_associe INTEGER,
+    id INTEGER PRIMARY KEY,
+    debut_jour INTEGER,
+    debut_mois INTEGER,
+    fin_jour INTEGER,
+    fin_mois INTEGER,
+    fin_annee INTEGER,
+    date_emission INTEGER,
+    salaire INTEGER,
+    prime INTEGER,
+    type_contrat INTEGER,
+    statut INTEGER,
+    responsabilite INTEGER,
+    promesse INTEGER,
+    voiture INTEGER,
+    logement INTEGER,
+    victoire_championnat INTEGER,
+    victoire_coupe INTEGER,
+    clause_liberatoire INTEGER,
+    liberation_non_qualification_europe INTEGER,
+    liberation_relegation INTEGER,
+    augmentation_annuelle REAL,
+    type_exception INTEGER,
+    type_negociation INTEGER
+);
+
+-- The loans (Pret): idt_emission borrows the player from idt_reception until date (seconds);
+-- accepte 0 offered, 1 running, 2 ended.
+CREATE TABLE DYN_pret (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    idt_emission INTEGER,
+    idt_reception INTEGER,
+    date INTEGER,
     accepte INTEGER
+);
+
+-- The transfer offers (Transfert): idt_emission wants to buy the player from idt_reception;
+-- accepte 0 waits for the club, then 1 plus one per refusal of the player; valide 1 once the
+-- player has moved (an old transfer, kept).
+CREATE TABLE DYN_transfert (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    idt_emission INTEGER,
+    idt_reception INTEGER,
+    montant INTEGER,
+    accepte INTEGER,
+    date INTEGER,
+    valide INTEGER
+);
+
+-- The names of the exceptions to the MELTANIA salary cap (ContratsMELTANIA_DAO).
+CREATE TABLE STA_meltania_exception (
+    type_exception INTEGER PRIMARY KEY,
+    nom TEXT
+);
+
+-- The yearly salary of a MELTANIA first-round draft pick by pick and season after the draft.
+CREATE TABLE STA_meltania_rookie_scale (
+    position INTEGER,
+    saison INTEGER,
+    salaire INTEGER
+);
+
+-- The names of the MELTANIA contract types (ContratsMELTANIA_DAO).
+CREATE TABLE STA_meltania_type_contrat (
+    type_contrat INTEGER PRIMARY KEY,
+    nom TEXT
 );
 
 -- ---------------------------------------------------------------------------------------------
