@@ -713,6 +713,27 @@ CREATE TABLE DYN_formation (
     formation INTEGER
 );
 
+-- The logo of a club: the images it is made of and the club's colours, ARGB joined by ';'
+-- (LogoEquipe).
+CREATE TABLE DYN_logo_equipe (
+    id_equipe INTEGER PRIMARY KEY,
+    id_forme INTEGER,
+    id_motif INTEGER,
+    id_outline INTEGER,
+    id_symbole INTEGER,
+    couleurs TEXT,
+    date INTEGER
+);
+
+-- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
+-- shape id_forme (RessourceGenerationImage).
+CREATE TABLE STA_ressource_generation_image (
+    id INTEGER PRIMARY KEY,
+    type INTEGER,
+    nom_image TEXT,
+    id_forme INTEGER
+);
+
 -- The teams that have their tactics (TactiqueEquipe).
 CREATE TABLE DYN_tactique_equipe (
     id_equipe INTEGER PRIMARY KEY
@@ -1134,6 +1155,55 @@ CREATE TABLE DYN_calendrier (
     groupe INTEGER
 );
 
+-- The newspaper of a championship on a date (Journal).
+CREATE TABLE DYN_journal (
+    id INTEGER PRIMARY KEY,
+    id_championnat INTEGER,
+    date INTEGER
+);
+
+-- An article of a newspaper: the key of its title and the ids the title shows (Article).
+CREATE TABLE DYN_journal_article (
+    id INTEGER PRIMARY KEY,
+    id_journal INTEGER,
+    type_article TEXT,
+    id_titre TEXT,
+    importance INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- An after-match interview of a player or a coach, and the article that reports it (0 for none)
+-- (Interview).
+CREATE TABLE DYN_interview (
+    id INTEGER PRIMARY KEY,
+    id_article INTEGER,
+    type_interview TEXT,
+    id_match INTEGER,
+    id_joueur INTEGER,
+    id_coach INTEGER,
+    id_titre_interview TEXT,
+    date INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- A question of an interview and the answer given: the keys of their texts and the ids they show
+-- (QuestionReponse).
+CREATE TABLE DYN_interview_question (
+    id_interview INTEGER,
+    id_question TEXT,
+    id_reponse TEXT,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
 -- The shots a team is expected to take in a match of a competition lasting duree_match;
 -- id_competition 0 holds the default for that length (InformationsTirsMatchs).
 CREATE TABLE STA_informations_tirs_matchs (
@@ -1439,4 +1509,17 @@ CREATE TABLE DYN_rapport_observer_items (
 CREATE TABLE DYN_rapport_espoir (
     id_espoir INTEGER,
     fini INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The achievements: they live in a file of their own, success.db in the player's documents
+-- (Achievements_CONSTANTES.GetLienAchievements), which holds this table.
+-- ---------------------------------------------------------------------------------------------
+
+-- An achievement: its key, the kind that says how its name and text are read, its icon
+-- (Achievement).
+CREATE TABLE STA_achievement (
+    cle TEXT PRIMARY KEY,
+    type_achievement INTEGER,
+    type_icone INTEGER
 );
