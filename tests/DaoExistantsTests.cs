@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using LibDAO.Contrats;
 using LibDAO.Geographie;
+using LibDAO.Scouting;
 using LibDAO.Statistiques;
 using LibMETIER.Contrats;
 using LibMETIER.Geographie;
+using LibMETIER.Scouting;
+using LibMETIER.Scouting.Items;
 using LibMETIER.Statistiques;
 using Xunit;
 
@@ -69,6 +72,34 @@ namespace Tests
             Assert.Equal(7, enBase.IdHumain);
             Assert.Equal(0.8f, enBase.Apprentissage, 3);
             Assert.Equal(0L, BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_coach_langue"));
+        }
+
+        [Fact]
+        public void UneMissionDeScoutEtSonRapportSEnregistrentEtSeRelisent()
+        {
+            BaseDeTest.CreerPartie();
+            System.DateTime debut = new System.DateTime(2021, 3, 1);
+            ScoutingJoueur mission = new ScoutingJoueur { ScoutId = 5, JoueurId = 7, DateDebut = debut, DateFin = debut.AddDays(10) };
+            Scouting_DAO.InsererUneObservationPourUnJoueur(mission);
+
+            Assert.Equal(mission.Id, Assert.Single(Scouting_DAO.RechercherTousLesRapportsEnCoursPourUnScout(5, debut.AddDays(3))).Id);
+            Assert.Empty(Scouting_DAO.RechercherTousLesRapportsEnCoursPourUnScout(5, debut.AddDays(11)));
+            Assert.True(Scouting_DAO.VerifierSiUnJoueurEstScoute(7, debut.AddDays(3)));
+            Assert.False(Scouting_DAO.VerifierSiUnJoueurEstScoute(7, debut.AddDays(10)));
+
+            RapportScouting rapport = new RapportScouting { IdScout = 5, IdJoueur = 7, IdEquipe = 10, Nb = 1, DateRapport = debut.AddDays(10), NiveauJoueur = 12.5f };
+            rapport.Items.Add(new ItemScoutingBonDefenseur(0, 3, 0));
+            Scouting_DAO.PersisterUnRapportDObservation(rapport);
+            int id = rapport.Id;
+            RapportScouting suivant = new RapportScouting { IdScout = 5, IdJoueur = 7, IdEquipe = 10, Nb = 1, DateRapport = debut.AddDays(20), NiveauJoueur = 13f };
+            suivant.Items.Add(new ItemScoutingBonDefenseur(0, 4, 0));
+            Scouting_DAO.PersisterUnRapportDObservation(suivant);
+
+            RapportScouting relu = Scouting_DAO.RechercherLeRapportDunJoueur(7, 10);
+            Assert.Equal(id, relu.Id);
+            Assert.Equal(2, relu.Nb);
+            Assert.Equal(13f, relu.NiveauJoueur);
+            Assert.Equal(4, Assert.Single(relu.Items).Valeur);
         }
     }
 }
