@@ -174,6 +174,27 @@ CREATE TABLE STA_langue (
     nom_langue TEXT
 );
 
+-- The last names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_nom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    nom TEXT
+);
+
+-- The first names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_prenom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    prenom TEXT
+);
+
+-- The share of each skin colour among the people of a country (RepartitionCouleurPeau).
+CREATE TABLE STA_pays_couleur_peau (
+    id_pays INTEGER,
+    couleur_peau INTEGER,
+    poids INTEGER
+);
+
 -- ---------------------------------------------------------------------------------------------
 -- The competitions
 -- ---------------------------------------------------------------------------------------------
@@ -695,6 +716,22 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
+-- The hairstyles (Coiffure): the sex, and the skin and hair colours that go with each, as "0;10;20".
+CREATE TABLE STA_coiffure (
+    type_coiffure INTEGER,
+    sexe INTEGER,
+    couleurs_peau TEXT,
+    couleurs_cheveux TEXT
+);
+
+-- The profiles of players (ProfilJoueur): their main, second and third attributes, as "6;7;8".
+CREATE TABLE STA_profil_joueur (
+    id INTEGER PRIMARY KEY,
+    attributs_principaux TEXT,
+    attributs_secondaires TEXT,
+    attributs_tertiaires TEXT
+);
+
 -- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
 -- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
 CREATE TABLE DYN_joueur (
@@ -775,7 +812,19 @@ CREATE TABLE DYN_joueur (
     diplomatie INTEGER,
     interet_argent INTEGER,
     interet_renommee_equipe INTEGER,
-    interet_ville INTEGER
+    interet_ville INTEGER,
+    numero_club INTEGER,
+    retraite_internationale INTEGER
+);
+
+-- The notes of a player that a team has uncovered (AfficherNotes), each group as 0s and 1s.
+CREATE TABLE DYN_joueur_affichage_notes (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    attaque TEXT,
+    defense TEXT,
+    physique TEXT,
+    mental TEXT
 );
 
 -- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
@@ -821,9 +870,20 @@ CREATE TABLE DYN_manifestation_interet (
     effet INTEGER
 );
 
--- The players who have said they will retire.
+-- The steps of a player's progression, attribute by attribute (ProgressionJoueur); date in seconds.
+CREATE TABLE DYN_progression_joueur (
+    id_joueur INTEGER,
+    type_caracteristique INTEGER,
+    valeur_atteinte REAL,
+    type_valeur INTEGER,
+    type_evolution INTEGER,
+    date INTEGER
+);
+
+-- The players who have said they will retire (Retraite): type_retraite 1 for sure, 2 hesitating.
 CREATE TABLE DYN_retraite (
-    id_joueur INTEGER
+    id_joueur INTEGER,
+    type_retraite INTEGER
 );
 
 -- The factors of a player's morale (FacteurMoral; no SQL yet: named after the missing Moral_DAO).
@@ -875,7 +935,8 @@ CREATE TABLE DYN_coach (
     type_coiffure INTEGER,
     couleur_cheveux INTEGER,
     couleur_peau INTEGER,
-    type_barbe INTEGER
+    type_barbe INTEGER,
+    age INTEGER
 );
 
 -- The languages that a coach speaks (LangueDuCoach).

@@ -1,4 +1,7 @@
 using System;
+using System.Data.SQLite;
+using System.Linq;
+using LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Joueurs
 {
@@ -38,6 +41,82 @@ namespace LibMETIER.Joueurs
                 for (int i = 0; i < NB_MENTAL; i++) _mental[i] = true;
             }
         }
+
+        /// <summary>
+        /// Lit les notes découvertes depuis une ligne de DYN_joueur_affichage_notes, chaque groupe
+        /// écrit comme une suite de 0 et de 1 (une par note)
+        /// </summary>
+        public AfficherNotes(SQLiteDataReader r) : this(false)
+        {
+            try
+            {
+                _idJoueur = Convert.ToInt32(r["id_joueur"]);
+                _idEquipe = Convert.ToInt32(r["id_equipe"]);
+                _attaque = DepuisTexte(Convert.ToString(r["attaque"]), NB_ATTAQUE);
+                _defense = DepuisTexte(Convert.ToString(r["defense"]), NB_DEFENSE);
+                _physique = DepuisTexte(Convert.ToString(r["physique"]), NB_PHYSIQUE);
+                _mental = DepuisTexte(Convert.ToString(r["mental"]), NB_MENTAL);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+            }
+        }
+
+        /// <summary>Un groupe de notes écrit comme une suite de 0 et de 1 ("10010110")</summary>
+        public static string EnTexte(bool[] notes)
+        {
+            return new string(notes.Select(u => u ? '1' : '0').ToArray());
+        }
+
+        /// <summary>Un groupe de nb notes lu depuis une suite de 0 et de 1 ; ce qui manque n'est pas découvert</summary>
+        public static bool[] DepuisTexte(string texte, int nb)
+        {
+            bool[] notes = new bool[nb];
+            for (int i = 0; i < nb && texte != null && i < texte.Length; i++)
+                notes[i] = texte[i] == '1';
+            return notes;
+        }
+
+        /// <summary>Une copie des notes découvertes de chaque groupe</summary>
+        public bool[] getAttaque() { return (bool[])_attaque.Clone(); }
+        public bool[] getDefense() { return (bool[])_defense.Clone(); }
+        public bool[] getPhysique() { return (bool[])_physique.Clone(); }
+        public bool[] getMental() { return (bool[])_mental.Clone(); }
+
+        /// <summary>Remplace les notes découvertes de chaque groupe</summary>
+        public void UpdateAttributs(bool[] attaque, bool[] defense, bool[] physique, bool[] mental)
+        {
+            _attaque = (bool[])attaque.Clone();
+            _defense = (bool[])defense.Clone();
+            _physique = (bool[])physique.Clone();
+            _mental = (bool[])mental.Clone();
+        }
+
+        /// <summary>Le nombre de notes découvertes d'un groupe</summary>
+        public int getCount(bool[] notes) { return notes.Count(u => u); }
+        public int getCountAttaque() { return getCount(_attaque); }
+        public int getCountDefense() { return getCount(_defense); }
+        public int getCountPhysique() { return getCount(_physique); }
+        public int getCountMental() { return getCount(_mental); }
+
+        /// <summary>
+        /// Le nombre de notes d'un groupe de nb notes que l'on découvre avec cette réputation (de 0
+        /// à 10, -1 pour tout voir) : une part de nb proportionnelle à la réputation, arrondie
+        /// (réputation 5 sur 8 notes : 4)
+        /// </summary>
+        private static int NbAfficheFromReput(int reput, int nb)
+        {
+            if (reput < 0)
+                return nb;
+            int r = reput > 10 ? 10 : reput;
+            return Convert.ToInt32(Math.Round(r * nb / 10.0, MidpointRounding.AwayFromZero));
+        }
+
+        public int getNbAfficheAttaqueFromReput(int reput) { return NbAfficheFromReput(reput, NB_ATTAQUE); }
+        public int getNbAfficheDefenseFromReput(int reput) { return NbAfficheFromReput(reput, NB_DEFENSE); }
+        public int getNbAffichePhysiqueFromReput(int reput) { return NbAfficheFromReput(reput, NB_PHYSIQUE); }
+        public int getNbAfficheMentalFromReput(int reput) { return NbAfficheFromReput(reput, NB_MENTAL); }
 
         /// <summary>
         /// Indique si la note d'une caractéristique est découverte

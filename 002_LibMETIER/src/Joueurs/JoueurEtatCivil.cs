@@ -37,6 +37,8 @@ namespace LibMETIER.Joueurs
         protected int _equipeIdDisposition;
 
         protected byte _disponibiliteTransfert;
+        protected byte _numeroActuelEnClub;
+        protected byte _retraiteInternationale;
 
         #endregion Members
 
@@ -312,5 +314,23 @@ namespace LibMETIER.Joueurs
         }
 
         #endregion Propriétés
+
+        /// <summary>
+        /// Le numéro de maillot du joueur dans son club (0 tant qu'il n'en a pas)
+        /// </summary>
+        public byte NumeroActuelEnClub
+        {
+            get { return _numeroActuelEnClub; }
+            set { _numeroActuelEnClub = value; }
+        }
+
+        /// <summary>
+        /// 1 quand le joueur a pris sa retraite internationale : il ne joue plus en sélection
+        /// </summary>
+        public byte RetraiteInternationale
+        {
+            get { return _retraiteInternationale; }
+            set { _retraiteInternationale = value; }
+        }
     }
 }

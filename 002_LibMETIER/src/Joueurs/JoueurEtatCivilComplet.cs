@@ -75,6 +75,8 @@ namespace LibMETIER.Joueurs
                 _renomeeNationale = Convert.ToByte(r["renomee_nationale"]);
                 _idPaysSelectionChoisie = Convert.ToInt32(r["id_pays_selection_choisie"]);
                 _idVilleNaissance = Convert.ToInt32(r["id_ville_naissance"]);
+                _numeroActuelEnClub = Convert.ToByte(r["numero_club"]);
+                _retraiteInternationale = Convert.ToByte(r["retraite_internationale"]);
 
                 if (charger_listes)
                 {

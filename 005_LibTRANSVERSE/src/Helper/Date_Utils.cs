@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace LibTRANSVERSE.Helper
 {
@@ -16,6 +17,15 @@ namespace LibTRANSVERSE.Helper
         public static int RechercherLeNombreDeJoursDansLeMois(int annee, int mois)
         {
             return DateTime.DaysInMonth(annee, mois);
+        }
+
+        /// <summary>
+        /// Le numéro de la semaine de la date dans son année : les semaines commencent le lundi, la
+        /// première est celle qui a au moins quatre jours dans l'année
+        /// </summary>
+        public static int GetWeekNumber(DateTime date)
+        {
+            return CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
         }
     }
 }
