@@ -29,8 +29,9 @@ CREATE TABLE DYN_date (
     date_annee INTEGER
 );
 
--- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail; no SQL
--- yet: named after the missing Messagerie_DAO).
+-- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail,
+-- Messagerie_DAO); from type 10000 an email waits for an answer (interaction), from 5000 it is
+-- important until read (lu).
 CREATE TABLE DYN_email (
     id INTEGER PRIMARY KEY,
     sujet TEXT,
@@ -172,6 +173,27 @@ CREATE TABLE STA_langue (
     id INTEGER PRIMARY KEY,
     abrev TEXT,
     nom_langue TEXT
+);
+
+-- The last names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_nom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    nom TEXT
+);
+
+-- The first names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_prenom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    prenom TEXT
+);
+
+-- The share of each skin colour among the people of a country (RepartitionCouleurPeau).
+CREATE TABLE STA_pays_couleur_peau (
+    id_pays INTEGER,
+    couleur_peau INTEGER,
+    poids INTEGER
 );
 
 -- ---------------------------------------------------------------------------------------------
@@ -498,6 +520,16 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
+-- renown in its league and in the world, which go to the team at the end of the season.
+CREATE TABLE DYN_satisfaction (
+    id_equipe INTEGER PRIMARY KEY,
+    satisfaction_dirigeant REAL,
+    satisfaction_supporter REAL,
+    renommee_champ REAL,
+    renommee_mondiale REAL
+);
+
 -- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
 -- each date is a rule ("day;month", or "round;months;days" as its type says) turned into a date
 -- each season.
@@ -620,7 +652,8 @@ CREATE TABLE DYN_equipe_nationale (
     nom_equipe TEXT,
     nom_court_equipe TEXT,
     en_selection INTEGER,
-    effectif_modifiable INTEGER
+    effectif_modifiable INTEGER,
+    renomee REAL
 );
 
 -- The players called up by a national team: its starters and its reservists (reserviste = 1).
@@ -741,6 +774,47 @@ CREATE TABLE DYN_formation (
     formation INTEGER
 );
 
+-- The logo of a club: the images it is made of and the club's colours, ARGB joined by ';'
+-- (LogoEquipe).
+CREATE TABLE DYN_logo_equipe (
+    id_equipe INTEGER PRIMARY KEY,
+    id_forme INTEGER,
+    id_motif INTEGER,
+    id_outline INTEGER,
+    id_symbole INTEGER,
+    couleurs TEXT,
+    date INTEGER
+);
+
+-- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
+-- shape id_forme (RessourceGenerationImage).
+CREATE TABLE STA_ressource_generation_image (
+    id INTEGER PRIMARY KEY,
+    type INTEGER,
+    nom_image TEXT,
+    id_forme INTEGER
+);
+
+-- The teams that have their tactics (TactiqueEquipe).
+CREATE TABLE DYN_tactique_equipe (
+    id_equipe INTEGER PRIMARY KEY
+);
+
+-- The individual tactic of a player in a team (TactiqueJoueur).
+CREATE TABLE DYN_tactique_joueur (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    PRIMARY KEY (id_joueur, id_equipe)
+);
+
+-- The plays registered in the game: the name of their XML file and their protection (0 editable,
+-- 1 shipped and visible, 2 hidden) (Systeme).
+CREATE TABLE DYN_systeme (
+    id_systeme INTEGER PRIMARY KEY,
+    nom TEXT,
+    protection INTEGER
+);
+
 -- How a player of a team shares his shots: three points, two points, inside, drive.
 CREATE TABLE DYN_shoot (
     id_joueur INTEGER,
@@ -778,6 +852,22 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- ---------------------------------------------------------------------------------------------
 -- The people
 -- ---------------------------------------------------------------------------------------------
+
+-- The hairstyles (Coiffure): the sex, and the skin and hair colours that go with each, as "0;10;20".
+CREATE TABLE STA_coiffure (
+    type_coiffure INTEGER,
+    sexe INTEGER,
+    couleurs_peau TEXT,
+    couleurs_cheveux TEXT
+);
+
+-- The profiles of players (ProfilJoueur): their main, second and third attributes, as "6;7;8".
+CREATE TABLE STA_profil_joueur (
+    id INTEGER PRIMARY KEY,
+    attributs_principaux TEXT,
+    attributs_secondaires TEXT,
+    attributs_tertiaires TEXT
+);
 
 -- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
 -- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
@@ -859,7 +949,19 @@ CREATE TABLE DYN_joueur (
     diplomatie INTEGER,
     interet_argent INTEGER,
     interet_renommee_equipe INTEGER,
-    interet_ville INTEGER
+    interet_ville INTEGER,
+    numero_club INTEGER,
+    retraite_internationale INTEGER
+);
+
+-- The notes of a player that a team has uncovered (AfficherNotes), each group as 0s and 1s.
+CREATE TABLE DYN_joueur_affichage_notes (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    attaque TEXT,
+    defense TEXT,
+    physique TEXT,
+    mental TEXT
 );
 
 -- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
@@ -905,9 +1007,20 @@ CREATE TABLE DYN_manifestation_interet (
     effet INTEGER
 );
 
--- The players who have said they will retire.
+-- The steps of a player's progression, attribute by attribute (ProgressionJoueur); date in seconds.
+CREATE TABLE DYN_progression_joueur (
+    id_joueur INTEGER,
+    type_caracteristique INTEGER,
+    valeur_atteinte REAL,
+    type_valeur INTEGER,
+    type_evolution INTEGER,
+    date INTEGER
+);
+
+-- The players who have said they will retire (Retraite): type_retraite 1 for sure, 2 hesitating.
 CREATE TABLE DYN_retraite (
-    id_joueur INTEGER
+    id_joueur INTEGER,
+    type_retraite INTEGER
 );
 
 -- The factors of a player's morale (FacteurMoral; no SQL yet: named after the missing Moral_DAO).
@@ -959,7 +1072,8 @@ CREATE TABLE DYN_coach (
     type_coiffure INTEGER,
     couleur_cheveux INTEGER,
     couleur_peau INTEGER,
-    type_barbe INTEGER
+    type_barbe INTEGER,
+    age INTEGER
 );
 
 -- The languages that a coach speaks (LangueDuCoach).
@@ -1140,6 +1254,64 @@ CREATE TABLE DYN_calendrier (
     cote_away REAL,
     archives INTEGER,
     groupe INTEGER
+);
+
+-- The newspaper of a championship on a date (Journal).
+CREATE TABLE DYN_journal (
+    id INTEGER PRIMARY KEY,
+    id_championnat INTEGER,
+    date INTEGER
+);
+
+-- An article of a newspaper: the key of its title and the ids the title shows (Article).
+CREATE TABLE DYN_journal_article (
+    id INTEGER PRIMARY KEY,
+    id_journal INTEGER,
+    type_article TEXT,
+    id_titre TEXT,
+    importance INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- An after-match interview of a player or a coach, and the article that reports it (0 for none)
+-- (Interview).
+CREATE TABLE DYN_interview (
+    id INTEGER PRIMARY KEY,
+    id_article INTEGER,
+    type_interview TEXT,
+    id_match INTEGER,
+    id_joueur INTEGER,
+    id_coach INTEGER,
+    id_titre_interview TEXT,
+    date INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- A question of an interview and the answer given: the keys of their texts and the ids they show
+-- (QuestionReponse).
+CREATE TABLE DYN_interview_question (
+    id_interview INTEGER,
+    id_question TEXT,
+    id_reponse TEXT,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- The shots a team is expected to take in a match of a competition lasting duree_match;
+-- id_competition 0 holds the default for that length (InformationsTirsMatchs).
+CREATE TABLE STA_informations_tirs_matchs (
+    id_competition INTEGER,
+    duree_match INTEGER,
+    tirs_minimum REAL,
+    tirs_maximum REAL
 );
 
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
@@ -1438,4 +1610,17 @@ CREATE TABLE DYN_rapport_observer_items (
 CREATE TABLE DYN_rapport_espoir (
     id_espoir INTEGER,
     fini INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The achievements: they live in a file of their own, success.db in the player's documents
+-- (Achievements_CONSTANTES.GetLienAchievements), which holds this table.
+-- ---------------------------------------------------------------------------------------------
+
+-- An achievement: its key, the kind that says how its name and text are read, its icon
+-- (Achievement).
+CREATE TABLE STA_achievement (
+    cle TEXT PRIMARY KEY,
+    type_achievement INTEGER,
+    type_icone INTEGER
 );
