@@ -18,6 +18,16 @@ namespace LibMETIER.Classements
         }
 
         /// <summary>
+        /// Une équipe telle qu'elle était classée après une journée passée
+        /// </summary>
+        public Classement(int id_equipe, EtatHistoriqueClassement etat)
+        {
+            IdEquipe = id_equipe;
+            Position = etat.Position;
+            Points = etat.Points;
+        }
+
+        /// <summary>
         /// Une équipe à une position, sans résultats (classement provisoire)
         /// </summary>
         public Classement(int id_equipe, short position)
@@ -77,11 +87,11 @@ namespace LibMETIER.Classements
         }
 
         /// <summary>
-        /// L'historique tel qu'il est stocké : "journee,position,points" séparés par des ';'
+        /// L'historique tel qu'il est stocké : "journee,position,points,position_division,en_championnat" séparés par des ';'
         /// </summary>
         public string EtatsHistoriqueString
         {
-            get { return String.Join(";", _etatsHistorique.Select(u => u.Journee + "," + u.Position + "," + u.Points)); }
+            get { return String.Join(";", _etatsHistorique.Select(u => u.Journee + "," + u.Position + "," + u.Points + "," + u.PositionDivision + "," + (u.EnChampionnat ? 1 : 0))); }
             set
             {
                 _etatsHistorique = new List<EtatHistoriqueClassement>();
@@ -90,7 +100,10 @@ namespace LibMETIER.Classements
                 foreach (string etat in value.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     string[] valeurs = etat.Split(',');
-                    _etatsHistorique.Add(new EtatHistoriqueClassement(Convert.ToInt32(valeurs[0]), Convert.ToByte(valeurs[1]), Convert.ToInt16(valeurs[2])));
+                    if (valeurs.Length >= 5)
+                        _etatsHistorique.Add(new EtatHistoriqueClassement(Convert.ToInt32(valeurs[0]), Convert.ToByte(valeurs[1]), Convert.ToInt16(valeurs[2]), Convert.ToByte(valeurs[3]), valeurs[4] == "1"));
+                    else
+                        _etatsHistorique.Add(new EtatHistoriqueClassement(Convert.ToInt32(valeurs[0]), Convert.ToByte(valeurs[1]), Convert.ToInt16(valeurs[2])));
                 }
             }
         }

@@ -50,6 +50,15 @@ namespace LibMETIER.Classements
         public short DefaitesConference { get; set; }
 
         /// <summary>
+        /// Ajoute la position de l'équipe dans sa conférence et dans sa division, ses points, et si
+        /// elle est encore en course pour le titre, après une journée
+        /// </summary>
+        public void AjouterEtatHistorique(int journee, byte position, byte position_division, short points, bool en_championnat)
+        {
+            EtatsHistorique.Add(new EtatHistoriqueClassement(journee, position, points, position_division, en_championnat));
+        }
+
+        /// <summary>
         /// La part des matchs gagnés contre les équipes de la même conférence
         /// </summary>
         public double PourcentageConference

@@ -428,7 +428,7 @@ namespace LibSVC.Calendriers
                         tmp.Add(RechercherMatchParId(correspondances[i].IdMatch));
                 }
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
             return tmp;
         }
 
@@ -596,7 +596,7 @@ namespace LibSVC.Calendriers
                 /* Enregistration du match */
                 Calendrier_DAO.PersisterUnMatch(match);
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
         }
 
         public static void AjouterPlayoffsCorrespondance(int id_competition, int id_match, byte match_nb, byte index_match, byte tour, Int16 annee, int conference, byte groupe, int id_phase)
@@ -635,7 +635,7 @@ namespace LibSVC.Calendriers
 
                 match = null;
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
         }
 
         /// <summary>
@@ -703,7 +703,7 @@ namespace LibSVC.Calendriers
                 m.Archives = 1;
                 Calendrier_DAO.PersisterUnMatch(m);
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
         }
 
         public static List<List<int>> CreerLesGroupes(List<int> equipes, Byte nb_equipes_par_groupe)
@@ -757,7 +757,7 @@ namespace LibSVC.Calendriers
                         groupesCompetitions[k].Add(_groupesCompetitions[k][l]);
                 }
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
             return groupesCompetitions;
         }
 
@@ -825,7 +825,7 @@ namespace LibSVC.Calendriers
 
                 Calendrier_DAO.PersisterUnMatch(calendrierMatch);
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
         }
 
         /// <summary>
@@ -849,7 +849,7 @@ namespace LibSVC.Calendriers
 
                 Connexion_Bdd.CommiterTransaction(trans);
             }
-            catch (Exception e) { Helper.Monitoring.Exception(e, nomClasse + " > " + Helper.MethodInfoHelper.GetCurrentMethod()); }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
         }
 
         /// <summary>

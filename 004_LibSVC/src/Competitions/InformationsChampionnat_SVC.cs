@@ -28,7 +28,7 @@ namespace LibSVC.Competitions
         /// <summary>
         /// info10 defaults to empty when the caller gives no text.
         /// </summary>
-        public static void envoyerInformationLigue(DateTime date, int ligue_id, string sujet, int type, int info1, int info2, int info3, int info4, int info5, int info6, int info7, int info8, int info9, string info10 = "")
+        public static void envoyerInformationLigue(DateTime date, int ligue_id, string sujet, int type, int info1 = 0, int info2 = 0, int info3 = 0, int info4 = 0, int info5 = 0, int info6 = 0, int info7 = 0, int info8 = 0, int info9 = 0, string info10 = "")
         {
             InformationsChampionnat_DAO.envoyerInformationLigue(date, ligue_id, sujet, type, info1, info2, info3, info4, info5, info6, info7, info8, info9, info10);
         }

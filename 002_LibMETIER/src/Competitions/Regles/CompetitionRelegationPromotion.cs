@@ -80,7 +80,7 @@ namespace LibMETIER.Competitions.Regles
         /// gives 20 - 2 - 1 = 17. With any other type the shift is added: position 2, shift 1 gives
         /// 3.
         /// </summary>
-        public short RechercherPosition(int nombre_equipe, int decalage)
+        public short RechercherPosition(int nombre_equipe, int decalage = 0)
         {
             short position = _position;
 

@@ -209,7 +209,7 @@ namespace LibSVC.Competitions.Clubs
       return retour;
     }
 
-    public static List<CompetitionClub> RechercherToutesLesCompetitions(bool jouable)
+    public static List<CompetitionClub> RechercherToutesLesCompetitions(bool jouable = false)
     {
       List<CompetitionClub> retour = new List<CompetitionClub>();
       for (int i = 0; i < CompetitionsClubs_Memoire.ListeChampionnatsClubs.Length; i++)

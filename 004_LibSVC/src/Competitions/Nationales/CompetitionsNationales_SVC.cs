@@ -221,7 +221,7 @@ namespace LibSVC.Competitions.Nationales
             _equipes = null;
         }
 
-        public static void QualifierLesEquipesPourUneCompetition(int id_competition, short annee, List<int> _equipes, byte type_qualification)
+        public static void QualifierLesEquipesPourUneCompetition(int id_competition, short annee, List<int> _equipes, byte type_qualification = 0)
         {
             try
             {

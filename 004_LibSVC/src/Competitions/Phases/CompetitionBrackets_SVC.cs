@@ -24,7 +24,7 @@ namespace LibSVC.Competitions.Phases
         /// <param name="phase_future">Objet qui contient les données de la phase pour laquelle on veut générer les brackets.</param>
         /// <param name="phase_precedente">Objet qui contient les données de la phase précédente. Peut être null.</param>
         /// <param name="nombre_equipe">Le nombre d'équipe.</param>
-        public static List<CompetitionBracket> GenererDesBracketsPremierTourParDefaut(int id_competition, byte tour, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int nombre_equipe, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererDesBracketsPremierTourParDefaut(int id_competition, byte tour, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int nombre_equipe, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> list = new List<CompetitionBracket>();
             try
@@ -213,7 +213,7 @@ namespace LibSVC.Competitions.Phases
         /// <summary>
         /// Calcule le nombre et les numéros de séries de la phase.
         /// </summary>
-        public static List<CompetitionBracket> GenererBracketsPremierTourSansProvenance(int id_competition, byte tour, PhaseElimination phase_future, int nombre_equipe, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererBracketsPremierTourSansProvenance(int id_competition, byte tour, PhaseElimination phase_future, int nombre_equipe, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> list = new List<CompetitionBracket>();
             try
@@ -272,7 +272,7 @@ namespace LibSVC.Competitions.Phases
         /// <summary>
         /// Génère des brackets pour la phase futur 
         /// </summary>
-        public static List<CompetitionBracket> GenererDesBracketsTourSuivantParDefaut(int id_competition, byte tour_futur, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int NbSeries, byte tour_precedent, int id_conference, byte id_groupe)
+        public static List<CompetitionBracket> GenererDesBracketsTourSuivantParDefaut(int id_competition, byte tour_futur, PhaseCompetition phase_future, PhaseCompetition phase_precedente, int NbSeries, byte tour_precedent, int id_conference = 0, byte id_groupe = 0)
         {
             List<CompetitionBracket> list = new List<CompetitionBracket>();
             try

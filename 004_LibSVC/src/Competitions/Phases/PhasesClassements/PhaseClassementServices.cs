@@ -115,14 +115,14 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             switch (this._typeClassement)
             {
                 // Classique
-                case (byte)TypeClassement.Classique:
+                case (byte)LibMETIER.Competitions.Phases.TypeClassement.Classique:
                     // Standings are inserted before club teams come back from holidays. Each id is
                     // resolved to its team object first.
                     Classements.Classements_SVC.InsererClassementsCompetitionClassique(competition, this, _equipes.Select(u => Equipes.Equipes_SVC.RechercherEquipeParId(u)).ToList());
                     this.FaireRevenirLesEquipesClubsDeVacances(competition, _equipes, date_debut_phase);
                     break;
 
-                case (byte)TypeClassement.Conference:
+                case (byte)LibMETIER.Competitions.Phases.TypeClassement.Conference:
                     Classements.Classements_SVC.InsererClassementInitialConferences(competition, this, _equipes.Select(u => Equipes.Equipes_SVC.RechercherEquipeParId(u)).ToList());
                     this.FaireRevenirLesEquipesClubsDeVacances(competition, _equipes, date_debut_phase);
                     break;
@@ -541,7 +541,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             {
                 switch (this.TypeDateDebut)
                 {
-                    case (byte)TypeDateDebut.Saison:
+                    case (byte)LibMETIER.Competitions.Phases.TypeDateDebut.Saison:
                         // For Saison, DateDebut holds a date encoded in seconds. Only its month
                         // and day are used, with the same July split.
                         DateTime date_debut_from_seconde = DateMetier.RechercherDateDepuisSecondes(this.DateDebut);
@@ -551,7 +551,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                             date_debut = new DateTime(Calculs.GetAnneeDebut(), date_debut_from_seconde.Month, date_debut_from_seconde.Day);
                         break;
 
-                    case (byte)TypeDateDebut.Elapsed:
+                    case (byte)LibMETIER.Competitions.Phases.TypeDateDebut.Elapsed:
 						// For Elapsed, DateDebut is a day offset from today.
 						date_debut = Partie_Memoire.DateActuelle.AddDays(this.DateDebut);
                         break;
@@ -586,7 +586,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 // Unlisted ranking types show only the phase name and count as found.
                 switch (this._typeClassement)
                 {
-                    case (byte)TypeClassement.Classique:
+                    case (byte)LibMETIER.Competitions.Phases.TypeClassement.Classique:
                         Classement classement_equipe = Classements_SVC.RechercherClassementClassique(this._idCompetition, equipe.IdEquipe, this._id, annee);
                         if (classement_equipe != null)
                         {
@@ -600,7 +600,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                         }
                         break;
 
-                    case (byte)TypeClassement.Conference:
+                    case (byte)LibMETIER.Competitions.Phases.TypeClassement.Conference:
                         ClassementConference classement_equipe_conf = Classements_SVC.RechercherClassementConference(this._idCompetition, equipe.IdEquipe, this._id, annee);
                         if (classement_equipe_conf != null)
 						{
@@ -614,7 +614,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                         }
                         break;
 
-                    case (byte)TypeClassement.Groupe:
+                    case (byte)LibMETIER.Competitions.Phases.TypeClassement.Groupe:
                         ClassementPoule classement_equipe_groupe = Classements_SVC.RechercherClassementPoule(this._idCompetition, equipe.IdEquipe, this._id, annee);
                         if (classement_equipe_groupe != null)
 						{
@@ -666,16 +666,16 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
 
             switch (this.TypeClassement)
             {
-                case (byte)TypeClassement.Classique:
+                case (byte)LibMETIER.Competitions.Phases.TypeClassement.Classique:
                     // id_conference and groupe are ignored for this type.
                     classement = Classements_SVC.RechercherLesClassementsClassiques(this.IdCompetition, annee, this.Id).Cast<Classement>().ToList();
                     break;
 
-                case (byte)TypeClassement.Conference:
+                case (byte)LibMETIER.Competitions.Phases.TypeClassement.Conference:
                     classement = Classements_SVC.RechercherLesClassementsConferencesOrderByPositionConfAsc(this.IdCompetition, annee, id_conference, this.Id).Cast<Classement>().ToList();
                     break;
 
-                case (byte)TypeClassement.Groupe:
+                case (byte)LibMETIER.Competitions.Phases.TypeClassement.Groupe:
                     // groupe is cast to byte, so only values 0 to 255 are meaningful.
                     classement = Classements_SVC.RechercherLesClassementsPoules(this.IdCompetition, annee, (byte)groupe, this.Id).Cast<Classement>().ToList();
                     break;

@@ -176,7 +176,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             try
             {
                 //initialisation de la liste des sorties algo
-                List<LibSVC.FonctionsInternes.GeographicSort> listeObjetSortGeographique = new List<LibSVC.FonctionsInternes.GeographicSort>();
+                List<GeographicSort> listeObjetSortGeographique = new List<GeographicSort>();
                 for (int i = 0; i < equipesQualifiees.Count; i++)
                 {
                     //recherche du club pour trouver la ville
@@ -254,15 +254,15 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
         /// <param name="rawData">Données à regrouper</param>
         /// <param name="numClusters">Nombre de groupes souhaité</param>
         /// <returns></returns>
-        public static int[] Cluster(List<LibSVC.FonctionsInternes.GeographicSort> rawData, int numClusters)
+        public static int[] Cluster(List<GeographicSort> rawData, int numClusters)
         {
-            List<LibSVC.FonctionsInternes.GeographicSort> donnees = Normalized(rawData);
+            List<GeographicSort> donnees = Normalized(rawData);
             bool modifie = true;
             bool succes = true;
             // The seed is fixed at 0, so the same input always gives the same starting split and
             // the same clusters.
             int[] clustering = InitClustering(donnees.Count, numClusters, 0);
-            List<LibSVC.FonctionsInternes.GeographicSort> moyennes = Allocate(numClusters, 2);
+            List<GeographicSort> moyennes = Allocate(numClusters, 2);
             int iterationsMax = donnees.Count * 10;
             int iteration = 0;
             // The loop stops when no team changes cluster, when a cluster ends up empty, or after
@@ -276,13 +276,13 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             return clustering;
         }
 
-        private static List<LibSVC.FonctionsInternes.GeographicSort> Normalized(List<LibSVC.FonctionsInternes.GeographicSort> rawData)
+        private static List<GeographicSort> Normalized(List<GeographicSort> rawData)
         {
-            List<LibSVC.FonctionsInternes.GeographicSort> retour = new List<LibSVC.FonctionsInternes.GeographicSort>();
+            List<GeographicSort> retour = new List<GeographicSort>();
             for (int i = 0; i < rawData.Count; i++)
             {
-                retour.Add(new LibSVC.FonctionsInternes.GeographicSort(rawData[i]));
-                retour.Add(new LibSVC.FonctionsInternes.GeographicSort(rawData[i]));
+                retour.Add(new GeographicSort(rawData[i]));
+                retour.Add(new GeographicSort(rawData[i]));
             }
             // Each coordinate column is centred on its mean and then divided by its variance,
             // computed over the doubled rows.
@@ -325,7 +325,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             return clustering;
         }
 
-        private static bool UpdateMeans(List<LibSVC.FonctionsInternes.GeographicSort> data, int[] clustering, List<LibSVC.FonctionsInternes.GeographicSort> means)
+        private static bool UpdateMeans(List<GeographicSort> data, int[] clustering, List<GeographicSort> means)
         {
             int nombreGroupes = means.Count;
             int[] effectifs = new int[nombreGroupes];
@@ -368,19 +368,19 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             return true;
         }
 
-        private static List<LibSVC.FonctionsInternes.GeographicSort> Allocate(int numClusters, int numColumns)
+        private static List<GeographicSort> Allocate(int numClusters, int numColumns)
         {
-            List<LibSVC.FonctionsInternes.GeographicSort> retour = new List<LibSVC.FonctionsInternes.GeographicSort>();
+            List<GeographicSort> retour = new List<GeographicSort>();
             for (int i = 0; i < numClusters; i++)
             {
                 // The means start without a team or city, and only their values are rewritten by
                 // UpdateMeans.
-                retour.Add(new LibSVC.FonctionsInternes.GeographicSort((LibMETIER.Equipes.Clubs.EquipeClub)null, (LibMETIER.Geographie.Ville)null));
+                retour.Add(new GeographicSort((LibMETIER.Equipes.Clubs.EquipeClub)null, (LibMETIER.Geographie.Ville)null));
             }
             return retour;
         }
 
-        private static bool UpdateClustering(List<LibSVC.FonctionsInternes.GeographicSort> data, int[] clustering, List<LibSVC.FonctionsInternes.GeographicSort> means)
+        private static bool UpdateClustering(List<GeographicSort> data, int[] clustering, List<GeographicSort> means)
         {
             int nombreGroupes = means.Count;
             bool modifie = false;
@@ -426,7 +426,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             return true;
         }
 
-        private static double Distance(LibSVC.FonctionsInternes.GeographicSort tuple, LibSVC.FonctionsInternes.GeographicSort mean)
+        private static double Distance(GeographicSort tuple, GeographicSort mean)
         {
             // The first two values are treated as the two coordinates given to the city distance
             // lookup.
