@@ -715,7 +715,7 @@ CREATE TABLE DYN_logo_equipe (
 );
 
 -- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
--- shape id_forme (RessourceGenerationImage).
+-- shape id_forme; type 5 is the teams' default logo (RessourceGenerationImage).
 CREATE TABLE STA_ressource_generation_image (
     id INTEGER PRIMARY KEY,
     type INTEGER,

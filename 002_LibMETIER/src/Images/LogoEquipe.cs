@@ -91,12 +91,12 @@ namespace LibMETIER.Images
         public Texture2D GetImage()
         {
             List<ImageToMerge> couches = new List<ImageToMerge>();
-            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Forme.CheminImage), ColorExtensions.GetColorFromARGB32(Couleurs[0])));
-            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Motif.CheminImage), ColorExtensions.GetColorFromARGB32(Couleurs[1])));
-            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Outline.CheminImage), Color.white));
+            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Forme.RechercherLeCheminDeLImage()), ColorExtensions.GetColorFromARGB32(Couleurs[0])));
+            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Motif.RechercherLeCheminDeLImage()), ColorExtensions.GetColorFromARGB32(Couleurs[1])));
+            couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Outline.RechercherLeCheminDeLImage()), Color.white));
             if (Symbole != null)
             {
-                couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Symbole.CheminImage), Color.white));
+                couches.Add(new ImageToMerge(ImageExtensions.LoadImage(Symbole.RechercherLeCheminDeLImage()), Color.white));
             }
             Image = ImageExtensions.ConstruireImageAPartirDuneColorMatrix(new Texture2D(couches.Max(u => u.Texture.width), couches.Max(u => u.Texture.height)), couches);
             return Image;

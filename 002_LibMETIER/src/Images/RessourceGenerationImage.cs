@@ -7,7 +7,7 @@ namespace LibMETIER.Images
 {
     /// <summary>
     /// Une image qui sert à composer les logos (une ligne de STA_ressource_generation_image) : une forme, un
-    /// symbole, ou un motif ou un contour propres à une forme (IdForme)
+    /// symbole, ou un motif ou un contour propres à une forme (IdForme) ; ou le logo par défaut des équipes
     /// </summary>
     public class RessourceGenerationImage
     {
@@ -19,7 +19,8 @@ namespace LibMETIER.Images
             Forme = 1,
             Symbole = 2,
             Motif = 3,
-            Outline = 4
+            Outline = 4,
+            LOGO_EQUIPE = 5
         }
 
         /// <summary>
@@ -53,16 +54,17 @@ namespace LibMETIER.Images
         public int IdForme { get; set; }
 
         /// <summary>
-        /// Le dossier des images de composition
+        /// Le dossier des images de composition (vide : celui des logos du jeu)
         /// </summary>
         public string PathFolder { get; set; }
 
         /// <summary>
         /// Le fichier de l'image
         /// </summary>
-        public string CheminImage
+        public string RechercherLeCheminDeLImage()
         {
-            get { return Path.Combine(PathFolder, NomImage + ".png"); }
+            string dossier = PathFolder.Length > 0 ? PathFolder : Path.Combine(Utils.RechercherLePathDeLApplication(), "images", "logos", "ressources");
+            return Path.Combine(dossier, NomImage + ".png");
         }
     }
 }

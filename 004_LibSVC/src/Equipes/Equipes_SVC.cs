@@ -340,7 +340,7 @@ namespace LibSVC.Equipes
 				return path_logo;
 			}
 
-			List<RessourceGenerationImage> l_gestion_images = LibSVC.Images.RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType((int)TYPE_RESSOURCE_GESTION_IMAGE.LOGO_EQUIPE);
+			List<RessourceGenerationImage> l_gestion_images = LibSVC.Images.RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType((int)RessourceGenerationImage.TypeDeRessourceGenerationImage.LOGO_EQUIPE);
 			if (l_gestion_images.Count > 0)
 			{
 				return l_gestion_images[0].RechercherLeCheminDeLImage();

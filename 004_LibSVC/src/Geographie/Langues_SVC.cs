@@ -1,18 +1,15 @@
+using LibCONSTANTES.Geographie;
 using LibDAO.Equipes.Nationales;
 using LibDAO.Geographie;
 using LibMEMOIRE.Geographie;
 using LibMEMOIRE.Partie;
 using LibMETIER;
-using LibMETIER.Challenges;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Evenements;
 using LibMETIER.Geographie;
 using LibMETIER.Joueurs;
-using LibMETIER.Joueurs.Strategies;
 using LibMETIER.Matchs;
-using LibMETIER.Plannings;
-using LibMETIER.Selections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -239,7 +236,7 @@ namespace LibSVC.Geographie
 
                         if (ajouter_anglais == false)
                         {
-                            ajouter_anglais = langueDuCoach.IdLangue == (int)LanguesIds.ANGLAIS;
+                            ajouter_anglais = langueDuCoach.IdLangue == Langues_CONSTANTES.LANGUE_ANGLAIS;
                         }
                     }
                 }
@@ -257,14 +254,14 @@ namespace LibSVC.Geographie
 
                         if (ajouter_anglais == false)
                         {
-                            ajouter_anglais = langueDuCoach.IdLangue == (int)LanguesIds.ANGLAIS;
+                            ajouter_anglais = langueDuCoach.IdLangue == Langues_CONSTANTES.LANGUE_ANGLAIS;
                         }
                     }
                 }
 
                 if (ajouter_anglais == false)
                 {
-                    LangueDuCoach langueDuCoach = new LangueDuCoach(coach_a_ajouter.IdCoach, (int)LanguesIds.ANGLAIS, 70f);
+                    LangueDuCoach langueDuCoach = new LangueDuCoach(coach_a_ajouter.IdCoach, Langues_CONSTANTES.LANGUE_ANGLAIS, 70f);
                     PersisterLangue(langueDuCoach, coach_a_ajouter);
                 }
             }

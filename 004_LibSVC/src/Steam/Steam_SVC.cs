@@ -5,7 +5,6 @@ using LibMEMOIRE.Steam;
 using LibMETIER.Modding;
 using LibSVC.Modding;
 using LibTRANSVERSE.Classes;
-using LibTRANSVERSE.ENUMs;
 using LibTRANSVERSE.Helper;
 using System;
 using System.IO;

@@ -352,7 +352,7 @@ namespace LibSVC.Systemes
                         try
                         {
                             Int32 iCompteur = 0;
-                            while (File.Exists(filePath) && IO.IsFileLocked(new FileInfo(filePath)) && iCompteur < 5)
+                            while (File.Exists(filePath) && Files.IsFileLocked(new FileInfo(filePath)) && iCompteur < 5)
                             {
                                 Thread.Sleep(TimeSpan.FromSeconds(1));
                                 iCompteur++;

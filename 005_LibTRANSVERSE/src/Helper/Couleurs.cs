@@ -30,5 +30,13 @@ namespace LibTRANSVERSE.Helper
         {
             return RechercherCouleurDepuisPourcentage(note / (20d * coefficient_multiplicateur));
         }
+
+        /// <summary>
+        /// Le niveau de gris d'une couleur, de 0 (noir) à 255 (blanc), selon la luminance perçue
+        /// </summary>
+        public static double GetGrisFromColor(Color couleur)
+        {
+            return (0.299d * couleur.r + 0.587d * couleur.g + 0.114d * couleur.b) * 255d;
+        }
     }
 }

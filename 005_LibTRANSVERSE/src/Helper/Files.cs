@@ -28,5 +28,42 @@ namespace LibTRANSVERSE.Helper
             }
             return false;
         }
+
+        /// <summary>
+        /// Rend un dossier, ses sous-dossiers et ses fichiers accessibles en écriture
+        /// </summary>
+        public static void GrantAccess(string chemin)
+        {
+            DirectoryInfo dossier = new DirectoryInfo(chemin);
+            if (!dossier.Exists)
+                return;
+            dossier.Attributes &= ~FileAttributes.ReadOnly;
+            foreach (FileSystemInfo element in dossier.GetFileSystemInfos("*", SearchOption.AllDirectories))
+            {
+                element.Attributes &= ~FileAttributes.ReadOnly;
+            }
+        }
+
+        /// <summary>
+        /// Copie les fichiers d'un dossier dans un autre, créé au besoin, et ceux de ses sous-dossiers si demandé ;
+        /// un fichier déjà présent est remplacé. Un dossier source absent ne copie rien.
+        /// </summary>
+        public static void CopyFilesFromDirectory(string source, string destination, bool inclure_sous_dossiers = false)
+        {
+            if (!Directory.Exists(source))
+                return;
+            Directory.CreateDirectory(destination);
+            foreach (string fichier in Directory.GetFiles(source))
+            {
+                File.Copy(fichier, Path.Combine(destination, Path.GetFileName(fichier)), true);
+            }
+            if (inclure_sous_dossiers)
+            {
+                foreach (string dossier in Directory.GetDirectories(source))
+                {
+                    CopyFilesFromDirectory(dossier, Path.Combine(destination, Path.GetFileName(dossier)), true);
+                }
+            }
+        }
     }
 }

@@ -598,7 +598,7 @@ namespace LibSVC.Equipes.Clubs
         /// <returns></returns>
         private static int DroitTV_MELTANIA(int id_dom, int id_ext)
         {
-            if (Equipes_SVC.RivaliteEntreEquipe(id_dom, id_ext) > 0)
+            if (Equipes_SVC.RivaliteEntreEquipe(id_dom, id_ext))
             {
                 //C'est un match entre rivaux
                 return 0;
