@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using LibCONSTANTES.Competitions.Clubs;
-using LibCONSTANTES.TextesPredefinis;
 using LibDAO.Contrats;
 using LibDAO.Equipes.Clubs;
 using LibLOCA;
