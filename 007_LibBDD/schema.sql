@@ -70,6 +70,13 @@ CREATE TABLE DYN_evenement (
     arg_id10 TEXT
 );
 
+-- The tutorials of the game (Tutoriel): shown on their date while active.
+CREATE TABLE DYN_tutoriel (
+    id INTEGER PRIMARY KEY,
+    date INTEGER,
+    actif INTEGER
+);
+
 -- The players that the user follows.
 CREATE TABLE DYN_Liste (
     id_joueur INTEGER
