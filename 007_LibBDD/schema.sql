@@ -29,8 +29,9 @@ CREATE TABLE DYN_date (
     date_annee INTEGER
 );
 
--- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail; no SQL
--- yet: named after the missing Messagerie_DAO).
+-- The emails of the user's inbox: a text and eight ids that its type shows (MessageEmail,
+-- Messagerie_DAO); from type 10000 an email waits for an answer (interaction), from 5000 it is
+-- important until read (lu).
 CREATE TABLE DYN_email (
     id INTEGER PRIMARY KEY,
     sujet TEXT,
@@ -479,12 +480,66 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
+-- each date is a rule ("day;month", or "round;months;days" as its type says) turned into a date
+-- each season.
+CREATE TABLE STA_competition_periodes_recrutement (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    type_date_debut_negociations INTEGER,
+    date_debut_negociations TEXT,
+    type_date_debut_signature INTEGER,
+    date_debut_signature TEXT,
+    type_date_fin INTEGER,
+    date_fin TEXT,
+    limites_contrats_possibles TEXT,
+    limites_contrats_sans_limites TEXT,
+    limites_nb_joueurs INTEGER,
+    renouvellement_autorise INTEGER,
+    trades_autorises INTEGER,
+    type_periode INTEGER
+);
+
+-- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
+-- renown in its league and in the world, which go to the team at the end of the season.
+CREATE TABLE DYN_satisfaction (
+    id_equipe INTEGER PRIMARY KEY,
+    satisfaction_dirigeant REAL,
+    satisfaction_supporter REAL,
+    renommee_champ REAL,
+    renommee_mondiale REAL
+);
+
 -- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
 CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
     date_jour INTEGER,
     date_mois INTEGER,
     nb_tours INTEGER
+);
+
+-- The players registered for a competition's draft of a year, by the registration rule that
+-- brought them (DraftJoueurInscrit).
+CREATE TABLE DYN_draft_inscrit (
+    annee INTEGER,
+    id_joueur INTEGER,
+    id_competition INTEGER,
+    id_regle INTEGER
+);
+
+-- The draft picks: the team that holds one (idt), the team it was first given to, its round,
+-- year, place set by the lottery and the player chosen (DraftPick).
+CREATE TABLE DYN_draft_pick (
+    id INTEGER PRIMARY KEY,
+    idt INTEGER,
+    tour INTEGER,
+    annee INTEGER,
+    position INTEGER,
+    idt_initiale INTEGER,
+    joueur_choisi INTEGER,
+    id_championnat INTEGER,
+    idt_transfert INTEGER,
+    idt_origine_joueur INTEGER
 );
 
 -- The recruitment periods of a competition (PeriodeRecrutement; no SQL yet: named after the
@@ -557,7 +612,8 @@ CREATE TABLE DYN_equipe_nationale (
     nom_equipe TEXT,
     nom_court_equipe TEXT,
     en_selection INTEGER,
-    effectif_modifiable INTEGER
+    effectif_modifiable INTEGER,
+    renomee REAL
 );
 
 -- The players called up by a national team: its starters and its reservists (reserviste = 1).
@@ -676,6 +732,47 @@ CREATE TABLE DYN_composition (
 CREATE TABLE DYN_formation (
     id_equipe INTEGER PRIMARY KEY,
     formation INTEGER
+);
+
+-- The logo of a club: the images it is made of and the club's colours, ARGB joined by ';'
+-- (LogoEquipe).
+CREATE TABLE DYN_logo_equipe (
+    id_equipe INTEGER PRIMARY KEY,
+    id_forme INTEGER,
+    id_motif INTEGER,
+    id_outline INTEGER,
+    id_symbole INTEGER,
+    couleurs TEXT,
+    date INTEGER
+);
+
+-- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
+-- shape id_forme (RessourceGenerationImage).
+CREATE TABLE STA_ressource_generation_image (
+    id INTEGER PRIMARY KEY,
+    type INTEGER,
+    nom_image TEXT,
+    id_forme INTEGER
+);
+
+-- The teams that have their tactics (TactiqueEquipe).
+CREATE TABLE DYN_tactique_equipe (
+    id_equipe INTEGER PRIMARY KEY
+);
+
+-- The individual tactic of a player in a team (TactiqueJoueur).
+CREATE TABLE DYN_tactique_joueur (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    PRIMARY KEY (id_joueur, id_equipe)
+);
+
+-- The plays registered in the game: the name of their XML file and their protection (0 editable,
+-- 1 shipped and visible, 2 hidden) (Systeme).
+CREATE TABLE DYN_systeme (
+    id_systeme INTEGER PRIMARY KEY,
+    nom TEXT,
+    protection INTEGER
 );
 
 -- How a player of a team shares his shots: three points, two points, inside, drive.
@@ -1119,6 +1216,64 @@ CREATE TABLE DYN_calendrier (
     groupe INTEGER
 );
 
+-- The newspaper of a championship on a date (Journal).
+CREATE TABLE DYN_journal (
+    id INTEGER PRIMARY KEY,
+    id_championnat INTEGER,
+    date INTEGER
+);
+
+-- An article of a newspaper: the key of its title and the ids the title shows (Article).
+CREATE TABLE DYN_journal_article (
+    id INTEGER PRIMARY KEY,
+    id_journal INTEGER,
+    type_article TEXT,
+    id_titre TEXT,
+    importance INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- An after-match interview of a player or a coach, and the article that reports it (0 for none)
+-- (Interview).
+CREATE TABLE DYN_interview (
+    id INTEGER PRIMARY KEY,
+    id_article INTEGER,
+    type_interview TEXT,
+    id_match INTEGER,
+    id_joueur INTEGER,
+    id_coach INTEGER,
+    id_titre_interview TEXT,
+    date INTEGER,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- A question of an interview and the answer given: the keys of their texts and the ids they show
+-- (QuestionReponse).
+CREATE TABLE DYN_interview_question (
+    id_interview INTEGER,
+    id_question TEXT,
+    id_reponse TEXT,
+    info1 INTEGER,
+    info2 INTEGER,
+    info3 INTEGER,
+    info4 INTEGER
+);
+
+-- The shots a team is expected to take in a match of a competition lasting duree_match;
+-- id_competition 0 holds the default for that length (InformationsTirsMatchs).
+CREATE TABLE STA_informations_tirs_matchs (
+    id_competition INTEGER,
+    duree_match INTEGER,
+    tirs_minimum REAL,
+    tirs_maximum REAL
+);
+
 -- The result of a played match; score_qt holds the quarter scores joined by ';' (ResultatMatch).
 CREATE TABLE DYN_resultat (
     id_match INTEGER PRIMARY KEY,
@@ -1415,4 +1570,17 @@ CREATE TABLE DYN_rapport_observer_items (
 CREATE TABLE DYN_rapport_espoir (
     id_espoir INTEGER,
     fini INTEGER
+);
+
+-- ---------------------------------------------------------------------------------------------
+-- The achievements: they live in a file of their own, success.db in the player's documents
+-- (Achievements_CONSTANTES.GetLienAchievements), which holds this table.
+-- ---------------------------------------------------------------------------------------------
+
+-- An achievement: its key, the kind that says how its name and text are read, its icon
+-- (Achievement).
+CREATE TABLE STA_achievement (
+    cle TEXT PRIMARY KEY,
+    type_achievement INTEGER,
+    type_icone INTEGER
 );
