@@ -7,7 +7,7 @@ namespace LibCONSTANTES.Contrats
     {
         /// <summary>Le besoin est analysé</summary>
         public const byte ANALYSE = 0;
-        /// <summary>Un joueur a été trouvé et un contrat lui est proposé</summary>
-        public const byte JOUEUR = 1;
+        /// <summary>Un joueur a été trouvé et un contrat lui est proposé : le besoin attend sa réponse (Enumerations.PhaseBesoinEquipe.EN_ATTENTE_REPONSE)</summary>
+        public const byte JOUEUR = 2;
     }
 }

@@ -14,19 +14,15 @@ using LibSVC.Equipes.Clubs;
 using LibSVC.Competitions;
 using LibMETIER;
 using LibSVC.Achievements;
-using LibDAO.Sauvegarde;
 using LibSVC.Joueurs;
 using LibMEMOIRE.Contrats;
 using System.Data.SQLite;
 using LibBDD;
 using LibSVC.Competitions.Clubs;
-using LibSVC.Felicitations;
 using LibDAO.Contrats;
-using LibMETIER.Freelances;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Competitions.Clubs;
-using LibMETIER.Equipes.MELTANIA;
 
 namespace LibSVC.Contrats
 {

@@ -5,10 +5,8 @@ using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Contrats;
-using LibMETIER.Contrats.ContratsFFBB;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibMETIER.Equipes.Clubs;
-using LibMETIER.Events;
 using LibMETIER.Joueurs;
 using LibMEMOIRE.Partie;
 using LibSVC.Competitions;
@@ -16,14 +14,11 @@ using LibSVC.Competitions.Clubs;
 using LibSVC.Competitions.Regles;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
-using LibTRANSVERSE.Chemins;
-using LibTRANSVERSE.Extensions;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Others.Valeurs;
 using LibBDD;
 using System.Data.SQLite;
 using LibDAO.Contrats;
-using LibTRANSVERSE.RandomEngine;
 using LibDAO.Joueurs;
 
 

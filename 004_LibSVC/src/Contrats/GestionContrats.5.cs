@@ -1,6 +1,5 @@
 using System;
 
-using LibMETIER.Actualite;
 using LibMETIER.Competitions.Regles;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions;
@@ -23,18 +22,10 @@ using LibCONSTANTES.Actualite;
 using LibSVC.Messageries;
 using LibMETIER;
 using LibSVC.Design;
-using LibTRANSVERSE.Helper.Memoire;
-using LibMETIER.Cursus.Diplomes;
 using LibSVC.Evenements;
 using LibSVC.Joueurs;
-using LibSVC.Recruteur;
-using LibMETIER.Cursus;
 using LibMETIER.Evenements;
 using LibCONSTANTES.Competitions.Clubs;
-using LibTRANSVERSE.Helper.Fortuna;
-using LibTRANSVERSE.Helper.AcceptationRefus;
-using LibSVC.Cartographies;
-using LibMETIER.Biographies;
 
 namespace LibSVC.Contrats
 {

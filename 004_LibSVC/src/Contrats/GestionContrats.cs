@@ -10,7 +10,6 @@ using LibSVC.Joueurs;
 using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibMETIER.Joueurs;
-using LibMETIER.Competitions.Championnats;
 using LibSVC.Contrats.ContratChoix;
 using LibLOCA;
 using LibSVC.Equipes;

@@ -8,7 +8,6 @@ using LibMETIER.Equipes.Clubs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibBDD;
-using LibBDD.Enum;
 using LibDAO.Joueurs;
 
 using LibLOCA;

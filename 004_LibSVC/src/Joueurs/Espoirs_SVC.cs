@@ -15,12 +15,8 @@ using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE.Helper;
 
-using LibCONSTANTES.Localisation;
-using LibCONSTANTES.Stades;
 using LibLOCA;
 using LibSVC.Design;
-using LibSVC.Finances;
-using LibTRANSVERSE.Des;
 
 namespace LibSVC.Joueurs
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Web.Script.Serialization;
 
 using LibBDD;
-using LibCONSTANTES.Parametres;
-using LibDAO.Divers;
 using LibDAO.Joueurs;
 using LibLOCA;
 using LibMEMOIRE.Partie;
@@ -30,7 +28,6 @@ using LibMETIER.Humains.Affinites;
 using LibMETIER.Competitions;
 using LibSVC.Competitions;
 using LibMETIER.Competitions.Phases;
-using LibMETIER.Transferts;
 using LibMETIER.Entrainements;
 using LibSVC.Equipes.Staffs;
 using LibSVC.Entrainements;
@@ -40,14 +37,7 @@ using LibSVC.Contrats;
 using LibMETIER;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes.Staffs;
-using LibMETIER.Joueurs.Attributs;
-using LibTRANSVERSE.Log;
-using LibMETIER.Utilisateurs;
-using LibLOCA.Localisations;
-using LibSVC.Competitions.Matches;
-using LibTRANSVERSE.Exceptions;
 using LibCONSTANTES.Equipes;
-using LibSVC.Personnes;
 using ArgumentException = System.ArgumentException;
 
 namespace LibSVC.Joueurs

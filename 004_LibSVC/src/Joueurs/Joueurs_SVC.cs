@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
-using LibMETIER.Tactiques;
 using System.Diagnostics;
 using System.Data.SQLite;
 using LibMETIER.Joueurs;
