@@ -813,6 +813,14 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
+-- The kinds of injury (Blessure), with the fewest and the most days they keep a player out.
+CREATE TABLE STA_blessure (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    jour_mini INTEGER,
+    jour_max INTEGER
+);
+
 -- The hairstyles (Coiffure): the sex, and the skin and hair colours that go with each, as "0;10;20".
 CREATE TABLE STA_coiffure (
     type_coiffure INTEGER,
@@ -975,6 +983,15 @@ CREATE TABLE DYN_progression_joueur (
     type_valeur INTEGER,
     type_evolution INTEGER,
     date INTEGER
+);
+
+-- The injuries that players have had (BlessureHistorique): date_debut in seconds, duree in days.
+CREATE TABLE DYN_blessure_historique (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_blessure INTEGER,
+    date_debut INTEGER,
+    duree INTEGER
 );
 
 -- The players who have said they will retire (Retraite): type_retraite 1 for sure, 2 hesitating.

@@ -117,6 +117,14 @@ namespace LibMETIER.Humains
             get { return string.Format("{0} {1}", _prenom, _nom); }
         }
 
+        /// <summary>
+        /// L'initiale du prénom, un point, puis le nom ("J.Martin") ; le nom seul sans prénom
+        /// </summary>
+        public string NomCourt
+        {
+            get { return string.IsNullOrEmpty(_prenom) ? _nom : string.Format("{0}.{1}", _prenom.Substring(0, 1), _nom); }
+        }
+
         public byte JourNaissance
         {
             get { return _jourNaissance; }

@@ -43,6 +43,19 @@ namespace LibMETIER.Joueurs
         /// <summary>
         /// Le contrat du joueur
         /// </summary>
+        /// <summary>
+        /// Le rôle du joueur dans son équipe, tel que son contrat le fixe (ContratJoueur.Statut) :
+        /// de la star au joueur sans rôle
+        /// </summary>
+        public const byte STATUT_STAR = 0;
+        public const byte STATUT_TITULAIRE = 1;
+        public const byte STATUT_SIXIEME = 2;
+        public const byte STATUT_ROTATION = 3;
+        public const byte STATUT_REMPLACANT = 4;
+        public const byte STATUT_ROOKIE = 5;
+        public const byte STATUT_ESPOIR = 6;
+        public const byte STATUT_AUCUN = 7;
+
         private LibMETIER.Joueurs.JoueurContrat _contrat;
         /// <summary>
         /// Statut du joueur dans le champ

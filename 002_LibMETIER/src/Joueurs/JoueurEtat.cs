@@ -1,4 +1,6 @@
 using System;
+using LibMETIER.Coachs;
+using LibCONSTANTES.Humains;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using LibBDD.Communs;
@@ -143,6 +145,22 @@ namespace LibMETIER.Joueurs
         public List<Affinite> ListeDAffinites
         {
             get { return _listeDAffinites; }
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour ce coach (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeCoach(Coach coach)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_COACH && u.IdPersonneAimee == coach.IdCoach);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour cet autre joueur (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeJoueur(Joueur joueur)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR && u.IdPersonneAimee == joueur.EtatCivil.IdJoueur);
         }
     }
 }

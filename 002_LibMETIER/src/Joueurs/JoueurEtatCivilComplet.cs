@@ -242,5 +242,40 @@ namespace LibMETIER.Joueurs
         {
             get { return _languesParlees; }
         }
+
+        /// <summary>
+        /// La sélection nationale pour laquelle le joueur a choisi de jouer (0 tant qu'il n'a pas choisi)
+        /// </summary>
+        public int EquipeNationaleChoisie { get; set; }
+
+        /// <summary>
+        /// La langue que parle le joueur ; absente, une langue encore à apprendre (à 0) quand on
+        /// demande de la créer, sinon null. La langue créée n'est pas ajoutée à ses langues.
+        /// </summary>
+        public LangueDeLHumain RechercherLaLangueParleeParLeJoueur(int id_langue, bool creer_si_non_presente)
+        {
+            LangueDeLHumain langue = null;
+            try
+            {
+                langue = _languesParlees.Find(u => u.IdLangue == id_langue);
+                if (langue == null && creer_si_non_presente)
+                {
+                    langue = new LangueDuJoueur(_joueur_id, id_langue, 0);
+                }
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, GetType() + " > " + MethodInfoHelper.GetCurrentMethod("RechercherLaLangueParleeParLeJoueur"));
+            }
+            return langue;
+        }
+
+        /// <summary>
+        /// La langue que le joueur parle au moins à ce niveau d'apprentissage (null sinon)
+        /// </summary>
+        public LangueDeLHumain RechercherLaLangueParleeParLeJoueur(int id_langue, int apprentissage_minimum)
+        {
+            return _languesParlees.Find(u => u.IdLangue == id_langue && u.Apprentissage >= apprentissage_minimum);
+        }
     }
 }

@@ -51,7 +51,8 @@ namespace LibMETIER.Joueurs
         /// <summary>La caractéristique (ETypeAttribut)</summary>
         public byte TypeCaracteristique { get { return _typeCaracteristique; } }
 
-        public float ValeurAtteinte { get { return _valeurAtteinte; } }
+        /// <summary>La valeur atteinte</summary>
+        public float Valeur { get { return _valeurAtteinte; } }
         public byte TypeValeur { get { return _typeValeur; } }
 
         /// <summary>Le sens dans lequel la caractéristique a bougé</summary>

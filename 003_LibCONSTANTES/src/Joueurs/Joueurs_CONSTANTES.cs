@@ -16,5 +16,32 @@ namespace LibCONSTANTES.Joueurs
         {
             0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25
         };
+
+        /// <summary>
+        /// Les caractéristiques que l'entraînement fait progresser : toutes sauf l'expérience (24),
+        /// que seuls les matchs donnent
+        /// </summary>
+        public static readonly List<byte> ListeDesAttributsAEntrainer = new List<byte>()
+        {
+            0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 25
+        };
+
+        /// <summary>
+        /// Les caractéristiques physiques : vitesse, endurance, détente, puissance, accélération,
+        /// explosivité (17 à 22)
+        /// </summary>
+        public static readonly List<byte> ListeDesAttributsPhysiques = new List<byte>()
+        {
+            17, 18, 19, 20, 21, 22
+        };
+
+        /// <summary>
+        /// Les caractéristiques que l'âge ne fait pas baisser, acquises une fois pour toutes :
+        /// placement, sang-froid, collectif, expérience
+        /// </summary>
+        public static readonly List<byte> ListeDesAttributsQuiNeRegressentPas = new List<byte>()
+        {
+            0, 14, 16, 24
+        };
     }
 }

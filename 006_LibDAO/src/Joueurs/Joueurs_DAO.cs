@@ -217,6 +217,20 @@ namespace LibDAO.Joueurs
 				P("@defense", AfficherNotes.EnTexte(affichage.getDefense())), P("@physique", AfficherNotes.EnTexte(affichage.getPhysique())), P("@mental", AfficherNotes.EnTexte(affichage.getMental())));
 		}
 
+		/// <summary>Enregistre toutes les caractéristiques du joueur</summary>
+		public void UpdateTousLesAttributsDuJoueur(JoueurAttributs attributs)
+		{
+			List<KeyValuePair<string, object>> v = new List<KeyValuePair<string, object>>();
+			for (byte i = 0; i < COLONNES_ATTRIBUTS.Length; i++)
+				v.Add(P(COLONNES_ATTRIBUTS[i], attributs.GetAttribut(i)));
+			v.Add(P("cache_potentiel", attributs.Attribut_potentiel));
+			v.Add(P("cache_frequence_blessure", attributs.Attribut_frequence_blessure));
+			v.Add(P("cache_motivation", attributs.Attribut_motivation));
+			v.Add(P("joueur_id", attributs.IdJoueur));
+			Executer("UPDATE DYN_joueur SET " + string.Join(", ", v.Take(v.Count - 1).Select(u => u.Key + " = @" + u.Key)) + " WHERE joueur_id = @joueur_id",
+				v.Select(u => P("@" + u.Key, u.Value)).ToArray());
+		}
+
 		public static void UpdateMoyenneJoueur(int id_joueur, double moyenne, int valeur)
 		{
 			Executer("UPDATE DYN_joueur SET moyenne = @moyenne, joueur_valeur = @valeur WHERE joueur_id = @id_joueur", P("@id_joueur", id_joueur), P("@moyenne", moyenne), P("@valeur", valeur));

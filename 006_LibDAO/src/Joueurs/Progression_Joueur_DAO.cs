@@ -27,7 +27,7 @@ namespace LibDAO.Joueurs
 		public static void Persister(ProgressionJoueur progression)
 		{
 			Executer("INSERT INTO DYN_progression_joueur (id_joueur, type_caracteristique, valeur_atteinte, type_valeur, type_evolution, date) VALUES (@id_joueur, @type_caracteristique, @valeur, @type_valeur, @type_evolution, @date)",
-				P("@id_joueur", progression.IdJoueur), P("@type_caracteristique", progression.TypeCaracteristique), P("@valeur", progression.ValeurAtteinte),
+				P("@id_joueur", progression.IdJoueur), P("@type_caracteristique", progression.TypeCaracteristique), P("@valeur", progression.Valeur),
 				P("@type_valeur", progression.TypeValeur), P("@type_evolution", progression.TypeEvolution), P("@date", DateMetier.RechercherNombreSecondesDansLaDate(progression.Date)));
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data.SQLite;
+using LibCONSTANTES.Humains;
 using LibBDD.Communs;
 using LibTRANSVERSE.Helper;
 
@@ -75,6 +76,18 @@ namespace LibMETIER.Humains.Affinites
         /// </summary>
         public virtual void FaireProgresserLAffinite(double moral, float sociabilite, int nombre_entrainement = 1)
         {
+        }
+
+        /// <summary>
+        /// Fait baisser l'affinité quand les deux personnes s'éloignent : 2 points par régression,
+        /// sans descendre sous Affinites_CONSTANTES.SEUIL_VALEUR_REGRESSION_MIN
+        /// </summary>
+        public void FaireRegresserLAffinite(int nombre_regression = 1)
+        {
+            int valeur = _valeurAffinite - 2 * nombre_regression;
+            if (valeur < Affinites_CONSTANTES.SEUIL_VALEUR_REGRESSION_MIN)
+                valeur = Math.Min((int)_valeurAffinite, (int)Affinites_CONSTANTES.SEUIL_VALEUR_REGRESSION_MIN);
+            _valeurAffinite = (byte)valeur;
         }
 
         public byte TypeAffinite

@@ -16,6 +16,16 @@ namespace LibMETIER.Joueurs.Morals
     /// </summary>
     public class FacteurMoral
     {
+        /// <summary>
+        /// Comment un facteur commence : tout neuf, ou repris après une absence (le retour d'une
+        /// blessure)
+        /// </summary>
+        public enum TYPE : byte
+        {
+            NOUVEAU = 0,
+            REPRISE = 1
+        }
+
         // Nom de la classe (utile pour les logs uniquement)
         private const string nomClasse = "FacteurMoral";
 

@@ -1,3 +1,4 @@
+using System;
 using System.Data.SQLite;
 
 namespace LibMETIER.Joueurs.Morals.Negatifs
@@ -8,6 +9,14 @@ namespace LibMETIER.Joueurs.Morals.Negatifs
     public class FacteurMoralFinalePerdue : FacteurMoralNegatif
     {
         #region Méthodes
+
+        /// <summary>
+        /// L'équipe a perdu la finale de la compétition, à cette phase
+        /// </summary>
+        public FacteurMoralFinalePerdue(int id_joueur, DateTime date_debut, byte iteration, int id_competition_associee, byte phase_associee, byte valeur)
+            : base(id_joueur, 10, valeur, date_debut, date_debut.AddDays(20), iteration, id_competition_associee, 0, 0, 0, phase_associee, "")
+        {
+        }
 
         /// <summary>
         /// Constructeur depuis la BDD

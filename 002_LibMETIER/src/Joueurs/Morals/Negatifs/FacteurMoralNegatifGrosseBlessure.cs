@@ -1,3 +1,4 @@
+using System;
 using System.Data.SQLite;
 
 namespace LibMETIER.Joueurs.Morals.Negatifs
@@ -8,6 +9,19 @@ namespace LibMETIER.Joueurs.Morals.Negatifs
     public class FacteurMoralNegatifGrosseBlessure : FacteurMoralNegatif
     {
         #region Méthodes
+
+        /// <summary>
+        /// Le joueur revient d'une blessure de plus de 100 jours : 5 jusqu'à 200 jours, 10 jusqu'à
+        /// un an, 15 au-delà ; il y pense pendant un mois
+        /// </summary>
+        public FacteurMoralNegatifGrosseBlessure(int id_joueur, DateTime date_debut, byte iteration, int duree_blessure)
+            : base(id_joueur, 13, 5, date_debut, date_debut.AddDays(30), iteration, 0, 0, 0, 0, 255, "")
+        {
+            if (duree_blessure > 365)
+                _valeur = 15;
+            else if (duree_blessure > 200)
+                _valeur = 10;
+        }
 
         /// <summary>
         /// Constructeur depuis la BDD

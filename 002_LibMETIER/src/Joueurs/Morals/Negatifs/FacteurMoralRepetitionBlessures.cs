@@ -1,3 +1,4 @@
+using System;
 using System.Data.SQLite;
 
 namespace LibMETIER.Joueurs.Morals.Negatifs
@@ -8,6 +9,17 @@ namespace LibMETIER.Joueurs.Morals.Negatifs
     public class FacteurMoralRepetitionBlessures : FacteurMoralNegatif
     {
         #region Méthodes
+
+        /// <summary>
+        /// Le joueur se blesse à répétition : 5 pour trois blessures rapprochées, 3 de plus pour
+        /// chaque autre, jusqu'à 20
+        /// </summary>
+        public FacteurMoralRepetitionBlessures(int id_joueur, DateTime date_debut, byte iteration, int nombre_blessures)
+            : base(id_joueur, 6, 0, date_debut, date_debut.AddDays(30), iteration, 0, 0, 0, 0, 255, "")
+        {
+            int valeur = 5 + 3 * (nombre_blessures - 3);
+            _valeur = (byte)(valeur < 5 ? 5 : valeur > 20 ? 20 : valeur);
+        }
 
         /// <summary>
         /// Constructeur depuis la BDD

@@ -1,0 +1,12 @@
+namespace LibCONSTANTES.Competitions.Clubs
+{
+    /// <summary>
+    /// Les ids des compétitions dont le code a besoin
+    /// </summary>
+    public static class CompetitionConstantes
+    {
+        public const int COMPETITION_MELTANIA = 44;
+        /// <summary>Le championnat universitaire</summary>
+        public const int COMPETITION_NCAA = 71;
+    }
+}
