@@ -1,3 +1,4 @@
+using System;
 using LibMETIER.Coachs;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
@@ -12,6 +13,7 @@ namespace LibMETIER.IHM
     /// ObjetAssocie : 1 l'identifiant d'un joueur, 2 d'une équipe, 3 d'un coach, 4 d'une compétition,
     /// 5 un identifiant seul, 6 la compétition et la phase { id compétition, id phase } ; 0 rien
     /// </summary>
+    [Serializable]
     public class LinkSentence
     {
         /// <summary>
@@ -51,6 +53,15 @@ namespace LibMETIER.IHM
                 TypeLien = 5;
                 ObjetAssocie = objet;
             }
+        }
+
+        /// <summary>
+        /// Un lien dont l'appelant dit lui-même ce que désigne l'objet (TypeLien)
+        /// </summary>
+        public LinkSentence(string marqueur, string texte, object objet, byte type_lien) : this(marqueur, texte, null)
+        {
+            TypeLien = type_lien;
+            ObjetAssocie = objet;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace LibMETIER.IHM
@@ -5,6 +6,7 @@ namespace LibMETIER.IHM
     /// <summary>
     /// Une phrase affichée : son texte et les liens qui en remplacent les marqueurs
     /// </summary>
+    [Serializable]
     public class Sentence
     {
         public Sentence()
@@ -16,5 +18,15 @@ namespace LibMETIER.IHM
         public string Text { get; set; }
 
         public List<LinkSentence> Links { get; set; }
+
+        /// <summary>
+        /// La clé de texte de la phrase, quand son texte se lit plus tard (Localisation)
+        /// </summary>
+        public string Key { get; set; }
+
+        /// <summary>
+        /// Ce à quoi la phrase se rapporte pour celui qui l'affiche (un groupe, une conférence ...)
+        /// </summary>
+        public object Tag { get; set; }
     }
 }

@@ -9,7 +9,7 @@ using System.Globalization;
 
 namespace LibTRANSVERSE.Helper
 {
-    public class String_Utils
+    public static class String_Utils
     {
         // --------------------------------------------------------------------------
         // REFONTE 2015
@@ -130,7 +130,7 @@ namespace LibTRANSVERSE.Helper
             return (s.Length % 4 == 0) && Regex.IsMatch(s, @"^[a-zA-Z0-9\+/]*={0,3}$", RegexOptions.None);
         }
 
-        public static String SerializeObject(Object o)
+        public static String SerializeObject(this Object o)
         {
             try
             {
