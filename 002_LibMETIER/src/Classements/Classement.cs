@@ -18,6 +18,22 @@ namespace LibMETIER.Classements
         }
 
         /// <summary>
+        /// Une copie d'un classement de n'importe quel type, sous sa forme commune
+        /// </summary>
+        public Classement(Classement classement)
+        {
+            IdCompetition = classement.IdCompetition;
+            IdEquipe = classement.IdEquipe;
+            Annee = classement.Annee;
+            IdPhase = classement.IdPhase;
+            Position = classement.Position;
+            Victoires = classement.Victoires;
+            Defaites = classement.Defaites;
+            Points = classement.Points;
+            _etatsHistorique = new List<EtatHistoriqueClassement>(classement.EtatsHistorique);
+        }
+
+        /// <summary>
         /// Une équipe telle qu'elle était classée après une journée passée
         /// </summary>
         public Classement(int id_equipe, EtatHistoriqueClassement etat)

@@ -22,7 +22,7 @@ namespace LibMETIER.Competitions.Phases
         protected int _idCompetition;
         protected byte _ordre;
         protected byte _provenanceEquipes;
-        protected byte _ecartMatchs;
+        protected int _ecartMatchs;
         protected int _dateDebut;
         protected byte _typeDateDebut;
         protected byte _typeRepartition;
@@ -188,7 +188,7 @@ namespace LibMETIER.Competitions.Phases
 
         public byte EcartMatchs
         {
-            get { return _ecartMatchs; }
+            get { return (byte)_ecartMatchs; }
             set { _ecartMatchs = value; }
         }
 
@@ -558,22 +558,22 @@ namespace LibMETIER.Competitions.Phases
             return jour_du_match;
         }
 
-        public DateTime RechercherLaProchaineDate(DateTime date_actuelle, Int32 journee, Int16 annee_debut, byte tour, int incrementation = 1)
+        public DateTime RechercherLaProchaineDate(DateTime competitionDate, Int32 indexCalendrierMatch, Int16 annee, byte reportFrequence, int ecartmatch = 1)
         {
             // Default result: the current date moved by the increment, which is one day unless
             // told otherwise.
-            DateTime date = date_actuelle.AddDays(incrementation);
+            DateTime date = competitionDate.AddDays(ecartmatch);
 
             // Of all the breaks that apply on the current date, the one ending latest wins.
             // Overlapping breaks are therefore skipped in a single jump.
-            List<CompetitionCoupure> liste_coupures = _listeCoupures.Where(u => u.EstCeQuOnDoitAppliquerLaCoupure(date_actuelle, journee, tour, annee_debut)).OrderByDescending(u => u.RechercherDateDeFinCoupure(date_actuelle, annee_debut)).ToList();
+            List<CompetitionCoupure> liste_coupures = _listeCoupures.Where(u => u.EstCeQuOnDoitAppliquerLaCoupure(competitionDate, indexCalendrierMatch, reportFrequence, annee)).OrderByDescending(u => u.RechercherDateDeFinCoupure(competitionDate, annee)).ToList();
 
             if (liste_coupures.Count > 0)
             {
                 // A break replaces the incremented date outright; the increment is not added to
                 // the break end. For example, with a break ending on the 20th, a call on the 10th
                 // returns the 20th even with an increment of 3.
-                date = liste_coupures[0].RechercherDateDeFinCoupure(date_actuelle, annee_debut);
+                date = liste_coupures[0].RechercherDateDeFinCoupure(competitionDate, annee);
             }
 
             return date;
