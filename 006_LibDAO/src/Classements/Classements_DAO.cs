@@ -282,10 +282,10 @@ namespace LibDAO.Classements
 			return Lire("SELECT * FROM DYN_classement_conference WHERE" + LIGNE, r => new ClassementConference(r), "RechercherClassementConference", Ligne(id_competition, id_equipe, id_phase, annee)).FirstOrDefault();
 		}
 
-		/// <summary>Le classement d'une conférence, par position dans la conférence</summary>
+		/// <summary>Le classement d'une conférence (de toutes pour -1), par position dans la conférence</summary>
 		public static List<ClassementConference> RechercherLesClassementsConferencesOrderByPositionConfAsc(int id_competition, short annee, int conference, int id_phase)
 		{
-			return Lire("SELECT * FROM DYN_classement_conference WHERE" + PHASE + "AND conference = @conference ORDER BY position_conference", r => new ClassementConference(r), "RechercherLesClassementsConferencesOrderByPositionConfAsc",
+			return Lire("SELECT * FROM DYN_classement_conference WHERE" + PHASE + "AND (@conference = -1 OR conference = @conference) ORDER BY position_conference, conference", r => new ClassementConference(r), "RechercherLesClassementsConferencesOrderByPositionConfAsc",
 				Phase(id_competition, id_phase, annee, P("@conference", conference)));
 		}
 
