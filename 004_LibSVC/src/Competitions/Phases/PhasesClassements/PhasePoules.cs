@@ -17,7 +17,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
         {
             try
             {
-                short annee = LibCONSTANTES.Calculs.GetAnneeDebut();
+                short annee = Calculs.GetAnneeDebut();
                 //cette méthode a pour but non pas de faire le calendrier de la phase mais de 
                 //créer les groupes en fonction du nombre d'équipes récupéré
                 //un autre méthode sera pour créer le calendrier en fonction des équipes récupérées au préalable
@@ -471,7 +471,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 if (groupes.Count > 0)
                 {
                     //recuperation de l'année de debut du championnat
-                    short annee = LibCONSTANTES.Calculs.GetAnneeDebut();
+                    short annee = Calculs.GetAnneeDebut();
                     // ajout les equipes aux classements correspondant de leurs poules
                     LibSVC.Competitions.Competitions_SVC.AjouterLeClassementPoulePourLesEquipes(competition, annee, this._numeroDepartGroupes, this, groupes);
                     //retour au championnat des equipes nationales qui évoluaient dans d'autre compétition
@@ -715,7 +715,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             List<List<int>> retour = new List<List<int>>();
             try
             {
-                short annee = LibCONSTANTES.Calculs.GetAnneeDebut();
+                short annee = Calculs.GetAnneeDebut();
                 int nbFinequipe = this.NombreEquipesQualifieesParGroupe * this.NombreGroupes;
                 // There is one pairing list for every two qualified teams. With 4 groups and 2
                 // qualified per group that makes 4 lists.
@@ -760,7 +760,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
         {
             try
             {
-                short annee = LibCONSTANTES.Calculs.GetAnneeDebut();
+                short annee = Calculs.GetAnneeDebut();
                 List<LibMETIER.Classements.Classement> classements = LibSVC.Classements.Classements_SVC.RechercherTousLesClassementsDeLaPhase(this, true);
                 // Teams already in the given ranking are kept where they are. The other teams of
                 // the phase are added after them in the order they are returned.
