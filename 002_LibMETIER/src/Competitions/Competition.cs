@@ -5,7 +5,7 @@ namespace LibMETIER.Competitions
     /// <summary>
     /// Une compétition (championnat ou coupe de clubs, compétition de sélections) et ses règles
     /// </summary>
-    public abstract class Competition
+    public class Competition
     {
         /// <summary>
         /// L'identifiant du championnat MELTANIA
@@ -38,7 +38,7 @@ namespace LibMETIER.Competitions
         protected bool _isActive;
         protected List<CompetitionAssociee> _competitionsAssociees;
 
-        protected Competition()
+        public Competition()
         {
             _nomCompetition = "";
             _abrevChamp = "";
