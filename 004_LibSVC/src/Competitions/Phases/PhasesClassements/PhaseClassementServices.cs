@@ -26,6 +26,7 @@ using LibSVC.Equipes;
 using LibSVC.News;
 using LibSVC.Preferences;
 using LibTRANSVERSE.Helper;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

@@ -185,16 +185,16 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     // position.
                     LibMETIER.Geographie.Ville ville = LibSVC.Geographie.Villes_SVC.RechercherVilleParId(club.IdVille);
                     //ajout en sortie algo
-                    listeObjetSortGeographique.Add(new FonctionsInternes.GeographicSort(club, ville));
+                    listeObjetSortGeographique.Add(new GeographicSort(club, ville));
                 }
                 //lancement du clustering géographiques <-- algo en prenant comme paramètres les sorties définies auparavant et le nombre de groupes souhaité.
                 int[] resultatGeographique = Cluster(listeObjetSortGeographique, _nombreGroupes);
                 //création du nombre de groupes necessaires
-                List<LibSVC.FonctionsInternes.GeographicalCluster> groupes = new List<LibSVC.FonctionsInternes.GeographicalCluster>();
+                List<GeographicalCluster> groupes = new List<GeographicalCluster>();
                 for (int i = 0; i < _nombreGroupes; i++)
                 {
                     retour.Add(new List<int>());
-                    groupes.Add(new LibSVC.FonctionsInternes.GeographicalCluster());
+                    groupes.Add(new GeographicalCluster());
                 }
                 //dispatch des sorties de l'algo dans les groupes nécessaires suivant le cluster géographique
                 for (int i = 0; i < resultatGeographique.Length; i += 2)
@@ -214,10 +214,10 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 }
                 //calcul de la distance en partant du principe de la distance la plus courte relative au centre géographique
                 //on souhaite que l'équipe sélectionnée soit donc au plus proche du centre géographique
-                List<LibSVC.FonctionsInternes.GeographicalTown> comparaisonGeographique = new List<LibSVC.FonctionsInternes.GeographicalTown>();
+                List<GeographicalTown> comparaisonGeographique = new List<GeographicalTown>();
                 for (int i = 0; i < listeObjetSortGeographique.Count; i++)
                 {
-                    LibSVC.FonctionsInternes.GeographicalTown geo = new LibSVC.FonctionsInternes.GeographicalTown(listeObjetSortGeographique[i]);
+                    GeographicalTown geo = new GeographicalTown(listeObjetSortGeographique[i]);
                     for (int j = 0; j < groupes.Count; j++)
                     {
                         geo.CalculerValeurParRapportAuCentre(groupes[j].ObjectCenter);
@@ -230,7 +230,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     // Groups are filled one after another. Each takes the remaining teams closest
                     // to its centre, up to the set size, so earlier groups get first pick and the
                     // last group takes whatever is left.
-                    List<LibSVC.FonctionsInternes.GeographicalTown> nouveauGroupeCalcul = comparaisonGeographique
+                    List<GeographicalTown> nouveauGroupeCalcul = comparaisonGeographique
                         .OrderBy(u => u.ValeursAuxCentres.Where(v => v.Item1 == groupes[i].ObjectCenter).FirstOrDefault().Item2)
                         .Take(this._nombreEquipeParGroupe).ToList();
                     for (int j = 0; j < nouveauGroupeCalcul.Count; j++)

@@ -20,6 +20,7 @@ using LibSVC.Competitions;
 using LibSVC.Equipes;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
+using LibSVC.Outils;
 
 #endregion
 

@@ -28,6 +28,7 @@ using LibSVC.Clubs;
 using LibSVC.Competitions.Phases.PhasesEliminations.Utils;
 using LibSVC.Entraineurs;
 using static LibMETIER.Competitions.Competition;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesEliminations
 {
@@ -348,7 +349,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 
         // _ecartMatchs is a field that is shortened only for this scheduling and restored after
         // the end event is queued.
-        byte ecartInitial = _ecartMatchs;
+        byte ecartInitial = (byte)_ecartMatchs;
         // The gap is at least 2 here, and 2 is subtracted only when it exceeds 2. The result is
         // therefore never below 1, so the byte never wraps.
         if (_ecartMatchs >= 2 && estiDate >= finSasion)
@@ -625,7 +626,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
           estiDateFinitionChampionnat = estiDateFinitionChampionnat.AddDays (-daysEnPlus);
         }
 
-        byte ecartInitial = _ecartMatchs;
+        byte ecartInitial = (byte)_ecartMatchs;
         // This uses the same spacing reduction as the first round, and the gap stays at least 1.
         if (_ecartMatchs >= 2 && estiDateFinitionChampionnat >= finSasion)
         {

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
+using LibSVC.Outils;
 namespace LibSVC.Competitions.Phases.PhasesEliminations
 {
     /// <summary>

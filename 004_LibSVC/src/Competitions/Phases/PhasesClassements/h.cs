@@ -1,0 +1,19 @@
+namespace LibSVC.Competitions.Phases.PhasesClassements
+{
+    /// <summary>
+    /// Un classement et les points que l'équipe marque et encaisse par match
+    /// </summary>
+    public class h<TClassement, TAttaque, TDefense>
+    {
+        public h(TClassement classement, TAttaque attaque, TDefense defense)
+        {
+            Classement = classement;
+            Attaque = attaque;
+            Defense = defense;
+        }
+
+        public TClassement Classement { get; }
+        public TAttaque Attaque { get; }
+        public TDefense Defense { get; }
+    }
+}
