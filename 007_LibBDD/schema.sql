@@ -562,7 +562,35 @@ CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
     date_jour INTEGER,
     date_mois INTEGER,
-    nb_tours INTEGER
+    nb_tours INTEGER,
+    ordre_phase_classement INTEGER,
+    type_tri_classement INTEGER,
+    nombre_choix_loterie INTEGER
+);
+
+-- The rules by which players register for a competition's draft (DraftInscriptions): the players
+-- of an associated competition (type 0, who register once their cursus is over) or other young
+-- players (type 1), their age and how many register each year.
+CREATE TABLE STA_draft_inscriptions (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_competition_associee INTEGER,
+    type_association INTEGER,
+    nombre_joueurs INTEGER,
+    plus_minus INTEGER,
+    age_min INTEGER,
+    age_max INTEGER,
+    annees_cursus_diplome INTEGER
+);
+
+-- The draft lottery and pick order of each round (DraftTirageAuSort).
+CREATE TABLE STA_draft_tirage_au_sort (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    tour INTEGER,
+    position_classement INTEGER,
+    chance_loterie INTEGER,
+    position_pick INTEGER
 );
 
 -- The players registered for a competition's draft of a year, by the registration rule that

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
+using LibBDD;
 using LibMETIER.Competitions.Clubs.Draft;
 using LibMETIER.Joueurs;
 using static LibDAO.Requete_DAO;
@@ -94,6 +95,24 @@ namespace LibDAO.Competitions.Clubs
 		{
 			return Inscrits("DYN_draft_inscrit.id_competition = @id_competition AND DYN_draft_inscrit.annee = @annee AND DYN_draft_inscrit.id_regle = @id_regle", "RechercherJoueursInscritsALaDraftFromRegle",
 				P("@id_competition", id_competition), P("@annee", annee), P("@id_regle", id_regle));
+		}
+
+		/// <summary>
+		/// Les meilleurs candidats d'une règle d'inscription à la draft de l'année : les joueurs de ce
+		/// sexe, de l'âge de la règle, pas encore inscrits ni draftés par la compétition, qui jouent
+		/// dans ces compétitions (ou, si dans_les_competitions est faux, hors d'elles, joueurs libres
+		/// compris), du meilleur au moins bon
+		/// </summary>
+		public static List<JoueurEtatCivilComplet> RechercherJoueursSelonLesRegles(DraftInscriptions inscriptions, int annee_draft, int id_competition, byte sexe, List<int> ids_competitions, bool dans_les_competitions, int nombre)
+		{
+			string requete = "SELECT DYN_joueur.* FROM DYN_joueur LEFT JOIN DYN_equipe ON DYN_equipe.id_equipe = DYN_joueur.team_id"
+				+ " WHERE DYN_joueur.sexe = @sexe AND DYN_joueur.retraite = 0 AND @annee - DYN_joueur.annee_naissance BETWEEN @age_min AND @age_max"
+				+ " AND DYN_joueur.joueur_id NOT IN (SELECT id_joueur FROM DYN_draft_inscrit WHERE id_competition = @id_competition AND annee = @annee)"
+				+ " AND DYN_joueur.joueur_id NOT IN (SELECT joueur_choisi FROM DYN_draft_pick WHERE id_championnat = @id_competition)"
+				+ " AND IFNULL(DYN_equipe.championnat_id, 0) " + (dans_les_competitions ? "IN" : "NOT IN") + " (" + ListeIds(ids_competitions) + ")"
+				+ " ORDER BY DYN_joueur.moyenne DESC LIMIT @nombre";
+			return Lire(requete, r => new JoueurEtatCivilComplet(r, Connexion_Bdd.getCurrentSQLiteConnection().Item1, Connexion_Bdd.IsOpenDatabaseCrypted, false, true), nomClasse, "RechercherJoueursSelonLesRegles",
+				P("@sexe", sexe), P("@annee", annee_draft), P("@age_min", inscriptions.AgeMin), P("@age_max", inscriptions.AgeMax), P("@id_competition", id_competition), P("@nombre", nombre));
 		}
 	}
 }
