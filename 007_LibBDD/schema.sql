@@ -1131,8 +1131,8 @@ CREATE TABLE DYN_contrat_coach (
     date_emission INTEGER,
     salaire INTEGER,
     prime INTEGER,
-    victoire_championnat INTEGER,
-    victoire_coupe INTEGER
+    victoire_championnat REAL,
+    victoire_coupe REAL
 );
 
 -- The contracts offered to young prospects (ContratJoueurEspoir), same columns as DYN_contrat.

@@ -28,6 +28,26 @@ namespace LibMETIER.Contrats
         private List<int> _joueurs = new List<int>();
 
         /// <summary>
+        /// Un nouveau besoin, pas encore en base : un joueur à ce poste (Enumerations.PosteBesoinEquipe),
+        /// de cette moyenne, payé jusqu'à ce salaire annuel
+        /// </summary>
+        public BesoinJoueurEquipe(int id_equipe, byte poste, byte status, int prix, byte age, double moyenne, double moyenne_max, byte type, byte etranger, byte exception, byte phase, byte importance)
+        {
+            _idEquipe = id_equipe;
+            _poste = poste;
+            _status = status;
+            _prix = prix;
+            _age = age;
+            _moyenne = moyenne;
+            _moyenneMax = moyenne_max;
+            _type = type;
+            _etranger = etranger;
+            _exception = exception;
+            _phase = phase;
+            _importance = importance;
+        }
+
+        /// <summary>
         /// Lit une ligne de DYN_besoin_equipe
         /// </summary>
         public BesoinJoueurEquipe(SQLiteDataReader r)

@@ -62,8 +62,12 @@ namespace LibMETIER.Contrats
         protected int _id;
         protected int _idEquipe;
         protected byte _accepte;
-        protected DateTime _dateDebut;
-        protected DateTime _dateFin;
+        protected byte _debutJour = 1;
+        protected byte _debutMois = 1;
+        protected short _debutAnnee = 1;
+        protected byte _finJour = 1;
+        protected byte _finMois = 1;
+        protected short _finAnnee = 1;
         protected DateTime _dateEmission;
         protected int _salaire;
         protected int _prime;
@@ -76,8 +80,8 @@ namespace LibMETIER.Contrats
         protected Contrat(int id_equipe, DateTime date_debut, DateTime date_fin, int salaire, byte accepte, DateTime date_emission, int prime)
         {
             _idEquipe = id_equipe;
-            _dateDebut = date_debut;
-            _dateFin = date_fin;
+            DateDebutContrat = date_debut;
+            DateFinContrat = date_fin;
             _salaire = salaire;
             _accepte = accepte;
             _dateEmission = date_emission;
@@ -95,8 +99,12 @@ namespace LibMETIER.Contrats
                 _id = Convert.ToInt32(r["id"]);
                 _idEquipe = Convert.ToInt32(r["id_equipe"]);
                 _accepte = Convert.ToByte(r["accepte"]);
-                _dateDebut = new DateTime(Convert.ToInt32(r["debut_annee"]), Convert.ToInt32(r["debut_mois"]), Convert.ToInt32(r["debut_jour"]));
-                _dateFin = new DateTime(Convert.ToInt32(r["fin_annee"]), Convert.ToInt32(r["fin_mois"]), Convert.ToInt32(r["fin_jour"]));
+                _debutJour = Convert.ToByte(r["debut_jour"]);
+                _debutMois = Convert.ToByte(r["debut_mois"]);
+                _debutAnnee = Convert.ToInt16(r["debut_annee"]);
+                _finJour = Convert.ToByte(r["fin_jour"]);
+                _finMois = Convert.ToByte(r["fin_mois"]);
+                _finAnnee = Convert.ToInt16(r["fin_annee"]);
                 _dateEmission = DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(r["date_emission"]));
                 _salaire = Convert.ToInt32(r["salaire"]);
                 _prime = Convert.ToInt32(r["prime"]);
@@ -119,18 +127,29 @@ namespace LibMETIER.Contrats
         /// </summary>
         public byte Accepte { get { return _accepte; } set { _accepte = value; } }
 
-        public DateTime DateDebutContrat { get { return _dateDebut; } set { _dateDebut = value; } }
-        public DateTime DateFinContrat { get { return _dateFin; } set { _dateFin = value; } }
+        /// <summary>Le début du contrat, gardé en jour, mois et année</summary>
+        public DateTime DateDebutContrat
+        {
+            get { return new DateTime(_debutAnnee, _debutMois, _debutJour); }
+            set { _debutJour = (byte)value.Day; _debutMois = (byte)value.Month; _debutAnnee = (short)value.Year; }
+        }
+
+        /// <summary>La fin du contrat, gardée en jour, mois et année</summary>
+        public DateTime DateFinContrat
+        {
+            get { return new DateTime(_finAnnee, _finMois, _finJour); }
+            set { _finJour = (byte)value.Day; _finMois = (byte)value.Month; _finAnnee = (short)value.Year; }
+        }
 
         /// <summary>La date à laquelle le contrat a été proposé</summary>
         public DateTime DateEmissionContrat { get { return _dateEmission; } set { _dateEmission = value; } }
 
-        public int Debut_jour { get { return _dateDebut.Day; } }
-        public int Debut_mois { get { return _dateDebut.Month; } }
-        public int Debut_annee { get { return _dateDebut.Year; } }
-        public int Fin_jour { get { return _dateFin.Day; } }
-        public int Fin_mois { get { return _dateFin.Month; } }
-        public int Fin_annee { get { return _dateFin.Year; } }
+        public byte Debut_jour { get { return _debutJour; } set { _debutJour = value; } }
+        public byte Debut_mois { get { return _debutMois; } set { _debutMois = value; } }
+        public short Debut_annee { get { return _debutAnnee; } set { _debutAnnee = value; } }
+        public byte Fin_jour { get { return _finJour; } set { _finJour = value; } }
+        public byte Fin_mois { get { return _finMois; } set { _finMois = value; } }
+        public short Fin_annee { get { return _finAnnee; } set { _finAnnee = value; } }
 
         /// <summary>
         /// La durée du contrat en mois entiers, du début à la fin (du 1er juillet au 1er juillet
@@ -140,8 +159,8 @@ namespace LibMETIER.Contrats
         {
             get
             {
-                int mois = (_dateFin.Year - _dateDebut.Year) * 12 + _dateFin.Month - _dateDebut.Month;
-                if (_dateFin.Day < _dateDebut.Day)
+                int mois = (_finAnnee - _debutAnnee) * 12 + _finMois - _debutMois;
+                if (_finJour < _debutJour)
                     mois--;
                 return mois < 0 ? 0 : mois;
             }

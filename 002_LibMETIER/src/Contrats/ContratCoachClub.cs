@@ -11,10 +11,10 @@ namespace LibMETIER.Contrats
     [Serializable]
     public class ContratCoachClub : ContratCoach
     {
-        private int _victoireChampionnat;
-        private int _victoireCoupe;
+        private double _victoireChampionnat;
+        private double _victoireCoupe;
 
-        public ContratCoachClub(int id_coach, int id_equipe, DateTime date_debut, DateTime date_fin, int salaire, byte accepte, DateTime date_emission, int prime, int victoire_championnat, int victoire_coupe)
+        public ContratCoachClub(int id_coach, int id_equipe, DateTime date_debut, DateTime date_fin, int salaire, byte accepte, DateTime date_emission, int prime, double victoire_championnat, double victoire_coupe)
             : base(id_coach, id_equipe, date_debut, date_fin, salaire, accepte, date_emission, prime, (byte)eTypeCompetition.Club)
         {
             _victoireChampionnat = victoire_championnat;
@@ -27,8 +27,8 @@ namespace LibMETIER.Contrats
         {
             try
             {
-                _victoireChampionnat = Convert.ToInt32(r["victoire_championnat"]);
-                _victoireCoupe = Convert.ToInt32(r["victoire_coupe"]);
+                _victoireChampionnat = Convert.ToDouble(r["victoire_championnat"]);
+                _victoireCoupe = Convert.ToDouble(r["victoire_coupe"]);
             }
             catch (Exception e)
             {
@@ -37,9 +37,9 @@ namespace LibMETIER.Contrats
         }
 
         /// <summary>La prime versée si le club gagne le championnat</summary>
-        public int Victoire_championnat { get { return _victoireChampionnat; } set { _victoireChampionnat = value; } }
+        public double Victoire_championnat { get { return _victoireChampionnat; } set { _victoireChampionnat = value; } }
 
         /// <summary>La prime versée si le club gagne la coupe</summary>
-        public int Victoire_coupe { get { return _victoireCoupe; } set { _victoireCoupe = value; } }
+        public double Victoire_coupe { get { return _victoireCoupe; } set { _victoireCoupe = value; } }
     }
 }

@@ -1164,7 +1164,7 @@ namespace LibSVC.Contrats
         /// Methode permettant de prelever l'equipe du club jouer pour paye la voiture d'un joueur
         /// </summary>
         /// <param name="contratJoueurSimple">le contrat du joueur concerne</param>
-        private static void PayerLaVoiture(ContratJoueurSimple contratJoueurSimple)
+        private static void PayerLaVoiture(ContratJoueur contratJoueurSimple)
         {
             try
             {

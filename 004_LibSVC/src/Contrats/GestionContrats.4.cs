@@ -392,6 +392,90 @@ namespace LibSVC.Contrats
 
         #endregion Simple
 
+        #region Renouvellements des équipes
+
+        /// <summary>
+        /// Les contrats en cours de l'équipe qui finissent avant la saison prochaine (avant le 1er
+        /// août de l'an prochain) et que rien ne prolonge encore, des joueurs qui valent au moins un
+        /// remplaçant du niveau de l'équipe : ceux que l'équipe veut garder
+        /// </summary>
+        private static List<ContratJoueur> RechercherLesContratsARenouveler(List<ContratJoueur> contrats, CompetitionNiveauMoyen niveau_equipe)
+        {
+            DateTime limite = new DateTime(Calculs.GetAnneeDebut() + 1, 8, 1);
+            return contrats.Where(u => u != null && u.Accepte == 0 && u.DateFinContrat < limite
+                && Contrats_SVC.rechercherContratSigneJoueur(u.Id_joueur) == null
+                && !Contrats_SVC.isContractSentBetweenPlayerTeam(u.Id_joueur, u.Id_equipe)
+                && (niveau_equipe == null || Joueurs_SVC.RechercherJoueurParId(u.Id_joueur).EtatCivil.Moyenne >= niveau_equipe.Min_remplacant)).ToList();
+        }
+
+        /// <summary>
+        /// Le joueur répondra à l'offre de prolongation : dans 2 à 4 jours dans un championnat
+        /// jouable, le jour même sinon
+        /// </summary>
+        private static void PrevoirLaReponseDuJoueur(int id_joueur, bool est_jouable)
+        {
+            if (Evenement.rechercherEvenementsParArgIdEtFonction("choisir_contrat", id_joueur).Count == 0)
+            {
+                DateTime date = est_jouable ? Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(2, 5)) : Partie_Memoire.DateActuelle;
+                Evenements_SVC.AjouterEvenement(0, date, new ChoisirContrat(), id_joueur, 0, 0, 0, 0, 0, 0, 0, 0, "");
+            }
+        }
+
+        /// <summary>
+        /// Une équipe de la ligue MELTANIA propose de prolonger les joueurs qu'elle veut garder : une
+        /// star en fin de contrat de rookie devient joueur désigné (selon la règle Rose s'il y a
+        /// droit) si l'équipe n'en a pas, les autres reçoivent un contrat normal de la ligue
+        /// </summary>
+        public static void RenouvelerEquipeMELTANIA(EquipeClub equipe, List<ContratJoueur> contrats, CompetitionNiveauMoyen niveau_equipe, CompetitionNiveauMoyen niveau_competition, Competition competition, bool est_jouable)
+        {
+            try
+            {
+                foreach (ContratJoueur ancien in RechercherLesContratsARenouveler(contrats, niveau_equipe).Where(u => u is ContratJoueurMELTANIA))
+                {
+                    Joueur joueur = Joueurs_SVC.RechercherJoueurParId(ancien.Id_joueur);
+                    int masse = Contrats_SVC.RechercherSommeSalaireParEquipe(equipe.IdEquipe) * 12;
+                    ContratJoueur offre = null;
+                    if (ancien is Contrat_Rookie_scale && niveau_competition != null && joueur.EtatCivil.Moyenne >= niveau_competition.Min_star
+                        && ContratMELTANIA_SVC.PossibilitePromouvoirDesignedPlayer(equipe.IdEquipe))
+                    {
+                        offre = ContratMELTANIA_SVC.EligibleALaRoseRule(joueur.EtatCivil.IdJoueur)
+                            ? cr_MELTANIA_contratRoseRule((ContratJoueurMELTANIA)ancien, masse)
+                            : cr_MELTANIA_contratDesigned((ContratJoueurMELTANIA)ancien, masse);
+                    }
+                    if (offre == null && niveau_competition is CompetitionNiveauMoyenPro)
+                        offre = cr_MELTANIA_contratAncien((ContratJoueurMELTANIA)ancien, joueur, (CompetitionNiveauMoyenPro)niveau_competition, MELTANIA_CONSTANTES.SALARY_CAP - masse, masse);
+                    if (offre != null)
+                        PrevoirLaReponseDuJoueur(joueur.EtatCivil.IdJoueur, est_jouable);
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, "GestionContrats > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
+        /// <summary>
+        /// Une équipe hors de la ligue MELTANIA propose de prolonger les joueurs qu'elle veut garder,
+        /// aux conditions de leur contrat
+        /// </summary>
+        public static void RenouvelerEquipeNonMELTANIA(EquipeClub equipe, List<ContratJoueur> contrats, CompetitionNiveauMoyen niveau_equipe, CompetitionNiveauMoyen niveau_competition, Competition competition, bool est_jouable)
+        {
+            try
+            {
+                foreach (ContratJoueur ancien in RechercherLesContratsARenouveler(contrats, niveau_equipe).Where(u => u is ContratJoueurSimple))
+                {
+                    contratRenouvellementSimple((ContratJoueurSimple)ancien, equipe);
+                    PrevoirLaReponseDuJoueur(ancien.Id_joueur, est_jouable);
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, "GestionContrats > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
+        #endregion Renouvellements des équipes
+
         #endregion MELTANIA
 
         #region Envoyer Contrat 5 Majeur

@@ -209,20 +209,20 @@ namespace LibSVC.Contrats.ContratChoix
             int point = 0;
             switch (contrat.Promesse)
             {
-                case (int)Contrat.PROMESSES.SELON_PERFORMANCE:
-                case (int)Contrat.PROMESSES.TITULARISATION_ASSUREE:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.SELON_PERFORMANCE:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.TITULARISATION_ASSUREE:
                     point += 50;
                     break;
-                case (int)Contrat.PROMESSES.RECRUTEMENT_ASPIRANT:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.RECRUTEMENT_ASPIRANT:
                     point += 40;
                     break;
-                case (int)Contrat.PROMESSES.RECRUTEMENT_COUP:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.RECRUTEMENT_COUP:
                     point += 30;
                     break;
-                case (int)Contrat.PROMESSES.RECRUTEMENT_RENFORT:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.RECRUTEMENT_RENFORT:
                     point += 20;
                     break;
-                case (int)Contrat.PROMESSES.PROJET:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.PROJET:
                     // A project appeals more to players aged 23 or younger, who get 40 against 10
                     // for older players.
                     if (joueur.EtatCivil.Age <= 23)
@@ -230,7 +230,7 @@ namespace LibSVC.Contrats.ContratChoix
                     else
                         point += 10;
                     break;
-                case (int)Contrat.PROMESSES.RIEN:
+                case (int)LibMETIER.Contrats.Contrat.PROMESSES.RIEN:
                     point = point;
                     break;
             }
@@ -252,16 +252,16 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 70;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 55;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 10;
                         break;
                     default:
@@ -275,16 +275,16 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 70;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 60;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 25;
                         break;
                     default:
@@ -296,27 +296,27 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 70;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 60;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 25;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_ROLE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_ROLE:
                         // A good player offered a role status loses 100. Being a substitute counts
                         // as -1000.
                         point -= 100;
                         break;
-                    case (int)Contrat.STATUTS.REMPLACANT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.REMPLACANT:
                         point -= 1000;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
                         if (this.joueur.EtatCivil.Age < 23)
                             point += 10;
                         else
@@ -331,25 +331,25 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 120;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 100;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_ROLE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_ROLE:
                         point += 50;
                         break;
-                    case (int)Contrat.STATUTS.REMPLACANT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.REMPLACANT:
                         point += 15;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
                         if (this.joueur.EtatCivil.Age < 23)
                             point += 50;
                         else
@@ -365,25 +365,25 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 120;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 120;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 100;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_ROLE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_ROLE:
                         point += 60;
                         break;
-                    case (int)Contrat.STATUTS.REMPLACANT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.REMPLACANT:
                         point += 35;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
                         if (this.joueur.EtatCivil.Age < 23)
                             point += 60;
                         else
@@ -399,22 +399,22 @@ namespace LibSVC.Contrats.ContratChoix
             {
                 switch (this.contrat.Statut)
                 {
-                    case (int)Contrat.STATUTS.TITULAIRE_PUR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PUR:
                         point += 120;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_CLASSIQUE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_CLASSIQUE:
                         point += 120;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_EN_SENIOR:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_EN_SENIOR:
                         point += 100;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_PAR_DEFAUT:
                         point += 80;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRE_ROLE:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRE_ROLE:
                         point += 60;
                         break;
-                    case (int)Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
+                    case (int)LibMETIER.Contrats.Contrat.STATUTS.TITULAIRISATION_PAR_DEFAUT:
                         if (this.joueur.EtatCivil.Age < 23)
                             point += 70;
                         else
