@@ -23,8 +23,8 @@ namespace LibMETIER.Joueurs
         public const double MORAL_MAX = 100;
 
         private int _idJoueur;
-        private double _forme;
-        private double _fatigue;
+        private float _forme;
+        private float _fatigue;
         private List<FacteurMoral> _listeFacteursMoral;
         private List<Affinite> _listeDAffinites;
 
@@ -45,8 +45,8 @@ namespace LibMETIER.Joueurs
             try
             {
                 _idJoueur = Convert.ToInt32(r["joueur_id"]);
-                _forme = Convert.ToDouble(r["forme"]);
-                _fatigue = Convert.ToDouble(r["fatigue"]);
+                _forme = Convert.ToSingle(r["forme"]);
+                _fatigue = Convert.ToSingle(r["fatigue"]);
 
                 if (charger_listes)
                 {
@@ -119,7 +119,7 @@ namespace LibMETIER.Joueurs
         /// <summary>
         /// La forme du joueur, de 0 à 100
         /// </summary>
-        public double Forme
+        public float Forme
         {
             get { return _forme; }
             set { _forme = value; }
@@ -128,7 +128,7 @@ namespace LibMETIER.Joueurs
         /// <summary>
         /// La fatigue du joueur, de 0 à 100
         /// </summary>
-        public double Fatigue
+        public float Fatigue
         {
             get { return _fatigue; }
             set { _fatigue = value; }
@@ -152,7 +152,15 @@ namespace LibMETIER.Joueurs
         /// </summary>
         public Affinite EstCeQueLeJoueurApprecieCeCoach(Coach coach)
         {
-            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_COACH && u.IdPersonneAimee == coach.IdCoach);
+            return EstCeQueLeJoueurApprecieCeCoach(coach.IdCoach);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour le coach de cet id (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeCoach(int id_coach)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_COACH && u.IdPersonneAimee == id_coach);
         }
 
         /// <summary>
@@ -160,7 +168,15 @@ namespace LibMETIER.Joueurs
         /// </summary>
         public Affinite EstCeQueLeJoueurApprecieCeJoueur(Joueur joueur)
         {
-            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR && u.IdPersonneAimee == joueur.EtatCivil.IdJoueur);
+            return EstCeQueLeJoueurApprecieCeJoueur(joueur.EtatCivil.IdJoueur);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour le joueur de cet id (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeJoueur(int id_joueur)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR && u.IdPersonneAimee == id_joueur);
         }
     }
 }

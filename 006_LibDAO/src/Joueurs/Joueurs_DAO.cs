@@ -69,11 +69,14 @@ namespace LibDAO.Joueurs
 				" AND sexe = @sexe AND nationalite IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
 		}
 
-		/// <summary>Compte les joueurs de ce sexe du pays, par leur nationalité ou par la seconde</summary>
-		public static int RechercherLeNombreDeJoueursParPays(int id_pays, bool nationalite_bis, int sexe)
+		/// <summary>Compte les joueurs de ce sexe du pays (ou d'un pays qui le compose), par leur nationalité ou par la seconde</summary>
+		public static int RechercherLeNombreDeJoueursParPays(Pays pays, bool nationalite_bis, int sexe)
 		{
-			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") + " = @pays",
-				P("@sexe", sexe), P("@pays", id_pays)));
+			List<int> ids = new List<int>() { pays.Id };
+			if (pays.PaysQuiComposent != null)
+				ids.AddRange(pays.PaysQuiComposent);
+			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") +
+				" IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
 		}
 
 		/// <summary>La plus petite valeur des joueurs de ce sexe et de cette nationalité (0 s'il n'y en a pas)</summary>

@@ -1,0 +1,18 @@
+namespace LibSVC.Scouting
+{
+    /// <summary>
+    /// Une ville et sa distance à une autre, pour ranger les villes de la plus proche à la plus loin
+    /// </summary>
+    public class bp<TVille, TDistance>
+    {
+        public bp(TVille ville, TDistance distance)
+        {
+            VilleObjet = ville;
+            Distance = distance;
+        }
+
+        public TVille VilleObjet { get; private set; }
+
+        public TDistance Distance { get; private set; }
+    }
+}
