@@ -70,6 +70,13 @@ CREATE TABLE DYN_evenement (
     arg_id10 TEXT
 );
 
+-- The tutorials of the game (Tutoriel): shown on their date while active.
+CREATE TABLE DYN_tutoriel (
+    id INTEGER PRIMARY KEY,
+    date INTEGER,
+    actif INTEGER
+);
+
 -- The players that the user follows.
 CREATE TABLE DYN_Liste (
     id_joueur INTEGER
@@ -209,7 +216,14 @@ CREATE TABLE DYN_championnat (
     nom TEXT,
     reputation INTEGER,
     sexe INTEGER,
-    categorie_age_calendrier INTEGER
+    categorie_age_calendrier INTEGER,
+    abrev_champ TEXT,
+    abrev_logo TEXT,
+    division INTEGER,
+    id_continent INTEGER,
+    nom_organisateur TEXT,
+    type_association INTEGER,
+    peut_etre_jouable INTEGER
 );
 
 -- How far a competition has gone this season (the order of its current phase; 255 once ranked).
@@ -285,6 +299,14 @@ CREATE TABLE STA_competition_niveau_moyen (
     salaire_annuel_bon INTEGER,
     salaire_annuel_remplacant INTEGER,
     salaire_annuel_mauvais INTEGER
+);
+
+-- The competitions linked to a competition (CompetitionAssociee): type_association 1 for its
+-- prospects' competition.
+CREATE TABLE STA_competition_associee (
+    id_competition INTEGER,
+    id_competition_parente INTEGER,
+    type_association INTEGER
 );
 
 -- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
@@ -384,7 +406,32 @@ CREATE TABLE STA_competition_phases (
 CREATE TABLE STA_competition_phase_brackets (
     id_phase INTEGER,
     type_provenance_equipe INTEGER,
-    id_competition_equipe_qualifiee INTEGER
+    id_competition_equipe_qualifiee INTEGER,
+    id INTEGER,
+    tour INTEGER,
+    position_equipe_phase_precedente INTEGER,
+    position_conference_phase_precedente INTEGER,
+    groupe_equipe_phase_precedente INTEGER,
+    ordre_phase INTEGER,
+    index_match_precedent INTEGER,
+    tour_precedent INTEGER,
+    index_match INTEGER,
+    domicile INTEGER,
+    id_conference INTEGER,
+    id_groupe INTEGER,
+    id_equipe_qualifiee INTEGER
+);
+
+-- The teams qualified outright for a phase: the team that ends at a place (of a group, a
+-- conference) of a phase of another competition (CompetitionEquipeQualifiee).
+CREATE TABLE STA_competition_equipes_qualifiees (
+    id INTEGER PRIMARY KEY,
+    id_phase INTEGER,
+    id_competition_origine INTEGER,
+    phase_origine INTEGER,
+    groupe_origine INTEGER,
+    position_origine INTEGER,
+    id_conference_origine INTEGER
 );
 
 -- The relegations and promotions at the end of a phase (CompetitionRelegationPromotion).
@@ -480,6 +527,16 @@ CREATE TABLE DYN_objectif (
     poid_competition INTEGER
 );
 
+-- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
+-- renown in its league and in the world, which go to the team at the end of the season.
+CREATE TABLE DYN_satisfaction (
+    id_equipe INTEGER PRIMARY KEY,
+    satisfaction_dirigeant REAL,
+    satisfaction_supporter REAL,
+    renommee_champ REAL,
+    renommee_mondiale REAL
+);
+
 -- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
 -- each date is a rule ("day;month", or "round;months;days" as its type says) turned into a date
 -- each season.
@@ -498,16 +555,6 @@ CREATE TABLE STA_competition_periodes_recrutement (
     renouvellement_autorise INTEGER,
     trades_autorises INTEGER,
     type_periode INTEGER
-);
-
--- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
--- renown in its league and in the world, which go to the team at the end of the season.
-CREATE TABLE DYN_satisfaction (
-    id_equipe INTEGER PRIMARY KEY,
-    satisfaction_dirigeant REAL,
-    satisfaction_supporter REAL,
-    renommee_champ REAL,
-    renommee_mondiale REAL
 );
 
 -- The draft of a competition: its day and month, and its number of rounds (DraftInformations).
@@ -747,7 +794,7 @@ CREATE TABLE DYN_logo_equipe (
 );
 
 -- The images logos are made of: type 1 a shape, 2 a symbol, 3 a pattern and 4 an outline of the
--- shape id_forme (RessourceGenerationImage).
+-- shape id_forme; type 5 is the teams' default logo (RessourceGenerationImage).
 CREATE TABLE STA_ressource_generation_image (
     id INTEGER PRIMARY KEY,
     type INTEGER,
