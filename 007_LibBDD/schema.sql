@@ -876,6 +876,23 @@ CREATE TABLE STA_profil_joueur (
     attributs_tertiaires TEXT
 );
 
+-- The kinds of injury (Blessure): the name and the shortest and longest absence, in days.
+CREATE TABLE STA_blessure (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    jour_mini INTEGER,
+    jour_max INTEGER
+);
+
+-- The injuries players have had (BlessureHistorique): the first day (seconds), days out, the kind.
+CREATE TABLE DYN_blessure_historique (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    id_joueur INTEGER,
+    date_debut INTEGER,
+    duree INTEGER,
+    id_blessure INTEGER
+);
+
 -- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
 -- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
 CREATE TABLE DYN_joueur (

@@ -138,7 +138,7 @@ namespace LibMEMOIRE.Championnats
         /// <param name="journee">Histoire de savoir  quelle journe on s'arrte.</param>
         /// <param name="id_phase">Evidemment, comme les comptitions sont structures en phases, 
         /// il faut savoir prciser  quelle phase on s'arrte.</param>
-        public static void SetJourneeChampionnat(int id_competition, short journee, int id_phase)
+        public static void SetJourneeChampionnat(int id_competition, int journee, int id_phase)
         {
             lock (JourneePhaseChampionnat)
             {

@@ -58,6 +58,14 @@ namespace LibMETIER.Joueurs
         /// </summary>
         public const byte NOMBRE_ATTRIBUTS_MOYENNE = 26;
         /// <summary>
+        /// L'état civil d'un joueur à la retraite (JoueurEtatCivilComplet.Retraite)
+        /// </summary>
+        public const byte RETRAITE_OUI = LibCONSTANTES.Humains.Retraites_CONSTANTES.EN_RETRAITE;
+        /// <summary>
+        /// L'état civil d'un joueur en activité
+        /// </summary>
+        public const byte RETRAITE_NON = LibCONSTANTES.Humains.Retraites_CONSTANTES.NON_RETRAITE;
+        /// <summary>
         /// coefficient pour l'affichage des notes, genre on a un 5/20 cala veut dire : coefficient_multiplicateur = 20
         /// </summary>
         public static double COEFFICIENT_MULTIPLICATEUR_DES_NOTES = 1;

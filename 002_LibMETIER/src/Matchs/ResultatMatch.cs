@@ -15,6 +15,10 @@ namespace LibMETIER.Matchs
         /// instance at once. A value of 1 prints away first.
         /// </summary>
         public static byte type_affichage;
+        /// <summary>
+        /// La phase d'un match ou d'un total qui n'en a pas : toutes les phases confondues
+        /// </summary>
+        public const byte INEXISTANT = 255;
         private int _idMatch;
         private int _scoreHome;
         private int _scoreAway;

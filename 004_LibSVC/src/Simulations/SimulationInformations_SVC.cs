@@ -1,5 +1,4 @@
 using LibCONSTANTES.Parties;
-using LibDAO.Competitions.Phases;
 using LibDAO.Statistiques;
 using LibLOCA;
 using LibMEMOIRE.IHM;
@@ -19,7 +18,6 @@ using LibMETIER.Matchs;
 using LibMETIER.Messagerie;
 using LibMETIER.Simulations;
 using LibMETIER.Statistiques;
-using LibMETIER.Statistiques.Joueurs;
 using LibMETIER.Statistiques.Totaux;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Phases;
