@@ -3,7 +3,7 @@ namespace LibSVC.Matchs
 	/// <summary>
 	/// Description résumée de Matchs_SVC.
 	/// </summary>
-	public class Matchs_SVC
+	public partial class Matchs_SVC
 	{
 		/// <summary>
 		/// Constructeur de la classe

@@ -28,7 +28,7 @@ namespace LibSVC.Messageries
     /// then one with the player's averages over the award's period; either may be absent, so the
     /// result holds zero, one or two sentences.
     /// </summary>
-    public class Messagerie_SVC
+    public partial class Messagerie_SVC
     {
         /// <summary>
         /// Rechercher la sentence

@@ -25,7 +25,7 @@ using System.Linq;
 
 namespace LibSVC.Messageries
 {
-    public class Messagerie_SVC
+    public partial class Messagerie_SVC
     {
         public static void EnvoyerRumeurDeTrade(LibMETIER.Competitions.MELTANIA.Trade_MELTANIA _trade)
         {
