@@ -70,6 +70,13 @@ CREATE TABLE DYN_evenement (
     arg_id10 TEXT
 );
 
+-- The tutorials of the game (Tutoriel): shown on their date while active.
+CREATE TABLE DYN_tutoriel (
+    id INTEGER PRIMARY KEY,
+    date INTEGER,
+    actif INTEGER
+);
+
 -- The players that the user follows.
 CREATE TABLE DYN_Liste (
     id_joueur INTEGER
@@ -175,6 +182,27 @@ CREATE TABLE STA_langue (
     nom_langue TEXT
 );
 
+-- The last names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_nom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    nom TEXT
+);
+
+-- The first names given to the people of a country, by sex (Joueurs_DAO).
+CREATE TABLE STA_prenom (
+    id_pays INTEGER,
+    sexe INTEGER,
+    prenom TEXT
+);
+
+-- The share of each skin colour among the people of a country (RepartitionCouleurPeau).
+CREATE TABLE STA_pays_couleur_peau (
+    id_pays INTEGER,
+    couleur_peau INTEGER,
+    poids INTEGER
+);
+
 -- ---------------------------------------------------------------------------------------------
 -- The competitions
 -- ---------------------------------------------------------------------------------------------
@@ -188,7 +216,14 @@ CREATE TABLE DYN_championnat (
     nom TEXT,
     reputation INTEGER,
     sexe INTEGER,
-    categorie_age_calendrier INTEGER
+    categorie_age_calendrier INTEGER,
+    abrev_champ TEXT,
+    abrev_logo TEXT,
+    division INTEGER,
+    id_continent INTEGER,
+    nom_organisateur TEXT,
+    type_association INTEGER,
+    peut_etre_jouable INTEGER
 );
 
 -- How far a competition has gone this season (the order of its current phase; 255 once ranked).
@@ -264,6 +299,14 @@ CREATE TABLE STA_competition_niveau_moyen (
     salaire_annuel_bon INTEGER,
     salaire_annuel_remplacant INTEGER,
     salaire_annuel_mauvais INTEGER
+);
+
+-- The competitions linked to a competition (CompetitionAssociee): type_association 1 for its
+-- prospects' competition.
+CREATE TABLE STA_competition_associee (
+    id_competition INTEGER,
+    id_competition_parente INTEGER,
+    type_association INTEGER
 );
 
 -- The conferences of a competition (ConferenceChampionnat): whether the conference plays its own
@@ -363,7 +406,32 @@ CREATE TABLE STA_competition_phases (
 CREATE TABLE STA_competition_phase_brackets (
     id_phase INTEGER,
     type_provenance_equipe INTEGER,
-    id_competition_equipe_qualifiee INTEGER
+    id_competition_equipe_qualifiee INTEGER,
+    id INTEGER,
+    tour INTEGER,
+    position_equipe_phase_precedente INTEGER,
+    position_conference_phase_precedente INTEGER,
+    groupe_equipe_phase_precedente INTEGER,
+    ordre_phase INTEGER,
+    index_match_precedent INTEGER,
+    tour_precedent INTEGER,
+    index_match INTEGER,
+    domicile INTEGER,
+    id_conference INTEGER,
+    id_groupe INTEGER,
+    id_equipe_qualifiee INTEGER
+);
+
+-- The teams qualified outright for a phase: the team that ends at a place (of a group, a
+-- conference) of a phase of another competition (CompetitionEquipeQualifiee).
+CREATE TABLE STA_competition_equipes_qualifiees (
+    id INTEGER PRIMARY KEY,
+    id_phase INTEGER,
+    id_competition_origine INTEGER,
+    phase_origine INTEGER,
+    groupe_origine INTEGER,
+    position_origine INTEGER,
+    id_conference_origine INTEGER
 );
 
 -- The relegations and promotions at the end of a phase (CompetitionRelegationPromotion).
@@ -457,6 +525,16 @@ CREATE TABLE DYN_objectif (
     id_competition_objectif_coach INTEGER,
     note_satisfaction INTEGER,
     poid_competition INTEGER
+);
+
+-- The satisfaction around a team (Satisfaction): its board's and its supporters' (0 to 20), and its
+-- renown in its league and in the world, which go to the team at the end of the season.
+CREATE TABLE DYN_satisfaction (
+    id_equipe INTEGER PRIMARY KEY,
+    satisfaction_dirigeant REAL,
+    satisfaction_supporter REAL,
+    renommee_champ REAL,
+    renommee_mondiale REAL
 );
 
 -- The recruitment periods as a competition's rules describe them (PeriodeRecrutementTheorique):
@@ -581,7 +659,8 @@ CREATE TABLE DYN_equipe_nationale (
     nom_equipe TEXT,
     nom_court_equipe TEXT,
     en_selection INTEGER,
-    effectif_modifiable INTEGER
+    effectif_modifiable INTEGER,
+    renomee REAL
 );
 
 -- The players called up by a national team: its starters and its reservists (reserviste = 1).
@@ -781,6 +860,30 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
+-- The kinds of injury (Blessure), with the fewest and the most days they keep a player out.
+CREATE TABLE STA_blessure (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    jour_mini INTEGER,
+    jour_max INTEGER
+);
+
+-- The hairstyles (Coiffure): the sex, and the skin and hair colours that go with each, as "0;10;20".
+CREATE TABLE STA_coiffure (
+    type_coiffure INTEGER,
+    sexe INTEGER,
+    couleurs_peau TEXT,
+    couleurs_cheveux TEXT
+);
+
+-- The profiles of players (ProfilJoueur): their main, second and third attributes, as "6;7;8".
+CREATE TABLE STA_profil_joueur (
+    id INTEGER PRIMARY KEY,
+    attributs_principaux TEXT,
+    attributs_secondaires TEXT,
+    attributs_tertiaires TEXT
+);
+
 -- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
 -- JoueurAttributs, JoueurAptitudes, JoueurMental, JoueurEtat).
 CREATE TABLE DYN_joueur (
@@ -861,7 +964,19 @@ CREATE TABLE DYN_joueur (
     diplomatie INTEGER,
     interet_argent INTEGER,
     interet_renommee_equipe INTEGER,
-    interet_ville INTEGER
+    interet_ville INTEGER,
+    numero_club INTEGER,
+    retraite_internationale INTEGER
+);
+
+-- The notes of a player that a team has uncovered (AfficherNotes), each group as 0s and 1s.
+CREATE TABLE DYN_joueur_affichage_notes (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    attaque TEXT,
+    defense TEXT,
+    physique TEXT,
+    mental TEXT
 );
 
 -- The languages that a player speaks and how far he has learnt them (LangueDuJoueur).
@@ -907,9 +1022,29 @@ CREATE TABLE DYN_manifestation_interet (
     effet INTEGER
 );
 
--- The players who have said they will retire.
+-- The steps of a player's progression, attribute by attribute (ProgressionJoueur); date in seconds.
+CREATE TABLE DYN_progression_joueur (
+    id_joueur INTEGER,
+    type_caracteristique INTEGER,
+    valeur_atteinte REAL,
+    type_valeur INTEGER,
+    type_evolution INTEGER,
+    date INTEGER
+);
+
+-- The injuries that players have had (BlessureHistorique): date_debut in seconds, duree in days.
+CREATE TABLE DYN_blessure_historique (
+    id INTEGER PRIMARY KEY,
+    id_joueur INTEGER,
+    id_blessure INTEGER,
+    date_debut INTEGER,
+    duree INTEGER
+);
+
+-- The players who have said they will retire (Retraite): type_retraite 1 for sure, 2 hesitating.
 CREATE TABLE DYN_retraite (
-    id_joueur INTEGER
+    id_joueur INTEGER,
+    type_retraite INTEGER
 );
 
 -- The factors of a player's morale (FacteurMoral; no SQL yet: named after the missing Moral_DAO).
@@ -961,7 +1096,8 @@ CREATE TABLE DYN_coach (
     type_coiffure INTEGER,
     couleur_cheveux INTEGER,
     couleur_peau INTEGER,
-    type_barbe INTEGER
+    type_barbe INTEGER,
+    age INTEGER
 );
 
 -- The languages that a coach speaks (LangueDuCoach).
