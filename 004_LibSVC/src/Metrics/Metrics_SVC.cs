@@ -25,12 +25,12 @@ namespace LibSVC.Metrics
         /// <summary>
         /// URL principal des métriques
         /// </summary>
-        private const string url_metric = "http://www.jeu-metriques.example/stats/metrics.php";
+        private static string url_metric { get { return Serveurs.ServeurMetriques + "stats/metrics.php"; } }
 
         /// <summary>
         /// URL serveur de nos métriques. Permet de valider la version du jeu.
         /// </summary>
-        private const string url_server_version = "http://www.jeu-metriques.example/stats/server_version.php";
+        private static string url_server_version { get { return Serveurs.ServeurMetriques + "stats/server_version.php"; } }
 
         private const string parameters = "type=#type&jeu=BPM#annee";
 
