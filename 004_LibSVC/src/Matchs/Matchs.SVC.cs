@@ -2,19 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LibMETIER.Matchs;
-using LibMETIER.Bourse;
 using LibMEMOIRE.Partie;
-using LibCONSTANTES.Personnels;
-using LibCONSTANTES.Compositions;
 using LibMETIER.Calendrier;
 using LibLOCA;
-using LibMETIER.Competitions.Groupes;
 using LibMETIER.Competitions.Phases;
 using LibDAO.Matchs;
 using LibTRANSVERSE.Helper;
 using LibMEMOIRE.Joueurs;
 using LibMETIER.Matchs.Simule;
-using LibDAO.Personnels;
 using LibMEMOIRE;
 using LibSVC.Matchs;
 using LibDAO.Joueurs;
@@ -37,12 +32,7 @@ using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions;
 using LibSVC.Messageries;
 using LibSVC.Competitions.Clubs;
-using LibMETIER.Competitions.Championnats;
-using LibSVC.Competitions.Championnats;
-using LibMETIER.Competitions.Tournois;
-using LibSVC.Scores;
 using LibMETIER.Simulations;
-using LibDAO.Matchs_Simules;
 
 namespace LibSVC.Matchs
 {

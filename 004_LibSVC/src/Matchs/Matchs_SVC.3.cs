@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibCONSTANTES.Divers;
 using LibCONSTANTES.IHM;
 using LibDAO.Matchs;
 using LibLOCA;
 using LibMEMOIRE.Partie;
-using LibMETIER.Arbre;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes;
@@ -15,12 +13,9 @@ using LibMETIER.Matchs;
 using LibMETIER.Simulations;
 using LibMETIER.Statistiques;
 using LibMETIER.Statistiques.Totaux;
-using LibSVC.Ligues;
 using LibSVC.Messageries;
 using LibSVC.Simulations;
 using LibSVC.Statistiques;
-using LibSVC.Trophees;
-using LibSVC.TV;
 using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Matchs

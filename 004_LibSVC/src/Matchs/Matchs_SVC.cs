@@ -27,14 +27,10 @@ using LibSVC.Humains;
 using LibSVC.Comparaisons;
 using LibSVC.Classements;
 using UnityEngine;
-using LibTRANSVERSE.LOCALISATION.Match;
-using LibTRANSVERSE.LOCALISATION;
-using LibSVC.Localization;
 using LibMEMOIRE;
 using System.Data;
 using LibDAO;
 using LibBDD;
-using LibMETIER.Matchs.SaveAndLoad;
 
 namespace LibSVC.Matchs
 {
