@@ -1,63 +1,70 @@
 using System;
 using System.Data.SQLite;
 using LibMETIER.Dates;
-using LibTRANSVERSE.Helper;
 
 namespace LibMETIER.Joueurs.Blessures
 {
     /// <summary>
-    /// Une blessure qu'un joueur a subie : laquelle, quand et pour combien de jours (une ligne de
-    /// DYN_blessure_historique)
+    /// Une blessure subie par un joueur : quand elle est arrivée, combien de jours elle l'écarte
+    /// et de quelle blessure il s'agit
     /// </summary>
     public class BlessureHistorique
     {
-        private int _id;
-        private int _idJoueur;
-        private int _idBlessure;
-        private DateTime _dateDebut;
-        private short _duree;
+        /// <summary>
+        /// Le joueur blessé
+        /// </summary>
+        public int IdJoueur { get; set; }
 
-        public BlessureHistorique(int id_joueur, DateTime date_debut, short duree, Blessure blessure)
-        {
-            _idJoueur = id_joueur;
-            _dateDebut = date_debut;
-            _duree = duree;
-            BlessureObjet = blessure;
-            _idBlessure = blessure == null ? 0 : blessure.id;
-        }
+        /// <summary>
+        /// Le jour où le joueur s'est blessé
+        /// </summary>
+        public DateTime DateDebutBlessure { get; set; }
 
-        /// <summary>Lit une ligne de DYN_blessure_historique</summary>
-        public BlessureHistorique(SQLiteDataReader r)
-        {
-            try
-            {
-                _id = Convert.ToInt32(r["id"]);
-                _idJoueur = Convert.ToInt32(r["id_joueur"]);
-                _idBlessure = Convert.ToInt32(r["id_blessure"]);
-                _dateDebut = DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(r["date_debut"]));
-                _duree = Convert.ToInt16(r["duree"]);
-            }
-            catch (Exception e)
-            {
-                Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
-            }
-        }
+        /// <summary>
+        /// Le nombre de jours d'absence
+        /// </summary>
+        public short DureeBlessure { get; set; }
 
-        public int Id { get { return _id; } set { _id = value; } }
-        public int IdJoueur { get { return _idJoueur; } }
+        /// <summary>
+        /// L'identifiant de la blessure (STA_blessure)
+        /// </summary>
+        public int IdBlessure { get; set; }
 
-        /// <summary>Le type de blessure (Blessure.id)</summary>
-        public int IdBlessure { get { return _idBlessure; } }
-
-        /// <summary>Le type de blessure, retrouvé parmi les blessures de la partie</summary>
+        /// <summary>
+        /// La blessure elle-même, quand on l'a retrouvée parmi les blessures chargées
+        /// </summary>
         public Blessure BlessureObjet { get; set; }
 
-        public DateTime DateDebutBlessure { get { return _dateDebut; } }
+        /// <summary>
+        /// Le jour où le joueur est de nouveau apte : le début plus la durée
+        /// </summary>
+        public DateTime DateFinBlessure
+        {
+            get { return DateDebutBlessure.AddDays(DureeBlessure); }
+        }
 
-        /// <summary>Le nombre de jours d'arrêt</summary>
-        public short DureeBlessure { get { return _duree; } }
+        /// <summary>
+        /// Une nouvelle blessure du joueur, qui commence à date_debut pour duree jours
+        /// </summary>
+        public BlessureHistorique(int id_joueur, DateTime date_debut, short duree, Blessure blessure)
+        {
+            IdJoueur = id_joueur;
+            DateDebutBlessure = date_debut;
+            DureeBlessure = duree;
+            BlessureObjet = blessure;
+            IdBlessure = blessure != null ? blessure.id : 0;
+        }
 
-        /// <summary>Le jour où le joueur peut rejouer</summary>
-        public DateTime DateFinBlessure { get { return _dateDebut.AddDays(_duree); } }
+        /// <summary>
+        /// La blessure lue dans une ligne de DYN_blessure_historique (la blessure elle-même reste
+        /// à retrouver par son identifiant)
+        /// </summary>
+        public BlessureHistorique(SQLiteDataReader r)
+        {
+            IdJoueur = Convert.ToInt32(r["id_joueur"]);
+            DateDebutBlessure = DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(r["date_debut"]));
+            DureeBlessure = Convert.ToInt16(r["duree"]);
+            IdBlessure = Convert.ToInt32(r["id_blessure"]);
+        }
     }
 }
