@@ -860,14 +860,6 @@ CREATE TABLE DYN_besoin_equipe_joueurs (
 -- The people
 -- ---------------------------------------------------------------------------------------------
 
--- The kinds of injury (Blessure), with the fewest and the most days they keep a player out.
-CREATE TABLE STA_blessure (
-    id INTEGER PRIMARY KEY,
-    nom TEXT,
-    jour_mini INTEGER,
-    jour_max INTEGER
-);
-
 -- The hairstyles (Coiffure): the sex, and the skin and hair colours that go with each, as "0;10;20".
 CREATE TABLE STA_coiffure (
     type_coiffure INTEGER,
@@ -882,6 +874,23 @@ CREATE TABLE STA_profil_joueur (
     attributs_principaux TEXT,
     attributs_secondaires TEXT,
     attributs_tertiaires TEXT
+);
+
+-- The kinds of injury (Blessure): the name and the shortest and longest absence, in days.
+CREATE TABLE STA_blessure (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    jour_mini INTEGER,
+    jour_max INTEGER
+);
+
+-- The injuries players have had (BlessureHistorique): the first day (seconds), days out, the kind.
+CREATE TABLE DYN_blessure_historique (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    id_joueur INTEGER,
+    date_debut INTEGER,
+    duree INTEGER,
+    id_blessure INTEGER
 );
 
 -- The players: civil state, ratings, aptitudes, mind and state (Joueur, JoueurEtatCivilComplet,
@@ -1032,15 +1041,6 @@ CREATE TABLE DYN_progression_joueur (
     date INTEGER
 );
 
--- The injuries that players have had (BlessureHistorique): date_debut in seconds, duree in days.
-CREATE TABLE DYN_blessure_historique (
-    id INTEGER PRIMARY KEY,
-    id_joueur INTEGER,
-    id_blessure INTEGER,
-    date_debut INTEGER,
-    duree INTEGER
-);
-
 -- The players who have said they will retire (Retraite): type_retraite 1 for sure, 2 hesitating.
 CREATE TABLE DYN_retraite (
     id_joueur INTEGER,
@@ -1178,8 +1178,8 @@ CREATE TABLE DYN_contrat_coach (
     date_emission INTEGER,
     salaire INTEGER,
     prime INTEGER,
-    victoire_championnat INTEGER,
-    victoire_coupe INTEGER
+    victoire_championnat REAL,
+    victoire_coupe REAL
 );
 
 -- The contracts offered to young prospects (ContratJoueurEspoir), same columns as DYN_contrat.
