@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using LibCONSTANTES.Partie;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
@@ -797,7 +796,7 @@ namespace LibSVC.Equipes
 				short anneeRechercherClassement = Calculs.GetAnneeDebut();
 
 				// Competition terminée
-				if (indexPhase == (int)LibCONSTANTES.Competition.Competition_CONSTANTES.PHASES_COMPETITION.COMPETITION_TERMINEE)
+				if (indexPhase == (byte)NiveauClassementFinal.ApresJouerTousLesMatchs)
 				{
 					situation += LibLOCA.Localisation.GetStringFromResources("COMPETITION_TERMINEE");
 

@@ -1,4 +1,5 @@
 using LibCONSTANTES;
+using LibCONSTANTES.Interviews;
 using LibLOCA;
 using LibMETIER.Joueurs;
 using LibMETIER.Journal;

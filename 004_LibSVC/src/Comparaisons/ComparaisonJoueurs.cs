@@ -1,0 +1,26 @@
+using LibMETIER.Joueurs;
+
+namespace LibSVC.Comparaisons
+{
+    /// <summary>
+    /// Les ordres dans lesquels on trie des joueurs
+    /// </summary>
+    public class ComparaisonJoueurs
+    {
+        /// <summary>
+        /// De la meilleure moyenne à la moins bonne
+        /// </summary>
+        public static int TrierJoueursParMoyenneDesc(Joueur joueur1, Joueur joueur2)
+        {
+            return -joueur1.EtatCivil.Moyenne.CompareTo(joueur2.EtatCivil.Moyenne);
+        }
+
+        /// <summary>
+        /// Du meilleur potentiel au moins bon
+        /// </summary>
+        public static int TrierJoueursParPotentiel(Joueur joueur1, Joueur joueur2)
+        {
+            return -joueur1.Attributs.PotentielDouble.CompareTo(joueur2.Attributs.PotentielDouble);
+        }
+    }
+}
