@@ -5,8 +5,6 @@ namespace LibCONSTANTES.Enumerations.BDD
     /// </summary>
     public enum Enumere_TypeCompetition : byte
     {
-        Championnat = 0,
-        Amical = 2,
-        Coupe = 50
+        Championnat = 0
     }
 }
