@@ -15,7 +15,7 @@ namespace LibMETIER.Dates
         /// </summary>
         /// <param name="date">La date</param>
         /// <returns>Le nombre de secondes</returns>
-        public static int RechercherNombreSecondesDansLaDate(DateTime date)
+        public static int RechercherNombreSecondesDansLaDate(this DateTime date)
         {
             return Convert.ToInt32(Math.Floor((date - DATE_ORIGINE).TotalSeconds));
         }

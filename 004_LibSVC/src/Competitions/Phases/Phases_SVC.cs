@@ -26,7 +26,7 @@ namespace LibSVC.Competitions.Phases
     /// Ce que les phases d'une compétition partagent : d'où viennent leurs équipes, la fin d'une
     /// phase et le début de la suivante, les noms des groupes, les descriptions et les messages
     /// </summary>
-    public class Phases_SVC
+    public static class Phases_SVC
     {
         private const string nomClasse = "Phases_SVC";
 
@@ -324,7 +324,7 @@ namespace LibSVC.Competitions.Phases
         /// <summary>
         /// Remplace chaque marqueur de lien du texte par son texte
         /// </summary>
-        public static string EnleverLesLiens(string texte, List<LinkSentence> liens)
+        public static string EnleverLesLiens(this string texte, List<LinkSentence> liens)
         {
             foreach (LinkSentence lien in liens)
                 texte = texte.Replace(lien.Marqueur, lien.Texte);

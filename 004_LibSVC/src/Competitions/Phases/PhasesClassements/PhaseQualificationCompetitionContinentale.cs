@@ -16,6 +16,7 @@ using LibMETIER.Equipes.Nationales;
 using LibSVC.Calendriers;
 using LibMETIER.Competitions.Clubs;
 using LibSVC.Competitions.Clubs;
+using LibMETIER.IHM;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

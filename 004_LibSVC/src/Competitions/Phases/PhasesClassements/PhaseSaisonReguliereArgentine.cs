@@ -43,7 +43,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     DateTime MaxDateT = new DateTime();
                     DateTime maxdate = new DateTime();
                     int idcompetition = compclub.Id;
-                    string pays = compclub.ChampionnatPays;
+                    string pays = compclub.ChampionnatPays.ToString();
                     short annee = Calculs.GetAnneeDebut();
 
                     string message_information = Localisation.GetStringFromResources("INFO_LIGUE_CALENDRIER");

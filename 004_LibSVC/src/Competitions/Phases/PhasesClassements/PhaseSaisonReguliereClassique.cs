@@ -77,7 +77,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 InitialiserLesClassements(competition, lesEquipesQualifies, ajoutQuestionNomDonnerEquipe);
                 // The flag is true when no match day falls on JourDeLaSemaine 1 to 5, so the
                 // calendar is built on days outside that range.
-                dateDebut = CreerCalendrierSansGroupes(ajoutQuestionNomDonnerEquipe, competition, lesEquipesQualifies, _listeJoursDeMatch.Where(u => u.JourDeLaSemaine > 0 && u.JourDeLaSemaine < 6).Count() == 0, 0);
+                dateDebut = CreerCalendrierSansGroupes(ajoutQuestionNomDonnerEquipe, competition, lesEquipesQualifies, _listeJoursDeMatch.Where(u => u.JourDeLaSemaine > 0 && (int)u.JourDeLaSemaine < 6).Count() == 0, 0);
 
                 // The returned date is the last scheduled day, and the end-of-phase event is
                 // placed there.

@@ -13,7 +13,6 @@ using LibMETIER.Calendrier;
 using LibMETIER.Equipes.Clubs;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
-using SVC_SELVENO_CLIENT.Classes.Helper;
 using LibLOCA;
 using System.Data;
 using System.Data.Common;

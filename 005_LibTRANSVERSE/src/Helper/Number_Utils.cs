@@ -1,0 +1,19 @@
+namespace LibTRANSVERSE.Helper
+{
+    /// <summary>
+    /// Les calculs sur les nombres que les services partagent
+    /// </summary>
+    public static class Number_Utils
+    {
+        /// <summary>
+        /// La plus petite puissance de 2 qui vaut au moins le nombre (1 pour 0 ou 1) : 5 donne 8, 8 donne 8
+        /// </summary>
+        public static int ProchainePuissanceDe2(int nombre)
+        {
+            int puissance = 1;
+            while (puissance < nombre)
+                puissance *= 2;
+            return puissance;
+        }
+    }
+}
