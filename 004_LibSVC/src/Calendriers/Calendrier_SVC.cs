@@ -10,7 +10,6 @@ using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Evenements;
-using LibMETIER.Games;
 using LibMETIER.Matchs;
 using LibMEMOIRE.Partie;
 using LibMEMOIRE.Options;
@@ -27,7 +26,6 @@ using LibSVC.Joueurs;
 using System.Data.SQLite;
 using LibSVC.Messageries;
 using LibMETIER.Competitions.Phases;
-using LibTRANSVERSE.CLASSE;
 using LibMETIER.Joueurs;
 using LibDAO.Matchs;
 

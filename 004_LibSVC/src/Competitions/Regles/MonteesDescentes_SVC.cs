@@ -11,7 +11,6 @@ using LibDAO.Objectifs;
 using LibBDD;
 using LibMETIER;
 using LibSVC;
-using LibBDD.Competitions.Regles;
 using System.Web.Script.Serialization;
 using LibMETIER.Competitions;
 using System.Web.UI;

@@ -16,7 +16,6 @@ using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Regles;
-using LibMETIER.CompetitionsReferences;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Joueurs;
@@ -24,7 +23,6 @@ using LibDAO.Competitions.Regles;
 using LibSVC.Design;
 using LibTRANSVERSE.Helper;
 using LibLOCA;
-using LibSVC.Joueurs.Rapports;
 using System.Globalization;
 
 namespace LibSVC.Competitions.Regles

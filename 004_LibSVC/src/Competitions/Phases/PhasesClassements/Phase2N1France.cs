@@ -3,7 +3,6 @@ using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Competitions.Clubs;
 using System.Data.SQLite;
-using LibDAO.Competitions.Phases;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
 using System;
@@ -14,18 +13,15 @@ using LibMETIER.Evenements;
 using LibSVC.Evenements;
 using LibMETIER.Joueurs;
 using LibSVC.Joueurs;
-using LibCONSTANTES.BDD;
 using LibDAO.Calendriers;
 using LibSVC.Equipes;
 using LibMETIER.Equipes;
-using LibSVC.Toys;
 using LibMEMOIRE.Partie;
 using System.Linq;
 using LibDAO.Competitions.Clubs;
 using LibSVC.Competitions.Clubs;
 using LibMETIER.Classements;
 using static LibCONSTANTES.Calendriers.Calendrier_CONSTANTES;
-using LibDAO.Calendriers.Finales;
 using LibCONSTANTES.Competitions;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements {

@@ -13,18 +13,13 @@ using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Phases;
 using LibMETIER.Dates;
-using LibMETIER.ElementsPrives;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.IHM;
-using LibMETIER.Speech.Mails;
-using LibMETIER.Speech.News;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
-using LibSVC.News;
-using LibSVC.Preferences;
 using LibTRANSVERSE.Helper;
 using LibSVC.Outils;
 

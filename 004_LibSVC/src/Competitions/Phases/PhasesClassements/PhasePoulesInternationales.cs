@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LibCONSTANTES.Competitions.Types;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Competitions.Phases;
@@ -15,7 +14,6 @@ using LibMEMOIRE.Partie;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Nationales;
 using LibLOCA;
-using LibCONSTANTES.Competitions.Classements;
 using LibSVC.Equipes;
 using LibMETIER.Equipes.Nationales;
 using System.Data.SQLite;

@@ -1,5 +1,4 @@
 using System.Data.SQLite;
-using LibCONSTANTES.Competitions.Types;
 using LibMEMOIRE.Partie;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LibTRANSVERSE.Helper;
 using LibSVC.Equipes;
 using LibSVC.Classements;
-using LibCONSTANTES.Competitions.Classements;
 using System;
 using System.Data.SQLite;
 using LibMETIER.Competitions.Nationales;

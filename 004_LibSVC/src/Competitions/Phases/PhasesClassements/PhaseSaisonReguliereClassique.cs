@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using System.Xml.XPath;
-using LibCONSTANTES.Competitions.Classements;
 using LibDAO.Calendriers;
 using LibDAO.Classements;
 using LibLOCA;
@@ -21,7 +20,6 @@ using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Logue;
 
 
 namespace LibSVC.Competitions.Phases.PhasesClassements

@@ -2,7 +2,6 @@ using LibMETIER.Classements;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Xml.XPath;
-using LibCONSTANTES.Competitions.Classements;
 using LibDAO.Calendriers;
 using LibLOCA;
 using LibMEMOIRE.Partie;
@@ -18,7 +17,6 @@ using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Logue;
 
 
 namespace LibSVC.Competitions.Phases.PhasesClassements

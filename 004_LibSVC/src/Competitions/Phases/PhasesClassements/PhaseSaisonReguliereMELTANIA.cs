@@ -1,4 +1,3 @@
-using LibCONSTANTES.Competitions.Classements;
 using LibDAO.Calendriers;
 using LibDAO.Classements;
 using LibLOCA;
@@ -12,7 +11,6 @@ using LibMETIER.Evenements;
 using LibSVC.Equipes;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
-using LibTRANSVERSE.Logue;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

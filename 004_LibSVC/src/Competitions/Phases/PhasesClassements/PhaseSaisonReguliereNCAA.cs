@@ -8,7 +8,6 @@ using LibSVC.Equipes.Clubs;
 using LibSVC.Evenements;
 using LibMEMOIRE.Partie;
 using System.Data;
-using LibSVC.Helper;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
 using LibDAO.Competitions.Clubs;

@@ -17,15 +17,10 @@ using LibLOCA;
 using System.Data;
 using System.Data.Common;
 using LibDAO.Calendriers;
-using LibDAO.Equipes.GestionBudgets;
 using LibDAO.Evenements;
-using LibDAO.Infrastructures;
 using LibMETIER.Equipes;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
-using LibSVC.Clubs;
-using LibSVC.Competitions.Phases.PhasesEliminations.Utils;
-using LibSVC.Entraineurs;
 using static LibMETIER.Competitions.Competition;
 using LibSVC.Outils;
 

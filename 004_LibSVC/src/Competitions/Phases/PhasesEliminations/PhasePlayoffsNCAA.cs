@@ -5,7 +5,6 @@ using System.Linq;
 using LibCONSTANTES.Calendriers;
 using LibCONSTANTES.Competitions;
 using LibDAO.Calendriers;
-using LibDAO.Calendriers.Finales;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -22,7 +21,6 @@ using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
 using LibSVC.Evenements;
 using LibSVC.Joueurs;
-using LibSVC.Toys;
 using LibTRANSVERSE.Helper;
 using static LibCONSTANTES.Calendriers.Calendrier_CONSTANTES;
 
