@@ -247,6 +247,16 @@ CREATE TABLE DYN_competition_nationale_qualifiee (
     type_qualification INTEGER
 );
 
+-- What an international competition (DYN_championnat id 10000 and up) adds to a competition
+-- (CompetitionInternationale): the competition it qualifies for (type), the years between two
+-- editions (frequence), whether a country hosts each edition (pays_organisateur, 1 or 0).
+CREATE TABLE STA_competition_internationale (
+    id_competition INTEGER PRIMARY KEY,
+    type INTEGER,
+    frequence INTEGER,
+    pays_organisateur INTEGER
+);
+
 -- The news of a league: type, subject and the ids it concerns (InformationChampionnat).
 CREATE TABLE DYN_information_championnat (
     id INTEGER PRIMARY KEY,

@@ -154,7 +154,7 @@ namespace LibSVC.Equipes
 		/// </summary>
 		/// <param name="sexe"></param>
 		/// <returns></returns>
-		public static List<Equipe> RechercherToutesLesEquipes(Byte sexe, Boolean isActive, Boolean jouable)
+		public static List<Equipe> RechercherToutesLesEquipes(Byte sexe, Boolean isActive = true, Boolean jouable = false)
 		{
 			List<Equipe> resultat = new List<Equipe>();
 

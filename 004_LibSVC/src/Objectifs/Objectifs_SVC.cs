@@ -187,7 +187,7 @@ namespace LibSVC.Objectifs
                 // nothing.
                 if (!Objectif_DAO.RechercheExistanceObjetObjectif(competition.Id, id_equipe))
                 {
-                    string pays = competition.ChampionnatPays; 
+                    int pays = competition.ChampionnatPays; 
                     // If the team is not in the participant list, equipe is null and
                     // DefinirObjectif throws; the catch there logs it.
                     Equipe equipe = listeEquipesQuiParticipentALaCompetition.Where<Equipe>(u => u.IdEquipe == id_equipe).FirstOrDefault<Equipe>();
@@ -868,7 +868,7 @@ namespace LibSVC.Objectifs
         {
             try
             {
-                string pays = competition.ChampionnatPays;
+                int pays = competition.ChampionnatPays;
                 Objectif obj = Objectif_DAO.RechercheObjectifByIdEquipeChamp(id_equipe, competition.Id);
                 if (obj != null)
                 {
