@@ -1,4 +1,6 @@
 using System;
+using LibMETIER.Coachs;
+using LibCONSTANTES.Humains;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using LibBDD.Communs;
@@ -21,8 +23,8 @@ namespace LibMETIER.Joueurs
         public const double MORAL_MAX = 100;
 
         private int _idJoueur;
-        private double _forme;
-        private double _fatigue;
+        private float _forme;
+        private float _fatigue;
         private List<FacteurMoral> _listeFacteursMoral;
         private List<Affinite> _listeDAffinites;
 
@@ -43,8 +45,8 @@ namespace LibMETIER.Joueurs
             try
             {
                 _idJoueur = Convert.ToInt32(r["joueur_id"]);
-                _forme = Convert.ToDouble(r["forme"]);
-                _fatigue = Convert.ToDouble(r["fatigue"]);
+                _forme = Convert.ToSingle(r["forme"]);
+                _fatigue = Convert.ToSingle(r["fatigue"]);
 
                 if (charger_listes)
                 {
@@ -117,7 +119,7 @@ namespace LibMETIER.Joueurs
         /// <summary>
         /// La forme du joueur, de 0 à 100
         /// </summary>
-        public double Forme
+        public float Forme
         {
             get { return _forme; }
             set { _forme = value; }
@@ -126,7 +128,7 @@ namespace LibMETIER.Joueurs
         /// <summary>
         /// La fatigue du joueur, de 0 à 100
         /// </summary>
-        public double Fatigue
+        public float Fatigue
         {
             get { return _fatigue; }
             set { _fatigue = value; }
@@ -143,6 +145,38 @@ namespace LibMETIER.Joueurs
         public List<Affinite> ListeDAffinites
         {
             get { return _listeDAffinites; }
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour ce coach (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeCoach(Coach coach)
+        {
+            return EstCeQueLeJoueurApprecieCeCoach(coach.IdCoach);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour le coach de cet id (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeCoach(int id_coach)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_COACH && u.IdPersonneAimee == id_coach);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour cet autre joueur (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeJoueur(Joueur joueur)
+        {
+            return EstCeQueLeJoueurApprecieCeJoueur(joueur.EtatCivil.IdJoueur);
+        }
+
+        /// <summary>
+        /// L'affinité du joueur pour le joueur de cet id (null s'il n'en a pas)
+        /// </summary>
+        public Affinite EstCeQueLeJoueurApprecieCeJoueur(int id_joueur)
+        {
+            return _listeDAffinites.Find(u => u.TypePersonneAimee == Affinites_CONSTANTES.TYPE_PERSONNE_JOUEUR && u.IdPersonneAimee == id_joueur);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using LibCONSTANTES.Partie;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
@@ -340,7 +339,7 @@ namespace LibSVC.Equipes
 				return path_logo;
 			}
 
-			List<RessourceGenerationImage> l_gestion_images = LibSVC.Images.RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType((int)TYPE_RESSOURCE_GESTION_IMAGE.LOGO_EQUIPE);
+			List<RessourceGenerationImage> l_gestion_images = LibSVC.Images.RessourcesGenerationImages_SVC.RechercherTouteLesRessourcesDunType((int)RessourceGenerationImage.TypeDeRessourceGenerationImage.LOGO_EQUIPE);
 			if (l_gestion_images.Count > 0)
 			{
 				return l_gestion_images[0].RechercherLeCheminDeLImage();
@@ -797,7 +796,7 @@ namespace LibSVC.Equipes
 				short anneeRechercherClassement = Calculs.GetAnneeDebut();
 
 				// Competition terminée
-				if (indexPhase == (int)LibCONSTANTES.Competition.Competition_CONSTANTES.PHASES_COMPETITION.COMPETITION_TERMINEE)
+				if (indexPhase == (byte)NiveauClassementFinal.ApresJouerTousLesMatchs)
 				{
 					situation += LibLOCA.Localisation.GetStringFromResources("COMPETITION_TERMINEE");
 

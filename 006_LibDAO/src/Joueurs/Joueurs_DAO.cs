@@ -69,11 +69,14 @@ namespace LibDAO.Joueurs
 				" AND sexe = @sexe AND nationalite IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
 		}
 
-		/// <summary>Compte les joueurs de ce sexe du pays, par leur nationalité ou par la seconde</summary>
-		public static int RechercherLeNombreDeJoueursParPays(int id_pays, bool nationalite_bis, int sexe)
+		/// <summary>Compte les joueurs de ce sexe du pays (ou d'un pays qui le compose), par leur nationalité ou par la seconde</summary>
+		public static int RechercherLeNombreDeJoueursParPays(Pays pays, bool nationalite_bis, int sexe)
 		{
-			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") + " = @pays",
-				P("@sexe", sexe), P("@pays", id_pays)));
+			List<int> ids = new List<int>() { pays.Id };
+			if (pays.PaysQuiComposent != null)
+				ids.AddRange(pays.PaysQuiComposent);
+			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") +
+				" IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
 		}
 
 		/// <summary>La plus petite valeur des joueurs de ce sexe et de cette nationalité (0 s'il n'y en a pas)</summary>
@@ -215,6 +218,20 @@ namespace LibDAO.Joueurs
 				" WHERE NOT EXISTS (SELECT 1 FROM DYN_joueur_affichage_notes WHERE id_joueur = @id_joueur AND id_equipe = @id_equipe)",
 				P("@id_joueur", affichage.IdJoueur), P("@id_equipe", affichage.IdEquipe), P("@attaque", AfficherNotes.EnTexte(affichage.getAttaque())),
 				P("@defense", AfficherNotes.EnTexte(affichage.getDefense())), P("@physique", AfficherNotes.EnTexte(affichage.getPhysique())), P("@mental", AfficherNotes.EnTexte(affichage.getMental())));
+		}
+
+		/// <summary>Enregistre toutes les caractéristiques du joueur</summary>
+		public void UpdateTousLesAttributsDuJoueur(JoueurAttributs attributs)
+		{
+			List<KeyValuePair<string, object>> v = new List<KeyValuePair<string, object>>();
+			for (byte i = 0; i < COLONNES_ATTRIBUTS.Length; i++)
+				v.Add(P(COLONNES_ATTRIBUTS[i], attributs.GetAttribut(i)));
+			v.Add(P("cache_potentiel", attributs.Attribut_potentiel));
+			v.Add(P("cache_frequence_blessure", attributs.Attribut_frequence_blessure));
+			v.Add(P("cache_motivation", attributs.Attribut_motivation));
+			v.Add(P("joueur_id", attributs.IdJoueur));
+			Executer("UPDATE DYN_joueur SET " + string.Join(", ", v.Take(v.Count - 1).Select(u => u.Key + " = @" + u.Key)) + " WHERE joueur_id = @joueur_id",
+				v.Select(u => P("@" + u.Key, u.Value)).ToArray());
 		}
 
 		public static void UpdateMoyenneJoueur(int id_joueur, double moyenne, int valeur)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using LibCONSTANTES.Competitions.Clubs;
-using LibCONSTANTES.TextesPredefinis;
 using LibDAO.Contrats;
 using LibDAO.Equipes.Clubs;
 using LibLOCA;
@@ -598,7 +597,7 @@ namespace LibSVC.Equipes.Clubs
         /// <returns></returns>
         private static int DroitTV_MELTANIA(int id_dom, int id_ext)
         {
-            if (Equipes_SVC.RivaliteEntreEquipe(id_dom, id_ext) > 0)
+            if (Equipes_SVC.RivaliteEntreEquipe(id_dom, id_ext))
             {
                 //C'est un match entre rivaux
                 return 0;
