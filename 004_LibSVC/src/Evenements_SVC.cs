@@ -702,7 +702,7 @@ namespace LibSVC.Evenements
                         if (e.CoachId > 0)
                         {
                             ContratCoachClub contratCoach = Coachs_SVC.RechercherCoachParId(e.CoachId).ContratClub;
-                            if (contratCoach.Victoire_championnat > 0) prime2 += contratCoach.Victoire_championnat;
+                            if (contratCoach.Victoire_championnat > 0) prime2 += Convert.ToInt32(contratCoach.Victoire_championnat);
                         }
 
                         // The total is taken off the budget. A bank record is written only for the

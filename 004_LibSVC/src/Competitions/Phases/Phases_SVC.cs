@@ -304,7 +304,7 @@ namespace LibSVC.Competitions.Phases
         /// Le nom d'un groupe de la phase : une lettre (A pour le premier groupe de la phase) ou, selon
         /// le type de nommage des groupes, son numéro
         /// </summary>
-        public static string RechercherLeNomDuGroupe(byte groupe, PhaseCompetition phase)
+        public static string RechercherLeNomDuGroupe(int groupe, PhaseCompetition phase)
         {
             int rang = groupe - (phase.NumeroDepartGroupes > 0 ? phase.NumeroDepartGroupes : 1);
             string nom = phase.TypeNommageGroupes == 1 ? (rang + 1).ToString() : ((char)('A' + Math.Max(rang, 0))).ToString();
