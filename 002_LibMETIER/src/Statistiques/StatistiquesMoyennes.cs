@@ -232,6 +232,21 @@ namespace LibMETIER.Statistiques
 		public double CinqMajeurMoyen { get; set; }
 
 		/// <summary>
+		/// Le nombre de matchs que le joueur a commencés dans le cinq (1 ou 0 pour la ligne d'un match)
+		/// </summary>
+		public int Nb_Starter { get { return (int)Math.Round(CinqMajeurMoyen * _nbMatch); } }
+
+		/// <summary>
+		/// La réussite aux tirs, en pour cent à un chiffre après la virgule (0 sans tir tenté)
+		/// </summary>
+		public double Pourcentage { get { return _tirTentes > 0 ? Math.Round(100 * _tirReussis / _tirTentes, 1) : 0; } }
+
+		/// <summary>
+		/// La réussite à trois points, en pour cent arrondi (0 sans tir tenté)
+		/// </summary>
+		public double Pourcentage3pts { get { return _troisPtsTentes > 0 ? Math.Round(100 * _troisPtsReussis / _troisPtsTentes, 0) : 0; } }
+
+		/// <summary>
 		/// L'ordre de la phase la plus avancée où le joueur a joué
 		/// </summary>
 		public byte OrdrePhaseMax { get; set; }
