@@ -775,6 +775,55 @@ CREATE TABLE DYN_composition (
     role INTEGER
 );
 
+-- A team's training plan for each day of the week, jour as DayOfWeek (Entrainement): the kind of
+-- team training (STA_entrainement), intensity 1 to 4, hours in all, as a team and alone, hours the
+-- day before and after a match (0: as usual), whether it trains on holiday, its priority.
+CREATE TABLE DYN_entrainement_equipe (
+    id_equipe INTEGER,
+    jour INTEGER,
+    type_entrainement INTEGER,
+    intensite INTEGER,
+    heures_total INTEGER,
+    heures_equipe INTEGER,
+    heures_individuel INTEGER,
+    heures_veille_match INTEGER,
+    heures_lendemain_match INTEGER,
+    vacances INTEGER,
+    priorite INTEGER,
+    PRIMARY KEY (id_equipe, jour)
+);
+
+-- A player's own training in his team (EntrainementIndividuel): one attribute (50: none) or a
+-- profile (-1: none), intensity, a second position worked (0: none), or rest.
+CREATE TABLE DYN_entrainement_individuel (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    type_entrainement_specifique INTEGER,
+    id_profil INTEGER,
+    intensite INTEGER,
+    poste_secondaire INTEGER,
+    repos INTEGER,
+    PRIMARY KEY (id_joueur, id_equipe)
+);
+
+-- The kinds of team training (InformationEntrainement): what they bring to the team's cohesion;
+-- id_profil is the player profile a kind was made from (-1 for the others).
+CREATE TABLE STA_entrainement (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    id_profil INTEGER,
+    cohesion_attaque REAL,
+    cohesion_defense_individuelle REAL,
+    cohesion_defense_zone REAL
+);
+
+-- How much an hour of a kind of training makes each attribute (ETypeAttribut) progress.
+CREATE TABLE STA_entrainement_attribut (
+    id_entrainement INTEGER,
+    type_attribut INTEGER,
+    coefficient REAL
+);
+
 -- The formation that a team plays.
 CREATE TABLE DYN_formation (
     id_equipe INTEGER PRIMARY KEY,

@@ -100,7 +100,7 @@ namespace LibSVC.Contrats
         /// L'exception sous laquelle l'équipe prolonge son joueur : Bird après trois ans dans l'équipe,
         /// Early Bird après deux, Non-Bird avant
         /// </summary>
-        public static byte ChoixExceptionPourRenouvellement(ContratJoueurMELTANIA ancien_contrat)
+        public static byte ChoixExceptionPourRenouvellement(ContratJoueur ancien_contrat)
         {
             int annees = RechercherLesAnneesDansLEquipe(ancien_contrat);
             if (annees >= 3)
@@ -114,7 +114,7 @@ namespace LibSVC.Contrats
         /// L'exception de prolongation du joueur (ChoixExceptionPourRenouvellement), avec ses bornes
         /// pour ce joueur : son salaire actuel et les minimum et maximum de ses années dans la ligue
         /// </summary>
-        public static ExceptionMELTANIA RechercheExceptionByConstante(int salaire_annuel, ContratJoueurMELTANIA ancien_contrat)
+        public static ExceptionMELTANIA RechercheExceptionByConstante(int salaire_annuel, ContratJoueur ancien_contrat)
         {
             Joueur joueur = Joueurs.Joueurs_SVC.RechercherJoueurParId(ancien_contrat.Id_joueur);
             byte annees = joueur == null ? (byte)0 : joueur.RechercherLeCursusDuJoueurDansLaCompetition(CompetitionConstantes.COMPETITION_MELTANIA, true).AnneesEffectuees;
@@ -163,7 +163,7 @@ namespace LibSVC.Contrats
                     return new Null_Exception(salaire_actuel, salaire_min, salaire_max, type_contrat);
 
                 if (ancien is ContratJoueurMELTANIA && ancien.Id_equipe == equipe.IdEquipe)
-                    return RechercheExceptionByConstante(salaire_annuel, (ContratJoueurMELTANIA)ancien);
+                    return RechercheExceptionByConstante(salaire_annuel, ancien);
 
                 List<ExceptionMELTANIA> possibles = new List<ExceptionMELTANIA>();
                 if (exceptions_disponibles == null || exceptions_disponibles.MidLevelDisponible)

@@ -12,7 +12,6 @@ using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
 using LibTRANSVERSE.Helper;
-using ee = LibMETIER.Echelles.CleEchelle;
 
 namespace LibSVC.Contrats
 {

@@ -136,7 +136,7 @@ namespace LibSVC.Joueurs
 
                 for (int i = 0; i < l2.Count; i++)
                 {
-                    Competition c = Competitions_SVC.RechercherCompetitionParId(l2[i].Liste[0].ChampionnatId);
+                    Competition c = LibSVC.Competitions.Competitions_SVC.RechercherCompetitionParId(l2[i].Liste[0].ChampionnatId);
 
                     // Competitions with a cursus are skipped entirely. When the competition is not
                     // found, the age limit comes from the group's first team instead.

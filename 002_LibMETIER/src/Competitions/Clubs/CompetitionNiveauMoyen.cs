@@ -26,7 +26,7 @@ namespace LibMETIER.Competitions.Clubs
                 Min_Mauvais = Convert.ToDouble(r["min_mauvais"]);
                 Max_mauvais = Convert.ToDouble(r["max_mauvais"]);
                 NbJoueur = Convert.ToInt32(r["nb_joueur"]);
-                TailleMoyenne = Convert.ToDouble(r["taille_moyenne"]);
+                TailleMoyenne = Convert.ToByte(r["taille_moyenne"]);
             }
             catch (Exception e)
             {
@@ -48,6 +48,6 @@ namespace LibMETIER.Competitions.Clubs
         /// Le nombre de joueurs d'une équipe de ce niveau
         /// </summary>
         public int NbJoueur { get; }
-        public double TailleMoyenne { get; }
+        public byte TailleMoyenne { get; }
     }
 }
