@@ -18,7 +18,6 @@ using LibSVC.Entrainements;
 using LibMETIER.Joueurs.Blessures;
 using LibSVC.Joueurs;
 using LibSVC.Contrats;
-using LibLOCA.Salles.Concert;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Nationales;
 using LibSVC.Equipes.Clubs;

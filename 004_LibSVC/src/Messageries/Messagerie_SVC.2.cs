@@ -9,7 +9,6 @@ using LibLOCA;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Joueurs;
 using LibMETIER.Recompenses;
-using LibMETIER.Statistiques.Info;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
 using LibSVC.Joueurs;
@@ -18,7 +17,6 @@ using LibSVC.Statistiques;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.IHM;
 using LibSVC.Matchs;
-using LibMETIER.Calendriers;
 using LibCONSTANTES.Calendriers;
 
 namespace LibSVC.Messageries

@@ -1,14 +1,8 @@
-using LibBDD.Stats;
-using LibBDD.Stats.STATS;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes.Clubs;
 using System.Collections.Generic;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;
-using LibMETIER.Membres;
-using LibMETIER.Matches;
-using LibMETIER.Equipes.Nations;
-using LibTRANSVERSE.CONST;
 using System;
 
 namespace LibSVC.Messageries

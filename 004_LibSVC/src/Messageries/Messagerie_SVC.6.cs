@@ -7,24 +7,15 @@ using LibMETIER.Dates;
 using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.IHM;
-using LibMETIER.Championnats;
 using LibMETIER.Matchs;
-using LibMETIER.Saisons;
 using LibMETIER.Statistiques;
-using LibMETIER.Rencontres;
 using LibLOCA;
 using LibSVC.Joueurs;
-using LibSVC.Equipment;
-using LibMETIER.Championnats.Cup;
 using LibMETIER;
-using LibMETIER.Towns;
-using LibMETIER.Seasons;
 using LibSVC.Equipes;
-using LibMETIER.Championnats.Group;
 
 
 using LibMEMOIRE;
-using LibLOCA.Texte;
 
 namespace LibSVC.Messageries
 {

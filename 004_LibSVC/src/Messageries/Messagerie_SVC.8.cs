@@ -1,11 +1,9 @@
 using System;
-using LibCONSTANTES.GENERAL;
 using LibMETIER.IHM;
 using LibMETIER.Joueurs;
 using LibMETIER.Equipes;
 using LibMETIER.Contrats;
 using System.Collections.Generic;
-using LibSVC.TransactionsBDD;
 using System.Linq;
 using LibMETIER.Competitions;
 using LibTRANSVERSE;
@@ -14,10 +12,8 @@ using LibSVC.Contrats;
 using LibSVC.Joueurs;
 using LibSVC.Competitions;
 using LibMETIER.Statistiques.Totaux;
-using LibMETIER.Infrastructures;
 using LibMETIER.Recompenses;
 using LibSVC.Design;
-using LibSVC.Rencontres;
 using LibSVC.Recompenses;
 using LibCONSTANTES.IHM;
 

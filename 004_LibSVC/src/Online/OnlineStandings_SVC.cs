@@ -10,7 +10,6 @@ using LibMETIER.Online.OffLineStorage;
 using System.Web.Script.Serialization;
 using LibLOCA;
 using LibTRANSVERSE.Helper;
-using LibMETIER.Effectifs;
 using LibMEMOIRE.Partie;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
