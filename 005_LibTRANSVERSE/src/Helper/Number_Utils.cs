@@ -1,3 +1,5 @@
+using System;
+
 namespace LibTRANSVERSE.Helper
 {
     /// <summary>
@@ -14,6 +16,14 @@ namespace LibTRANSVERSE.Helper
             while (puissance < nombre)
                 puissance *= 2;
             return puissance;
+        }
+
+        /// <summary>
+        /// La partie décimale d'un nombre, du signe du nombre (12,3 donne 0,3 ; -12,3 donne -0,3)
+        /// </summary>
+        public static double GetDecimalPart(double nombre)
+        {
+            return nombre - Math.Truncate(nombre);
         }
     }
 }
