@@ -20,6 +20,7 @@ using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
 using LibMETIER.Recompenses;
 using LibMETIER.Statistiques;
+using LibMETIER.Utilitaires;
 using LibSVC.Competitions;
 using LibSVC.Design;
 using LibSVC.Equipes;

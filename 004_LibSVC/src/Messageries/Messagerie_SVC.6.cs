@@ -119,5 +119,32 @@ namespace LibSVC.Messageries
 
             return newMess;
         }
+
+        /// <summary>
+        /// Les périodes qu'un joueur a passées dans une équipe, d'après ses statistiques archivées finies au plus
+        /// tard à date_max : { début, fin } de chaque suite de périodes dans l'équipe sans passage par une autre
+        /// </summary>
+        private static List<DateTime[]> GetPeriodesFromStats(int id_equipe, List<StatistiquesArchivesJoueur> statistiques, DateTime date_max)
+        {
+            List<DateTime[]> periodes = new List<DateTime[]>();
+            DateTime[] periodeEnCours = null;
+            foreach (StatistiquesArchivesJoueur statistique in statistiques.Where(u => u.DateFinPeriode <= date_max).OrderBy(u => u.DateDebutPeriode))
+            {
+                if (statistique.IdEquipe != id_equipe)
+                {
+                    periodeEnCours = null;
+                }
+                else if (periodeEnCours == null)
+                {
+                    periodeEnCours = new DateTime[] { statistique.DateDebutPeriode, statistique.DateFinPeriode };
+                    periodes.Add(periodeEnCours);
+                }
+                else if (statistique.DateFinPeriode > periodeEnCours[1])
+                {
+                    periodeEnCours[1] = statistique.DateFinPeriode;
+                }
+            }
+            return periodes;
+        }
     }
 }

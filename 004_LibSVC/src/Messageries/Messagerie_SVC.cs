@@ -448,7 +448,7 @@ namespace LibSVC.Messageries
 						}
 						else if (equipeClub.TypeRecrutement == 2 && equipeClub.IdEquipeAssociee > 0)
 						{
-							list = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeClub);
+							list = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeClub, false);
 							if (list.Count > 0)
 							{
 								string idsJoueurs = string.Empty;
@@ -466,7 +466,7 @@ namespace LibSVC.Messageries
 							EquipeClub equipeCategorieInferieure = EquipesClubs_SVC.RechercherLEquipeDeCategorieDAgeEnDessous(equipeClub);
 							if (equipeCategorieInferieure != null)
 							{
-								List<Joueur> espoirsCategorieInferieure = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeCategorieInferieure);
+								List<Joueur> espoirsCategorieInferieure = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeCategorieInferieure, false);
 								if (espoirsCategorieInferieure.Count > 0)
 								{
 									string idsJoueurs = string.Empty;
@@ -498,7 +498,7 @@ namespace LibSVC.Messageries
 								{
 									continue;
 								}
-								list = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeAssociee, inclure_equipes_categories_d_age_inferieures: true);
+								list = Espoirs_SVC.RechercherLesJoueursEspoirsDansLeurDerniereAnnee(equipeAssociee, prendre_en_compte_les_autres_equipes: true);
 								if (list.Count > 0)
 								{
 									string idsJoueurs = string.Empty;
@@ -535,11 +535,11 @@ namespace LibSVC.Messageries
 				// The league history is tried first, without player security or ambition details.
 				// If there is no league, or it gives no sentences, the general career description
 				// is used instead. The result can still be null or empty.
-				list = RechercherDescriptionCarriereJoueurDansCompetition(joueur, equipe.ChampionnatId, date_max, equipe.IdEquipe, inclure_securite_joueur: false, inclure_niveau_ambition: false);
+				list = RechercherDescriptionCarriereJoueurDansCompetition(joueur, equipe.ChampionnatId, date_max, equipe.IdEquipe);
 			}
 			if (list == null || list.Count == 0)
 			{
-				list = RechercherDescriptionCarriereJoueur(joueur, date_max, inclure_niveau_ambition: false);
+				list = RechercherDescriptionCarriereJoueur(joueur, date_max);
 			}
 			return list;
 		}

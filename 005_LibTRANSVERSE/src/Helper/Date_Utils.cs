@@ -27,5 +27,16 @@ namespace LibTRANSVERSE.Helper
         {
             return CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
         }
+
+        /// <summary>
+        /// Le lundi de la semaine d'un numéro donné dans une année, numérotée comme GetWeekNumber : la semaine 1
+        /// est celle du 4 janvier
+        /// </summary>
+        public static DateTime GetFirstDateOfWeek(int annee, int semaine)
+        {
+            DateTime quatreJanvier = new DateTime(annee, 1, 4);
+            DateTime lundiSemaine1 = quatreJanvier.AddDays(-(((int)quatreJanvier.DayOfWeek + 6) % 7));
+            return lundiSemaine1.AddDays((semaine - 1) * 7);
+        }
     }
 }
