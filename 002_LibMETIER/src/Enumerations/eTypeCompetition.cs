@@ -1,11 +1,13 @@
 namespace LibMETIER.Enumerations
 {
     /// <summary>
-    /// Le type d'équipe d'une compétition ou d'un contrat : un club ou une sélection nationale
+    /// Le type d'équipe d'une compétition ou d'un contrat : un club ou une sélection nationale ; ou le mode de
+    /// jeu où le joueur mène la carrière d'un seul joueur (MakeYourLegend)
     /// </summary>
     public enum eTypeCompetition : byte
     {
         Club = 0,
-        International = 1
+        International = 1,
+        MakeYourLegend = 2
     }
 }

@@ -64,10 +64,10 @@ namespace LibSVC.Matchs
                                 // byte keeps only values 0..255.
                                 byte tour = (byte)objetMatch.Journee;
 
-                                LibMETIER.Classements.PlayoffsCorrespondance pcorrespondance = Calendrier_SVC.RechercherPlayoffsCorrespondance(objetMatch.IdMatch);
+                                LibMETIER.Calendrier.PlayoffsCorrespondance pcorrespondance = Calendrier_SVC.RechercherPlayoffsCorrespondance(objetMatch.IdMatch);
                                 int index_match = pcorrespondance.IndexMatch;
 
-                                List<LibMETIER.Classements.PlayoffsCorrespondance> liste_match = Calendrier_SVC.RechercherMatchsPlayoffsEnFonctionDuTourEtDeLaSerie(tour, index_match, objetMatch.IdCompetition, pcorrespondance.Annee, pcorrespondance.Conference, objetMatch.IdPhase);
+                                List<LibMETIER.Calendrier.PlayoffsCorrespondance> liste_match = Calendrier_SVC.RechercherMatchsPlayoffsEnFonctionDuTourEtDeLaSerie(tour, index_match, objetMatch.IdCompetition, pcorrespondance.Annee, pcorrespondance.Conference, objetMatch.IdPhase);
                                 int nb_victoire_equipe1 = 0;
                                 int nb_victoire_equipe2 = 0;
                                 int score_equipe1 = 0;

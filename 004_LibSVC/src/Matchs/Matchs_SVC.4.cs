@@ -18,7 +18,6 @@ using LibTRANSVERSE.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CONSTANTES = LibCONSTANTES.Finances.Finances;
 
 namespace LibSVC.Matchs
 {

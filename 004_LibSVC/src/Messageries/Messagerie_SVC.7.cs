@@ -26,7 +26,6 @@ using RecompenseIndividuelle = LibMETIER.Recompenses.RecompenseIndividuelle;
 using Sentence = LibMETIER.IHM.Sentence;
 using StatistiquesArchivesJoueur = LibMETIER.Statistiques.StatistiquesArchivesJoueur;
 using Equipe = LibMETIER.Equipes.Equipe;
-using DraftPick = LibMETIER.Competitions.Clubs.DraftPick;
 #endregion
 
 namespace LibSVC.Messageries
