@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using LibBDD;
 using LibMETIER.Equipes.Clubs;
@@ -55,6 +56,67 @@ namespace LibDAO.Equipes.Clubs
 				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
 			}
 			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("UpdateNomSalle")); }
+		}
+
+		/// <summary>Recherche toutes les salles, avec l'équipe qui les occupe (0 pour aucune)</summary>
+		public static List<SalleXML> RechercherToutesLesSalles()
+		{
+			List<SalleXML> salles = new List<SalleXML>();
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand("SELECT s.*, IFNULL((SELECT MIN(e.id_equipe) FROM DYN_equipe e WHERE e.id_salle = s.id_salle), 0) AS id_equipe FROM DYN_salle s", sqlDBInfos.Item1))
+				{
+					using (SQLiteDataReader reader = command.ExecuteReader())
+					{
+						while (reader.Read())
+						{
+							SalleXML salle = new SalleXML(reader);
+							salle.IdEquipe = Convert.ToInt32(reader["id_equipe"]);
+							salles.Add(salle);
+						}
+					}
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("RechercherToutesLesSalles")); }
+			return salles;
+		}
+
+		/// <summary>Enregistre les propriétés, l'affluence et les recettes d'une salle</summary>
+		public static void UpdateSalle(SalleXML salle)
+		{
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_salle SET propriete = @propriete, affluence = @affluence, recettes = @recettes WHERE id_salle = @id_salle", sqlDBInfos.Item1))
+				{
+					command.Parameters.AddWithValue("@propriete", String_Utils.CompressString(salle.ProprietesStr));
+					command.Parameters.AddWithValue("@affluence", String_Utils.CompressString(salle.AffluenceStr));
+					command.Parameters.AddWithValue("@recettes", String_Utils.CompressString(salle.RecettesStr));
+					command.Parameters.AddWithValue("@id_salle", salle.IdSalle);
+					command.ExecuteNonQuery();
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("UpdateSalle")); }
+		}
+
+		/// <summary>Met une salle en travaux, ou l'en sort ; des travaux commencés ne sont plus une demande</summary>
+		public static void ModifierTravaux(int id_salle, bool en_travaux)
+		{
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_salle SET travaux = @travaux, demandeTravaux = CASE WHEN @travaux = 1 THEN 0 ELSE demandeTravaux END WHERE id_salle = @id_salle", sqlDBInfos.Item1))
+				{
+					command.Parameters.AddWithValue("@travaux", en_travaux ? 1 : 0);
+					command.Parameters.AddWithValue("@id_salle", id_salle);
+					command.ExecuteNonQuery();
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("ModifierTravaux")); }
 		}
 
 		/// <summary>Supprime les salles qu'aucune équipe n'occupe</summary>
