@@ -378,7 +378,8 @@ CREATE TABLE STA_competition_regles (
 );
 
 -- The phases of a competition (PhaseCompetition, PhaseElimination; no SQL yet: named like
--- STA_competition_phase_brackets, whose id_phase points here).
+-- STA_competition_phase_brackets, whose id_phase points here); classe_phase names the phase's
+-- class in LibSVC (PhaseSaisonReguliereClassique, PhasePlayoffs ...), which Phases_SVC.ChargerLesPhases builds.
 CREATE TABLE STA_competition_phases (
     id INTEGER PRIMARY KEY,
     id_competition INTEGER,
@@ -409,7 +410,45 @@ CREATE TABLE STA_competition_phases (
     date_premier_match INTEGER,
     date_dernier_match INTEGER,
     nombre_matchs_finale INTEGER,
-    tour_max INTEGER
+    tour_max INTEGER,
+    classe_phase TEXT
+);
+
+-- The competitions that must end before a phase starts (CompetitionAAttendre).
+CREATE TABLE STA_competition_a_attendre (
+    id_phase INTEGER,
+    id_competition_a_attendre INTEGER
+);
+
+-- The breaks of a phase: from a day and month to a day and month, for a matchday or a round
+-- (CompetitionCoupure).
+CREATE TABLE STA_competition_coupures (
+    id_phase INTEGER,
+    journee INTEGER,
+    tour INTEGER,
+    jour_debut INTEGER,
+    mois_debut INTEGER,
+    jour_fin INTEGER,
+    mois_fin INTEGER
+);
+
+-- The weekdays on which a phase's matches are played, by round, series, group or conference
+-- (CompetitionJourDeMatch; jour_semaine as DayOfWeek, 0 for Sunday).
+CREATE TABLE STA_competition_jours_match (
+    id_phase INTEGER,
+    ordre INTEGER,
+    tour INTEGER,
+    index_match INTEGER,
+    groupe INTEGER,
+    id_conference INTEGER,
+    jour_semaine INTEGER
+);
+
+-- The names of a phase's rounds, as text keys (CompetitionNomTour).
+CREATE TABLE STA_competition_noms_tours (
+    id_phase INTEGER,
+    tour INTEGER,
+    cle_localisation TEXT
 );
 
 -- Where the teams of a phase's brackets come from.

@@ -111,11 +111,12 @@ namespace LibSVC.Partie
                     CompetitionsNationales_Memoire.CorrespondanceIdCompetitionsInternationales[competitionsInternationales[i].Id] = i;
                 }
 
-                // Les classements et les journées à récompenser de chaque compétition
+                // Les classements et les journées à récompenser de chaque compétition, et ses phases
                 Competitions_Memoire.InitialiserClassementsAFaire();
                 foreach (Competition competition in competitionsClubs.Cast<Competition>().Concat(competitionsInternationales))
                 {
                     Competitions_Memoire.AjouterChampionnat(competition.Id);
+                    LibSVC.Competitions.Phases.Phases_SVC.ChargerLesPhases(competition, connexion);
                 }
             }
             catch (Exception e)

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
 using LibCONSTANTES.Calendriers;
+using LibDAO.Competitions.Regles;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
@@ -10,6 +12,7 @@ using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Competitions.Phases;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Equipes;
 using LibMETIER.IHM;
 using LibSVC.Calendriers;
@@ -29,6 +32,86 @@ namespace LibSVC.Competitions.Phases
     public static class Phases_SVC
     {
         private const string nomClasse = "Phases_SVC";
+
+        #region Chargement
+
+        /// <summary>
+        /// Les espaces de noms des classes de phases que STA_competition_phases.classe_phase nomme
+        /// </summary>
+        private static readonly string[] ESPACES_DES_PHASES = { "LibSVC.Competitions.Phases.PhasesClassements.", "LibSVC.Competitions.Phases.PhasesEliminations." };
+
+        /// <summary>
+        /// Charge les phases de la compétition (STA_competition_phases, chacune de la classe que
+        /// classe_phase nomme ; les phases inactives sont les anciennes phases) avec leur tableau, leurs
+        /// équipes qualifiées d'office, leurs jours de match, leurs coupures, les noms de leurs tours
+        /// et les compétitions qu'elles attendent ; puis ses périodes de recrutement
+        /// </summary>
+        public static void ChargerLesPhases(Competition competition, SQLiteConnection connexion)
+        {
+            try
+            {
+                competition.Regles.ListePhases = new List<PhaseCompetition>();
+                competition.Regles.ListeAnciennesPhases = new List<PhaseCompetition>();
+                using (SQLiteCommand commande = new SQLiteCommand("SELECT * FROM STA_competition_phases WHERE id_competition = @id ORDER BY ordre", connexion))
+                {
+                    commande.Parameters.AddWithValue("@id", competition.Id);
+                    using (SQLiteDataReader reader = commande.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            string classe = Convert.ToString(reader["classe_phase"]);
+                            Type type = ESPACES_DES_PHASES.Select(u => typeof(Phases_SVC).Assembly.GetType(u + classe)).FirstOrDefault(u => u != null);
+                            if (type == null)
+                            {
+                                Monitoring.Error("Phase " + classe + " inconnue", nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+                                continue;
+                            }
+                            PhaseCompetition phase = (PhaseCompetition)Activator.CreateInstance(type, reader);
+                            ChargerLesElementsDeLaPhase(phase, connexion);
+                            if (phase.IsActive)
+                                competition.Regles.ListePhases.Add(phase);
+                            else
+                                competition.Regles.ListeAnciennesPhases.Add(phase);
+                        }
+                        reader.Close();
+                    }
+                }
+                competition.Regles.ListePeriodesRecrutement = PeriodesRecrutement_DAO.RechercherLesPeriodesDeRecrutement(competition.Id);
+                competition.Regles.ListePeriodesRecrutementTheoriques = PeriodesRecrutement_DAO.RechercherLesPeriodesDeRecrutementTheoriques(competition.Id);
+            }
+            catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
+        }
+
+        /// <summary>
+        /// Lit les lignes d'une table de la phase (id_phase) et les ajoute à la phase
+        /// </summary>
+        private static void LireLesLignesDeLaPhase(PhaseCompetition phase, SQLiteConnection connexion, string table, Action<SQLiteDataReader> ajout)
+        {
+            using (SQLiteCommand commande = new SQLiteCommand("SELECT * FROM " + table + " WHERE id_phase = @id_phase", connexion))
+            {
+                commande.Parameters.AddWithValue("@id_phase", phase.Id);
+                using (SQLiteDataReader reader = commande.ExecuteReader())
+                {
+                    while (reader.Read())
+                        ajout(reader);
+                    reader.Close();
+                }
+            }
+        }
+
+        private static void ChargerLesElementsDeLaPhase(PhaseCompetition phase, SQLiteConnection connexion)
+        {
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_phase_brackets", r => phase.AjouterUnBracket(new CompetitionBracket(r)));
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_equipes_qualifiees", r => phase.AjouterEquipeQualifiee(new CompetitionEquipeQualifiee(r)));
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_jours_match", r => phase.AjouterUnJourDeMatch(new CompetitionJourDeMatch(Convert.ToByte(r["ordre"]), Convert.ToByte(r["tour"]),
+                Convert.ToInt32(r["index_match"]), Convert.ToInt32(r["groupe"]), Convert.ToInt32(r["id_conference"]), (DayOfWeek)Convert.ToInt32(r["jour_semaine"]))));
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_coupures", r => phase.AjouterUneCoupure(new CompetitionCoupure(Convert.ToInt32(r["journee"]), Convert.ToByte(r["tour"]),
+                Convert.ToByte(r["jour_debut"]), Convert.ToByte(r["mois_debut"]), Convert.ToByte(r["jour_fin"]), Convert.ToByte(r["mois_fin"]))));
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_noms_tours", r => phase.AjouterNomTour(new CompetitionNomTour(Convert.ToByte(r["tour"]), Convert.ToString(r["cle_localisation"]))));
+            LireLesLignesDeLaPhase(phase, connexion, "STA_competition_a_attendre", r => phase.AjouterCompetitionAAttendre(new CompetitionAAttendre(Convert.ToInt32(r["id_competition_a_attendre"]))));
+        }
+
+        #endregion
 
         #region Enchaînement des phases
 

@@ -20,6 +20,13 @@ namespace LibDAO.Competitions.Regles
 				P("@id_competition", id_competition));
 		}
 
+		/// <summary>Les périodes de recrutement de la compétition telles que ses règles les décrivent</summary>
+		public static List<PeriodeRecrutementTheorique> RechercherLesPeriodesDeRecrutementTheoriques(int id_competition)
+		{
+			return Lire("SELECT * FROM STA_competition_periodes_recrutement WHERE id_competition = @id_competition ORDER BY id", r => new PeriodeRecrutementTheorique(r), nomClasse, "RechercherLesPeriodesDeRecrutementTheoriques",
+				P("@id_competition", id_competition));
+		}
+
 		/// <summary>Les périodes de recrutement dont les négociations s'ouvrent ce jour-là</summary>
 		public static List<PeriodeRecrutement> RechercherLesPeriodesDeRecrutementQuiDebutentACetteDate(DateTime date)
 		{
