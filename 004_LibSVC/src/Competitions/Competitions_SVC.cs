@@ -46,6 +46,15 @@ namespace LibSVC.Competitions
 		private const string nomClasse = "Competitions_SVC";
 
 		/// <summary>
+		/// Les types de simulation qu'on donne à une compétition (Competition.TypeDeSimulation) :
+		/// Progressif pour une compétition qu'on ne joue plus
+		/// </summary>
+		public enum TypesSimulationCompetition : byte
+		{
+			Progressif = LibCONSTANTES.ConstCompetition.TYPE_SIMULATION.SUPER_SIMPLE
+		}
+
+		/// <summary>
 		/// Id ranges pick the source: 0 is always a new friendly competition, 1 to 9999 are club
 		/// competitions, 10000 and above are national ones. Any exception is logged and null is
 		/// returned.

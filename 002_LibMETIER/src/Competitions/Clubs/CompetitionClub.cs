@@ -41,6 +41,12 @@ namespace LibMETIER.Competitions.Clubs
                 TypeAssociation = Convert.ToByte(r["type_association"]);
                 CetteCompetitionPeutElleEtreJouable = Convert.ToBoolean(r["peut_etre_jouable"]);
 
+                using (SQLiteCommand cmd = new SQLiteCommand("SELECT id_competition_parente FROM STA_competition_associee WHERE id_competition=@id", connev))
+                {
+                    cmd.Parameters.AddWithValue("@id", _id);
+                    object parente = cmd.ExecuteScalar();
+                    IdCompetitionAssociee = parente == null || parente == DBNull.Value ? 0 : Convert.ToInt32(parente);
+                }
                 using (SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM STA_competition_associee WHERE id_competition_parente=@id", connev))
                 {
                     cmd.Parameters.AddWithValue("@id", _id);
@@ -75,6 +81,12 @@ namespace LibMETIER.Competitions.Clubs
         /// 1 pour une compétition d'espoirs associée à une compétition de professionnels, 0 sinon
         /// </summary>
         public byte TypeAssociation { get; set; }
+
+        /// <summary>
+        /// La compétition à laquelle celle-ci est associée (la compétition de professionnels d'une
+        /// compétition d'espoirs), 0 sinon
+        /// </summary>
+        public int IdCompetitionAssociee { get; set; }
 
         /// <summary>
         /// Vrai si le joueur peut choisir de jouer cette compétition
