@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using LibLOCA;
 using LibMEMOIRE.Championnats;
@@ -70,7 +69,7 @@ namespace LibSVC.Recompenses
         }
 
         /// <summary>
-        /// Le dimanche : les récompenses de la semaine (semaine ISO, du lundi au dimanche) de chaque
+        /// Le dimanche : les récompenses de la semaine (semaine numérotée comme Date_Utils.GetWeekNumber, du lundi au dimanche) de chaque
         /// compétition qui en donne, dans la phase qu'elle joue
         /// </summary>
         public static void GenererToutesRecompensesSemaines()
@@ -78,7 +77,7 @@ namespace LibSVC.Recompenses
             try
             {
                 DateTime date = Partie_Memoire.DateActuelle;
-                int semaine = CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+                int semaine = Date_Utils.GetWeekNumber(date);
                 // A week numbered 52 or 53 in January belongs to the year before
                 short annee = (short)(date.Month == 1 && semaine > 50 ? date.Year - 1 : date.Year);
                 foreach (Competition competition in Competitions_SVC.RechercherToutesLesCompetitionsQuiOntDesRecompensesSemaines())
