@@ -1312,6 +1312,29 @@ CREATE TABLE DYN_pret (
     accepte INTEGER
 );
 
+-- The MELTANIA trades (Trade_MELTANIA): idt1 offers it to idt2 (idt3 a third team, else 0) for
+-- the need id_besoin, on date (seconds); etat 0 offered, 1 sent, 2 accepted, 3 refused.
+CREATE TABLE DYN_trade (
+    id INTEGER PRIMARY KEY,
+    id_besoin INTEGER,
+    date INTEGER,
+    idt1 INTEGER,
+    idt2 INTEGER,
+    idt3 INTEGER,
+    etat INTEGER,
+    accepte_idt1 INTEGER
+);
+
+-- What a team gives another in a trade (ElementTrade_MELTANIA): a player (idj) or a draft pick
+-- (id_draft), the other being 0.
+CREATE TABLE DYN_trade_element (
+    id_trade INTEGER,
+    idj INTEGER,
+    id_draft INTEGER,
+    idt_emet INTEGER,
+    idt_recep INTEGER
+);
+
 -- The transfer offers (Transfert): idt_emission wants to buy the player from idt_reception;
 -- accepte 0 waits for the club, then 1 plus one per refusal of the player; valide 1 once the
 -- player has moved (an old transfer, kept).

@@ -111,5 +111,18 @@ namespace LibMETIER.Contrats
 
         /// <summary>Le besoin de l'équipe pour lequel le contrat a été proposé (0 : aucun)</summary>
         public int IdBesoinAssocie { get { return _idBesoinAssocie; } set { _idBesoinAssocie = value; } }
+
+        /// <summary>
+        /// Le même contrat, aux mêmes conditions et jusqu'à la même fin, dans une autre équipe à partir
+        /// de date (un joueur échangé garde son contrat) : un nouveau contrat, pas encore enregistré
+        /// </summary>
+        public ContratJoueur TransfererDansLEquipe(int id_equipe, DateTime date)
+        {
+            ContratJoueur contrat = (ContratJoueur)MemberwiseClone();
+            contrat.Id = 0;
+            contrat.Id_equipe = id_equipe;
+            contrat.DateDebutContrat = date;
+            return contrat;
+        }
     }
 }

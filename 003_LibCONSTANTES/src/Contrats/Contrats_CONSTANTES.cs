@@ -14,6 +14,19 @@ namespace LibCONSTANTES.Contrats
         /// <summary>Tous les types de contrat à la fois, ou pas de limite</summary>
         public const byte TOUT_TYPE_CONTRAT = 255;
 
+        /// <summary>
+        /// Un échange MELTANIA passe quand une équipe au-dessus du salary cap ne reçoit pas plus de
+        /// 125 % des salaires qu'elle donne
+        /// </summary>
+        public const int TRADE_POURCENTAGE_SALAIRES_RECUS = 125;
+        /// <summary>plus 100 000</summary>
+        public const int TRADE_MARGE_SALAIRES_RECUS = 100000;
+        /// <summary>
+        /// Ce que vaut un choix de draft du premier tour dans un échange, en points de moyenne (la
+        /// moitié au deuxième tour ...)
+        /// </summary>
+        public const double TRADE_VALEUR_CHOIX_DRAFT = 0.3;
+
         /// <summary>Une date de période écrite "jour;mois"</summary>
         public const byte PERIODE_DATE_FIXE = 0;
         /// <summary>Une date de période écrite "tour;mois;jours" : ce nombre de jours après le dernier match du tour</summary>

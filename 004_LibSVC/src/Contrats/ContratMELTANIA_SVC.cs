@@ -3,8 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using LibCONSTANTES.Competitions.Clubs;
 using LibCONSTANTES.Contrats;
+using LibDAO.Contrats;
+using LibMEMOIRE.Equipes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.Clubs.Draft;
+using LibMETIER.Competitions.MELTANIA;
 using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibMETIER.Contrats.ExceptionMELTANIA;
@@ -271,5 +275,184 @@ namespace LibSVC.Contrats
         }
 
         #endregion Offres
+
+        #region Trades
+
+        /// <summary>L'échange de cet id, ses joueurs retrouvés (null s'il n'existe pas)</summary>
+        public static Trade_MELTANIA rechercherTradeParId(int id_trade)
+        {
+            Trade_MELTANIA trade = Trade_MELTANIA_DAO.RechercherTradeParId(id_trade);
+            if (trade != null)
+            {
+                foreach (ElementTrade_MELTANIA element in trade.ListeJoueurs.Where(u => u.Idj > 0))
+                    element.Joueur = Joueurs.Joueurs_SVC.RechercherJoueurParId(element.Idj);
+            }
+            return trade;
+        }
+
+        /// <summary>Enregistre un nouvel échange</summary>
+        public static void PersisterUnTrade(Trade_MELTANIA trade)
+        {
+            Trade_MELTANIA_DAO.AjouterTrade(trade);
+        }
+
+        /// <summary>
+        /// L'échange respecte les règles du salary cap : chaque équipe donne quelque chose, chaque
+        /// joueur est encore sous contrat dans l'équipe qui le donne, et une équipe qui finirait
+        /// au-dessus du salary cap ne reçoit pas plus de 125 % des salaires qu'elle donne, plus 100 000
+        /// </summary>
+        public static bool isTradeValide(Trade_MELTANIA trade)
+        {
+            try
+            {
+                Dictionary<int, int> salaires_donnes = new Dictionary<int, int>();
+                Dictionary<int, int> salaires_recus = new Dictionary<int, int>();
+                foreach (int idt in new[] { trade.Idt1, trade.Idt2, trade.Idt3 }.Where(u => u > 0))
+                {
+                    if (!trade.ListeJoueurs.Any(u => u.IdtEmet == idt))
+                        return false;
+                    salaires_donnes[idt] = 0;
+                    salaires_recus[idt] = 0;
+                }
+
+                foreach (ElementTrade_MELTANIA element in trade.ListeJoueurs.Where(u => u.Idj > 0))
+                {
+                    ContratJoueur contrat = Contrats_SVC.RechercherContratJoueurEnCours(element.Idj);
+                    if (contrat == null || contrat.Id_equipe != element.IdtEmet || !salaires_donnes.ContainsKey(element.IdtEmet) || !salaires_recus.ContainsKey(element.IdtRecep))
+                        return false;
+                    salaires_donnes[element.IdtEmet] += contrat.SalaireAnnuel;
+                    salaires_recus[element.IdtRecep] += contrat.SalaireAnnuel;
+                }
+
+                foreach (int idt in salaires_donnes.Keys)
+                {
+                    int masse_apres = RechercherLaMasseSalarialeAnnuelle(idt) - salaires_donnes[idt] + salaires_recus[idt];
+                    int maximum_recu = salaires_donnes[idt] * Contrats_CONSTANTES.TRADE_POURCENTAGE_SALAIRES_RECUS / 100 + Contrats_CONSTANTES.TRADE_MARGE_SALAIRES_RECUS;
+                    if (masse_apres > MELTANIA_CONSTANTES.SALARY_CAP && salaires_recus[idt] > maximum_recu)
+                        return false;
+                }
+                return true;
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// L'équipe à qui l'échange est proposé le signe ou le refuse : elle le signe s'il est
+        /// toujours possible et qu'elle y gagne (la moyenne des joueurs qu'elle reçoit contre celle
+        /// des joueurs qu'elle donne, les choix de draft comptant TRADE_VALEUR_CHOIX_DRAFT divisé par
+        /// leur tour). L'équipe de l'utilisateur ne cède pas ses joueurs sans lui : elle refuse.
+        /// Signé, les joueurs changent d'équipe avec leur contrat, les choix de draft de propriétaire,
+        /// et le besoin de l'équipe qui proposait est comblé.
+        /// </summary>
+        public static void ChoisirTrade(Trade_MELTANIA trade)
+        {
+            try
+            {
+                if (trade == null || trade.Etat != EnumTrade_MELTANIA.ATTENTE_SIGNATURE)
+                    return;
+
+                bool accepte = trade.Idt2 != Partie_Memoire.Equipe_id && isTradeValide(trade) && LesChoixDeDraftSontToujoursLa(trade)
+                    && RechercherLeGainDUneEquipe(trade, trade.Idt2) >= 0;
+
+                trade.Etat = accepte ? EnumTrade_MELTANIA.ACCEPTE : EnumTrade_MELTANIA.REFUSE;
+                Trade_MELTANIA_DAO.ModifierEtatTrade(trade);
+
+                if (accepte)
+                {
+                    foreach (ElementTrade_MELTANIA element in trade.ListeJoueurs)
+                    {
+                        if (element.Idj > 0)
+                        {
+                            EchangerLeJoueur(element.Idj, element.IdtEmet, element.IdtRecep);
+                        }
+                        else
+                        {
+                            DraftPick pick = LibDAO.Competitions.Clubs.Drafts_DAO.rechercherDraftPickById(element.IdDraft);
+                            pick.idt = element.IdtRecep;
+                            LibDAO.Competitions.Clubs.Drafts_DAO.ModifierDraftPick(pick);
+                        }
+                    }
+                    Messageries.Messagerie_SVC.EnvoyerMessageTradeAccepte(trade);
+                }
+                BesoinJoueurEquipe_DAO.UpdateBesoinEquipeTrade(trade, accepte);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
+        /// <summary>
+        /// Ce que l'équipe gagne à l'échange, en points de moyenne : la moyenne des joueurs qu'elle
+        /// reçoit moins celle des joueurs qu'elle donne, plus les choix de draft qu'elle reçoit, moins
+        /// ceux qu'elle donne
+        /// </summary>
+        private static double RechercherLeGainDUneEquipe(Trade_MELTANIA trade, int idt)
+        {
+            List<ElementTrade_MELTANIA> recus = trade.ListeJoueurs.Where(u => u.IdtRecep == idt).ToList();
+            List<ElementTrade_MELTANIA> donnes = trade.ListeJoueurs.Where(u => u.IdtEmet == idt).ToList();
+            return MoyenneDesJoueurs(recus) - MoyenneDesJoueurs(donnes) + ValeurDesChoix(recus) - ValeurDesChoix(donnes);
+        }
+
+        private static double MoyenneDesJoueurs(List<ElementTrade_MELTANIA> elements)
+        {
+            List<double> moyennes = elements.Where(u => u.Idj > 0).Select(u => Joueurs.Joueurs_SVC.RechercherJoueurEtatCivil(u.Idj).Moyenne).ToList();
+            return moyennes.Count == 0 ? 0 : moyennes.Average();
+        }
+
+        private static double ValeurDesChoix(List<ElementTrade_MELTANIA> elements)
+        {
+            double valeur = 0;
+            foreach (ElementTrade_MELTANIA element in elements.Where(u => u.IdDraft > 0))
+            {
+                DraftPick pick = LibDAO.Competitions.Clubs.Drafts_DAO.rechercherDraftPickById(element.IdDraft);
+                valeur += Contrats_CONSTANTES.TRADE_VALEUR_CHOIX_DRAFT / Math.Max(1, pick == null ? 1 : pick.tour);
+            }
+            return valeur;
+        }
+
+        /// <summary>Chaque choix de draft de l'échange appartient encore à l'équipe qui le donne</summary>
+        private static bool LesChoixDeDraftSontToujoursLa(Trade_MELTANIA trade)
+        {
+            foreach (ElementTrade_MELTANIA element in trade.ListeJoueurs.Where(u => u.IdDraft > 0))
+            {
+                DraftPick pick = LibDAO.Competitions.Clubs.Drafts_DAO.rechercherDraftPickById(element.IdDraft);
+                if (pick == null || pick.idt != element.IdtEmet || pick.joueur_choisi > 0)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Le joueur passe de l'équipe idt_emet à l'équipe idt_recep avec son contrat : l'ancien est
+        /// résilié aujourd'hui, le même reprend dans la nouvelle équipe jusqu'à la même fin
+        /// </summary>
+        private static void EchangerLeJoueur(int idj, int idt_emet, int idt_recep)
+        {
+            Joueur joueur = Joueurs.Joueurs_SVC.RechercherJoueurParId(idj);
+            EquipeClub ancienne_equipe = Equipes.EquipesClubs_SVC.RechercherEquipeParId(idt_emet);
+            EquipeClub nouvelle_equipe = Equipes.EquipesClubs_SVC.RechercherEquipeParId(idt_recep);
+            ContratJoueur nouveau_contrat = Contrats_SVC.RechercherContratJoueurEnCours(idj).TransfererDansLEquipe(idt_recep, Partie_Memoire.DateActuelle);
+
+            Joueurs.EtatJoueurs_SVC.GererLaSatisfactionDuJoueurQuiQuitteSonEquipe(joueur, ancienne_equipe);
+            Contrats_SVC.LibererJoueur(joueur, false);
+
+            EquipesClubs_Memoire.ListeEquipe[0].ListeJoueurs.Remove(idj);
+            Equipes.EquipesClubs_SVC.AssignerUnNumeroAuJoueur(nouvelle_equipe, joueur);
+            Joueurs.Joueurs_SVC.UpdateTeamId(joueur, idt_recep);
+            Joueurs.Joueurs_SVC.AjouterJoueurDansEquipe(idt_recep, joueur);
+
+            nouveau_contrat.Accepte = (byte)Acceptation.ACCEPTE;
+            Contrats_SVC.PersistContratJoueur(nouveau_contrat);
+
+            Joueurs.EtatJoueurs_SVC.GererLaSatisfactionDuJoueurQuiArriveDansUneNouvelleEquipe(joueur, nouvelle_equipe);
+            Joueurs.AfficherNotes_SVC.UpdateSignature(joueur);
+        }
+
+        #endregion Trades
     }
 }
