@@ -18,6 +18,15 @@ namespace LibMETIER.Versions
         public Activations_CONSTANTES.TYPE_VERSION TypeVersion { get; }
 
         /// <summary>
+        /// Vrai si la version laisse diriger une sélection nationale : la version simplifiée, pas
+        /// l'édition DM_6_U17
+        /// </summary>
+        public bool IsSelectionNationaleJouables
+        {
+            get { return TypeVersion != Activations_CONSTANTES.TYPE_VERSION.DM_6_U17; }
+        }
+
+        /// <summary>
         /// Les autorisations d'une version du jeu
         /// </summary>
         public static VersionDuJeu RechercherVersionDuJeuFromType(Activations_CONSTANTES.TYPE_VERSION type)

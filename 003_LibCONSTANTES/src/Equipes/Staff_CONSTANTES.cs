@@ -1,3 +1,5 @@
+using System;
+
 namespace LibCONSTANTES.Equipes
 {
     /// <summary>
@@ -13,6 +15,15 @@ namespace LibCONSTANTES.Equipes
         public static byte RechercherRenomeeEnFonctionNiveau(int niveau)
         {
             return (byte)(niveau * 20 - 10);
+        }
+
+        /// <summary>
+        /// Le niveau, de 1 à NIVEAU_MAXIMUM, d'un membre du staff de cette renommée : celui dont la
+        /// renommée visée est la plus proche (moins de 30 : 1, 30 à 49 : 2 ... 90 et plus : 5)
+        /// </summary>
+        public static byte RechercherIndexRenommeeEnFonctionDeLaRenommee(int renommee)
+        {
+            return (byte)Math.Min(NIVEAU_MAXIMUM, Math.Max(1, (renommee + 10) / 20));
         }
     }
 }

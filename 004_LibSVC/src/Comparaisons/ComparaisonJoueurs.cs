@@ -16,6 +16,14 @@ namespace LibSVC.Comparaisons
         }
 
         /// <summary>
+        /// Des joueurs donnés par leur id, de la meilleure moyenne à la moins bonne
+        /// </summary>
+        public static int TrierJoueursIntParMoyenneDesc(int id_joueur1, int id_joueur2)
+        {
+            return TrierJoueursParMoyenneDesc(LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(id_joueur1), LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(id_joueur2));
+        }
+
+        /// <summary>
         /// Du meilleur potentiel au moins bon
         /// </summary>
         public static int TrierJoueursParPotentiel(Joueur joueur1, Joueur joueur2)

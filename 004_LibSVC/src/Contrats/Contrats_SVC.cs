@@ -218,11 +218,11 @@ namespace LibSVC.Contrats
                         // Both the new team and the old team are queued for a roster refresh.
                         // AddDistinct keeps a team from being queued twice when it appears on both
                         // sides.
-                        if (EquipesClubs_SVC.RechercherEquipeParId(la_liste_des_contrats_qui_arrivent_a_leur_fin[i].Id_equipe).EstCeQuUneEquipeEstJouable())
+                        if (Equipes_SVC.EstCeQuUneEquipeEstJouable(EquipesClubs_SVC.RechercherEquipeParId(la_liste_des_contrats_qui_arrivent_a_leur_fin[i].Id_equipe)))
                         {
                             Contrats_Memoire.AddDistinctMAJequipeJoueur(la_liste_des_contrats_qui_arrivent_a_leur_fin[i].Id_equipe);
                         }
-                        if (EquipesClubs_SVC.RechercherEquipeParId(j.EtatCivil.IdEquipe).EstCeQuUneEquipeEstJouable())
+                        if (Equipes_SVC.EstCeQuUneEquipeEstJouable(EquipesClubs_SVC.RechercherEquipeParId(j.EtatCivil.IdEquipe)))
                         {
                             Contrats_Memoire.AddDistinctMAJequipeJoueur(j.EtatCivil.IdEquipe);
                         }
@@ -1260,7 +1260,7 @@ namespace LibSVC.Contrats
                     joueur.EtatCivil.NumeroActuelEnClub = byte.MaxValue;
 
                     EquipeClub eq = EquipesClubs_SVC.RechercherEquipeParId(id_equipe_precedente);
-                    if (maj_besoins_equipe && eq.EstCeQuUneEquipeEstJouable())
+                    if (maj_besoins_equipe && Equipes_SVC.EstCeQuUneEquipeEstJouable(eq))
                     {
                         BesoinJoueurEquipe_SVC.AjouterUneAnalyse(id_equipe_precedente);
                     }

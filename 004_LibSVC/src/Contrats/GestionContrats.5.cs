@@ -18,7 +18,6 @@ using LibMEMOIRE;
 using System.Linq;
 
 using LibCONSTANTES;
-using LibCONSTANTES.Actualite;
 using LibSVC.Messageries;
 using LibMETIER;
 using LibSVC.Design;
@@ -120,7 +119,7 @@ namespace LibSVC.Contrats
                             string sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
                             string sujet = Localisation.GetStringFromResources("SUJET_MESSAGE_11_0" + sexe).Replace("#j1", joueur.EtatCivil.NomCourt).Replace("#t1", equipe.NomCourtEquipe);
 
-                            Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, gm, sujet, LibCONSTANTES.Actualite.Email_TypeContenu.CONTENU_11, 0, idj, bje.Id_equipe, 0, 0, 0, 0, 0, 0);
+                            Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, gm, sujet, EnumMessageType.JOUEUR_A_SIGNER_CONTRAT_SIMPLE, 0, idj, bje.Id_equipe, 0, 0, 0, 0, 0, 0);
 
                         }
                     }

@@ -75,7 +75,7 @@ namespace LibSVC.Joueurs
 
                 // The amount is subtracted from the team's bank as a transaction of type 11, dated
                 // at the current game date. Earlier steps are not undone if this call fails.
-                Banque_SVC.addTransaction(id_team, 11, Partie_Memoire.DateActuelle, -prix);
+                Banque_SVC.addTransaction(id_team, 11, Partie_Memoire.DateActuelle, -prix, true);
             }
             catch (Exception exc)
             {

@@ -587,7 +587,7 @@ namespace LibSVC.Contrats.ContratChoix
                 }
                 else
                 {
-                    _raisonsRefus.Add(new RefusDeJouerDansCetteCompetitionAucuneChance(equipe.ChampionnatId));
+                    _raisonsRefus.Add(new RefusDeJouerDansCetteCompetitionAucuneChance(((EquipeClub)equipe).ChampionnatId));
                     this.calcul = -500;
                     _interetPourEquipeValeur = -10000;
                     _interetPourLeContratValeur = -10000;
