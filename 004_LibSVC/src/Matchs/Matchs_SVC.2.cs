@@ -468,5 +468,126 @@ namespace LibSVC.Matchs
                 Monitoring.Exception(e, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod("GererLaSatisfactionTempsDeJeu"));
             }
         }
+
+        /// <summary>
+        /// La satisfaction d'un joueur sur son temps de jeu, d'après les autres joueurs de la feuille : { note de 0 à 20
+        /// (moins de 8 mécontent, 13 et plus content), écart entre son rang au temps de jeu et celui que son niveau lui
+        /// vaut (0 ou moins : il joue moins que son niveau), écart avec le rôle que son contrat lui promet (moins de -1 :
+        /// rôle non respecté) }
+        /// </summary>
+        private static int[] CalculerLaSatisfactionSurLeTempsDeJeu(Joueur joueur, ContratJoueur contrat, StatistiquesJoueur statistiquesJoueur, Equipe equipe, List<JoueurMatch> list, ReglesCompetition regles, int index_moyenne, int index_moyenne_min, int index_moyenne_max, int index_temps_jeu, int index_temps_jeu_min, int index_temps_jeu_max)
+        {
+            // Joueurs de meilleur niveau, ou de niveau proche, qui peuvent jouer plus que lui, contre ceux qui ont joué plus
+            int ecartNiveau = index_moyenne_max + 1 - index_temps_jeu;
+
+            // Le rang au temps de jeu que son statut promet : un titulaire parmi les cinq, un remplaçant parmi les huit
+            int ecartRole = 1;
+            if (contrat != null && contrat.Statut <= (byte)Contrat.STATUTS.TITULAIRE_ROLE)
+            {
+                ecartRole = 5 - index_temps_jeu_min;
+            }
+            else if (contrat != null && contrat.Statut == (byte)Contrat.STATUTS.REMPLACANT)
+            {
+                ecartRole = 8 - index_temps_jeu;
+            }
+
+            int note = 9 + 2 * Math.Max(-4, Math.Min(2, ecartNiveau)) + Math.Max(-2, Math.Min(1, ecartRole));
+            return new int[] { Math.Max(0, Math.Min(20, note)), ecartNiveau, ecartRole };
+        }
+
+        /// <summary>
+        /// La satisfaction d'un joueur sur sa performance : un match où son évaluation dépasse de 5 celle, moyenne, des
+        /// joueurs de la feuille compte dans une série de bons matchs (qui efface d'abord une série de mauvais matchs) ;
+        /// un match en dessous de 5 use une série de bons matchs ; un joueur qui a joué moins de 10 minutes n'est pas
+        /// jugé
+        /// </summary>
+        private static void GererLaSatisfactionSurLesPerformances(Competition competition, Joueur joueur, ContratJoueur contrat, StatistiquesJoueur statistiquesJoueur, Equipe equipe, List<JoueurMatch> list, int index_moyenne, int index_moyenne_min, int index_moyenne_max, int index_temps_jeu, int index_temps_jeu_min, int index_temps_jeu_max)
+        {
+            try
+            {
+                if (list.Count > 1 && statistiquesJoueur.TempsDeJeu >= 10 * 60000)
+                {
+                    double evaluationMoyenne = list.Average(u => (double)u.Stats.Evaluation);
+                    if (statistiquesJoueur.Evaluation > evaluationMoyenne + 5)
+                    {
+                        FacteurMoral mauvaisMatchs = joueur.EtatDuJoueur.ListeFacteursMoral.Where(u => u is FacteurMoralSerieMauvaisMatchs).FirstOrDefault();
+                        if (mauvaisMatchs != null)
+                        {
+                            EtatJoueurs_SVC.SupprimerFacteurMoral(mauvaisMatchs, joueur);
+                        }
+                        else
+                        {
+                            EtatJoueurs_SVC.AjouterMoralJoueur(joueur, new FacteurMoralSerieBonsMatchs(joueur.EtatCivil.IdJoueur, Partie_Memoire.DateActuelle, 0, joueur));
+                        }
+                    }
+                    else if (statistiquesJoueur.Evaluation < evaluationMoyenne - 5)
+                    {
+                        FacteurMoral bonsMatchs = joueur.EtatDuJoueur.ListeFacteursMoral.Where(u => u is FacteurMoralSerieBonsMatchs).FirstOrDefault();
+                        if (bonsMatchs != null && bonsMatchs.Iteration > 0)
+                        {
+                            bonsMatchs.BaisserIteration(Partie_Memoire.DateActuelle, joueur);
+                            EtatJoueurs_SVC.PersisterFacteurMoral(bonsMatchs);
+                        }
+                        else if (bonsMatchs != null)
+                        {
+                            EtatJoueurs_SVC.SupprimerFacteurMoral(bonsMatchs, joueur);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod("GererLaSatisfactionSurLesPerformances"));
+            }
+        }
+
+        /// <summary>
+        /// La relation du joueur avec son coach se dégrade : son affinité pour lui recule d'autant de fois
+        /// </summary>
+        private static void ImpactNegatifSurLaRelationAvecLeCoach(Coach coach, Joueur joueur, int nombre)
+        {
+            try
+            {
+                LibMETIER.Humains.Affinites.Affinite affinite = RechercherLAffiniteDuJoueurPourLeCoach(coach, joueur);
+                if (affinite != null)
+                {
+                    affinite.FaireRegresserLAffinite(nombre);
+                    Humains.Affinites_SVC.PersisterAffinite(affinite, joueur);
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod("ImpactNegatifSurLaRelationAvecLeCoach"));
+            }
+        }
+
+        /// <summary>
+        /// La relation du joueur avec son coach s'améliore : son affinité pour lui progresse d'autant de fois, selon
+        /// son moral et sa sociabilité
+        /// </summary>
+        private static void ImpactPositifSurLaRelationAvecLeCoach(Coach coach, Joueur joueur, int nombre)
+        {
+            try
+            {
+                LibMETIER.Humains.Affinites.Affinite affinite = RechercherLAffiniteDuJoueurPourLeCoach(coach, joueur);
+                if (affinite != null)
+                {
+                    affinite.FaireProgresserLAffinite(EtatJoueurs_SVC.GetMoralJoueur(joueur), joueur.Mental.Sociabilite, nombre);
+                    Humains.Affinites_SVC.PersisterAffinite(affinite, joueur);
+                }
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod("ImpactPositifSurLaRelationAvecLeCoach"));
+            }
+        }
+
+        /// <summary>
+        /// L'affinité d'un joueur pour un coach (null s'il n'en a pas)
+        /// </summary>
+        private static LibMETIER.Humains.Affinites.Affinite RechercherLAffiniteDuJoueurPourLeCoach(Coach coach, Joueur joueur)
+        {
+            return coach == null ? null : joueur.EtatDuJoueur.ListeDAffinites.FirstOrDefault(u => u.TypePersonneAimee == (byte)LibBDD.Communs.TYPEPERSONNE.COACH && u.IdPersonneAimee == coach.IdCoach);
+        }
     }
 }

@@ -1110,5 +1110,41 @@ namespace LibSVC.Matchs
                 Monitoring.Exception(except, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod(nameof(EnvoyerLesMessagesPourLesRecordsSurUnMatch)));
             }
         }
+
+        /// <summary>
+        /// Avant que les statistiques d'un match de mon équipe soient enregistrées : les records sur un match de la
+        /// compétition, de l'équipe et de ses joueurs tels qu'ils sont, et les totaux de la compétition et de l'équipe
+        /// sans puis avec ce match, pour annoncer ce que ses joueurs battent
+        /// </summary>
+        private static void EnvoyerLesMessagesPourLesRecordsDeMonEquipe(CalendrierMatch game, Competition competition, Equipe mon_equipe, List<JoueurMatch> _joueurs, List<JoueurMatch> _joueursAdverses)
+        {
+            try
+            {
+                List<RecordsCompetition> recordsSaisonCompetition;
+                List<RecordsCompetition> recordsCompetition = Statistiques.Records_Competitions_SVC.RechercherLesRecordsDeLaCompetitionSurUnMatch(competition, out recordsSaisonCompetition);
+                List<RecordsEquipe> recordsEquipe = Statistiques.Records_Equipes_SVC.RechercherLesRecordsDeLEquipeSurUnMatchAbsolu(mon_equipe, (List<TupleStatsAndDatePlayer>)null);
+                Dictionary<int, List<RecordsJoueur>> recordsJoueurs = Statistiques.Records_Joueurs_SVC.RechercherLesRecordsSurUnMatchDesJoueurs(_joueurs.Select(u => u.ObjetJoueur.EtatCivil.IdJoueur).ToList(),
+                    new byte[] { StatistiquesRecordJoueur.POINTS, StatistiquesRecordJoueur.REBONDS, StatistiquesRecordJoueur.PASSES_DECISIVES });
+                EnvoyerLesMessagesPourLesRecordsSurUnMatch(game, competition, mon_equipe, _joueurs, recordsCompetition, recordsEquipe, recordsJoueurs);
+
+                // Les statistiques de la saison, sans puis avec celles de ce match, filtrées comme les totaux le font
+                List<TupleStatsAndDatePlayer> saisonCompetition = LibDAO.Statistiques.Statistiques_DAO.RechercherLesStatistiquesDeLaCompetition(competition.Id, (byte)EPhasesCompetition.Toutes)
+                    .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)TypeDeLaCompetition.Championnat_Etranger).ToList();
+                List<TupleStatsAndDatePlayer> saisonEquipe = LibDAO.Statistiques.Statistiques_DAO.RechercherLesStatistiquesDeLEquipe(mon_equipe.IdEquipe)
+                    .Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)LibMETIER.Joueurs.TypeCompetition.Publique).ToList();
+                int id_adversaire = game.EquipeHome == mon_equipe.IdEquipe ? game.EquipeAway : game.EquipeHome;
+                List<TupleStatsAndDatePlayer> ceMatch = _joueurs.Select(u => new TupleStatsAndDatePlayer(u.Stats, game.DateDuMatch, id_adversaire)).ToList();
+
+                EnvoyerLesMessagesPourLesRecordsTotaux(game, competition, mon_equipe, _joueurs,
+                    Statistiques.Records_Competitions_SVC.RechercherLesTotauxDUneCompetition(competition.Id, saisonCompetition),
+                    Statistiques.Records_Equipes_SVC.RechercherLesTotauxDUneEquipe(mon_equipe.IdEquipe, saisonEquipe),
+                    Statistiques.Records_Competitions_SVC.RechercherLesTotauxDUneCompetition(competition.Id, saisonCompetition.Concat(ceMatch).ToList()),
+                    Statistiques.Records_Equipes_SVC.RechercherLesTotauxDUneEquipe(mon_equipe.IdEquipe, saisonEquipe.Concat(ceMatch).ToList()));
+            }
+            catch (Exception except)
+            {
+                Monitoring.Exception(except, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod(nameof(EnvoyerLesMessagesPourLesRecordsDeMonEquipe)));
+            }
+        }
     }
 }
