@@ -97,6 +97,26 @@ namespace LibMETIER.Humains
             }
         }
 
+        /// <summary>
+        /// Donne à la personne une apparence tirée au hasard : le sexe donné, une coiffure de ce sexe parmi celles
+        /// proposées, une couleur de cheveux et de peau que cette coiffure permet, une barbe pour un homme
+        /// </summary>
+        public void GenererPersonneAleatoire(Random random, byte sexe, List<Coiffure> coiffures)
+        {
+            _sexe = sexe;
+            List<Coiffure> coiffuresDuSexe = coiffures.FindAll(u => u.Sexe == sexe);
+            if (coiffuresDuSexe.Count > 0)
+            {
+                Coiffure coiffure = coiffuresDuSexe[random.Next(0, coiffuresDuSexe.Count)];
+                _typeCoiffure = coiffure.TypeCoiffure;
+                if (coiffure.ListeCouleursCheveuxPossibles.Count > 0)
+                    _couleurCheveux = coiffure.ListeCouleursCheveuxPossibles[random.Next(0, coiffure.ListeCouleursCheveuxPossibles.Count)];
+                if (coiffure.ListeCouleursPeauPossibles.Count > 0)
+                    _couleurDePeau = coiffure.ListeCouleursPeauPossibles[random.Next(0, coiffure.ListeCouleursPeauPossibles.Count)];
+            }
+            _typeBarbe = sexe == 0 ? LibCONSTANTES.Humains.Coiffures_CONSTANTES.RechercherBarbeAuHasard(random) : (byte)0;
+        }
+
         public string Nom
         {
             get { return _nom; }

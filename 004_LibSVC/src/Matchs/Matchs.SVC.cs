@@ -67,7 +67,7 @@ namespace LibSVC.Matchs
                                 LibMETIER.Calendrier.PlayoffsCorrespondance pcorrespondance = Calendrier_SVC.RechercherPlayoffsCorrespondance(objetMatch.IdMatch);
                                 int index_match = pcorrespondance.IndexMatch;
 
-                                List<LibMETIER.Calendrier.PlayoffsCorrespondance> liste_match = Calendrier_SVC.RechercherMatchsPlayoffsEnFonctionDuTourEtDeLaSerie(tour, index_match, objetMatch.IdCompetition, pcorrespondance.Annee, pcorrespondance.Conference, objetMatch.IdPhase);
+                                List<LibMETIER.Calendrier.PlayoffsCorrespondance> liste_match = Calendrier_SVC.RechercherMatchsPlayoffsEnFonctionDuTourEtDeLaSerie(tour, (byte)index_match, objetMatch.IdCompetition, pcorrespondance.Annee, pcorrespondance.Conference, objetMatch.IdPhase);
                                 int nb_victoire_equipe1 = 0;
                                 int nb_victoire_equipe2 = 0;
                                 int score_equipe1 = 0;
@@ -133,6 +133,73 @@ namespace LibSVC.Matchs
             }
 
             return resultat;
+        }
+
+        /// <summary>
+        /// Prépare un match à simuler : sa compétition, l'équipe qui reçoit, s'il est de playoffs, et les deux équipes
+        /// avec leur coach et les joueurs de leur composition (hors tribune), dans l'ordre des postes
+        /// </summary>
+        public static void CreateMatchSimule(MatchSimule ms)
+        {
+            try
+            {
+                CalendrierMatch cm = ms.ObjetMatch;
+                LibMETIER.Equipes.Equipe[] equipes = new LibMETIER.Equipes.Equipe[] { Equipes_SVC.RechercherEquipeParId(cm.EquipeHome), Equipes_SVC.RechercherEquipeParId(cm.EquipeAway) };
+
+                ms.CompetitionDuMatch = Competitions_SVC.RechercherCompetitionDepuisLesParametres(cm.IdCompetition, cm.Type_competition, cm.Pays_id, equipes[0].Sexe);
+                int idEquipeDomicile = Calendrier_SVC.RechercherLEquipeQuiJoueADomicile(cm, ms.CompetitionDuMatch);
+                ms.EquipeQuiJoueADomicile = idEquipeDomicile == equipes[0].IdEquipe ? 0 : (idEquipeDomicile == equipes[1].IdEquipe ? 1 : -1);
+                ms.Playoff = Calendrier_SVC.RechercherMatchIsPlayoff(cm.IdMatch);
+
+                ms.Equipes = new EquipeMatchSimule[2];
+                for (int rang = 0; rang <= 1; rang++)
+                {
+                    EquipeMatchSimule equipeMatch = new EquipeMatchSimule(equipes[rang], LibSVC.Coachs.Coachs_SVC.RechercherCoachParEquipe(equipes[rang].IdEquipe), cm);
+                    List<LibMETIER.Equipes.CompositionEquipe> composition = LibSVC.Tactiques.Tactiques_SVC.RechercherLesCompositionsDeLEquipe(equipes[rang].IdEquipe).Where(u => u.Poste != 7).OrderBy(u => u.Poste).ToList();
+                    foreach (LibMETIER.Equipes.CompositionEquipe place in composition)
+                    {
+                        LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(place.IdJoueur);
+                        if (joueur != null)
+                        {
+                            place.JoueurObjetMatch = new JoueurMatch(joueur, equipes[rang].IdEquipe, cm.IdCompetition, cm.IdPhase, (byte)(place.Poste < 6 ? 1 : 0), place);
+                            equipeMatch.AjouterJoueur(place, cm);
+                        }
+                    }
+                    equipeMatch.NbJoueur = equipeMatch.Joueurs.Count;
+                    equipeMatch.CalculerMoyenne();
+                    ms.Equipes[rang] = equipeMatch;
+                }
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
+        /// <summary>
+        /// Joue un match simulé préparé par CreateMatchSimule : une équipe à moins de cinq joueurs perd par forfait ;
+        /// sinon le moteur fait le score (sans l'écart qui égaliserait un match aller-retour), les statistiques de
+        /// chaque joueur et l'homme du match, puis le résultat et les statistiques sont enregistrés
+        /// </summary>
+        public static void MAJResultat(MatchSimule ms)
+        {
+            try
+            {
+                if (ms.Equipes[0].NbJoueur < 5 || ms.Equipes[1].NbJoueur < 5)
+                {
+                    DefaiteForfait(ms);
+                    return;
+                }
+                ms.SimulerMatch(VerifierMatchsAR(ms.ObjetMatch, ms.CompetitionDuMatch));
+                ms.TrouverStatPrelim();
+                ms.StatIndiv();
+                FaireHommeDuMatchSimule(ms, ms._random);
+                InsertionStats(ms);
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, "Matchs_SVC > " + MethodInfoHelper.GetCurrentMethod());
+            }
         }
 
         public static void DefaiteForfait(MatchSimule ms)
