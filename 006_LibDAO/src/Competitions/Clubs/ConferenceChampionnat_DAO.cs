@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using static LibDAO.Requete_DAO;
 

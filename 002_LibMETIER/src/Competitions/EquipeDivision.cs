@@ -2,7 +2,7 @@ using System;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
 
-namespace LibMETIER.Competitions.Clubs
+namespace LibMETIER.Competitions
 {
     /// <summary>
     /// La conférence et la division dans lesquelles une équipe joue un championnat (une ligne de DYN_equipe_conference)
