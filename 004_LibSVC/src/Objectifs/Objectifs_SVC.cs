@@ -7,6 +7,7 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Classements;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.Clubs.Europe;
 using LibMETIER.Competitions.Coupes;
 using LibMETIER.Competitions.Nationales;
 using LibMETIER.Competitions.Phases;

@@ -80,7 +80,9 @@ namespace LibSVC.Partie
                 {
                     while (reader.Read())
                     {
-                        CompetitionClub competition = new CompetitionClub(reader, connexion, annee, crypte);
+                        CompetitionClub competition = Convert.ToInt32(reader["championnat_pays"]) == 0 && Convert.ToInt32(reader["id"]) < ID_MIN_COMPETITION_INTERNATIONALE
+                            ? new LibMETIER.Competitions.Clubs.Europe.CompetitionEuropeenne(reader, connexion, annee, crypte)
+                            : new CompetitionClub(reader, connexion, annee, crypte);
                         if (competition.Id >= ID_MIN_COMPETITION_INTERNATIONALE)
                         {
                             competitionsInternationales.Add(CreerCompetitionInternationale(competition));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
+using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Clubs.Draft;
 using LibMETIER.Joueurs;
 using static LibDAO.Requete_DAO;

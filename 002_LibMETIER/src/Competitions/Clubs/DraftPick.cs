@@ -2,7 +2,7 @@ using System;
 using System.Data.SQLite;
 using LibTRANSVERSE.Helper;
 
-namespace LibMETIER.Competitions.Clubs.Draft
+namespace LibMETIER.Competitions.Clubs
 {
     /// <summary>
     /// Un choix de draft : l'équipe qui le détient (idt), celle à qui il a été donné au départ
