@@ -337,14 +337,6 @@ CREATE TABLE STA_division_championnat (
     nom TEXT
 );
 
--- The conference and division in which a team plays in a competition (EquipeDivision).
-CREATE TABLE DYN_equipe_conference (
-    id_equipe INTEGER,
-    id_competition INTEGER,
-    id_conference INTEGER,
-    id_division INTEGER
-);
-
 -- The rules of a competition, ligue_id being its id (ReglesCompetition; no SQL yet: named like
 -- the STA_competition_ tables that ReglesCompetition reads).
 CREATE TABLE STA_competition_regles (
@@ -690,7 +682,8 @@ CREATE TABLE DYN_periode_recrutement (
 
 -- The clubs (EquipeClub; Equipe.InitialisationCohesion reads the cohesion of the team's row).
 -- equipe_associee is the club a team belongs to, type_association how (1 its youth, 2 its reserve);
--- budget and masse_salariale sum up its Budget; vacances is 1 while the team is on holiday.
+-- budget and masse_salariale sum up its Budget; vacances is 1 while the team is on holiday;
+-- conference and division are those it plays in within its championship (EquipeDivision), 0 without.
 CREATE TABLE DYN_equipe (
     id_equipe INTEGER PRIMARY KEY,
     nom_court_equipe TEXT,
@@ -723,7 +716,9 @@ CREATE TABLE DYN_equipe (
     pays_id INTEGER,
     renomee REAL,
     renomee_nationale REAL,
-    vacances INTEGER
+    vacances INTEGER,
+    conference INTEGER,
+    division INTEGER
 );
 
 -- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).

@@ -5,7 +5,7 @@ using LibTRANSVERSE.Helper;
 namespace LibMETIER.Competitions
 {
     /// <summary>
-    /// La conférence et la division dans lesquelles une équipe joue un championnat (une ligne de DYN_equipe_conference)
+    /// La conférence et la division dans lesquelles une équipe joue un championnat (les colonnes de DYN_equipe)
     /// </summary>
     public class EquipeDivision
     {
@@ -14,9 +14,9 @@ namespace LibMETIER.Competitions
             try
             {
                 IdEquipe = Convert.ToInt32(r["id_equipe"]);
-                IdCompetition = Convert.ToInt32(r["id_competition"]);
-                Conference = Convert.ToInt32(r["id_conference"]);
-                Division = Convert.ToInt32(r["id_division"]);
+                IdCompetition = Convert.ToInt32(r["championnat_id"]);
+                Conference = Convert.ToInt32(r["conference"]);
+                Division = Convert.ToInt32(r["division"]);
             }
             catch (Exception e)
             {

@@ -470,7 +470,7 @@ namespace LibDAO.Calendriers
 		/// <summary>Les victoires et défaites de l'équipe dans la phase contre les équipes de la conférence</summary>
 		public static int[] RechercherResultatsMatchsConference(int id_competition, int id_equipe, int id_phase, int conference)
 		{
-			string adversaires = "(SELECT id_equipe FROM DYN_equipe_conference WHERE id_competition = @id_competition AND id_conference = @conference)";
+			string adversaires = "(SELECT id_equipe FROM DYN_equipe WHERE championnat_id = @id_competition AND conference = @conference)";
 			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND id_phase = @id_phase AND equipe_home IN " + adversaires + " AND equipe_away IN " + adversaires, "RechercherResultatsMatchsConference",
 				P("@id_competition", id_competition), P("@id_phase", id_phase), P("@conference", conference));
 		}
@@ -478,7 +478,7 @@ namespace LibDAO.Calendriers
 		/// <summary>Les victoires et défaites de l'équipe dans la phase contre les équipes de la division</summary>
 		public static int[] RechercherResultatsMatchsDivision(int id_competition, int id_equipe, int id_phase, short division)
 		{
-			string adversaires = "(SELECT id_equipe FROM DYN_equipe_conference WHERE id_competition = @id_competition AND id_division = @division)";
+			string adversaires = "(SELECT id_equipe FROM DYN_equipe WHERE championnat_id = @id_competition AND division = @division)";
 			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND id_phase = @id_phase AND equipe_home IN " + adversaires + " AND equipe_away IN " + adversaires, "RechercherResultatsMatchsDivision",
 				P("@id_competition", id_competition), P("@id_phase", id_phase), P("@division", division));
 		}

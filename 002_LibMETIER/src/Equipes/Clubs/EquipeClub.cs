@@ -27,6 +27,7 @@ namespace LibMETIER.Equipes.Clubs
                 nom_equipe = Convert.ToString(r["nom_equipe"]);
                 nom_court_equipe = Convert.ToString(r["nom_court_equipe"]);
                 _championnatId = Convert.ToInt32(r["championnat_id"]);
+                Conference = Convert.ToInt32(r["conference"]);
                 _typeRecrutement = Convert.ToByte(r["type_recrutement"]);
                 IsEquipeActive = Convert.ToBoolean(r["joue"]);
                 IdEquipeAssociee = Convert.ToInt32(r["equipe_associee"]);
@@ -75,6 +76,11 @@ namespace LibMETIER.Equipes.Clubs
         /// <summary>
         /// Le championnat où joue l'équipe (0 sans championnat)
         /// </summary>
+        /// <summary>
+        /// La conférence où l'équipe joue son championnat (0 sans conférence)
+        /// </summary>
+        public int Conference { get; set; }
+
         public int ChampionnatId
         {
             get { return _championnatId; }
