@@ -210,7 +210,7 @@ namespace LibSVC.Contrats
                     {
                         // A loan that ends with the player going back to the lending team is
                         // closed before he is released.
-                        if (Pret_SVC.IsJoueurPrete(j.EtatCivil.IdJoueur, la_liste_des_contrats_qui_arrivent_a_leur_fin[i].Id_equipe))
+                        if (Pret_SVC.IsJoueurPrete(la_liste_des_contrats_qui_arrivent_a_leur_fin[i].Id_equipe, j.EtatCivil.IdJoueur))
                         {
                             Pret_SVC.FinPret(j.EtatCivil.IdJoueur);
                         }
@@ -780,8 +780,8 @@ namespace LibSVC.Contrats
                 case 1:
                     if (joueur.Statut == 0)
                     {
-                        contrat = new LibMETIER.Contrats.ContratsMELTANIA.Contrat_Normal_NouveauJoueur(joueur.EtatCivil.IdJoueur, 0,
-                        equipe.IdEquipe, Partie_Memoire.DateActuelle, Partie_Memoire.DateActuelle, Partie_Memoire.DateActuelle, 1000000,
+                        contrat = new LibMETIER.Contrats.ContratsMELTANIA.Contrat_Normal_NouveauJoueur(joueur.EtatCivil.IdJoueur, equipe.IdEquipe,
+                        0, Partie_Memoire.DateActuelle, Partie_Memoire.DateActuelle, Partie_Memoire.DateActuelle, 1000000,
                         7, 6, 0, 0, 0, 0, 0f, 1
                         );
                     }

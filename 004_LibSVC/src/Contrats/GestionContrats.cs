@@ -208,7 +208,7 @@ namespace LibSVC.Contrats
                                     }
                                     else
                                     {
-                                        Transfert transfert = Transfert_DAO.RechercheObjetTransfertById(idt_reception);
+                                        Transfert transfert = objetTransfert;
                                         EnvoyerOffreTransfert(transfert);
                                     }
                                 }

@@ -319,11 +319,12 @@ namespace LibDAO.Contrats
 		/// <summary>
 		/// Archive tous les contrats du joueur qui ne sont ni terminés ni refusés : le contrat en cours
 		/// finit à cette date, les propositions et les contrats signés pour plus tard ne se feront pas
+		/// (refusés, ils ne comptent pas parmi ses anciens contrats)
 		/// </summary>
 		public static void ArchiverTousLesContratsDuJoueur(int id_joueur, DateTime date)
 		{
 			ArchiverContratJoueur(id_joueur, date);
-			Executer("UPDATE {0} SET accepte = " + TERMINE + " WHERE id_joueur = @id_joueur AND accepte IN (" + PROPOSE + ", " + SIGNE + ")", P("@id_joueur", id_joueur));
+			Executer("UPDATE {0} SET accepte = " + REFUSE + " WHERE id_joueur = @id_joueur AND accepte IN (" + PROPOSE + ", " + SIGNE + ")", P("@id_joueur", id_joueur));
 		}
 
 		#endregion EDITION
