@@ -3,10 +3,21 @@ using System;
 namespace LibTRANSVERSE.Helper
 {
     /// <summary>
-    /// Calculs sur les nombres
+    /// Les calculs sur les nombres que les services partagent
     /// </summary>
-    public class Number_Utils
+    public static class Number_Utils
     {
+        /// <summary>
+        /// La plus petite puissance de 2 qui vaut au moins le nombre (1 pour 0 ou 1) : 5 donne 8, 8 donne 8
+        /// </summary>
+        public static int ProchainePuissanceDe2(int nombre)
+        {
+            int puissance = 1;
+            while (puissance < nombre)
+                puissance *= 2;
+            return puissance;
+        }
+
         /// <summary>
         /// La partie décimale d'un nombre, du signe du nombre (12,3 donne 0,3 ; -12,3 donne -0,3)
         /// </summary>
