@@ -785,6 +785,59 @@ namespace LibSVC.Matchs
             return 0;
         }
 
+        /// <summary>
+        /// Enregistre un match joué jusqu'au bout : le résultat, avec l'homme du match, les plus grandes avances et les
+        /// scores par quart-temps, les statistiques de chaque joueur, puis la fin du match dans sa compétition
+        /// </summary>
+        private static void SauverStats(MatchJoue Parent)
+        {
+            try
+            {
+                CalendrierMatch cm = Parent.ObjetMatch;
+                int scoreHome = Parent.Score.GetPointsHome();
+                int scoreAway = Parent.Score.GetPointsAway();
+                InsererResultat(cm, (short)scoreHome, (short)scoreAway, TrouverHommeDuMatch(Parent), (short)Parent.Equipes[0].AvanceMax, (short)Parent.Equipes[1].AvanceMax, Parent.ScoresParQT);
+
+                for (int rang = 0; rang <= 1; rang++)
+                {
+                    foreach (JoueurMatchJoue joueur in Parent.Equipes[rang].Joueurs)
+                    {
+                        Statistiques.Statistiques_SVC.AjouterStatistiqueJoueur(joueur.Stats, cm.IdMatch, joueur.ObjetJoueur.EtatCivil.IdJoueur, Parent.Equipes[rang].ObjetEquipe.IdEquipe,
+                            cm.IdCompetition, cm.Type_competition, cm.Pays_id, joueur.CinqDepart, cm.IdPhase, false);
+                    }
+                }
+
+                int rangVainqueur = scoreAway > scoreHome ? 1 : 0;
+                Competitions_SVC.FinMatchs(cm, Parent.Equipes[rangVainqueur].ObjetEquipe.IdEquipe, Parent.Equipes[1 - rangVainqueur].ObjetEquipe.IdEquipe,
+                    scoreHome, scoreAway, Calendrier_SVC.RechercherMatchIsPlayoff(cm.IdMatch), false);
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
+        /// <summary>
+        /// Règle par forfait un match joué qui n'est pas allé au bout : l'équipe du joueur perd s'il l'a quitté,
+        /// sinon l'équipe à qui l'état du match donne le forfait (l'équipe à domicile par défaut)
+        /// </summary>
+        public static void TerminerLeMatchParForfait(MatchJoue Parent)
+        {
+            try
+            {
+                int rangPerdant = Parent.EtatDuMatch == MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY ? 1 : 0;
+                if (Parent.UserId <= 1 && (Parent.EtatDuMatch == (byte)LibMETIER.Enumerations.eEtatMatch.Interrompu || Parent.EtatDuMatch == (byte)LibMETIER.Enumerations.eEtatMatch.FinForce))
+                {
+                    rangPerdant = Parent.UserId;
+                }
+                DefaiteParForfait(Parent.Equipes[rangPerdant].ObjetEquipe.IdEquipe, Parent.Equipes[1 - rangPerdant].ObjetEquipe.IdEquipe, Parent.ObjetMatch, Calendrier_SVC.RechercherMatchIsPlayoff(Parent.ObjetMatch.IdMatch));
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
         public static void FinMatch(MatchJoue Parent)
         {
             try
