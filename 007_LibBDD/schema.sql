@@ -247,6 +247,16 @@ CREATE TABLE DYN_competition_nationale_qualifiee (
     type_qualification INTEGER
 );
 
+-- What an international competition (DYN_championnat id 10000 and up) adds to a competition
+-- (CompetitionInternationale): the competition it qualifies for (type), the years between two
+-- editions (frequence), whether a country hosts each edition (pays_organisateur, 1 or 0).
+CREATE TABLE STA_competition_internationale (
+    id_competition INTEGER PRIMARY KEY,
+    type INTEGER,
+    frequence INTEGER,
+    pays_organisateur INTEGER
+);
+
 -- The news of a league: type, subject and the ids it concerns (InformationChampionnat).
 CREATE TABLE DYN_information_championnat (
     id INTEGER PRIMARY KEY,
@@ -368,7 +378,8 @@ CREATE TABLE STA_competition_regles (
 );
 
 -- The phases of a competition (PhaseCompetition, PhaseElimination; no SQL yet: named like
--- STA_competition_phase_brackets, whose id_phase points here).
+-- STA_competition_phase_brackets, whose id_phase points here); classe_phase names the phase's
+-- class in LibSVC (PhaseSaisonReguliereClassique, PhasePlayoffs ...), which Phases_SVC.ChargerLesPhases builds.
 CREATE TABLE STA_competition_phases (
     id INTEGER PRIMARY KEY,
     id_competition INTEGER,
@@ -399,7 +410,45 @@ CREATE TABLE STA_competition_phases (
     date_premier_match INTEGER,
     date_dernier_match INTEGER,
     nombre_matchs_finale INTEGER,
-    tour_max INTEGER
+    tour_max INTEGER,
+    classe_phase TEXT
+);
+
+-- The competitions that must end before a phase starts (CompetitionAAttendre).
+CREATE TABLE STA_competition_a_attendre (
+    id_phase INTEGER,
+    id_competition_a_attendre INTEGER
+);
+
+-- The breaks of a phase: from a day and month to a day and month, for a matchday or a round
+-- (CompetitionCoupure).
+CREATE TABLE STA_competition_coupures (
+    id_phase INTEGER,
+    journee INTEGER,
+    tour INTEGER,
+    jour_debut INTEGER,
+    mois_debut INTEGER,
+    jour_fin INTEGER,
+    mois_fin INTEGER
+);
+
+-- The weekdays on which a phase's matches are played, by round, series, group or conference
+-- (CompetitionJourDeMatch; jour_semaine as DayOfWeek, 0 for Sunday).
+CREATE TABLE STA_competition_jours_match (
+    id_phase INTEGER,
+    ordre INTEGER,
+    tour INTEGER,
+    index_match INTEGER,
+    groupe INTEGER,
+    id_conference INTEGER,
+    jour_semaine INTEGER
+);
+
+-- The names of a phase's rounds, as text keys (CompetitionNomTour).
+CREATE TABLE STA_competition_noms_tours (
+    id_phase INTEGER,
+    tour INTEGER,
+    cle_localisation TEXT
 );
 
 -- Where the teams of a phase's brackets come from.
@@ -562,7 +611,35 @@ CREATE TABLE STA_draft_informations (
     id_competition INTEGER,
     date_jour INTEGER,
     date_mois INTEGER,
-    nb_tours INTEGER
+    nb_tours INTEGER,
+    ordre_phase_classement INTEGER,
+    type_tri_classement INTEGER,
+    nombre_choix_loterie INTEGER
+);
+
+-- The rules by which players register for a competition's draft (DraftInscriptions): the players
+-- of an associated competition (type 0, who register once their cursus is over) or other young
+-- players (type 1), their age and how many register each year.
+CREATE TABLE STA_draft_inscriptions (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    id_competition_associee INTEGER,
+    type_association INTEGER,
+    nombre_joueurs INTEGER,
+    plus_minus INTEGER,
+    age_min INTEGER,
+    age_max INTEGER,
+    annees_cursus_diplome INTEGER
+);
+
+-- The draft lottery and pick order of each round (DraftTirageAuSort).
+CREATE TABLE STA_draft_tirage_au_sort (
+    id INTEGER PRIMARY KEY,
+    id_competition INTEGER,
+    tour INTEGER,
+    position_classement INTEGER,
+    chance_loterie INTEGER,
+    position_pick INTEGER
 );
 
 -- The players registered for a competition's draft of a year, by the registration rule that
@@ -773,6 +850,55 @@ CREATE TABLE DYN_composition (
     tactique INTEGER,
     poste INTEGER,
     role INTEGER
+);
+
+-- A team's training plan for each day of the week, jour as DayOfWeek (Entrainement): the kind of
+-- team training (STA_entrainement), intensity 1 to 4, hours in all, as a team and alone, hours the
+-- day before and after a match (0: as usual), whether it trains on holiday, its priority.
+CREATE TABLE DYN_entrainement_equipe (
+    id_equipe INTEGER,
+    jour INTEGER,
+    type_entrainement INTEGER,
+    intensite INTEGER,
+    heures_total INTEGER,
+    heures_equipe INTEGER,
+    heures_individuel INTEGER,
+    heures_veille_match INTEGER,
+    heures_lendemain_match INTEGER,
+    vacances INTEGER,
+    priorite INTEGER,
+    PRIMARY KEY (id_equipe, jour)
+);
+
+-- A player's own training in his team (EntrainementIndividuel): one attribute (50: none) or a
+-- profile (-1: none), intensity, a second position worked (0: none), or rest.
+CREATE TABLE DYN_entrainement_individuel (
+    id_joueur INTEGER,
+    id_equipe INTEGER,
+    type_entrainement_specifique INTEGER,
+    id_profil INTEGER,
+    intensite INTEGER,
+    poste_secondaire INTEGER,
+    repos INTEGER,
+    PRIMARY KEY (id_joueur, id_equipe)
+);
+
+-- The kinds of team training (InformationEntrainement): what they bring to the team's cohesion;
+-- id_profil is the player profile a kind was made from (-1 for the others).
+CREATE TABLE STA_entrainement (
+    id INTEGER PRIMARY KEY,
+    nom TEXT,
+    id_profil INTEGER,
+    cohesion_attaque REAL,
+    cohesion_defense_individuelle REAL,
+    cohesion_defense_zone REAL
+);
+
+-- How much an hour of a kind of training makes each attribute (ETypeAttribut) progress.
+CREATE TABLE STA_entrainement_attribut (
+    id_entrainement INTEGER,
+    type_attribut INTEGER,
+    coefficient REAL
 );
 
 -- The formation that a team plays.
@@ -1223,6 +1349,29 @@ CREATE TABLE DYN_pret (
     idt_reception INTEGER,
     date INTEGER,
     accepte INTEGER
+);
+
+-- The MELTANIA trades (Trade_MELTANIA): idt1 offers it to idt2 (idt3 a third team, else 0) for
+-- the need id_besoin, on date (seconds); etat 0 offered, 1 sent, 2 accepted, 3 refused.
+CREATE TABLE DYN_trade (
+    id INTEGER PRIMARY KEY,
+    id_besoin INTEGER,
+    date INTEGER,
+    idt1 INTEGER,
+    idt2 INTEGER,
+    idt3 INTEGER,
+    etat INTEGER,
+    accepte_idt1 INTEGER
+);
+
+-- What a team gives another in a trade (ElementTrade_MELTANIA): a player (idj) or a draft pick
+-- (id_draft), the other being 0.
+CREATE TABLE DYN_trade_element (
+    id_trade INTEGER,
+    idj INTEGER,
+    id_draft INTEGER,
+    idt_emet INTEGER,
+    idt_recep INTEGER
 );
 
 -- The transfer offers (Transfert): idt_emission wants to buy the player from idt_reception;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LibTRANSVERSE.Helper;
 using LibSVC.Equipes;
 using LibSVC.Classements;
-using LibCONSTANTES.Competitions.Classements;
 using System;
 using System.Data.SQLite;
 using LibMETIER.Competitions.Nationales;
@@ -16,6 +15,7 @@ using LibMETIER.Equipes.Nationales;
 using LibSVC.Calendriers;
 using LibMETIER.Competitions.Clubs;
 using LibSVC.Competitions.Clubs;
+using LibMETIER.IHM;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

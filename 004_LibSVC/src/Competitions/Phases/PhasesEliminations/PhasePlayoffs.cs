@@ -13,21 +13,16 @@ using LibMETIER.Calendrier;
 using LibMETIER.Equipes.Clubs;
 using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
-using SVC_SELVENO_CLIENT.Classes.Helper;
 using LibLOCA;
 using System.Data;
 using System.Data.Common;
 using LibDAO.Calendriers;
-using LibDAO.Equipes.GestionBudgets;
 using LibDAO.Evenements;
-using LibDAO.Infrastructures;
 using LibMETIER.Equipes;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
-using LibSVC.Clubs;
-using LibSVC.Competitions.Phases.PhasesEliminations.Utils;
-using LibSVC.Entraineurs;
 using static LibMETIER.Competitions.Competition;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesEliminations
 {
@@ -348,7 +343,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 
         // _ecartMatchs is a field that is shortened only for this scheduling and restored after
         // the end event is queued.
-        byte ecartInitial = _ecartMatchs;
+        byte ecartInitial = (byte)_ecartMatchs;
         // The gap is at least 2 here, and 2 is subtracted only when it exceeds 2. The result is
         // therefore never below 1, so the byte never wraps.
         if (_ecartMatchs >= 2 && estiDate >= finSasion)
@@ -625,7 +620,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
           estiDateFinitionChampionnat = estiDateFinitionChampionnat.AddDays (-daysEnPlus);
         }
 
-        byte ecartInitial = _ecartMatchs;
+        byte ecartInitial = (byte)_ecartMatchs;
         // This uses the same spacing reduction as the first round, and the gap stays at least 1.
         if (_ecartMatchs >= 2 && estiDateFinitionChampionnat >= finSasion)
         {
