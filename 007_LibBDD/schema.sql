@@ -1101,7 +1101,8 @@ CREATE TABLE DYN_joueur (
     interet_renommee_equipe INTEGER,
     interet_ville INTEGER,
     numero_club INTEGER,
-    retraite_internationale INTEGER
+    retraite_internationale INTEGER,
+    numero_favori INTEGER DEFAULT 255
 );
 
 -- The notes of a player that a team has uncovered (AfficherNotes), each group as 0s and 1s.

@@ -169,6 +169,14 @@ namespace LibMETIER.Humains
             set { _age = value; }
         }
 
+        /// <summary>
+        /// Calcule l'âge de la personne à cette date d'après sa date de naissance
+        /// </summary>
+        public void CalculAge(DateTime date_actuelle)
+        {
+            _age = Utils.CalculAge(_jourNaissance, _moisNaissance, _anneeNaissance, date_actuelle);
+        }
+
         public int NationaliteId
         {
             get { return _nationaliteId; }

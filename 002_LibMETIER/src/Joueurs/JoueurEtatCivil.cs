@@ -39,6 +39,7 @@ namespace LibMETIER.Joueurs
         protected byte _disponibiliteTransfert;
         protected byte _numeroActuelEnClub;
         protected byte _retraiteInternationale;
+        protected byte _numeroFavori = byte.MaxValue;
 
         #endregion Members
 
@@ -322,6 +323,16 @@ namespace LibMETIER.Joueurs
         {
             get { return _numeroActuelEnClub; }
             set { _numeroActuelEnClub = value; }
+        }
+
+        /// <summary>
+        /// Le numéro de maillot que le joueur préfère, qu'on lui donne s'il est libre dans son club
+        /// (255 : aucun)
+        /// </summary>
+        public byte NumeroFavori
+        {
+            get { return _numeroFavori; }
+            set { _numeroFavori = value; }
         }
 
         /// <summary>

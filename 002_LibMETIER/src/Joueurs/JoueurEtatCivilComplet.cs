@@ -77,6 +77,7 @@ namespace LibMETIER.Joueurs
                 _idVilleNaissance = Convert.ToInt32(r["id_ville_naissance"]);
                 _numeroActuelEnClub = Convert.ToByte(r["numero_club"]);
                 _retraiteInternationale = Convert.ToByte(r["retraite_internationale"]);
+                _numeroFavori = Convert.ToByte(r["numero_favori"]);
 
                 if (charger_listes)
                 {

@@ -199,7 +199,8 @@ namespace LibDAO.Joueurs
 				P("id_ville_naissance", ec.IdVilleNaissance), P("caractere_comportement", me.Caractere_comportement), P("travail", me.Travail), P("comprehension", me.Comprehension),
 				P("confiance", me.Confiance), P("sociabilite", me.Sociabilite), P("besoin_sociabilite", me.BesoinSociabilite), P("patience", me.Patience), P("diplomatie", me.Diplomatie),
 				P("interet_argent", me.InteretPourArgent), P("interet_renommee_equipe", me.InteretPourRenommeeEquipe), P("interet_ville", me.InteretPourVille),
-				P("numero_club", ec.NumeroActuelEnClub), P("retraite_internationale", ec.RetraiteInternationale)
+				P("numero_club", ec.NumeroActuelEnClub), P("retraite_internationale", ec.RetraiteInternationale),
+				P("numero_favori", ec.NumeroFavori)
 			};
 			for (byte poste = 1; poste <= 5; poste++)
 				v.Add(P(COLONNES_APTITUDES[poste], joueur.Aptitudes.GetAptitude(poste)));
