@@ -448,6 +448,7 @@ namespace LibSVC.Contrats
 
             nouveau_contrat.Accepte = (byte)Acceptation.ACCEPTE;
             Contrats_SVC.PersistContratJoueur(nouveau_contrat);
+            joueur.ContratDuJoueur.Salaire = nouveau_contrat.Salaire;
 
             Joueurs.EtatJoueurs_SVC.GererLaSatisfactionDuJoueurQuiArriveDansUneNouvelleEquipe(joueur, nouvelle_equipe);
             Joueurs.AfficherNotes_SVC.UpdateSignature(joueur);
