@@ -109,7 +109,7 @@ namespace LibDAO
 		#region EDITION
 
 		/// <summary>Envoie un email au joueur : il arrive non lu et sans réponse</summary>
-		public void envoyerEmail(DateTime date, string auteur, string sujet, short type, string info_complet, int info2, int info3, int info4, int info5, int info6, int info7, int info8, int info9)
+		public void envoyerEmail(DateTime date, string auteur, string sujet, short type, string info_complet, int info2, int info3, int info4, int info5, int info6, int info7, int info8 = 0, int info9 = 0)
 		{
 			Executer("INSERT INTO DYN_email (sujet, auteur, type, date, lu, info_complet, info2, info3, info4, info5, info6, info7, info8, info9, interaction) "
 				+ "VALUES (@sujet, @auteur, @type, @date, 0, @info_complet, @info2, @info3, @info4, @info5, @info6, @info7, @info8, @info9, 0)", "envoyerEmail",

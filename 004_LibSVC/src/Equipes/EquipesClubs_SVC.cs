@@ -6,6 +6,7 @@ using LibMEMOIRE.Equipes;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
+using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Salle;

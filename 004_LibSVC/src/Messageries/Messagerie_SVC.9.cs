@@ -15,6 +15,30 @@ namespace LibSVC.Messageries
 {
     public partial class Messagerie_SVC
     {
+        /// <summary>Type de l'information de ligue : une rumeur de signature</summary>
+        public const int TYPE_INFORMATION_RUMEUR_SIGNATURE = 31;
+
+        /// <summary>
+        /// Une offre d'un club à un joueur s'ébruite : une rumeur dans les informations du
+        /// championnat du club (info1 = joueur, info2 = équipe, info3 = salaire annuel, info4 = durée en
+        /// mois, info5 = variante, info6 = poste recherché ou 0, info9 = sexe de l'équipe). La variante
+        /// est tirée parmi celles que l'offre permet : 0 l'offre seule, 1 le poste que le club cherche
+        /// à renforcer (besoin connu), 2 la durée en années (offre de deux ans ou plus)
+        /// </summary>
+        public static void EnvoyerRumeurDeSignature(Joueur joueur, LibMETIER.Equipes.Clubs.EquipeClub equipe, Contrat contrat, BesoinJoueurEquipe bje)
+        {
+            if (joueur == null || equipe == null || contrat == null) return;
+            List<int> variantes = new List<int>() { 0 };
+            if (bje != null) variantes.Add(1);
+            if (contrat.Duree >= 24) variantes.Add(2);
+            int variante = variantes[Partie_Memoire.random.Next(0, variantes.Count)];
+            string sexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
+            string sujet = Localisation.GetStringFromResources("MESSAGE_RUMOR_SIGNATURE_SUBJECT_" + variante + sexe)
+                .Replace("#j1", joueur.EtatCivil.NomCourt).Replace("#t1", equipe.NomCourtEquipe).Replace("#nb", (contrat.Duree / 12).ToString());
+            LibSVC.Competitions.InformationsChampionnat_SVC.envoyerInformationLigue(Partie_Memoire.DateActuelle, equipe.ChampionnatId, sujet, TYPE_INFORMATION_RUMEUR_SIGNATURE,
+                joueur.EtatCivil.IdJoueur, equipe.IdEquipe, contrat.Salaire * 12, contrat.Duree, variante, bje != null ? bje.Poste : 0, 0, 0, equipe.Sexe);
+        }
+
         public static void EnvoyerRumeurDeTrade(LibMETIER.Competitions.MELTANIA.Trade_MELTANIA _trade)
         {
             Int32 _randomTypeMessage = 0;

@@ -527,6 +527,46 @@ namespace LibSVC.Messageries
 			}
 		}
 
+		/// <summary>Les messages envoyés par un évènement prévu d'avance (leur type)</summary>
+		public enum MessagesPrevus
+		{
+			/// <summary>Les travaux de la salle sont finis (SUJET_MESSAGE_139)</summary>
+			fin_des_travaux = 139
+		}
+
+		/// <summary>Type du message du dirigeant : la période de recrutement du championnat se termine (important)</summary>
+		public const int TYPE_MESSAGE_FIN_PERIODE_RECRUTEMENT = 5040;
+
+		/// <summary>Jours avant la fin de la période de recrutement où le dirigeant prévient (et le dernier jour)</summary>
+		public const int JOURS_AVANT_FIN_PERIODE_RECRUTEMENT = 7;
+
+		/// <summary>
+		/// Chaque jour : si la période de recrutement du championnat de mon club se termine dans une
+		/// semaine, ou aujourd'hui, le dirigeant l'écrit (info2 = équipe, info3 = championnat,
+		/// info4 = période, info5 = jours restants)
+		/// </summary>
+		public static void EnvoyerUnMessagePourLesFinsDePeriodeDeRecrutement()
+		{
+			try
+			{
+				if (Partie_Memoire.Equipe_id <= 0) return;
+				EquipeClub equipeClub = EquipesClubs_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id);
+				if (equipeClub == null || equipeClub.ChampionnatId <= 0) return;
+				Competition championnat = Competitions_SVC.RechercherCompetitionParId(equipeClub.ChampionnatId);
+				var periode = championnat?.Regles?.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
+				if (periode == null) return;
+				int joursRestants = (periode.DateFin.Date - Partie_Memoire.DateActuelle.Date).Days;
+				if (joursRestants != JOURS_AVANT_FIN_PERIODE_RECRUTEMENT && joursRestants != 0) return;
+				string sujet = Localisation.GetStringFromResources("TITRE_MESSAGE_FIN_PERIODE_RECRUTEMENT_" + (joursRestants == 0 ? "0" : "1"))
+					.Replace("#nb", joursRestants.ToString()).Replace("#c1", championnat.NomCompetition);
+				envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), sujet, TYPE_MESSAGE_FIN_PERIODE_RECRUTEMENT, 0, equipeClub.IdEquipe, equipeClub.ChampionnatId, periode.Id, joursRestants);
+			}
+			catch (Exception exception)
+			{
+				Monitoring.Exception(exception, "Messagerie_SVC > " + MethodInfoHelper.GetCurrentMethod("EnvoyerUnMessagePourLesFinsDePeriodeDeRecrutement"));
+			}
+		}
+
 		public static List<Sentence> RechercherDescriptionCarriereJoueurLorsSignature(Joueur joueur, EquipeClub equipe, DateTime date_max)
 		{
 			List<Sentence> list = null;

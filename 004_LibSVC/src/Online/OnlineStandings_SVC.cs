@@ -102,7 +102,8 @@ namespace LibSVC.Online
 		public delegate void CallBackRegister(TYPE_ERREUR_INSCRIPTION retour);
 		public delegate void CallBackResetPassWord(TYPE_ERREUR_RESET_PASSWORD retour);
 
-		private const string _urlAPI = "http://www.game-rankings.example/api/";
+		/// <summary>L'API du serveur des classements en ligne (réglage Serveurs.ServeurClassements, cette machine par défaut)</summary>
+		private static string _urlAPI { get { return Serveurs.ServeurClassements + "api/"; } }
 		private static UserOnlineStanding _user = null;
 		private static ServerPartie _currentPartie = null;
 		public static bool IsConnected = false;
@@ -132,7 +133,7 @@ namespace LibSVC.Online
 				IsConnected = false;
 				string url = _urlAPI + "login/?pseudo=" + pseudo + "&pass=" + password + "&v=" + 2019;
 
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements))
 				{
 					if (isAsync)
 					{
@@ -214,7 +215,7 @@ namespace LibSVC.Online
 				IsConnected = false;
 				string url = _urlAPI + "resetpass/?email=" + email;
 
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements))
 				{
 					AppelerLeServeurNonAsync(url, TYPE_REQUETE.RESET_PASS);
 				}
@@ -281,7 +282,7 @@ namespace LibSVC.Online
 
 				string url = _urlAPI + "subscribe/?pseudo=" + pseudo + "&pass=" + mdp + "&email=" + email + "&country=" + id_pays;
 
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements))
 				{
 					AppelerLeServeurNonAsync(url, TYPE_REQUETE.INSCRIPTION);
 				}
@@ -366,7 +367,7 @@ namespace LibSVC.Online
 				{
 					date_start = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 				}
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					string url = _urlAPI + "game/?action=create&id=" + _user.id + "&token=" + _user.token + "&date_start=" + date_start + "&id_equipe_club=" + id_equipe_club + "&id_equipe_nationale=" + id_equipe_nationale + "&id_championnat=" + id_championnat + "&nom_partie=" + nomPartie + "&annee_jeu=" + 2019 + "&v=" + 2019;
 					if (async)
@@ -429,7 +430,7 @@ namespace LibSVC.Online
 				{
 					date_start = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 				}
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					string url = _urlAPI + "game/?action=start&id=" + _user.id + "&token=" + _user.token + "&date_start=" + date_start + "&by_name=1&id_partie=" + nomPartie + "&v=" + 2019;
 					if (async)
@@ -497,7 +498,7 @@ namespace LibSVC.Online
 				{
 					date_end = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 				}
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					string url = _urlAPI + "game/?action=end&id=" + _user.id + "&token=" + _user.token + "&date_end=" + date_end + "&v=" + 2019;
 					if (async)
@@ -594,7 +595,7 @@ namespace LibSVC.Online
 		{
 			try
 			{
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					if (_currentPartie != null)
 					{
@@ -668,7 +669,7 @@ namespace LibSVC.Online
 		{
 			try
 			{
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					if (_currentPartie != null || id_partie > 0)
 					{
@@ -728,7 +729,7 @@ namespace LibSVC.Online
 		{
 			try
 			{
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					string url = _urlAPI + "success/?action=trophy&id=" + _user.id + "&token=" + _user.token + "&cle_succes=" + cle_succes + "&v=" + 2019;
 					if (async)
@@ -784,7 +785,7 @@ namespace LibSVC.Online
 		{
 			try
 			{
-				if (_informationsEchouees.Count > 0 && ConnexionInternet_SVC.VerifierConnexion("http://www.google.com"))
+				if (_informationsEchouees.Count > 0 && ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements))
 				{
 					if (_callbackRafraichissement != null)
 					{
@@ -925,7 +926,7 @@ namespace LibSVC.Online
 			{
 
 				_callBackClassement = callback;
-				if (ConnexionInternet_SVC.VerifierConnexion("http://www.game-rankings.example") && IsConnected && _user != null)
+				if (ConnexionInternet_SVC.VerifierConnexion(Serveurs.ServeurClassements) && IsConnected && _user != null)
 				{
 					AppelerLeServeur(_urlAPI + "ranking/?id=" + _user.id + "&token=" + _user.token + "&v=" + 2019, TYPE_REQUETE.GET_RANKING);
 				}
@@ -969,11 +970,49 @@ namespace LibSVC.Online
 			if (_user == null || !IsConnected)
 				return string.Empty;
 
-			return @"http://www.game-rankings.example/getBPM.php?type=rank&lang=FR&v=" + 2019 + @"&idr=" + _user.id + @"&tokenr=" + _user.token + @"&pager=" + (is_national ? classement.page_country : classement.page) + (is_national ? @"&countryr=1" : "") + @"&v=" + 2019;
+			return Serveurs.ServeurClassements + @"getBPM.php?type=rank&lang=FR&v=" + 2019 + @"&idr=" + _user.id + @"&tokenr=" + _user.token + @"&pager=" + (is_national ? classement.page_country : classement.page) + (is_national ? @"&countryr=1" : "") + @"&v=" + 2019;
 		}
 
+		/// <summary>
+		/// Appelle le serveur sans attendre : sa réponse va, à son arrivée, à la fin de requête de son type
+		/// (ReadStreamFromResponse) ; sans réponse, la fin de requête reçoit null
+		/// </summary>
 		private static void AppelerLeServeur(string url, TYPE_REQUETE type)
 		{
+			try
+			{
+				HttpWebRequest requete = (HttpWebRequest)WebRequest.Create(url);
+				requete.BeginGetResponse(resultat =>
+				{
+					try
+					{
+						using (WebResponse reponse = requete.EndGetResponse(resultat))
+						{
+							ReadStreamFromResponse(reponse, type);
+						}
+					}
+					catch (WebException)
+					{
+						TerminerLaRequeteSansReponse(type);
+					}
+				}, null);
+			}
+			catch (Exception ex)
+			{
+				LibTRANSVERSE.Helper.Monitoring.Exception(ex, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("AppelerLeServeur"));
+			}
+		}
+
+		/// <summary>La fin de requête d'un appel sans réponse du serveur</summary>
+		private static void TerminerLaRequeteSansReponse(TYPE_REQUETE type)
+		{
+			switch (type)
+			{
+				case TYPE_REQUETE.CONNEXION: FinRequeteConnexion(null); break;
+				case TYPE_REQUETE.INSCRIPTION: FinRequeteInscription(null); break;
+				case TYPE_REQUETE.RESET_PASS: FinRequeteResetPass(null); break;
+				case TYPE_REQUETE.GET_RANKING: FinGetClassement(null); break;
+			}
 		}
 
 		public static string ReadHTMLPage(string url)
