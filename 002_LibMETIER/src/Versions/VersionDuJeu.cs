@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using LibCONSTANTES.Parties;
 
 namespace LibMETIER.Versions
@@ -24,6 +25,20 @@ namespace LibMETIER.Versions
         public bool IsSelectionNationaleJouables
         {
             get { return TypeVersion != Activations_CONSTANTES.TYPE_VERSION.DM_6_U17; }
+        }
+
+        /// <summary>
+        /// Les championnats que la version laisse jouer, par identifiant ; null : tous (aucune des
+        /// versions connues ne limite les championnats, une édition qui le fait les donne ici)
+        /// </summary>
+        public HashSet<int> CompetitionsJouables { get; set; }
+
+        /// <summary>
+        /// Vrai si la version laisse diriger une équipe dans cette compétition (sinon elle n'est que simulée)
+        /// </summary>
+        public bool EstCeQueCetteCompetitionEstJouable(int id_competition)
+        {
+            return CompetitionsJouables == null || CompetitionsJouables.Contains(id_competition);
         }
 
         /// <summary>
