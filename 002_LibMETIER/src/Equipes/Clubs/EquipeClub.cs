@@ -52,10 +52,6 @@ namespace LibMETIER.Equipes.Clubs
                 Budget = Convert.ToInt32(r["budget"]);
                 MasseSalariale = Convert.ToInt32(r["masse_salariale"]);
                 _estEnVacances = Convert.ToBoolean(r["vacances"]);
-                for (int i = 0; i < r.FieldCount; i++)
-                {
-                    if (r.GetName(i) == "conference" && !(r[i] is DBNull)) Conference = Convert.ToInt32(r[i]);
-                }
                 InitialisationCohesion(r, connev);
             }
             catch (Exception e)
@@ -123,9 +119,6 @@ namespace LibMETIER.Equipes.Clubs
         public byte CategorieAgeCalendrier { get; set; }
 
         public int IdSalle { get; set; }
-
-        /// <summary>La conférence où le club joue dans son championnat (DYN_equipe_conference ; 0 sans conférence)</summary>
-        public int Conference { get; set; }
 
         public int CapaciteSalle { get; set; }
 

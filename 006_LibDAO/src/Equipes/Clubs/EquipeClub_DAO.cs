@@ -25,8 +25,7 @@ namespace LibDAO.Equipes.Clubs
 			try
 			{
 				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT e.*, ec.id_conference AS conference FROM DYN_equipe e "
-					+ "LEFT JOIN DYN_equipe_conference ec ON ec.id_equipe = e.id_equipe AND ec.id_competition = e.championnat_id", sqlDBInfos.Item1))
+				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_equipe", sqlDBInfos.Item1))
 				{
 					using (SQLiteDataReader reader = command.ExecuteReader())
 					{
