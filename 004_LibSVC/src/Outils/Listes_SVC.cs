@@ -6,12 +6,12 @@ namespace LibSVC.Outils
     /// <summary>
     /// Les opérations sur les listes que les services partagent
     /// </summary>
-    public class Listes_SVC
+    public static class Listes_SVC
     {
         /// <summary>
         /// Mélange la liste sur place (Fisher-Yates), avec le hasard de la partie
         /// </summary>
-        public static void Shuffle<T>(List<T> liste)
+        public static void Shuffle<T>(this List<T> liste)
         {
             for (int i = liste.Count - 1; i > 0; i--)
             {

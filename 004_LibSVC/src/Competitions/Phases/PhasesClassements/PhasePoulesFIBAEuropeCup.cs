@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

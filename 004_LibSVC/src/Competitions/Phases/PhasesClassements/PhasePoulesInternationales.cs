@@ -23,6 +23,7 @@ using LibSVC.Calendriers;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Classements;
 using LibMETIER.IHM;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {

@@ -16,6 +16,7 @@ using LibSVC.Calendriers;
 using LibMETIER.Competitions.Clubs;
 using LibSVC.Competitions.Clubs;
 using LibMETIER.IHM;
+using LibSVC.Outils;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {
