@@ -155,7 +155,11 @@ namespace LibSVC.Matchs
                 for (int rang = 0; rang <= 1; rang++)
                 {
                     EquipeMatchSimule equipeMatch = new EquipeMatchSimule(equipes[rang], LibSVC.Coachs.Coachs_SVC.RechercherCoachParEquipe(equipes[rang].IdEquipe), cm);
-                    List<LibMETIER.Equipes.CompositionEquipe> composition = LibSVC.Tactiques.Tactiques_SVC.RechercherLesCompositionsDeLEquipe(equipes[rang].IdEquipe).Where(u => u.Poste != 7).OrderBy(u => u.Poste).ToList();
+                    // Une équipe que l'utilisateur ne dirige pas se compose pour chaque match ; la sienne garde sa composition, faite s'il n'en a pas
+                    List<LibMETIER.Equipes.CompositionEquipe> composition = LibSVC.Tactiques.Tactiques_SVC.RechercherLesCompositionsDeLEquipe(equipes[rang].IdEquipe);
+                    if (composition.Count == 0 || !Equipes_SVC.EstCeQueJeControleCetteEquipe(equipes[rang].IdEquipe))
+                        composition = LibSVC.Tactiques.Tactiques_SVC.CreerComposition(equipes[rang].IdEquipe, cm, true);
+                    composition = composition.Where(u => u.Poste != 7).OrderBy(u => u.Poste).ToList();
                     foreach (LibMETIER.Equipes.CompositionEquipe place in composition)
                     {
                         LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(place.IdJoueur);

@@ -177,7 +177,7 @@ namespace LibDAO.Joueurs
 
 		#region EDITION
 
-		/// <summary>Ajoute le joueur, avec tout son état civil, ses aptitudes, ses caractéristiques, son état et son mental</summary>
+		/// <summary>Ajoute le joueur (un nouveau joueur prend son id), avec tout son état civil, ses aptitudes, ses caractéristiques, son état et son mental</summary>
 		public static void AjouterJoueur(Joueur joueur)
 		{
 			JoueurEtatCivilComplet ec = joueur.EtatCivil;
@@ -206,8 +206,13 @@ namespace LibDAO.Joueurs
 				v.Add(P(COLONNES_APTITUDES[poste], joueur.Aptitudes.GetAptitude(poste)));
 			for (byte i = 0; i < COLONNES_ATTRIBUTS.Length; i++)
 				v.Add(P(COLONNES_ATTRIBUTS[i], at.GetAttribut(i)));
-			Executer("INSERT INTO DYN_joueur (" + string.Join(", ", v.Select(u => u.Key)) + ") VALUES (" + string.Join(", ", v.Select(u => "@" + u.Key)) + ")",
+			// Un nouveau joueur (id 0) prend l'id que la base lui donne
+			if (ec.IdJoueur == 0)
+				v.RemoveAt(0);
+			object id = Scalaire("INSERT INTO DYN_joueur (" + string.Join(", ", v.Select(u => u.Key)) + ") VALUES (" + string.Join(", ", v.Select(u => "@" + u.Key)) + "); SELECT last_insert_rowid()",
 				v.Select(u => P("@" + u.Key, u.Value)).ToArray());
+			if (ec.IdJoueur == 0 && id != null)
+				joueur.SetIdJoueur(Convert.ToInt32(id));
 		}
 
 		/// <summary>Enregistre les notes du joueur que l'équipe a découvertes : les ajoute, ou les remplace si elles sont déjà en base</summary>

@@ -70,6 +70,7 @@ namespace LibMETIER.Competitions.Clubs
                         lecteur.Close();
                     }
                 }
+                RemplirListeEquipe(connev, annee_actuelle);
             }
             catch (Exception e)
             {

@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using LibBDD;
+using LibCONSTANTES.Competitions;
+using LibCONSTANTES.Options;
+using LibLOCA;
+using LibMEMOIRE.IHM;
+using LibMEMOIRE.Options;
+using LibMEMOIRE.Partie;
+using LibMETIER.Calendrier;
+using LibMETIER.Classements;
+using LibMETIER.Competitions.Clubs;
+using LibMETIER.Equipes;
+using LibMETIER.Equipes.Clubs;
+using LibMETIER.Matchs;
+using LibMETIER.Matchs.Joue;
+using LibMETIER.Messagerie;
+using LibMETIER.Partie;
+using LibSVC;
+using LibSVC.Calendriers;
+using LibSVC.Classements;
+using LibSVC.Competitions;
+using LibSVC.Competitions.Clubs;
+using LibSVC.Equipes;
+using LibSVC.Matchs;
+using LibSVC.Messageries;
+using LibSVC.Options;
+using LibSVC.Partie;
+using LibSVC.Simulations;
+using LibSVC.Steam;
+using LibSVC.Systemes;
+using LibSVC.Tactiques;
+
+namespace Jeu
+{
+    /// <summary>
+    /// Le début du jeu en console : ce que les menus du jeu font, dans leur ordre, en appelant les services.
+    /// Jeu.exe new|load [partie] [jours] [--dossier DOSSIER]
+    /// </summary>
+    public class Program
+    {
+        /// <summary>
+        /// Le plus grand id de message déjà affiché
+        /// </summary>
+        private static int dernierMessage;
+
+        public static int Main(string[] args)
+        {
+            List<string> arguments = args.ToList();
+            string dossier = null;
+            int option = arguments.IndexOf("--dossier");
+            if (option >= 0 && option + 1 < arguments.Count)
+            {
+                dossier = arguments[option + 1];
+                arguments.RemoveRange(option, 2);
+            }
+            if (arguments.Count < 1 || (arguments[0] != "new" && arguments[0] != "load"))
+            {
+                Console.WriteLine("Jeu.exe new|load [partie] [jours] [--dossier DOSSIER]");
+                return 1;
+            }
+            string partie = arguments.Count > 1 ? arguments[1] : "Carriere";
+            int jours = arguments.Count > 2 ? int.Parse(arguments[2]) : 10;
+
+            Lancer(dossier, args);
+            if (arguments[0] == "new")
+                NouvelleCarriere(partie);
+            else if (!ChargerCarriere(partie))
+            {
+                Console.WriteLine("No saved career " + partie + " in " + Connexion_Bdd.FOLDER_LOCAL_DATABASE);
+                return 1;
+            }
+            for (int i = 0; i < jours; i++)
+                JouerUnJour();
+            Connexion_Bdd.SauvegarderPartie();
+            Console.WriteLine("Saved " + partie + " on " + Partie_Memoire.DateActuelle.ToString("yyyy-MM-dd"));
+            return 0;
+        }
+
+        /// <summary>
+        /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque),
+        /// les paramètres, les options, la version, les textes, Steam et les systèmes de jeu
+        /// </summary>
+        public static void Lancer(string dossier, string[] args)
+        {
+            if (dossier != null)
+            {
+                Options_CONSTANTES.dossierMesDocuments = Path.GetFullPath(dossier);
+                Connexion_Bdd.FOLDER_LOCAL_DATABASE = Path.Combine(Options_CONSTANTES.dossierMesDocuments, "Database");
+            }
+            CreerLaBaseDeDepart();
+            Partie_Memoire.arguments = args;
+            Partie_Memoire.random = new Random();
+            Directory.CreateDirectory(Path.Combine(Options_CONSTANTES.dossierMesDocuments, "Parameters"));
+            Options_SVC.ChargerLesParametres();
+            Options_SVC.ChargerLesOptions();
+            Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
+            if (File.Exists(Options_SVC.GetLienFichierLangue()))
+                Localisation.CurrentLanguage = (GameLanguage)Enum.Parse(typeof(GameLanguage), File.ReadAllText(Options_SVC.GetLienFichierLangue()).Trim());
+            Steam_SVC.InitialiserSteam();
+            SimulationInformations_SVC.ResetInformationsSimulation();
+            Systemes_SVC.InitialiserLeDossierDesSystemes(null, 0, 100);
+        }
+
+        /// <summary>
+        /// La base de départ BM_database.pbmsave, faite du schéma et des données de l'exemple si elle n'est pas là
+        /// </summary>
+        private static void CreerLaBaseDeDepart()
+        {
+            string fichier = Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave");
+            if (File.Exists(fichier))
+                return;
+            Directory.CreateDirectory(Connexion_Bdd.FOLDER_LOCAL_DATABASE);
+            string dossierApplication = AppDomain.CurrentDomain.BaseDirectory;
+            using (SQLiteConnection connexion = new SQLiteConnection("Data Source=" + fichier))
+            {
+                connexion.Open();
+                using (SQLiteCommand commande = new SQLiteCommand(File.ReadAllText(Path.Combine(dossierApplication, "schema.sql"))
+                    + File.ReadAllText(Path.Combine(dossierApplication, "Exemple", "exemple.sql")), connexion))
+                    commande.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Une nouvelle carrière sur la base de départ : la partie créée, le premier club de la base choisi avec un
+        /// nouveau coach, puis la partie chargée (son premier jour passe) ; une partie du même nom est remplacée
+        /// </summary>
+        public static void NouvelleCarriere(string partie)
+        {
+            QuitterLaPartie();
+            List<string[]> bases = NouvellePartie_SVC.RechercherToutesLesBasesLocales();
+            Console.WriteLine("Databases: " + string.Join(", ", bases.Select(u => u[0])));
+            File.Delete(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, partie + ".pbmsave"));
+
+            NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, partie, 0, false, null, 0, 50);
+
+            // Le choix de l'équipe montre les compétitions, les pays et les clubs de la base
+            Partie_Memoire.DateActuelle = Date_SVC.RecupererLaDate();
+            DatabaseInfos infos = Connexion_Bdd.getCurrentSQLiteConnection();
+            ChargementDonneesPartie_SVC.ChargerChampionnats(infos.Item1);
+            ChargementDonneesPartie_SVC.ChargerGeographie(infos.Item1);
+            Charger_SVC.routineChargementJoueursEquipesMatchsCoachs();
+            NouvellePartie_SVC.routineThreadCorrectionBDD(null, null, 50, 100);
+
+            CompetitionClub championnat = CompetitionsClubs_SVC.RechercherToutesLesCompetitions().First(u => u.CetteCompetitionPeutElleEtreJouable);
+            EquipeClub club = EquipesClubs_SVC.RechercherEquipeParChampionnat(championnat.Id).OrderBy(u => u.IdEquipe).First();
+            int annee = NouvellePartie_SVC.RechercherDateDebutPartie();
+            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId,
+                new List<Tuple<int, byte>> { Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer) }, 0, 0, 0, 0);
+            Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
+
+            Charger_SVC.InitialiserLaPartie(true);
+            AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
+        }
+
+        /// <summary>
+        /// Charge une carrière sauvegardée pour la continuer ; faux si elle n'existe pas
+        /// </summary>
+        public static bool ChargerCarriere(string partie)
+        {
+            ListePartie informations = Charger_SVC.RechercherLesInformationsDeLaPartie(partie);
+            if (informations == null)
+                return false;
+            QuitterLaPartie();
+            Console.WriteLine("Career " + informations.NomPartie + ": " + informations.NomCoach + ", " + informations.NomEquipe + ", " + informations.Date.ToString("yyyy-MM-dd"));
+            Partie_Memoire.info_db = partie;
+            Connexion_Bdd.MettreString(partie);
+            Charger_SVC.InitialiserLaPartie(false);
+            dernierMessage = Messagerie_SVC.RechercherTousLesEmails().Select(u => u.Id).DefaultIfEmpty(0).Max();
+            return true;
+        }
+
+        /// <summary>
+        /// La partie ouverte avant (s'il y en a une) quitte la mémoire et l'écran
+        /// </summary>
+        private static void QuitterLaPartie()
+        {
+            Partie_Memoire.LibererMemoire();
+            IHM_Memoire.ClearControlesAAfficher();
+            dernierMessage = 0;
+        }
+
+        /// <summary>
+        /// Un jour passe : les événements et les matchs du jour, celui de l'utilisateur joué par le moteur de match
+        /// quand le jour le donne à l'écran ; puis ce que l'écran montre du jour
+        /// </summary>
+        public static MatchJoue JouerUnJour()
+        {
+            Partie_SVC.SimulerUnJourWorker(null, null);
+            MatchJoue match = null;
+            List<Tuple<string, object>> controles = IHM_Memoire.GetControlesAAfficher();
+            for (int i = controles.Count - 1; i >= 0; i--)
+            {
+                if (controles[i].Item1 == "JouerUnMatch")
+                {
+                    match = JouerLeMatch((CalendrierMatch)controles[i].Item2);
+                    IHM_Memoire.RemoveControleAAfficher(i);
+                }
+            }
+            AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
+            if (match != null)
+                AfficherLaFeuilleDeMatch(match);
+            return match;
+        }
+
+        /// <summary>
+        /// Le match de l'utilisateur joué par le moteur de match, action après action jusqu'au score final,
+        /// avec la composition de son équipe et les systèmes des deux équipes, puis enregistré
+        /// </summary>
+        public static MatchJoue JouerLeMatch(CalendrierMatch cm)
+        {
+            // L'avant-match compose l'adversaire, et l'équipe de l'utilisateur s'il ne l'a pas encore composée
+            int equipe = Equipes_SVC.EstCeQueJeControleCetteEquipe(cm.EquipeHome) ? cm.EquipeHome : cm.EquipeAway;
+            Tactiques_SVC.CreerComposition(equipe == cm.EquipeHome ? cm.EquipeAway : cm.EquipeHome, cm, true);
+            List<CompositionEquipe> composition = Tactiques_SVC.RechercherLesCompositionsDeLEquipe(equipe);
+            if (composition.Count == 0)
+                composition = Tactiques_SVC.CreerComposition(equipe, cm, true);
+
+            MatchJoue match = new MatchJoue(cm, true);
+            if (!Matchs_SVC.CreateMatchJoue(match, cm, equipe, composition))
+                return null;
+            // L'utilisateur laisse le moteur diriger aussi son équipe (remplacements, temps morts), comme un match simulé jusqu'au bout
+            while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME
+                && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY)
+                match.SimulerUnTick(1, true);
+            Matchs_SVC.FinMatch(match);
+            return match;
+        }
+
+        /// <summary>
+        /// La date, les résultats du jour, le classement de la compétition de l'utilisateur et les nouveaux messages
+        /// </summary>
+        private static void AfficherLeJour(DateTime jour)
+        {
+            Console.WriteLine();
+            Console.WriteLine("== " + jour.ToString("dddd yyyy-MM-dd"));
+            List<CalendrierMatch> matchs = Calendrier_SVC.RechercherMatchParDate(jour);
+            List<ResultatMatch> resultats = Calendrier_SVC.RechercherResultatsDesMatchs(matchs);
+            foreach (CalendrierMatch cm in matchs)
+            {
+                ResultatMatch resultat = resultats.FirstOrDefault(u => u.IdMatch == cm.IdMatch);
+                Console.WriteLine("  " + Equipes_SVC.RechercherNomCourtEquipe(cm.EquipeHome) + " " + (resultat == null ? "-" : resultat.ScoreHome + " - " + resultat.ScoreAway)
+                    + " " + Equipes_SVC.RechercherNomCourtEquipe(cm.EquipeAway));
+            }
+
+            CompetitionClubEnCours(out int id_competition, out int id_phase);
+            if (id_competition > 0)
+            {
+                Console.WriteLine("  Standings:");
+                foreach (ClassementClassique classement in Classements_SVC.RechercherLesClassementsClassiques(id_competition, Calculs.GetAnneeDebut(), id_phase).OrderBy(u => u.Position))
+                    Console.WriteLine("   " + classement.Position + ". " + Equipes_SVC.RechercherNomCourtEquipe(classement.IdEquipe) + " " + classement.Victoires + "-" + classement.Defaites + " " + classement.Points + " pts");
+            }
+
+            foreach (MessageEmail message in Messagerie_SVC.RechercherTousLesEmails().Where(u => u.Id > dernierMessage).OrderBy(u => u.Id))
+            {
+                Console.WriteLine("  Message: " + message.Sujet);
+                dernierMessage = message.Id;
+            }
+        }
+
+        /// <summary>
+        /// La compétition de l'utilisateur et sa phase en cours
+        /// </summary>
+        private static void CompetitionClubEnCours(out int id_competition, out int id_phase)
+        {
+            id_competition = Partie_Memoire.LigueJoueur;
+            id_phase = 0;
+            if (id_competition > 0)
+            {
+                var phase = Competitions_SVC.RechercherCompetitionParId(id_competition).Regles.RechercherPhaseDepuisIndex(Competitions_SVC.RechercherAvancementDeLaCompetition(id_competition));
+                id_phase = phase == null ? 0 : phase.Id;
+            }
+        }
+
+        /// <summary>
+        /// La feuille de match du match joué : le score, puis chaque joueur des deux équipes
+        /// </summary>
+        private static void AfficherLaFeuilleDeMatch(MatchJoue match)
+        {
+            Console.WriteLine("  Box score: " + match.Equipes[0].ObjetEquipe.NomCourtEquipe + " " + match.Score.GetPointsHome() + " - " + match.Score.GetPointsAway() + " " + match.Equipes[1].ObjetEquipe.NomCourtEquipe);
+            foreach (EquipeMatchJoue equipe in match.Equipes)
+            {
+                Console.WriteLine("   " + equipe.ObjetEquipe.NomCourtEquipe + "        MIN PTS REB AST");
+                foreach (JoueurMatchJoue joueur in equipe.Joueurs)
+                    Console.WriteLine(string.Format("   {0,-20}{1,4}{2,4}{3,4}{4,4}", joueur.ObjetJoueur.EtatCivil.NomComplet, joueur.Stats.TempsDeJeu / 60000, joueur.Stats.Points, joueur.Stats.Rebonds, joueur.Stats.PassesDecisives));
+            }
+        }
+    }
+}

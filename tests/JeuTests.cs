@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using Jeu;
+using LibBDD;
+using LibMEMOIRE.Partie;
+using LibMETIER.Matchs.Joue;
+using LibSVC.Partie;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The program's start on the example base, as Main runs it: a career created, its days, the user's match, a save
+    /// </summary>
+    public class JeuTests
+    {
+        private static string NouvelleCarriere()
+        {
+            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Program.Lancer(dossier, new string[0]);
+            Program.NouvelleCarriere("Test");
+            return dossier;
+        }
+
+        private static long Valeur(string sql)
+        {
+            return Convert.ToInt64(BaseDeTest.Valeur(sql));
+        }
+
+        [Fact]
+        public void UneCarriereSeCreeSurLaBaseDeDepartAvecSonCoachSonClubEtSonCalendrier()
+        {
+            string dossier = NouvelleCarriere();
+
+            Assert.Contains(NouvellePartie_SVC.RechercherToutesLesBasesLocales(), u => u[1] == Connexion_Bdd.BASE_PAR_DEFAUT);
+            Assert.True(File.Exists(Path.Combine(dossier, "Database", "Test.pbmsave")));
+            Assert.Equal(1, Partie_Memoire.Equipe_id);
+            Assert.Equal(1, Partie_Memoire.LigueJoueur);
+            Assert.Equal(1L, Valeur("SELECT equipe_id FROM DYN_coach WHERE attribut_controle_user = 1 AND id_coach = " + Partie_Memoire.Coach_id));
+            // Its first day has passed: the calendar of the championship is made, four legs of three rounds
+            Assert.Equal(new DateTime(2018, 7, 2), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1"));
+            Assert.Equal(12L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE equipe_home = 1 OR equipe_away = 1"));
+        }
+
+        [Fact]
+        public void UnJourJoueTousSesMatchsEtFaitAvancerLeClassement()
+        {
+            NouvelleCarriere();
+            Assert.Equal(0L, Valeur("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
+
+            Program.JouerUnJour();
+
+            Assert.Equal(new DateTime(2018, 7, 3), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(2L, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2018, 7, 3))));
+            // Each club has played once: two wins, two defeats
+            Assert.Equal(new long[] { 1, 1, 1, 1 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
+            Assert.Equal(2L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
+        }
+
+        [Fact]
+        public void LeMatchDeLUtilisateurSeJoueJusquASonScoreFinalEtSEnregistre()
+        {
+            NouvelleCarriere();
+
+            MatchJoue match = Program.JouerUnJour();
+
+            Assert.NotNull(match);
+            Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
+            Assert.Contains(Partie_Memoire.Equipe_id, new[] { match.ObjetMatch.EquipeHome, match.ObjetMatch.EquipeAway });
+            int home = match.Score.GetPointsHome(), away = match.Score.GetPointsAway();
+            Assert.NotEqual(home, away);
+            Assert.Equal((long)home, Valeur("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
+            Assert.Equal((long)away, Valeur("SELECT away_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
+            // The box score: every player's points add up to his team's
+            Assert.Equal((long)home, Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = " + match.ObjetMatch.IdMatch + " AND id_equipe = " + match.ObjetMatch.EquipeHome));
+            Assert.Equal(home, match.Equipes[0].Joueurs.Sum(j => j.Stats.Points));
+        }
+
+        [Fact]
+        public void UneCarriereSauvegardeeSeRechargeASaDateEtContinue()
+        {
+            NouvelleCarriere();
+            Program.JouerUnJour();
+            Connexion_Bdd.SauvegarderPartie();
+            long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
+
+            Assert.True(Program.ChargerCarriere("Test"));
+
+            Assert.Equal(new DateTime(2018, 7, 3), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(1, Partie_Memoire.Equipe_id);
+            Assert.Equal(victoires, Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
+            Assert.NotNull(Program.JouerUnJour());
+            Assert.Equal(4L, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            Assert.False(Program.ChargerCarriere("Absente"));
+        }
+    }
+}
