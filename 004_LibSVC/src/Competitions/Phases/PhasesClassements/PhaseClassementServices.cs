@@ -384,8 +384,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                                 {
                                     // The fixed team alternates between home and away with the
                                     // round parity, because it would otherwise always be on the
-                                    // same side.
-                                    if (eq_num % 2 == 0)
+                                    // same side; the parity flips with each leg, as for the other
+                                    // pairings, so it meets each team once at home and once away.
+                                    if ((eq_num + j_num - 1) % 2 == 0)
                                     {
                                         eq_dom = eq_dom_temp;
                                         eq_ext = eq_visiteur;
