@@ -10,12 +10,93 @@ using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Staffs;
 using LibMETIER.Matchs;
 using LibMETIER.Messagerie;
+using LibBDD;
+using LibMEMOIRE.Partie;
+using LibMETIER.Dates;
+using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
+using LibSVC.Partie;
+using System.Data.SQLite;
 using Xunit;
 
 namespace Tests
 {
     public class EquipesTests
     {
+        /// <summary>
+        /// Une ligne complète dans une table de la partie : les colonnes données prennent leur valeur,
+        /// les autres 0 (ou un texte vide), comme une ligne que le jeu aurait écrite
+        /// </summary>
+        private static void Ligne(string table, params object[] colonnesEtValeurs)
+        {
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            Dictionary<string, object> valeurs = new Dictionary<string, object>();
+            using (SQLiteCommand pragma = new SQLiteCommand("PRAGMA table_info(" + table + ")", connexion))
+            using (SQLiteDataReader r = pragma.ExecuteReader())
+            {
+                while (r.Read())
+                {
+                    valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
+                }
+            }
+            for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
+            {
+                valeurs[(string)colonnesEtValeurs[i]] = colonnesEtValeurs[i + 1];
+            }
+            using (SQLiteCommand insertion = new SQLiteCommand("INSERT INTO " + table + " (" + string.Join(", ", valeurs.Keys) + ") VALUES ("
+                + string.Join(", ", valeurs.Keys.Select(c => "@" + c)) + ")", connexion))
+            {
+                foreach (var v in valeurs) insertion.Parameters.AddWithValue("@" + v.Key, v.Value);
+                insertion.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>Une date comme la base la garde</summary>
+        private static long Secondes(DateTime date)
+        {
+            return DateMetier.RechercherNombreSecondesDansLaDate(date);
+        }
+
+        [Fact]
+        public void LaBanqueDuMoisPaieLesChargesDuClubEtLeDirigeantEnDonneLeDetail()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.random = new Random(3);
+            Partie_Memoire.DateActuelle = new DateTime(2021, 8, 1);
+            Partie_Memoire.Equipe_id = 3;
+            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
+            Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1, "budget", 1200000, "masse_salariale", 500000);
+            Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(new DateTime(2021, 7, 20)), "equipe_home", 4, "equipe_away", 3, "id_competition", 1);
+            Ligne("DYN_calendrier", "match_id", 2, "date", Secondes(new DateTime(2021, 7, 27)), "equipe_home", 5, "equipe_away", 3, "id_competition", 7);
+            Kine kine = new Kine(50, 0, 0, new DateTime(2021, 7, 1), "Nom", "Prenom", 1, 2, 1975, 0, 5, 0, 0, 1, 1, 1, 2);
+            Staff_DAO.InsererKine(kine);
+            kine.EquipeId = 3;
+            kine.SalaireMensuel = 3000;
+            Staff_DAO.UpdateKineEquipe(kine);
+            Staff_DAO.InsererObjetStaff(new Staff(3) { KineObjet = kine });
+
+            ChargementDonneesPartie_SVC.ChargerGeographie(Connexion_Bdd.getCurrentSQLiteConnection().Item1);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(Connexion_Bdd.getCurrentSQLiteConnection().Item1);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            ChargementDonneesPartie_SVC.ChargerStaffs();
+            EquipeClub club = EquipesClubs_SVC.RechercherEquipeParId(3);
+            Budgets_SVC.CreerLeBudgetAuDebutDeLaPartie(club);
+            Budget avant = Budgets_SVC.RechercherBudgetParEquipe(3);
+            Assert.Equal(avant.Sponsor + avant.Sponsor_collectivite + avant.Subvention, avant.Budget_init);
+
+            Banque_SVC.FaireBanque();
+
+            // Le détail du dirigeant : salaires, staff, charges, fonctionnement, impôts, déplacements, professeurs, logements
+            MessageEmail detail = Messagerie_DAO.RechercherTousLesEmails().Single(u => u.TypeEmail == 95);
+            Assert.Equal(3000, detail.Info3);
+            Assert.Equal(2000 + 8400, detail.Info7);
+            int charges = detail.Info2 + detail.Info3 + detail.Info4 + detail.Info5 + detail.Info6 + detail.Info7 + detail.Info8 + detail.Info9;
+            Assert.Equal(avant.Budget_actuel - charges, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
+            Assert.Equal(avant.Budget_actuel - charges, club.Budget);
+            Assert.Equal(avant.Budget_actuel - charges, Budgets_SVC.RechercherBudgetMensuel(3, 8, 2021).Budget);
+            Assert.Equal(-charges, Banque_SVC.RechercherToutesLesTransactionsDUneEquipe(3).Sum(u => u.Prix));
+        }
+
         [Fact]
         public void UnEmailBloqueLaSimulationJusquASaReponseEtUnImportantJusquASaLecture()
         {
