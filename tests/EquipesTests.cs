@@ -16,6 +16,9 @@ using LibMETIER.Dates;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
 using LibSVC.Partie;
+using LibSVC.Calendriers;
+using LibSVC.Simulations;
+using LibCONSTANTES;
 using System.Data.SQLite;
 using Xunit;
 
@@ -25,7 +28,7 @@ namespace Tests
     {
         /// <summary>
         /// Une ligne complète dans une table de la partie : les colonnes données prennent leur valeur,
-        /// les autres 0 (ou un texte vide), comme une ligne que le jeu aurait écrite
+        /// les autres 0 (ou un texte vide ; la clé, si elle n'est pas donnée, se numérote), comme une ligne que le jeu aurait écrite
         /// </summary>
         private static void Ligne(string table, params object[] colonnesEtValeurs)
         {
@@ -36,7 +39,8 @@ namespace Tests
             {
                 while (r.Read())
                 {
-                    valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
+                    if (Convert.ToInt32(r["pk"]) == 0)
+                        valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
                 }
             }
             for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
@@ -55,6 +59,98 @@ namespace Tests
         private static long Secondes(DateTime date)
         {
             return DateMetier.RechercherNombreSecondesDansLaDate(date);
+        }
+
+        [Fact]
+        public void UnMatchDuJourSeSimuleAvecLesCompositionsEtSonResultatSEnregistreAvecLaRecetteDuClubQuiRecoit()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.random = new Random(5);
+            Partie_Memoire.DateActuelle = new DateTime(2021, 10, 2);
+            Partie_Memoire.Equipe_id = 0;
+            SimulationInformations_SVC.ResetInformationsSimulation();
+            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", (int)ConstCompetition.TYPE_SIMULATION.SIMPLE, "reputation", 60, "division", 1);
+            string[] attributs = { "attribut_3_points", "attribut_2_points", "attribut_lancer_franc", "attribut_tir_interieur", "attribut_penetration", "attribut_creation_shoot",
+                "attribut_dribble", "attribut_passe", "attribut_defense_int", "attribut_defense_ext", "attribut_interception", "attribut_contre", "attribut_rebond_def",
+                "attribut_rebond_off", "attribut_collectif", "attribut_sang_froid", "attribut_placement", "attribut_influence", "attribut_regularite", "attribut_experience",
+                "attribut_vitesse", "attribut_endurance", "attribut_detente", "attribut_puissance", "attribut_explosivite", "attribut_acc" };
+            foreach (int equipe in new[] { 3, 4 })
+            {
+                Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                    "budget", 1000000, "capacite_salle", 3000, "renomee", 60);
+                Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
+                Ligne("DYN_satisfaction", "id_equipe", equipe, "satisfaction_dirigeant", 50, "satisfaction_supporter", 50);
+                for (int i = 0; i < 8; i++)
+                {
+                    int id = equipe * 100 + i;
+                    List<object> colonnes = new List<object> { "joueur_id", id, "joueur_nom", "J" + id, "team_id", equipe, "jour_naissance", 1 + i, "mois_naissance", 3, "annee_naissance", 1995, "taille", 190 + i };
+                    foreach (string attribut in attributs) colonnes.AddRange(new object[] { attribut, equipe == 3 ? 13 : 12 });
+                    Ligne("DYN_joueur", colonnes.ToArray());
+                    Ligne("DYN_composition", "id_equipe", equipe, "id_joueur", id, "poste", i < 5 ? i + 1 : 6, "temps_jeu", i < 5 ? 30 : 10);
+                }
+            }
+            Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(Partie_Memoire.DateActuelle), "equipe_home", 3, "equipe_away", 4, "id_competition", 1, "journee", 1);
+            Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 0, "jour_max", 400);
+
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            ChargementDonneesPartie_SVC.ChargerJoueurs();
+            ChargementDonneesPartie_SVC.ChargerCoachs();
+            LibMEMOIRE.Joueurs.Blessures_Memoire.InitialiserListeBlessures(LibDAO.Joueurs.Blessures_DAO.RechercherToutesLesBlessures());
+            EquipeClub domicile = EquipesClubs_SVC.RechercherEquipeParId(3);
+            Assert.Equal("fin generation", SalleDataFactory.InitialiserLaSalleDeLEquipe(domicile));
+            new SQLiteCommand("UPDATE DYN_calendrier SET id_salle = " + domicile.IdSalle, connexion).ExecuteNonQuery();
+            Budgets_SVC.CreerLeBudgetAuDebutDeLaPartie(domicile);
+            int budgetAvant = Budgets_SVC.GetBudgetActuelByIdEquipe(3);
+
+            simulation.SimulerMatch(Calendrier_SVC.RechercherMatchParId(1));
+
+            int[] score = Matchs_DAO.RechercherResultatMatch(1);
+            Assert.NotEqual(score[0], score[1]);
+            Assert.InRange(score[0], 30, 160);
+            Assert.Equal(score[0], Convert.ToInt32(BaseDeTest.Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = 1 AND id_equipe = 3")));
+            Assert.Equal(score[1], Convert.ToInt32(BaseDeTest.Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = 1 AND id_equipe = 4")));
+            Assert.Equal(16L, BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_stat WHERE match_id = 1"));
+
+            // La recette des places va à la banque et au budget du club qui reçoit
+            Banque recette = Banque_SVC.RechercherToutesLesTransactionsDUneEquipe(3).Single();
+            Assert.Equal(1, recette.Complement);
+            Assert.True(recette.Prix > 0);
+            Assert.Equal(budgetAvant + recette.Prix, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
+            Assert.Empty(Banque_SVC.RechercherToutesLesTransactionsDUneEquipe(4));
+        }
+
+        [Fact]
+        public void LeDirigeantPrevientUneSemaineAvantLaFinDuRecrutementEtLeDernierJour()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.random = new Random(1);
+            Partie_Memoire.Equipe_id = 3;
+            SimulationInformations_SVC.ResetInformationsSimulation();
+            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
+            Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1);
+            Ligne("DYN_periode_recrutement", "id", 8, "id_competition", 1, "date_debut_negociations", Secondes(new DateTime(2021, 6, 15)),
+                "date_debut_signature", Secondes(new DateTime(2021, 7, 1)), "date_fin", Secondes(new DateTime(2021, 8, 31)), "limite_nb_joueurs_effectif", 255);
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+
+            for (DateTime jour = new DateTime(2021, 8, 20); jour <= new DateTime(2021, 9, 3); jour = jour.AddDays(1))
+            {
+                Partie_Memoire.DateActuelle = jour;
+                LibSVC.Messageries.Messagerie_SVC.EnvoyerUnMessagePourLesFinsDePeriodeDeRecrutement();
+            }
+
+            List<MessageEmail> messages = Messagerie_DAO.RechercherTousLesEmails().OrderBy(u => u.Date).ToList();
+            Assert.Equal(new[] { new DateTime(2021, 8, 24), new DateTime(2021, 8, 31) }, messages.Select(u => u.Date.Date));
+            Assert.All(messages, u => Assert.Equal(LibSVC.Messageries.Messagerie_SVC.TYPE_MESSAGE_FIN_PERIODE_RECRUTEMENT, u.TypeEmail));
+            Assert.Equal(new[] { 7, 0 }, messages.Select(u => u.Info5));
+            Assert.All(messages, u => Assert.Equal(8, u.Info4));
+            // Importants : ils arrêtent la simulation tant qu'ils ne sont pas lus
+            Assert.Equal(2, Messagerie_DAO.RechercherLesMessagesQuiStoppentLaSimulation(true, true).Count);
         }
 
         [Fact]
