@@ -20,6 +20,11 @@ using LibSVC.Calendriers;
 using LibSVC.Simulations;
 using LibCONSTANTES;
 using System.Data.SQLite;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using LibSVC.Online;
+using LibTRANSVERSE.Helper;
 using Xunit;
 
 namespace Tests
@@ -151,6 +156,47 @@ namespace Tests
             Assert.All(messages, u => Assert.Equal(8, u.Info4));
             // Importants : ils arrêtent la simulation tant qu'ils ne sont pas lus
             Assert.Equal(2, Messagerie_DAO.RechercherLesMessagesQuiStoppentLaSimulation(true, true).Count);
+        }
+
+        [Fact]
+        public void UnSuccesDebloqueHorsLigneArriveAuServeurDesClassementsALaConnexionSuivante()
+        {
+            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(dossier, "Parameters"));
+            LibCONSTANTES.Options.Options_CONSTANTES.dossierMesDocuments = dossier;
+            TcpListener portLibre = new TcpListener(IPAddress.Loopback, 0);
+            portLibre.Start();
+            Serveurs.ServeurClassements = "http://localhost:" + ((IPEndPoint)portLibre.LocalEndpoint).Port + "/";
+            portLibre.Stop();
+
+            // Sans serveur : le succès attend, gardé hors ligne d'une session à l'autre
+            OnlineStandings_SVC.InitialiserLesClassementsEnLigne(null, null);
+            OnlineStandings_SVC.AjouterUnSucces(false, "PREMIER_TITRE");
+            OnlineStandings_SVC.SauvegarderLesInformationsEchouees();
+            OnlineStandings_SVC.InitialiserLesClassementsEnLigne(null, null);
+
+            OnlineServer.ServeurClassements serveur = new OnlineServer.ServeurClassements(Serveurs.ServeurClassements);
+            serveur.Demarrer();
+            try
+            {
+                List<object> retours = new List<object>();
+                OnlineStandings_SVC.InscrireLUtilisateur("Coach1", "secret", "coach1@exemple.fr", 12, r => retours.Add(r));
+                OnlineStandings_SVC.InscrireLUtilisateur("Coach1", "autre", "coach2@exemple.fr", 12, r => retours.Add(r));
+                OnlineStandings_SVC.ConnecterLUtilisateur("Coach1", "faux", r => retours.Add(r));
+                Assert.False(OnlineStandings_SVC.IsConnected);
+                OnlineStandings_SVC.ConnecterLUtilisateur("Coach1", "secret", r => retours.Add(r));
+                Assert.Equal(new object[] { OnlineStandings_SVC.TYPE_ERREUR_INSCRIPTION.SUCCESS, OnlineStandings_SVC.TYPE_ERREUR_INSCRIPTION.EXISTING_USERNAME,
+                    OnlineStandings_SVC.TYPE_ERREUR_CONNEXION.WRONG_LOGIN_PASS, OnlineStandings_SVC.TYPE_ERREUR_CONNEXION.SUCCESS }, retours);
+                Assert.Equal(new[] { "PREMIER_TITRE" }, serveur.SuccesRecus);
+
+                OnlineStandings_SVC.CreerUnePartie(false, "Carriere", 3, 1, 0);
+                Assert.Equal("Carriere", serveur.Carrieres.Single().Nom);
+                Assert.StartsWith(Serveurs.ServeurClassements + "getBPM.php?", OnlineStandings_SVC.GetLinkClassement(new LibMETIER.Online.OnlineStanding { page = 1 }, false));
+            }
+            finally
+            {
+                serveur.Arreter();
+            }
         }
 
         [Fact]
