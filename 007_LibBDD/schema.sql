@@ -1250,8 +1250,9 @@ CREATE TABLE DYN_affinite (
 -- The contracts
 -- ---------------------------------------------------------------------------------------------
 
--- The contracts of the players (ContratJoueur): offered (accepte 2), signed to start later (3),
--- running (0), ended (4) or refused (5); ids are unique over this table and DYN_contrat_espoir.
+-- The contracts of the players (ContratJoueur): offered (accepte 2, 3 with a transfer), signed to
+-- start later (1), running (0), ended (4) or refused (5); ids are unique over this table and
+-- DYN_contrat_espoir.
 CREATE TABLE DYN_contrat (
     id_joueur INTEGER,
     id_equipe INTEGER,

@@ -1,16 +1,173 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
+using LibBDD;
 using LibDAO.Contrats;
 using LibDAO.Entrainements;
+using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.MELTANIA;
 using LibMETIER.Contrats;
 using LibMETIER.Entrainements;
+using LibMETIER.Joueurs;
+using LibMETIER.Joueurs.Blessures;
+using LibSVC.Contrats;
+using LibSVC.Entrainements;
+using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
+using LibSVC.Joueurs;
+using LibSVC.Partie;
 using Xunit;
 
 namespace Tests
 {
     public class ContratsTests
     {
+        /// <summary>Une ligne de la partie : les colonnes données, les autres à 0 (ou vides)</summary>
+        private static void Ligne(string table, params object[] colonnesEtValeurs)
+        {
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            Dictionary<string, object> valeurs = new Dictionary<string, object>();
+            using (SQLiteCommand pragma = new SQLiteCommand("PRAGMA table_info(" + table + ")", connexion))
+            using (SQLiteDataReader r = pragma.ExecuteReader())
+                while (r.Read())
+                    if (Convert.ToInt32(r["pk"]) == 0)
+                        valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
+            for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
+                valeurs[(string)colonnesEtValeurs[i]] = colonnesEtValeurs[i + 1];
+            using (SQLiteCommand insertion = new SQLiteCommand("INSERT INTO " + table + " (" + string.Join(", ", valeurs.Keys) + ") VALUES ("
+                + string.Join(", ", valeurs.Keys.Select(c => "@" + c)) + ")", connexion))
+            {
+                foreach (var v in valeurs) insertion.Parameters.AddWithValue("@" + v.Key, v.Value);
+                insertion.ExecuteNonQuery();
+            }
+        }
+
+        private static void Joueur(int id, int equipe, int annee_naissance, params object[] autres)
+        {
+            Ligne("DYN_joueur", new object[] { "joueur_id", id, "joueur_nom", "Nom" + id, "joueur_prenom", "Prenom", "team_id", equipe, "jour_naissance", 1,
+                "mois_naissance", 3, "annee_naissance", annee_naissance, "taille", 190, "moyenne", 12.0, "nationalite", 1 }.Concat(autres).ToArray());
+        }
+
+        /// <summary>
+        /// Une ligue de réputation 60 et ses niveaux, deux clubs (3 et 4) qui cherchent un meneur,
+        /// les joueurs libres (0), puis la partie chargée en mémoire au 10 juillet 2021
+        /// </summary>
+        private static void Monde(Action joueurs)
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.random = new Random(5);
+            Partie_Memoire.DateActuelle = new DateTime(2021, 7, 10);
+            Partie_Memoire.Equipe_id = 0;
+            Ligne("DYN_pays", "id", 1, "nom_pays", "Pays", "abreviation", "PAY");
+            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60, "division", 1);
+            Ligne("STA_competition_niveau_moyen", "reputation", 60, "min_star", 13.0, "max_star", 16.0, "min_bon", 11.0, "max_bon", 13.0, "min_remplacant", 9.0,
+                "max_remplacant", 11.0, "min_mauvais", 7.0, "max_mauvais", 9.0, "nb_joueur", 10, "taille_moyenne", 195, "salaire_annuel_titulaire", 120000,
+                "salaire_annuel_bon", 80000, "salaire_annuel_remplacant", 50000, "salaire_annuel_mauvais", 30000);
+            Ligne("DYN_equipe", "id_equipe", 0, "nom_equipe", "Libres", "nom_court_equipe", "L");
+            foreach (int equipe in new[] { 3, 4 })
+            {
+                Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                    "budget", 1000000, "masse_salariale", 500000, "renomee", 60, "pays_id", 1);
+                Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
+                Ligne("DYN_besoin_equipe", "id", equipe, "id_equipe", equipe, "poste", 1, "phase", 2);
+            }
+            Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 1, "jour_max", 10);
+            Ligne("STA_blessure", "id", 2, "nom", "Fracture", "jour_mini", 20, "jour_max", 60);
+            joueurs();
+
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            ChargementDonneesPartie_SVC.ChargerJoueurs();
+            ChargementDonneesPartie_SVC.ChargerCoachs();
+            LibSVC.Evenements.Evenement.ChargerEvenements(connexion);
+            JoueursSuivis_SVC.initialiserListeJoueursSuivis(connexion);
+            LibSVC.Simulations.SimulationInformations_SVC.ResetInformationsSimulation();
+            LibMEMOIRE.Joueurs.Blessures_Memoire.InitialiserListeBlessures(LibDAO.Joueurs.Blessures_DAO.RechercherToutesLesBlessures());
+            foreach (int equipe in new[] { 3, 4 })
+                Budgets_SVC.CreerLeBudgetAuDebutDeLaPartie(EquipesClubs_SVC.RechercherEquipeParId(equipe));
+            LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.NiveauxMoyenCompetition.Clear();
+        }
+
+        [Fact]
+        public void UnJoueurSigneLaMeilleureOffreEnRefuseUneMauvaiseEtUnTransfertLeFaitChangerDeClub()
+        {
+            DateTime d = new DateTime(2021, 7, 10);
+            Monde(() =>
+            {
+                Joueur(7, 0, 1996);
+                Joueur(8, 0, 1996);
+                Joueur(9, 3, 1996);
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(7, 3, 3, d, d.AddYears(2), 9000, false, false, 0, 0, 0, 2, d, 0, 0, 0, 0, false, false));
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(7, 4, 4, d, d.AddYears(2), 500, false, false, 0, 0, 0, 2, d, 0, 0, 0, 0, false, false));
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(8, 4, 4, d, d.AddYears(2), 1, false, false, 0, 0, 0, 2, d, 0, 0, 0, 0, false, false));
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(9, 3, 0, d.AddYears(-1), d.AddYears(1), 3000, false, false, 0, 0, 0, 0, d, 0, 0, 0, 0, false, false));
+            });
+
+            GestionContrats.Choisir_contrat(7, 0);
+            GestionContrats.Choisir_contrat(8, 0);
+            Assert.Equal(3, Contrats_DAO.RechercherContratJoueurEnCours(7).Id_equipe);
+            Assert.Equal(3, Joueurs_SVC.RechercherJoueurParId(7).EtatCivil.IdEquipe);
+            Assert.Null(Contrats_DAO.RechercherContratJoueurEnCours(8));
+            Assert.Empty(Contrats_DAO.RechercherToutesLesPropositionsContratsJoueur(7).Concat(Contrats_DAO.RechercherToutesLesPropositionsContratsJoueur(8)));
+
+            // Le club 3 (l'utilisateur) vend son joueur 9 au club 4, qui lui envoie l'offre liée au transfert
+            Transfert transfert = new Transfert(9, 4, 3, 100000, d);
+            Transfert_DAO.UpdateInsertObjetTransfert(transfert);
+            Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(9, 4, 0, d, d.AddYears(3), 6000, false, false, 0, 0, 0, 3, d, 0, 0, 0, 0, false, false));
+            Partie_Memoire.Equipe_id = 3;
+            int budget = Budgets_SVC.GetBudgetActuelByIdEquipe(3);
+            GestionContrats.Choisir_contrat(9, transfert.Id);
+            Assert.Equal(4, Joueurs_SVC.RechercherJoueurParId(9).EtatCivil.IdEquipe);
+            Assert.Equal(6000, Contrats_DAO.RechercherContratJoueurEnCours(9).Salaire);
+            Assert.Equal(3, Contrats_DAO.RechercherToutesLesAnciensContratsJoueur(9, 50).Single().Id_equipe);
+            Assert.Equal(budget + 100000, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
+            Assert.Null(Transfert_DAO.RechercheTransfertEnCoursByIdjEtEmisParIdt(9, 4));
+        }
+
+        [Fact]
+        public void UnEntrainementFaitProgresserUnJeuneMaisPlusLePhysiqueDUnJoueurDePlusDeTrenteAns()
+        {
+            Monde(() =>
+            {
+                Joueur(10, 3, 2001, "attribut_3_points", 10.0, "attribut_vitesse", 10.0, "cache_potentiel", 15.0, "forme", 100, "travail", 10);
+                Joueur(11, 3, 1989, "attribut_3_points", 10.0, "attribut_vitesse", 10.0, "cache_potentiel", 15.0, "forme", 100, "travail", 10);
+            });
+            Joueur jeune = Joueurs_SVC.RechercherJoueurParId(10);
+            Joueur ancien = Joueurs_SVC.RechercherJoueurParId(11);
+            foreach (Joueur joueur in new[] { jeune, ancien })
+            {
+                Entrainement_SVC.EvolutionAttributJoueur(joueur, 3, 10, 1f, 6, 2, 1f);
+                Entrainement_SVC.EvolutionAttributJoueur(joueur, 3, 10, 1f, 17, 2, 1f);
+            }
+            Assert.True(jeune.Attributs.GetAttribut(6) > 10);
+            Assert.True(jeune.Attributs.GetAttribut(17) - 10 < jeune.Attributs.GetAttribut(6) - 10);
+            Assert.Equal(jeune.Attributs.GetAttribut(6), ancien.Attributs.GetAttribut(6));
+            Assert.Equal(10, ancien.Attributs.GetAttribut(17));
+        }
+
+        [Fact]
+        public void UneBlessureDureLeTempsDeSonTypePuisLeJoueurRevient()
+        {
+            Monde(() => Joueur(10, 3, 2001));
+            Joueur joueur = Joueurs_SVC.RechercherJoueurParId(10);
+            DateTime debut = Partie_Memoire.DateActuelle;
+            Blessure fracture = Blessures_SVC.RetournerUneblessure(30);
+            Assert.Equal("Fracture", fracture.NomBlessure);
+            Blessures_SVC.AjouterBlessureHistorique(joueur, debut, 30, fracture);
+            Blessures_SVC.UpdateBlessureJoueur(joueur, 2);
+            Assert.Equal(25, Blessures_SVC.RechercherDureeRestanteBlessure(10, debut.AddDays(5)));
+
+            Partie_Memoire.DateActuelle = debut.AddDays(29);
+            Blessures_SVC.RegarderSiLeJoueurRevientDeBlessure(joueur);
+            Assert.NotEqual(0, joueur.Blesse);
+            Partie_Memoire.DateActuelle = debut.AddDays(30);
+            Blessures_SVC.RegarderSiLeJoueurRevientDeBlessure(joueur);
+            Assert.Equal(0, joueur.Blesse);
+            Assert.Equal(0L, Convert.ToInt64(BaseDeTest.Valeur("SELECT blesse FROM DYN_joueur WHERE joueur_id = 10")));
+        }
         [Fact]
         public void UnContratArchiveQuitteLesContratsEnCoursEtEmporteLesOffresDuJoueur()
         {

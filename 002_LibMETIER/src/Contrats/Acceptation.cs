@@ -8,7 +8,7 @@ namespace LibMETIER.Contrats
         /// <summary>Le contrat court</summary>
         ACCEPTE = 0,
         /// <summary>Signé, il commencera plus tard</summary>
-        ATTENTE_DEBUT = 3,
+        ATTENTE_DEBUT = 1,
         /// <summary>Il a couru et il est fini ou remplacé</summary>
         ACCEPTE_RESILIE = 4
     }

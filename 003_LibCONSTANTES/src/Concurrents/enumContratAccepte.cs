@@ -8,7 +8,7 @@ namespace LibCONSTANTES.Concurrents
     public enum enumContratAccepte : byte
     {
         Attente = 0,
-        Accepte = 3,
+        Accepte = 1,
         Termine = 4
     }
 }

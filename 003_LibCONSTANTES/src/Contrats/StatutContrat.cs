@@ -9,7 +9,7 @@ namespace LibCONSTANTES.Contrats
         /// <summary>Proposé, en attente de la réponse du joueur</summary>
         public const byte EN_ATTENTE = 2;
         /// <summary>Signé, en attente de son début</summary>
-        public const byte SIGNE = 3;
+        public const byte SIGNE = 1;
         public const byte TERMINE = 4;
         public const byte REFUSE = 5;
     }

@@ -12,8 +12,8 @@ namespace LibDAO.Contrats
 {
 	/// <summary>
 	/// Les contrats des joueurs (DYN_contrat, et DYN_contrat_espoir pour ceux des jeunes espoirs) et
-	/// des coachs (DYN_contrat_coach). Un contrat est proposé (accepte 2), signé en attente de son
-	/// début (3), en cours (0), terminé (4) ou refusé (5). Les ids des contrats de joueurs sont
+	/// des coachs (DYN_contrat_coach). Un contrat est proposé (accepte 2, ou 3 quand l'offre va avec
+	/// un transfert), signé en attente de son début (1), en cours (0), terminé (4) ou refusé (5). Les ids des contrats de joueurs sont
 	/// uniques sur les deux tables, si bien qu'un id suffit à retrouver un contrat.
 	/// </summary>
 	public class Contrats_DAO
@@ -22,7 +22,10 @@ namespace LibDAO.Contrats
 
 		private const byte EN_COURS = 0;
 		private const byte PROPOSE = 2;
-		private const byte SIGNE = 3;
+		private const byte PROPOSE_AVEC_TRANSFERT = 3;
+		private const byte SIGNE = 1;
+		/// <summary>Les offres, avec ou sans transfert</summary>
+		private static readonly string PROPOSES = "(" + PROPOSE + ", " + PROPOSE_AVEC_TRANSFERT + ")";
 		private const byte TERMINE = 4;
 		private const byte REFUSE = 5;
 
@@ -125,19 +128,19 @@ namespace LibDAO.Contrats
 		/// <summary>Recherche les contrats proposés au joueur</summary>
 		public static List<ContratJoueur> RechercherToutesLesPropositionsContratsJoueur(int id_joueur)
 		{
-			return RechercherContratsJoueur("id_joueur = @id_joueur AND accepte = " + PROPOSE, P("@id_joueur", id_joueur));
+			return RechercherContratsJoueur("id_joueur = @id_joueur AND accepte IN " + PROPOSES, P("@id_joueur", id_joueur));
 		}
 
 		/// <summary>Recherche les contrats que l'équipe a proposés</summary>
 		public static List<ContratJoueur> RechercherToutesLesPropositionsContratsJoueurByEquipe(int id_equipe)
 		{
-			return RechercherContratsJoueur("id_equipe = @id_equipe AND accepte = " + PROPOSE, P("@id_equipe", id_equipe));
+			return RechercherContratsJoueur("id_equipe = @id_equipe AND accepte IN " + PROPOSES, P("@id_equipe", id_equipe));
 		}
 
 		/// <summary>Recherche le contrat que l'équipe a proposé au joueur (null s'il n'y en a pas)</summary>
 		public static ContratJoueur RechercherPropositionEquipePourJoueur(int id_joueur, int id_equipe)
 		{
-			return RechercherContratsJoueur("id_joueur = @id_joueur AND id_equipe = @id_equipe AND accepte = " + PROPOSE, P("@id_joueur", id_joueur), P("@id_equipe", id_equipe)).FirstOrDefault();
+			return RechercherContratsJoueur("id_joueur = @id_joueur AND id_equipe = @id_equipe AND accepte IN " + PROPOSES, P("@id_joueur", id_joueur), P("@id_equipe", id_equipe)).FirstOrDefault();
 		}
 
 		/// <summary>Recherche le contrat que le joueur a signé et qui n'a pas encore commencé</summary>
@@ -250,19 +253,19 @@ namespace LibDAO.Contrats
 		/// <summary>Recherche les contrats proposés au coach</summary>
 		public static List<ContratCoach> RechercherToutesLesPropositionsContratsCoach(int id_coach)
 		{
-			return RechercherContratsCoach("id_coach = @id_coach AND accepte = " + PROPOSE, P("@id_coach", id_coach));
+			return RechercherContratsCoach("id_coach = @id_coach AND accepte IN " + PROPOSES, P("@id_coach", id_coach));
 		}
 
 		/// <summary>Recherche les contrats de coach que l'équipe a proposés</summary>
 		public static List<ContratCoach> RechercherToutesLesPropositionsContratsCoachByEquipe(int id_equipe)
 		{
-			return RechercherContratsCoach("id_equipe = @id_equipe AND accepte = " + PROPOSE, P("@id_equipe", id_equipe));
+			return RechercherContratsCoach("id_equipe = @id_equipe AND accepte IN " + PROPOSES, P("@id_equipe", id_equipe));
 		}
 
 		/// <summary>Recherche le contrat de ce type que l'équipe a proposé au coach (null s'il n'y en a pas)</summary>
 		public static ContratCoach RechercherPropositionEquipePourCoach(int id_coach, int id_equipe, byte type_contrat)
 		{
-			return RechercherContratsCoach("id_coach = @id_coach AND id_equipe = @id_equipe AND type_contrat = @type AND accepte = " + PROPOSE,
+			return RechercherContratsCoach("id_coach = @id_coach AND id_equipe = @id_equipe AND type_contrat = @type AND accepte IN " + PROPOSES,
 				P("@id_coach", id_coach), P("@id_equipe", id_equipe), P("@type", type_contrat)).FirstOrDefault();
 		}
 
@@ -324,7 +327,7 @@ namespace LibDAO.Contrats
 		public static void ArchiverTousLesContratsDuJoueur(int id_joueur, DateTime date)
 		{
 			ArchiverContratJoueur(id_joueur, date);
-			Executer("UPDATE {0} SET accepte = " + REFUSE + " WHERE id_joueur = @id_joueur AND accepte IN (" + PROPOSE + ", " + SIGNE + ")", P("@id_joueur", id_joueur));
+			Executer("UPDATE {0} SET accepte = " + REFUSE + " WHERE id_joueur = @id_joueur AND accepte IN (" + PROPOSE + ", " + PROPOSE_AVEC_TRANSFERT + ", " + SIGNE + ")", P("@id_joueur", id_joueur));
 		}
 
 		#endregion EDITION
