@@ -43,6 +43,7 @@ namespace LibSVC.Competitions.Clubs
                 contrat.DateDebutContrat = aujourdhui;
                 contrat.DateFinContrat = new DateTime(Calculs.GetAnneeDebut(aujourdhui) + (premier_tour ? DUREE_CONTRAT_PREMIER_TOUR : DUREE_CONTRAT_AUTRES_TOURS), 6, 30);
                 contrat.SalaireAnnuel = MELTANIA_DAO.RechercherSalairePremierTourDraft(position, 1);
+                contrat.Accepte = LibCONSTANTES.Contrats.StatutContrat.EN_ATTENTE;
 
                 Contrats_SVC.EnvoyerUnContratAuJoueur(contrat, 0);
             }
