@@ -66,13 +66,16 @@ namespace Tests
             return DateMetier.RechercherNombreSecondesDansLaDate(date);
         }
 
-        [Fact]
-        public void UnMatchDuJourSeSimuleAvecLesCompositionsEtSonResultatSEnregistreAvecLaRecetteDuClubQuiRecoit()
+        /// <summary>
+        /// Deux clubs (3 reçoit 4) du championnat 1, douze joueurs chacun dans leur composition (cinq titulaires),
+        /// leur coach, la salle du club 3, et le match 1 du jour, chargés comme une partie ouverte
+        /// </summary>
+        private static EquipeClub PreparerUnMatchDuJour(int equipeDuJoueur)
         {
             BaseDeTest.CreerPartie();
             Partie_Memoire.random = new Random(5);
             Partie_Memoire.DateActuelle = new DateTime(2021, 10, 2);
-            Partie_Memoire.Equipe_id = 0;
+            Partie_Memoire.Equipe_id = equipeDuJoueur;
             SimulationInformations_SVC.ResetInformationsSimulation();
             Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", (int)ConstCompetition.TYPE_SIMULATION.SIMPLE, "reputation", 60, "division", 1);
             string[] attributs = { "attribut_3_points", "attribut_2_points", "attribut_lancer_franc", "attribut_tir_interieur", "attribut_penetration", "attribut_creation_shoot",
@@ -85,7 +88,7 @@ namespace Tests
                     "budget", 1000000, "capacite_salle", 3000, "renomee", 60);
                 Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
                 Ligne("DYN_satisfaction", "id_equipe", equipe, "satisfaction_dirigeant", 50, "satisfaction_supporter", 50);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < 12; i++)
                 {
                     int id = equipe * 100 + i;
                     List<object> colonnes = new List<object> { "joueur_id", id, "joueur_nom", "J" + id, "team_id", equipe, "jour_naissance", 1 + i, "mois_naissance", 3, "annee_naissance", 1995, "taille", 190 + i };
@@ -107,6 +110,13 @@ namespace Tests
             EquipeClub domicile = EquipesClubs_SVC.RechercherEquipeParId(3);
             Assert.Equal("fin generation", SalleDataFactory.InitialiserLaSalleDeLEquipe(domicile));
             new SQLiteCommand("UPDATE DYN_calendrier SET id_salle = " + domicile.IdSalle, connexion).ExecuteNonQuery();
+            return domicile;
+        }
+
+        [Fact]
+        public void UnMatchDuJourSeSimuleAvecLesCompositionsEtSonResultatSEnregistreAvecLaRecetteDuClubQuiRecoit()
+        {
+            EquipeClub domicile = PreparerUnMatchDuJour(0);
             Budgets_SVC.CreerLeBudgetAuDebutDeLaPartie(domicile);
             int budgetAvant = Budgets_SVC.GetBudgetActuelByIdEquipe(3);
 
@@ -117,7 +127,7 @@ namespace Tests
             Assert.InRange(score[0], 30, 160);
             Assert.Equal(score[0], Convert.ToInt32(BaseDeTest.Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = 1 AND id_equipe = 3")));
             Assert.Equal(score[1], Convert.ToInt32(BaseDeTest.Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = 1 AND id_equipe = 4")));
-            Assert.Equal(16L, BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_stat WHERE match_id = 1"));
+            Assert.Equal(24L, BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_stat WHERE match_id = 1"));
 
             // La recette des places va à la banque et au budget du club qui reçoit
             Banque recette = Banque_SVC.RechercherToutesLesTransactionsDUneEquipe(3).Single();
@@ -125,6 +135,43 @@ namespace Tests
             Assert.True(recette.Prix > 0);
             Assert.Equal(budgetAvant + recette.Prix, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
             Assert.Empty(Banque_SVC.RechercherToutesLesTransactionsDUneEquipe(4));
+        }
+
+        [Fact]
+        public void UnMatchJoueParLeMoteurVaJusquAuBoutEtSaFinEnregistreLeScoreEtLesFeuillesDeMatch()
+        {
+            PreparerUnMatchDuJour(4);
+            // Les systèmes de jeu du jeu : leur fichier XML et leur ligne, chargés en mémoire comme au lancement
+            LibCONSTANTES.Systemes.Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(LibCONSTANTES.Systemes.Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL);
+            int id = 1;
+            foreach (int defense in new[] { 0, 2, 3, 4 })
+                for (int tireur = 2; tireur <= 5; tireur++)
+                {
+                    LibMETIER.Systemes.Systeme systeme = MetierMoteurTests.CreerSysteme(id, defense, tireur, tireur % 2 == 0);
+                    using (StreamWriter fichier = new StreamWriter(Path.Combine(LibCONSTANTES.Systemes.Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL, systeme.Nom + ".xml")))
+                        new System.Xml.Serialization.XmlSerializer(typeof(LibMETIER.Systemes.Systeme)).Serialize(fichier, systeme);
+                    Ligne("DYN_systeme", "id_systeme", id++, "nom", systeme.Nom, "protection", 1);
+                }
+            LibSVC.Systemes.Systemes_SVC.ChargerTouslesSystemes();
+            Assert.Equal(16, LibMEMOIRE.Systemes.Systemes_MEMOIRE.SystemesEnMemoire.Count);
+
+            LibMETIER.Calendrier.CalendrierMatch cm = Calendrier_SVC.RechercherMatchParId(1);
+            LibMETIER.Matchs.Joue.MatchJoue match = new LibMETIER.Matchs.Joue.MatchJoue(cm, true);
+            // Joué de bout en bout par le moteur : l'utilisateur ne dirige aucune des deux équipes
+            Assert.True(LibSVC.Matchs.Matchs_SVC.CreateMatchJoue(match, cm, 0, null));
+            Assert.Equal(10, match.UserId);
+            Assert.Equal(5, match.Equipes[1].Joueurs.Count(u => u.CinqDepart == 1));
+
+            for (int appels = 0; match.EtatDuMatch != LibMETIER.Matchs.Joue.MatchJoue.CONSTANTE_MATCH_TERMINE && appels < 50000; appels++)
+                match.SimulerUneAction();
+            Assert.Equal(LibMETIER.Matchs.Joue.MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
+            LibSVC.Matchs.Matchs_SVC.FinMatch(match);
+
+            int[] score = Matchs_DAO.RechercherResultatMatch(1);
+            Assert.Equal(new[] { match.Score.GetPointsHome(), match.Score.GetPointsAway() }, score);
+            Assert.NotEqual(score[0], score[1]);
+            Assert.Equal(score[1], Convert.ToInt32(BaseDeTest.Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = 1 AND id_equipe = 4")));
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace Tests
         /// <summary>
         /// A set play: everyone takes a spot, the point guard (1) passes to the shooter, who shoots.
         /// </summary>
-        private static Systeme CreerSysteme(int id, int defense, int tireur, bool troisPoints)
+        internal static Systeme CreerSysteme(int id, int defense, int tireur, bool troisPoints)
         {
             Systeme systeme = new Systeme { IdSysteme = id, Nom = "s" + id, TypeDeDefense = defense, Protection = 1 };
             var sequences = systeme.ListeSequencesSysteme.ObjectifsJoueurs;
