@@ -35,7 +35,7 @@ namespace Tests
         /// Une ligne complète dans une table de la partie : les colonnes données prennent leur valeur,
         /// les autres 0 (ou un texte vide ; la clé, si elle n'est pas donnée, se numérote), comme une ligne que le jeu aurait écrite
         /// </summary>
-        private static void Ligne(string table, params object[] colonnesEtValeurs)
+        internal static void Ligne(string table, params object[] colonnesEtValeurs)
         {
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
             Dictionary<string, object> valeurs = new Dictionary<string, object>();

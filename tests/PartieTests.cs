@@ -1,16 +1,29 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Data.SQLite;
+using LibBDD;
 using LibDAO;
 using LibDAO.Joueurs;
 using LibDAO.Statistiques;
+using LibMEMOIRE.Evenements;
 using LibMEMOIRE.Joueurs;
 using LibMEMOIRE.Partie;
 using LibMEMOIRE.Tutoriels;
 using LibMETIER.Dates;
+using LibMETIER.Evenements;
+using LibMETIER.IHM;
 using LibMETIER.Joueurs.Blessures;
+using LibMETIER.Messagerie;
+using LibMETIER.Recompenses;
 using LibMETIER.Statistiques;
 using LibSVC;
+using LibSVC.Equipes;
+using LibSVC.Evenements;
+using LibSVC.Joueurs;
+using LibSVC.Messageries;
+using LibSVC.Partie;
+using LibSVC.Recompenses;
 using LibSVC.Statistiques;
 using LibSVC.Tutoriels;
 using Xunit;
@@ -106,6 +119,101 @@ namespace Tests
             Assert.Equal(new DateTime(2021, 3, 11), derniere.DateFinBlessure);
             Assert.Equal(new short[] { 60, 10 }, Blessures_DAO.RechercherToutesLesBlessuresDuJoueur(7).Select(u => u.DureeBlessure));
             Assert.Equal(1L, BaseDeTest.Valeur("SELECT blesse FROM DYN_joueur WHERE joueur_id = 7"));
+        }
+
+        /// <summary>
+        /// On a Sunday the week's best player (by evaluation + 0.3 x points) among those who played two matches of the week
+        /// in the phase being played gets the week's award (type 88), filed under the season's first year and the week counted
+        /// from that year's first (63 in March of the next year); the user's club hears it, and its description reads that week
+        /// </summary>
+        [Fact]
+        public void LeDimancheLeMeilleurJoueurDesDeuxMatchsDeLaSemaineRecoitLaRecompenseDeLaSemaine()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.DateActuelle = new DateTime(2025, 3, 16, 1, 0, 0);
+            Partie_Memoire.Equipe_id = 3;
+            Partie_Memoire.random = new Random(1);
+            EquipesTests.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+            EquipesTests.Ligne("STA_competition_regles", "ligue_id", 1);
+            EquipesTests.Ligne("STA_competition_recompenses_informations", "id_competition", 1, "type_recompense_mvp_semaine", 1);
+            EquipesTests.Ligne("STA_competition_phases", "id", 70, "id_competition", 1, "ordre", 1, "isActive", 1, "classe_phase", "PhaseSaisonReguliereClassique");
+            EquipesTests.Ligne("DYN_avancement_championnat", "id_competition", 1, "avancement", 1);
+            foreach (int equipe in new[] { 3, 4, 5 })
+            {
+                EquipesTests.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1);
+                for (int id = equipe * 100 + 1; id <= equipe * 100 + 2; id++)
+                    EquipesTests.Ligne("DYN_joueur", "joueur_id", id, "joueur_nom", "J" + id, "joueur_prenom", "P", "team_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1995);
+            }
+            // Match 1 the Saturday before the week (10 to 16 March 2025), 2 and 3 in it
+            DateTime[] dates = { new DateTime(2025, 3, 8, 20, 0, 0), new DateTime(2025, 3, 11, 20, 0, 0), new DateTime(2025, 3, 15, 20, 0, 0) };
+            int[][] equipes = { new[] { 4, 5 }, new[] { 3, 4 }, new[] { 5, 3 } };
+            for (int m = 0; m < 3; m++)
+                EquipesTests.Ligne("DYN_calendrier", "match_id", m + 1, "date", Secondes(dates[m]), "equipe_home", equipes[m][0], "equipe_away", equipes[m][1], "id_competition", 1, "id_phase", 70, "journee", m + 1);
+            Statistiques_DAO dao = new Statistiques_DAO();
+            // 401 is the best, but only his match 2 is in the week; 302 scores more than 301, who has the better note (26 against 24)
+            foreach (int match in new[] { 1, 2 })
+                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 40, Points = 40 }, match, 401, 4, 1, 0, 1, 1, 70, false);
+            foreach (int match in new[] { 2, 3 })
+            {
+                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 20, Points = 20 }, match, 301, 3, 1, 0, 1, 1, 70, false);
+                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 15, Points = 30 }, match, 302, 3, 1, 0, 1, 1, 70, false);
+            }
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            ChargementDonneesPartie_SVC.ChargerJoueurs();
+
+            Recompenses_SVC.GenererToutesRecompensesSemaines();
+
+            RecompenseIndividuelleJoueur recompense = Assert.Single(RecompensesJoueur_SVC.RechercherToutesLesRecompenses(1, 1));
+            Assert.Equal(new[] { 301, 3, 88, 63, 3, 2024, 70 }, new[] { recompense.Id_joueur, recompense.Id_equipe, recompense.Type_recompense, recompense.Journee, recompense.Mois, recompense.Annee, recompense.IdPhase });
+            Assert.Equal(recompense.Id, RecompensesJoueur_SVC.RecherchePalmaresParIdJoueur(301).Single().Id);
+            MessageEmail message = Assert.Single(Messagerie_DAO.RechercherTousLesEmails(), u => u.TypeEmail == 54);
+            Assert.Equal(new[] { "301", recompense.Id.ToString() }, new[] { message.InfoComplet, message.Info9.ToString() });
+            // The award's description, as the message shows it: his averages over that week
+            List<Sentence> description = Messagerie_SVC.RechercherDescriptionRecompense(Joueurs_SVC.RechercherJoueurParId(301), recompense, Partie_Memoire.DateActuelle);
+            Assert.StartsWith("<BR>Over the week: 2 games, 20 pts", description.Last().Text);
+            Connexion_Bdd.resetCurrentSQLiteConnection();
+        }
+
+        /// <summary>Runs the day's events as SimulerUnJour does: those of the game's date, each through GererJourSuivant</summary>
+        private static void FaireLesEvenementsDuJour()
+        {
+            DateTime jour = Partie_Memoire.DateActuelle;
+            foreach (IEvenement evenement in Evenement.rechercherEvenementsParDate(jour.Day, jour.Month, jour.Year))
+                Evenements_SVC.GererJourSuivant(Connexion_Bdd.getCurrentSQLiteConnection().Item1, evenement);
+        }
+
+        /// <summary>An event stored for a date, read back with the game, runs its function on that date and not before, then is gone</summary>
+        [Fact]
+        public void UnEvenementSeDeclencheASaDateEtPasAvantPuisDisparait()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.DateActuelle = new DateTime(2024, 8, 19, 1, 0, 0);
+            foreach (int equipe in new[] { 3, 4 })
+                EquipesTests.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1, "vacances", 1);
+            EquipesTests.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            Evenements_Memoire.ListeEvenements = new List<IEvenement>();
+            Evenements_SVC.AjouterEvenement(0, new DateTime(2024, 8, 20), new RetourDeVacances(), 3);
+            Evenements_SVC.AjouterEvenement(0, new DateTime(2024, 8, 27), new RetourDeVacances(), 4);
+            Evenement.ChargerEvenements(connexion);
+
+            FaireLesEvenementsDuJour();
+            Assert.True(EquipesClubs_SVC.RechercherEquipeParId(3).EstEnVacances);
+
+            Partie_Memoire.DateActuelle = Partie_Memoire.DateActuelle.AddDays(1);
+            FaireLesEvenementsDuJour();
+            Assert.False(EquipesClubs_SVC.RechercherEquipeParId(3).EstEnVacances);
+            Assert.Equal(0L, BaseDeTest.Valeur("SELECT vacances FROM DYN_equipe WHERE id_equipe = 3"));
+            Assert.True(EquipesClubs_SVC.RechercherEquipeParId(4).EstEnVacances);
+            Assert.Equal(4, Evenements_Memoire.ListeEvenements.Single().Arg_id);
+            Assert.Equal(1L, BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_evenement"));
+            Connexion_Bdd.resetCurrentSQLiteConnection();
         }
     }
 }

@@ -69,19 +69,19 @@ namespace LibSVC.Recompenses
         }
 
         /// <summary>
-        /// Le dimanche : les récompenses de la semaine (semaine numérotée comme Date_Utils.GetWeekNumber, du lundi au dimanche) de chaque
-        /// compétition qui en donne, dans la phase qu'elle joue
+        /// Le dimanche : les récompenses de la semaine (du lundi au dimanche) de chaque compétition qui en donne, dans la phase
+        /// qu'elle joue. La semaine se compte depuis la semaine 1 de l'année sous laquelle la récompense se range (celle du
+        /// début de la saison pour un club, au-delà de 52 après le nouvel an), comme GetFirstDateOfWeek(année, semaine) la relit
         /// </summary>
         public static void GenererToutesRecompensesSemaines()
         {
             try
             {
                 DateTime date = Partie_Memoire.DateActuelle;
-                int semaine = Date_Utils.GetWeekNumber(date);
-                // A week numbered 52 or 53 in January belongs to the year before
-                short annee = (short)(date.Month == 1 && semaine > 50 ? date.Year - 1 : date.Year);
                 foreach (Competition competition in Competitions_SVC.RechercherToutesLesCompetitionsQuiOntDesRecompensesSemaines())
                 {
+                    short annee = competition.Id > 10000 ? (short)date.Year : Calculs.GetAnneeDebut();
+                    int semaine = (int)Math.Floor((date.Date - Date_Utils.GetFirstDateOfWeek(annee, 1)).TotalDays / 7) + 1;
                     PhaseCompetition phase = RechercherLaPhaseEnCours(competition);
                     if (phase != null)
                         RecompensesJoueur_SVC.GenererRecompensesSemaines(competition, semaine, annee, phase.Id);
