@@ -23,6 +23,15 @@ namespace Tests
             return dossier;
         }
 
+        /// <summary>
+        /// The days of July pass (pre-season friendlies), up to the eve of the championship's first day, 1 August
+        /// </summary>
+        private static void JouerJusquAuChampionnat()
+        {
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
+                Program.JouerUnJour();
+        }
+
         private static long Valeur(string sql)
         {
             return Convert.ToInt64(BaseDeTest.Valeur(sql));
@@ -38,39 +47,46 @@ namespace Tests
             Assert.Equal(1, Partie_Memoire.Equipe_id);
             Assert.Equal(1, Partie_Memoire.LigueJoueur);
             Assert.Equal(1L, Valeur("SELECT equipe_id FROM DYN_coach WHERE attribut_controle_user = 1 AND id_coach = " + Partie_Memoire.Coach_id));
-            // Its first day has passed: the calendar of the championship is made, four legs of three rounds
-            Assert.Equal(new DateTime(2018, 7, 2), Partie_Memoire.DateActuelle.Date);
-            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1"));
-            Assert.Equal(12L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE equipe_home = 1 OR equipe_away = 1"));
+            // Its first day has passed: the calendar of the championship is made, four legs of three rounds, and four
+            // pre-season friendlies for each club
+            Assert.Equal(new DateTime(2016, 7, 2), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0"));
+            Assert.Equal(12L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 0 AND (equipe_home = 1 OR equipe_away = 1)"));
+            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 2 AND (equipe_home = 1 OR equipe_away = 1)") >= 4);
         }
 
         [Fact]
         public void UnJourJoueTousSesMatchsEtFaitAvancerLeClassement()
         {
             NouvelleCarriere();
+            JouerJusquAuChampionnat();
             Assert.Equal(0L, Valeur("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
 
             Program.JouerUnJour();
+            Program.JouerUnJour();
 
-            Assert.Equal(new DateTime(2018, 7, 3), Partie_Memoire.DateActuelle.Date);
-            Assert.Equal(2L, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            // Every match up to that day has its result, friendlies included
+            Assert.Equal(new DateTime(2016, 8, 3), Partie_Memoire.DateActuelle.Date);
             Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
-                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2018, 7, 3))));
-            // Each club has played once: two wins, two defeats
-            Assert.Equal(new long[] { 1, 1, 1, 1 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
-            Assert.Equal(2L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2016, 8, 3))));
+            // Each club has played twice; the standings rank them by their wins
+            Assert.Equal(new long[] { 2, 2, 2, 2 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
+            Assert.Equal(4L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
+            Assert.Equal(Valeur("SELECT MAX(victoires) FROM DYN_classement_classique"), Valeur("SELECT victoires FROM DYN_classement_classique WHERE position = 1"));
         }
 
         [Fact]
         public void LeMatchDeLUtilisateurSeJoueJusquASonScoreFinalEtSEnregistre()
         {
             NouvelleCarriere();
+            JouerJusquAuChampionnat();
 
             MatchJoue match = Program.JouerUnJour();
 
             Assert.NotNull(match);
             Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
             Assert.Contains(Partie_Memoire.Equipe_id, new[] { match.ObjetMatch.EquipeHome, match.ObjetMatch.EquipeAway });
+            Assert.Equal(1, match.ObjetMatch.IdCompetition);
             int home = match.Score.GetPointsHome(), away = match.Score.GetPointsAway();
             Assert.NotEqual(home, away);
             Assert.Equal((long)home, Valeur("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
@@ -84,17 +100,19 @@ namespace Tests
         public void UneCarriereSauvegardeeSeRechargeASaDateEtContinue()
         {
             NouvelleCarriere();
+            JouerJusquAuChampionnat();
             Program.JouerUnJour();
             Connexion_Bdd.SauvegarderPartie();
+            long resultats = Valeur("SELECT COUNT(*) FROM DYN_resultat");
             long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
 
             Assert.True(Program.ChargerCarriere("Test"));
 
-            Assert.Equal(new DateTime(2018, 7, 3), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(new DateTime(2016, 8, 2), Partie_Memoire.DateActuelle.Date);
             Assert.Equal(1, Partie_Memoire.Equipe_id);
             Assert.Equal(victoires, Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
             Assert.NotNull(Program.JouerUnJour());
-            Assert.Equal(4L, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            Assert.Equal(resultats + 2, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
             Assert.False(Program.ChargerCarriere("Absente"));
         }
     }

@@ -12,6 +12,7 @@ using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
+using LibMETIER.Competitions.Amicaux;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
@@ -231,7 +232,7 @@ namespace Jeu
         }
 
         /// <summary>
-        /// La date, les résultats du jour, le classement de la compétition de l'utilisateur et les nouveaux messages
+        /// La date, les résultats du jour, le classement de la compétition de l'utilisateur quand elle a joué et les nouveaux messages
         /// </summary>
         private static void AfficherLeJour(DateTime jour)
         {
@@ -247,7 +248,7 @@ namespace Jeu
             }
 
             CompetitionClubEnCours(out int id_competition, out int id_phase);
-            if (id_competition > 0)
+            if (id_competition > 0 && matchs.Any(u => u.IdCompetition == id_competition && u.Type_competition != CompetitionAmicale.TYPE_AMICAL))
             {
                 Console.WriteLine("  Standings:");
                 foreach (ClassementClassique classement in Classements_SVC.RechercherLesClassementsClassiques(id_competition, Calculs.GetAnneeDebut(), id_phase).OrderBy(u => u.Position))

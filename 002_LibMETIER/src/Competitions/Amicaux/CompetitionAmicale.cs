@@ -4,7 +4,7 @@ namespace LibMETIER.Competitions.Amicaux
 {
     /// <summary>
     /// Les matchs amicaux (compétition 0, de type 2) ; un amical joué entre équipes d'une
-    /// compétition en garde le pays, le sexe, la réputation et les règles
+    /// compétition en garde le pays, le sexe, la réputation, les règles et la simulation
     /// </summary>
     public class CompetitionAmicale : Competition
     {
@@ -32,6 +32,7 @@ namespace LibMETIER.Competitions.Amicaux
             _reputation = competition.Reputation;
             _categorieAgeCalendrier = competition.CategorieAgeCalendrier;
             _regles = competition.Regles;
+            _typeDeSimulation = competition.TypeDeSimulation;
         }
     }
 }
