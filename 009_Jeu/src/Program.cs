@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -190,7 +191,8 @@ namespace Jeu
         /// </summary>
         public static MatchJoue JouerUnJour()
         {
-            Partie_SVC.SimulerUnJourWorker(null, null);
+            // Le jour passe dans le travail de fond de l'écran, qui en suit la progression
+            Partie_SVC.SimulerUnJourWorker(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
             MatchJoue match = null;
             List<Tuple<string, object>> controles = IHM_Memoire.GetControlesAAfficher();
             for (int i = controles.Count - 1; i >= 0; i--)
