@@ -33,7 +33,6 @@ using LibSVC.Options;
 using LibSVC.Partie;
 using LibSVC.Simulations;
 using LibSVC.Steam;
-using LibSVC.Systemes;
 using LibSVC.Tactiques;
 
 namespace Jeu
@@ -84,7 +83,7 @@ namespace Jeu
 
         /// <summary>
         /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque),
-        /// les paramètres, les options, la version, les textes, Steam et les systèmes de jeu
+        /// les paramètres, les options, la version, les textes, Steam, puis les fichiers du joueur (systèmes de jeu, mod par défaut)
         /// </summary>
         public static void Lancer(string dossier, string[] args)
         {
@@ -104,7 +103,8 @@ namespace Jeu
                 Localisation.CurrentLanguage = (GameLanguage)Enum.Parse(typeof(GameLanguage), File.ReadAllText(Options_SVC.GetLienFichierLangue()).Trim());
             Steam_SVC.InitialiserSteam();
             SimulationInformations_SVC.ResetInformationsSimulation();
-            Systemes_SVC.InitialiserLeDossierDesSystemes(null, 0, 100);
+            // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
+            Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
         }
 
         /// <summary>
