@@ -11,25 +11,43 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The program's start on the example base, as Main runs it: a career created, its days, the user's match, a save
+    /// A career of the example created by the start and played through July, saved on the eve of the championship's
+    /// first day (1 August)
     /// </summary>
-    public class JeuTests
+    public class CarriereALaVeilleDuChampionnat
     {
-        private static string NouvelleCarriere()
+        public string Dossier { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public CarriereALaVeilleDuChampionnat()
         {
-            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Program.Lancer(dossier, new string[0]);
-            Program.NouvelleCarriere("Test");
-            return dossier;
+            Program.Lancer(Dossier, new string[0]);
+            Program.NouvelleCarriere("Juillet");
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
+                Program.JouerUnJour();
+            Connexion_Bdd.SauvegarderPartie();
         }
 
         /// <summary>
-        /// The days of July pass (pre-season friendlies), up to the eve of the championship's first day, 1 August
+        /// A copy of the saved career, loaded as the start's load does
         /// </summary>
-        private static void JouerJusquAuChampionnat()
+        public void Charger(string partie)
         {
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
-                Program.JouerUnJour();
+            Program.Lancer(Dossier, new string[0]);
+            File.Copy(Path.Combine(Dossier, "Database", "Juillet.pbmsave"), Path.Combine(Dossier, "Database", partie + ".pbmsave"), true);
+            Assert.True(Program.ChargerCarriere(partie));
+        }
+    }
+
+    /// <summary>
+    /// The program's start on the example base, as Main runs it: a career created, its days, the user's match, a save
+    /// </summary>
+    public class JeuTests : IClassFixture<CarriereALaVeilleDuChampionnat>
+    {
+        private readonly CarriereALaVeilleDuChampionnat carriere;
+
+        public JeuTests(CarriereALaVeilleDuChampionnat carriere)
+        {
+            this.carriere = carriere;
         }
 
         private static long Valeur(string sql)
@@ -40,7 +58,9 @@ namespace Tests
         [Fact]
         public void UneCarriereSeCreeSurLaBaseDeDepartAvecSonCoachSonClubEtSonCalendrier()
         {
-            string dossier = NouvelleCarriere();
+            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Program.Lancer(dossier, new string[0]);
+            Program.NouvelleCarriere("Test");
 
             Assert.Contains(NouvellePartie_SVC.RechercherToutesLesBasesLocales(), u => u[1] == Connexion_Bdd.BASE_PAR_DEFAUT);
             Assert.True(File.Exists(Path.Combine(dossier, "Database", "Test.pbmsave")));
@@ -58,8 +78,7 @@ namespace Tests
         [Fact]
         public void UnJourJoueTousSesMatchsEtFaitAvancerLeClassement()
         {
-            NouvelleCarriere();
-            JouerJusquAuChampionnat();
+            carriere.Charger("Jour");
             Assert.Equal(0L, Valeur("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
 
             Program.JouerUnJour();
@@ -78,8 +97,7 @@ namespace Tests
         [Fact]
         public void LeMatchDeLUtilisateurSeJoueJusquASonScoreFinalEtSEnregistre()
         {
-            NouvelleCarriere();
-            JouerJusquAuChampionnat();
+            carriere.Charger("Match");
 
             MatchJoue match = Program.JouerUnJour();
 
@@ -99,14 +117,13 @@ namespace Tests
         [Fact]
         public void UneCarriereSauvegardeeSeRechargeASaDateEtContinue()
         {
-            NouvelleCarriere();
-            JouerJusquAuChampionnat();
+            carriere.Charger("Sauvegarde");
             Program.JouerUnJour();
             Connexion_Bdd.SauvegarderPartie();
             long resultats = Valeur("SELECT COUNT(*) FROM DYN_resultat");
             long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
 
-            Assert.True(Program.ChargerCarriere("Test"));
+            Assert.True(Program.ChargerCarriere("Sauvegarde"));
 
             Assert.Equal(new DateTime(2016, 8, 2), Partie_Memoire.DateActuelle.Date);
             Assert.Equal(1, Partie_Memoire.Equipe_id);

@@ -210,7 +210,7 @@ namespace Jeu
         }
 
         /// <summary>
-        /// Le match de l'utilisateur joué par le moteur de match, action après action jusqu'au score final,
+        /// Le match de l'utilisateur joué par le moteur de match, tick après tick jusqu'au score final,
         /// avec la composition de son équipe et les systèmes des deux équipes, puis enregistré
         /// </summary>
         public static MatchJoue JouerLeMatch(CalendrierMatch cm)
@@ -222,7 +222,7 @@ namespace Jeu
             if (composition.Count == 0)
                 composition = Tactiques_SVC.CreerComposition(equipe, cm, true);
 
-            MatchJoue match = new MatchJoue(cm, true);
+            MatchJoue match = new MatchJoue(cm, false);
             if (!Matchs_SVC.CreateMatchJoue(match, cm, equipe, composition))
                 return null;
             // L'utilisateur laisse le moteur diriger aussi son équipe (remplacements, temps morts), comme un match simulé jusqu'au bout
