@@ -99,8 +99,8 @@ namespace Jeu
             Options_SVC.ChargerLesParametres();
             Options_SVC.ChargerLesOptions();
             Options_Memoire.SetVersionDuJeu(Options_Memoire.VERSION_ACTUELLE_DU_JEU);
-            if (File.Exists(Options_SVC.GetLienFichierLangue()))
-                Localisation.CurrentLanguage = (GameLanguage)Enum.Parse(typeof(GameLanguage), File.ReadAllText(Options_SVC.GetLienFichierLangue()).Trim());
+            // Les textes du jeu, dans la langue livrée
+            Localisation.CurrentLanguage = GameLanguage.en;
             Steam_SVC.InitialiserSteam();
             SimulationInformations_SVC.ResetInformationsSimulation();
             // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
