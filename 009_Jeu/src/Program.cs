@@ -215,12 +215,10 @@ namespace Jeu
         /// </summary>
         public static MatchJoue JouerLeMatch(CalendrierMatch cm)
         {
-            // L'avant-match compose l'adversaire, et l'équipe de l'utilisateur s'il ne l'a pas encore composée
+            // L'avant-match compose les deux équipes pour ce match : l'utilisateur laisse faire le jeu pour la sienne
             int equipe = Equipes_SVC.EstCeQueJeControleCetteEquipe(cm.EquipeHome) ? cm.EquipeHome : cm.EquipeAway;
             Tactiques_SVC.CreerComposition(equipe == cm.EquipeHome ? cm.EquipeAway : cm.EquipeHome, cm, true);
-            List<CompositionEquipe> composition = Tactiques_SVC.RechercherLesCompositionsDeLEquipe(equipe);
-            if (composition.Count == 0)
-                composition = Tactiques_SVC.CreerComposition(equipe, cm, true);
+            List<CompositionEquipe> composition = Tactiques_SVC.CreerComposition(equipe, cm, true);
 
             MatchJoue match = new MatchJoue(cm, false);
             if (!Matchs_SVC.CreateMatchJoue(match, cm, equipe, composition))

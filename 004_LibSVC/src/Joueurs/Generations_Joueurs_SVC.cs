@@ -477,7 +477,8 @@ namespace LibSVC.Joueurs
                         niveau = moyenne_bon;
                     }
 
-                    // One free agent per pass, at the level drawn for it: a range from (level - 0.5) to level and a base age of 25.
+                    // One free agent per pass, at the level drawn for it: a range from (level - 0.5)
+                    // to level and a base age of 25.
                     // Reputation and division are taken from the competition, narrowed to byte.
                     List<Joueur> joueurs = new GenerationJoueur(competition.Sexe, 0, 1, pays, 0xFF, taille_moyenne, Convert.ToSingle(niveau - 0.5), Convert.ToSingle(niveau), 25, 0xFF, 0, 0, 7, (byte)competition.Reputation, (byte)competition.Division, _repartitionCouleur, _listeVilles, _listePrenoms, _listeNoms).GenererTousLesJoueurs(Partie_Memoire.DateActuelle, Partie_Memoire.random, _listeProfils, _listeCoiffures);
                     for (int cpt_Joueur = 0; cpt_Joueur < joueurs.Count; cpt_Joueur++)
