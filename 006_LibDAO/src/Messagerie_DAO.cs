@@ -6,6 +6,7 @@ using LibBDD;
 using LibMETIER.Dates;
 using LibMETIER.Messagerie;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Messagerie_DAO>;
 
 namespace LibDAO
 {
@@ -172,21 +173,6 @@ namespace LibDAO
 		{
 			Executer("DELETE FROM DYN_email WHERE type = @type AND info_complet = @info_complet", "SupprimerEmailsParType",
 				new SQLiteParameter("@type", type), new SQLiteParameter("@info_complet", info_complet));
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 		}
 
 		#endregion EDITION

@@ -81,4 +81,41 @@ namespace LibDAO
 			return retour;
 		}
 	}
+
+	/// <summary>
+	/// Les requêtes de Requete_DAO au nom de la classe DAO D, qui les importe par
+	/// using static LibDAO.Requete_DAO&lt;sa classe&gt; et n'a plus qu'à nommer sa méthode
+	/// </summary>
+	internal static class Requete_DAO<D>
+	{
+		private static readonly string nomClasse = typeof(D).Name;
+
+		/// <summary>Lit les lignes que rend la requête</summary>
+		internal static List<T> Lire<T>(string requete, Func<SQLiteDataReader, T> lecture, string methode, params SQLiteParameter[] parametres)
+		{
+			return Requete_DAO.Lire(requete, lecture, nomClasse, methode, parametres);
+		}
+
+		/// <summary>La première colonne de la première ligne, ou 0</summary>
+		internal static int LireEntier(string requete, string methode, params SQLiteParameter[] parametres)
+		{
+			return Requete_DAO.LireEntier(requete, nomClasse, methode, parametres);
+		}
+
+		/// <summary>Exécute les instructions d'écriture de la requête</summary>
+		internal static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
+		{
+			try
+			{
+				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
+				{
+					command.Parameters.AddRange(parametres);
+					command.ExecuteNonQuery();
+				}
+				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			}
+			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
+		}
+	}
 }

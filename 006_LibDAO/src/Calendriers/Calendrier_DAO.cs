@@ -12,6 +12,7 @@ using LibMETIER.Journal;
 using LibMETIER.Matchs;
 using LibTRANSVERSE.Helper;
 using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Calendriers.Calendrier_DAO>;
 
 namespace LibDAO.Calendriers
 {
@@ -41,21 +42,6 @@ namespace LibDAO.Calendriers
 		private static SQLiteParameter[] Jour(DateTime date)
 		{
 			return new SQLiteParameter[] { P("@debut_jour", Secondes(date.Date)), P("@fin_jour", Secondes(date.Date.AddDays(1))) };
-		}
-
-		private static List<T> Lire<T>(string requete, Func<SQLiteDataReader, T> lecture, string methode, params SQLiteParameter[] parametres)
-		{
-			return Requete_DAO.Lire(requete, lecture, nomClasse, methode, parametres);
-		}
-
-		private static int LireEntier(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			return Requete_DAO.LireEntier(requete, nomClasse, methode, parametres);
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			Requete_DAO.Executer(requete, nomClasse, methode, parametres);
 		}
 
 		private static List<CalendrierMatch> Matchs(string condition, string methode, params SQLiteParameter[] parametres)

@@ -6,6 +6,7 @@ using LibMETIER.Classements;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
 using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Classements.Classements_DAO>;
 
 namespace LibDAO.Classements
 {
@@ -26,21 +27,6 @@ namespace LibDAO.Classements
 		private const string PHASE = " id_competition = @id_competition AND id_phase = @id_phase AND annee = @annee ";
 
 		#region OUTILS
-
-		private static List<T> Lire<T>(string requete, Func<SQLiteDataReader, T> lecture, string methode, params SQLiteParameter[] parametres)
-		{
-			return Requete_DAO.Lire(requete, lecture, nomClasse, methode, parametres);
-		}
-
-		private static int Entier(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			return LireEntier(requete, nomClasse, methode, parametres);
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			Requete_DAO.Executer(requete, nomClasse, methode, parametres);
-		}
 
 		private static SQLiteParameter[] Ligne(int id_competition, int id_equipe, int id_phase, short annee)
 		{
@@ -189,22 +175,22 @@ namespace LibDAO.Classements
 		/// <summary>L'équipe à cette position (0 si aucune)</summary>
 		public static int RechercherEquipeParPositionClassique(int id_competition, short position, short annee, int id_phase)
 		{
-			return Entier("SELECT id_equipe FROM DYN_classement_classique WHERE" + PHASE + "AND position = @position", "RechercherEquipeParPositionClassique", Phase(id_competition, id_phase, annee, P("@position", position)));
+			return LireEntier("SELECT id_equipe FROM DYN_classement_classique WHERE" + PHASE + "AND position = @position", "RechercherEquipeParPositionClassique", Phase(id_competition, id_phase, annee, P("@position", position)));
 		}
 
 		public static short RechercherPositionClassique(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return (short)Entier("SELECT position FROM DYN_classement_classique WHERE" + LIGNE, "RechercherPositionClassique", Ligne(id_competition, id_equipe, id_phase, annee));
+			return (short)LireEntier("SELECT position FROM DYN_classement_classique WHERE" + LIGNE, "RechercherPositionClassique", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreVictoiresClassique(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT victoires FROM DYN_classement_classique WHERE" + LIGNE, "RechercherNombreVictoiresClassique", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT victoires FROM DYN_classement_classique WHERE" + LIGNE, "RechercherNombreVictoiresClassique", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreDefaitesClassique(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT defaites FROM DYN_classement_classique WHERE" + LIGNE, "RechercherNombreDefaitesClassique", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT defaites FROM DYN_classement_classique WHERE" + LIGNE, "RechercherNombreDefaitesClassique", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		/// <summary>Le classement déjà fait, suivi des équipes du classement classique de la phase qui n'y sont pas, par position</summary>
@@ -243,34 +229,34 @@ namespace LibDAO.Classements
 		/// <summary>L'équipe à cette position de la poule (0 si aucune)</summary>
 		public static int RechercherEquipeParPositionPoule(int id_competition, short position, byte groupe, short annee, int id_phase)
 		{
-			return Entier("SELECT id_equipe FROM DYN_classement_poule WHERE" + PHASE + "AND groupe = @groupe AND position = @position", "RechercherEquipeParPositionPoule",
+			return LireEntier("SELECT id_equipe FROM DYN_classement_poule WHERE" + PHASE + "AND groupe = @groupe AND position = @position", "RechercherEquipeParPositionPoule",
 				Phase(id_competition, id_phase, annee, P("@groupe", groupe), P("@position", position)));
 		}
 
 		public static byte RechercherLeGroupeDUneEquipeClassementPoule(int id_competition, short annee, int id_equipe, int id_phase)
 		{
-			return (byte)Entier("SELECT groupe FROM DYN_classement_poule WHERE" + LIGNE, "RechercherLeGroupeDUneEquipeClassementPoule", Ligne(id_competition, id_equipe, id_phase, annee));
+			return (byte)LireEntier("SELECT groupe FROM DYN_classement_poule WHERE" + LIGNE, "RechercherLeGroupeDUneEquipeClassementPoule", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		/// <summary>Le nombre de poules de la phase pour la saison</summary>
 		public static byte RechercherLeNombreDeGroupeDelaCompetition(int id_competition, int id_phase, short annee)
 		{
-			return (byte)Entier("SELECT COUNT(DISTINCT groupe) FROM DYN_classement_poule WHERE" + PHASE, "RechercherLeNombreDeGroupeDelaCompetition", Phase(id_competition, id_phase, annee));
+			return (byte)LireEntier("SELECT COUNT(DISTINCT groupe) FROM DYN_classement_poule WHERE" + PHASE, "RechercherLeNombreDeGroupeDelaCompetition", Phase(id_competition, id_phase, annee));
 		}
 
 		public static short RechercherPositionPoule(int id_equipe, int id_competition, short annee, int id_phase)
 		{
-			return (short)Entier("SELECT position FROM DYN_classement_poule WHERE" + LIGNE, "RechercherPositionPoule", Ligne(id_competition, id_equipe, id_phase, annee));
+			return (short)LireEntier("SELECT position FROM DYN_classement_poule WHERE" + LIGNE, "RechercherPositionPoule", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreVictoiresPoules(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT victoires FROM DYN_classement_poule WHERE" + LIGNE, "RechercherNombreVictoiresPoules", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT victoires FROM DYN_classement_poule WHERE" + LIGNE, "RechercherNombreVictoiresPoules", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreDefaitesPoules(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT defaites FROM DYN_classement_poule WHERE" + LIGNE, "RechercherNombreDefaitesPoules", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT defaites FROM DYN_classement_poule WHERE" + LIGNE, "RechercherNombreDefaitesPoules", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		#endregion
@@ -305,24 +291,24 @@ namespace LibDAO.Classements
 		/// <summary>L'équipe à cette position de la conférence (0 si aucune)</summary>
 		public static int RechercherEquipeParPositionConference(int id_competition, short position, short annee, int id_phase, int id_conference)
 		{
-			return Entier("SELECT id_equipe FROM DYN_classement_conference WHERE" + PHASE + "AND conference = @conference AND position_conference = @position", "RechercherEquipeParPositionConference",
+			return LireEntier("SELECT id_equipe FROM DYN_classement_conference WHERE" + PHASE + "AND conference = @conference AND position_conference = @position", "RechercherEquipeParPositionConference",
 				Phase(id_competition, id_phase, annee, P("@conference", id_conference), P("@position", position)));
 		}
 
 		/// <summary>La position de l'équipe dans sa conférence</summary>
 		public static short RechercherPositionConference(int id_equipe, int id_competition, short annee, int id_phase)
 		{
-			return (short)Entier("SELECT position_conference FROM DYN_classement_conference WHERE" + LIGNE, "RechercherPositionConference", Ligne(id_competition, id_equipe, id_phase, annee));
+			return (short)LireEntier("SELECT position_conference FROM DYN_classement_conference WHERE" + LIGNE, "RechercherPositionConference", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreVictoiresConferences(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT victoires FROM DYN_classement_conference WHERE" + LIGNE, "RechercherNombreVictoiresConferences", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT victoires FROM DYN_classement_conference WHERE" + LIGNE, "RechercherNombreVictoiresConferences", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		public static int RechercherNombreDefaitesConferences(int id_competition, int id_equipe, short annee, int id_phase)
 		{
-			return Entier("SELECT defaites FROM DYN_classement_conference WHERE" + LIGNE, "RechercherNombreDefaitesConferences", Ligne(id_competition, id_equipe, id_phase, annee));
+			return LireEntier("SELECT defaites FROM DYN_classement_conference WHERE" + LIGNE, "RechercherNombreDefaitesConferences", Ligne(id_competition, id_equipe, id_phase, annee));
 		}
 
 		/// <summary>Le classement déjà fait, suivi des équipes de la phase qui n'y sont pas, de la meilleure part de victoires à la moins bonne</summary>
@@ -345,7 +331,7 @@ namespace LibDAO.Classements
 		/// <summary>La place finale de l'équipe dans la compétition pour la saison (0 si elle n'est pas classée)</summary>
 		public static short RechercherClassementFinalDepuisEquipeId(int id_equipe, int id_competition, short annee)
 		{
-			return (short)Entier("SELECT position FROM DYN_classement_final WHERE id_competition = @id_competition AND id_equipe = @id_equipe AND annee = @annee", "RechercherClassementFinalDepuisEquipeId",
+			return (short)LireEntier("SELECT position FROM DYN_classement_final WHERE id_competition = @id_competition AND id_equipe = @id_equipe AND annee = @annee", "RechercherClassementFinalDepuisEquipeId",
 				P("@id_competition", id_competition), P("@id_equipe", id_equipe), P("@annee", annee));
 		}
 
@@ -358,7 +344,7 @@ namespace LibDAO.Classements
 		/// <summary>L'équipe qui a fini à cette place (0 si aucune)</summary>
 		public static int RechercherEquipeParPositionFinal(int id_competition, byte position, short annee)
 		{
-			return Entier("SELECT id_equipe FROM DYN_classement_final WHERE id_competition = @id_competition AND position = @position AND annee = @annee", "RechercherEquipeParPositionFinal",
+			return LireEntier("SELECT id_equipe FROM DYN_classement_final WHERE id_competition = @id_competition AND position = @position AND annee = @annee", "RechercherEquipeParPositionFinal",
 				P("@id_competition", id_competition), P("@position", position), P("@annee", annee));
 		}
 

@@ -7,6 +7,7 @@ using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibMETIER.Dates;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_Paires_DAO<LibDAO.Contrats.Contrats_DAO>;
 
 namespace LibDAO.Contrats
 {
@@ -368,11 +369,6 @@ namespace LibDAO.Contrats
 		#endregion SUPPRESSION
 
 		#region OUTILS
-
-		private static KeyValuePair<string, object> P(string nom, object valeur)
-		{
-			return new KeyValuePair<string, object>(nom, valeur);
-		}
 
 		private static int Cle(DateTime date)
 		{

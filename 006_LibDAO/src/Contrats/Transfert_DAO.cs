@@ -6,6 +6,7 @@ using LibBDD;
 using LibMETIER.Contrats;
 using LibMETIER.Dates;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_Paires_DAO<LibDAO.Contrats.Transfert_DAO>;
 
 namespace LibDAO.Contrats
 {
@@ -128,11 +129,6 @@ namespace LibDAO.Contrats
 
 		#region OUTILS
 
-		private static KeyValuePair<string, object> P(string nom, object valeur)
-		{
-			return new KeyValuePair<string, object>(nom, valeur);
-		}
-
 		private static List<Transfert> Rechercher(string condition, params KeyValuePair<string, object>[] parametres)
 		{
 			List<Transfert> transferts = new List<Transfert>();
@@ -156,22 +152,6 @@ namespace LibDAO.Contrats
 			}
 			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Rechercher")); }
 			return transferts;
-		}
-
-		private static void Executer(string requete, params KeyValuePair<string, object>[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Executer")); }
 		}
 
 		#endregion OUTILS

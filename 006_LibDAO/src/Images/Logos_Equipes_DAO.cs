@@ -4,6 +4,7 @@ using LibBDD;
 using LibMETIER.Dates;
 using LibMETIER.Images;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Images.Logos_Equipes_DAO>;
 
 namespace LibDAO.Images
 {
@@ -67,21 +68,6 @@ namespace LibDAO.Images
 		public static void SupprimerTousLesLogosEquipes()
 		{
 			Executer("DELETE FROM DYN_logo_equipe", "SupprimerTousLesLogosEquipes");
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 		}
 	}
 }

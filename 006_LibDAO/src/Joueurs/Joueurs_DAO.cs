@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
 using LibCONSTANTES.Humains;
 using LibMETIER.Geographie;
 using LibMETIER.Joueurs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_Paires_DAO<LibDAO.Joueurs.Joueurs_DAO>;
 
 namespace LibDAO.Joueurs
 {
@@ -347,11 +347,6 @@ namespace LibDAO.Joueurs
 
 		#region OUTILS
 
-		private static KeyValuePair<string, object> P(string nom, object valeur)
-		{
-			return new KeyValuePair<string, object>(nom, valeur);
-		}
-
 		private static List<Joueur> RechercherJoueurs(string condition, DateTime date_actuelle, params KeyValuePair<string, object>[] parametres)
 		{
 			List<Joueur> joueurs = new List<Joueur>();
@@ -371,63 +366,6 @@ namespace LibDAO.Joueurs
 			Lire("SELECT " + colonne + " FROM " + table + " WHERE id_pays = @id_pays AND sexe = @sexe ORDER BY RANDOM()" + (limite > 0 ? " LIMIT " + limite : ""),
 				r => noms.Add(Convert.ToString(r[colonne])), P("@id_pays", id_pays), P("@sexe", sexe));
 			return noms;
-		}
-
-		private static void Lire(string requete, Action<SQLiteDataReader> lire, params KeyValuePair<string, object>[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							lire(reader);
-						}
-						reader.Close();
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Lire")); }
-		}
-
-		private static object Scalaire(string requete, params KeyValuePair<string, object>[] parametres)
-		{
-			object resultat = 0;
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					resultat = command.ExecuteScalar() ?? 0;
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Scalaire")); }
-			return resultat;
-		}
-
-		private static void Executer(string requete, params KeyValuePair<string, object>[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Executer")); }
 		}
 
 		#endregion OUTILS

@@ -6,6 +6,7 @@ using LibMETIER.Equipes;
 using LibMETIER.Joueurs;
 using LibMETIER.Tactiques;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Tactiques.Tactiques_DAO>;
 
 namespace LibDAO.Tactiques
 {
@@ -161,21 +162,6 @@ namespace LibDAO.Tactiques
 		{
 			Executer("UPDATE DYN_joueur SET team_id_disposition = @team_id_disposition WHERE joueur_id = @joueur_id", "MettreUnJoueurADispositionDUneEquipe",
 				new SQLiteParameter("@joueur_id", joueur.EtatCivil.IdJoueur), new SQLiteParameter("@team_id_disposition", id_equipe));
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 		}
 
 		#endregion EDITION

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.Linq;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Competitions.Clubs.ConferenceChampionnat_DAO>;
 
 namespace LibDAO.Competitions.Clubs
 {
@@ -15,11 +15,6 @@ namespace LibDAO.Competitions.Clubs
 	public class ConferenceChampionnat_DAO
 	{
 		private const string nomClasse = "ConferenceChampionnat_DAO";
-
-		private static List<T> Lire<T>(string requete, Func<SQLiteDataReader, T> lecture, string methode, params SQLiteParameter[] parametres)
-		{
-			return Requete_DAO.Lire(requete, lecture, nomClasse, methode, parametres);
-		}
 
 		/// <summary>Les conférences du championnat</summary>
 		public static List<ConferenceChampionnat> getConferences(int id_competition)

@@ -6,6 +6,7 @@ using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Joueurs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Equipes.Clubs.EquipeClub_DAO>;
 
 namespace LibDAO.Equipes.Clubs
 {
@@ -229,21 +230,6 @@ namespace LibDAO.Equipes.Clubs
 		{
 			Executer("DELETE FROM DYN_equipe WHERE type_association = 1 AND equipe_associee > 0 AND equipe_associee NOT IN (SELECT id_equipe FROM DYN_equipe)",
 				"SupprimerLesEquipesEspoirsDontLEquipeProEstInexistante");
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 		}
 
 		#endregion EDITION

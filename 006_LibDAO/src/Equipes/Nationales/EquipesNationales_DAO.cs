@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using LibBDD;
 using LibMETIER.Equipes.Nationales;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Equipes.Nationales.EquipesNationales_DAO>;
 
 namespace LibDAO.Equipes.Nationales
 {
@@ -131,21 +132,6 @@ namespace LibDAO.Equipes.Nationales
 		public static void PasserTousLesEffectifsModifiables(bool modifiable)
 		{
 			Executer("UPDATE DYN_equipe_nationale SET effectif_modifiable = @effectif_modifiable", "PasserTousLesEffectifsModifiables", new SQLiteParameter("@effectif_modifiable", modifiable));
-		}
-
-		private static void Executer(string requete, string methode, params SQLiteParameter[] parametres)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 		}
 
 		#endregion EDITION
