@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
-using LibBDD;
 using LibMETIER.Dates;
 using LibMETIER.Messagerie;
-using LibTRANSVERSE.Helper;
 using static LibDAO.Requete_DAO<LibDAO.Messagerie_DAO>;
 
 namespace LibDAO
@@ -72,37 +70,22 @@ namespace LibDAO
 
 		private static List<MessageEmail> RechercherEmails(string condition, string methode, params SQLiteParameter[] parametres)
 		{
-			List<MessageEmail> emails = new List<MessageEmail>();
-			try
+			return Lire("SELECT * FROM DYN_email WHERE " + condition + " ORDER BY date DESC, id DESC", reader =>
 			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_email WHERE " + condition + " ORDER BY date DESC, id DESC", sqlDBInfos.Item1))
+				int type = Convert.ToInt32(reader["type"]);
+				if (type >= TYPE_EMAIL_BLOQUANT)
 				{
-					command.Parameters.AddRange(parametres);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							int type = Convert.ToInt32(reader["type"]);
-							if (type >= TYPE_EMAIL_BLOQUANT)
-							{
-								emails.Add(new MessageEmailBloquant(reader));
-							}
-							else if (type >= TYPE_EMAIL_IMPORTANT)
-							{
-								emails.Add(new MessageEmailImportant(reader));
-							}
-							else
-							{
-								emails.Add(new MessageEmail(reader));
-							}
-						}
-					}
+					return new MessageEmailBloquant(reader);
 				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
-			return emails;
+				else if (type >= TYPE_EMAIL_IMPORTANT)
+				{
+					return new MessageEmailImportant(reader);
+				}
+				else
+				{
+					return new MessageEmail(reader);
+				}
+			}, methode, parametres);
 		}
 
 		#endregion ACQUISITION

@@ -80,6 +80,44 @@ namespace LibDAO
 			catch (Exception exc) { Monitoring.Exception(exc, $"{nomClasse} > " + MethodInfoHelper.GetCurrentMethod(methode)); }
 			return retour;
 		}
+
+		/// <summary>
+		/// Les lignes de la requête que rend requete après avoir posé ses paramètres sur la commande,
+		/// chacune construite par creer ; l'erreur remonte à l'appelant
+		/// </summary>
+		internal static List<T> Lire<T>(Func<SQLiteCommand, string> requete, Func<SQLiteDataReader, T> creer)
+		{
+			List<T> liste = new List<T>();
+			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
+			{
+				command.CommandText = requete(command);
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						liste.Add(creer(reader));
+					}
+					reader.Close();
+				}
+			}
+			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			return liste;
+		}
+
+		/// <summary>
+		/// Exécute une commande d'écriture posée par parametres ; l'erreur remonte à l'appelant
+		/// </summary>
+		internal static void Executer(string sql, Action<SQLiteCommand> parametres)
+		{
+			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+			using (SQLiteCommand command = new SQLiteCommand(sql, sqlDBInfos.Item1))
+			{
+				parametres(command);
+				command.ExecuteNonQuery();
+			}
+			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+		}
 	}
 
 	/// <summary>

@@ -424,25 +424,7 @@ namespace LibDAO.Contrats
 		private static List<ContratCoach> RechercherContratsCoach(string condition, params KeyValuePair<string, object>[] parametres)
 		{
 			List<ContratCoach> contrats = new List<ContratCoach>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_contrat_coach WHERE " + condition + " ORDER BY id", sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							contrats.Add(ContratCoach.RetournerUneInstanceDeContrat(reader));
-						}
-						reader.Close();
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("RechercherContratsCoach")); }
+			Lire("SELECT * FROM DYN_contrat_coach WHERE " + condition + " ORDER BY id", r => contrats.Add(ContratCoach.RetournerUneInstanceDeContrat(r)), parametres);
 			return contrats;
 		}
 

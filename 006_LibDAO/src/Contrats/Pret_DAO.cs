@@ -134,25 +134,7 @@ namespace LibDAO.Contrats
 		private static List<Pret> Rechercher(string condition, params KeyValuePair<string, object>[] parametres)
 		{
 			List<Pret> prets = new List<Pret>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_pret WHERE " + condition + " ORDER BY id", sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							prets.Add(new Pret(reader));
-						}
-						reader.Close();
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Rechercher")); }
+			Lire("SELECT * FROM DYN_pret WHERE " + condition + " ORDER BY id", r => prets.Add(new Pret(r)), parametres);
 			return prets;
 		}
 

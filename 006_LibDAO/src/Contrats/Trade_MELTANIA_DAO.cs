@@ -1,5 +1,4 @@
 using System;
-using System.Data.SQLite;
 using LibBDD;
 using LibMETIER.Competitions.MELTANIA;
 using LibMETIER.Dates;

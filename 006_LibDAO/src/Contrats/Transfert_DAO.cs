@@ -132,25 +132,7 @@ namespace LibDAO.Contrats
 		private static List<Transfert> Rechercher(string condition, params KeyValuePair<string, object>[] parametres)
 		{
 			List<Transfert> transferts = new List<Transfert>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_transfert WHERE " + condition + " ORDER BY id", sqlDBInfos.Item1))
-				{
-					foreach (KeyValuePair<string, object> p in parametres)
-						command.Parameters.AddWithValue(p.Key, p.Value);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							transferts.Add(new Transfert(reader));
-						}
-						reader.Close();
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("Rechercher")); }
+			Lire("SELECT * FROM DYN_transfert WHERE " + condition + " ORDER BY id", r => transferts.Add(new Transfert(r)), parametres);
 			return transferts;
 		}
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LibBDD;
 using LibMETIER.Entrainements;
 using LibMETIER.Joueurs;
 using static LibDAO.Requete_Paires_DAO<LibDAO.Entrainements.EntrainementsIndividuels_DAO>;

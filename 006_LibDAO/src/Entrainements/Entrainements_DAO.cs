@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LibBDD;
 using LibMETIER.Entrainements;
 using LibMETIER.Joueurs;
 using LibTRANSVERSE.Helper;

@@ -1,10 +1,9 @@
-using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
 using LibMETIER.Geographie;
-using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Geographie.Villes_DAO>;
 
 namespace LibDAO.Geographie
 {
@@ -43,29 +42,7 @@ namespace LibDAO.Geographie
 		/// <summary>Les villes que donne la requête, ses paramètres @id0, @id1 ... valant les ids de la liste</summary>
 		private static List<Ville> RechercherDesVilles(string requete, List<int> ids, string nomMethode)
 		{
-			List<Ville> villes = new List<Ville>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					for (int i = 0; i < ids.Count; i++)
-					{
-						command.Parameters.AddWithValue("@id" + i, ids[i]);
-					}
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							villes.Add(new Ville(reader, Connexion_Bdd.IsOpenDatabaseCrypted));
-						}
-						reader.Close();
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, $"{nomClasse} > " + MethodInfoHelper.GetCurrentMethod(nomMethode)); }
-			return villes;
+			return Lire(requete, r => new Ville(r, Connexion_Bdd.IsOpenDatabaseCrypted), nomMethode, ids.Select((id, i) => P("@id" + i, id)).ToArray());
 		}
 	}
 }

@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using LibBDD;
 using LibMETIER.Images;
-using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Images.Ressources_Generation_Images_DAO>;
 
 namespace LibDAO.Images
 {
@@ -44,25 +42,7 @@ namespace LibDAO.Images
 
 		private static List<RessourceGenerationImage> RechercherRessources(string condition, string methode, params SQLiteParameter[] parametres)
 		{
-			List<RessourceGenerationImage> ressources = new List<RessourceGenerationImage>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM STA_ressource_generation_image WHERE " + condition + " ORDER BY id", sqlDBInfos.Item1))
-				{
-					command.Parameters.AddRange(parametres);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							ressources.Add(new RessourceGenerationImage(reader));
-						}
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
-			return ressources;
+			return Lire("SELECT * FROM STA_ressource_generation_image WHERE " + condition + " ORDER BY id", r => new RessourceGenerationImage(r), methode, parametres);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibBDD;

@@ -6,6 +6,7 @@ using LibBDD;
 using LibMETIER.Calendrier;
 using LibMETIER.Matchs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO<LibDAO.Matchs.Matchs_DAO>;
 
 namespace LibDAO.Matchs
 {
@@ -78,28 +79,11 @@ namespace LibDAO.Matchs
 
 		private static List<ResultatMatch> RechercherResultats(List<int> ids, string methode)
 		{
-			List<ResultatMatch> resultats = new List<ResultatMatch>();
 			if (ids.Count == 0)
 			{
-				return resultats;
+				return new List<ResultatMatch>();
 			}
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_resultat WHERE id_match IN (" + string.Join(",", ids) + ")", sqlDBInfos.Item1))
-				{
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							resultats.Add(new ResultatMatch(reader));
-						}
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
-			return resultats;
+			return Lire("SELECT * FROM DYN_resultat WHERE id_match IN (" + string.Join(",", ids) + ")", r => new ResultatMatch(r), methode);
 		}
 	}
 }

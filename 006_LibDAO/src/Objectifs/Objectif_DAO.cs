@@ -22,22 +22,7 @@ namespace LibDAO.Objectifs
 		/// </summary>
 		private static List<Objectif> Lire(Func<SQLiteCommand, string> conditions)
 		{
-			List<Objectif> liste = new List<Objectif>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM DYN_objectif WHERE " + conditions(command);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new Objectif(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM DYN_objectif WHERE " + conditions(c), r => new Objectif(r));
 		}
 
 		/// <summary>
@@ -45,8 +30,7 @@ namespace LibDAO.Objectifs
 		/// </summary>
 		private static void Ecrire(string sql, Objectif objectif)
 		{
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sql, sqlDBInfos.Item1))
+			Requete_DAO.Executer(sql, command =>
 			{
 				command.Parameters.AddWithValue("@id_equipe", objectif.Id_equipe);
 				command.Parameters.AddWithValue("@id_competition", objectif.IdCompetition);
@@ -58,9 +42,7 @@ namespace LibDAO.Objectifs
 				command.Parameters.AddWithValue("@id_competition_objectif_coach", objectif.IdCompetitionObjectifCoach);
 				command.Parameters.AddWithValue("@note_satisfaction", objectif.Note_satisfaction);
 				command.Parameters.AddWithValue("@poid_competition", objectif.Poid_competition);
-				command.ExecuteNonQuery();
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			});
 		}
 
 		public static void InsererUnObjectif(Objectif objectif)

@@ -3,6 +3,7 @@ using System.Data.SQLite;
 using LibBDD;
 using LibMETIER.Objectifs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_Paires_DAO<LibDAO.Objectifs.Satisfaction_DAO>;
 
 namespace LibDAO.Objectifs
 {
@@ -80,20 +81,6 @@ namespace LibDAO.Objectifs
 		{
 			Executer("UPDATE DYN_equipe_nationale SET renomee=(SELECT renommee_mondiale FROM DYN_satisfaction s WHERE s.id_equipe=DYN_equipe_nationale.id_equipe) " +
 				"WHERE id_equipe IN (SELECT id_equipe FROM DYN_satisfaction)");
-		}
-
-		private static void Executer(string sql)
-		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(sql, sqlDBInfos.Item1))
-				{
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
 		}
 	}
 }

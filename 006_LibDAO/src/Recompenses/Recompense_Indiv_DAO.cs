@@ -27,22 +27,7 @@ namespace LibDAO.Recompenses
 		/// </summary>
 		private static List<T> Lire<T>(string table, Func<SQLiteCommand, string> conditions, Func<SQLiteDataReader, T> creer)
 		{
-			List<T> liste = new List<T>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM " + table + " WHERE " + conditions(command) + " ORDER BY annee, id";
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(creer(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM " + table + " WHERE " + conditions(c) + " ORDER BY annee, id", creer);
 		}
 
 		/// <summary>

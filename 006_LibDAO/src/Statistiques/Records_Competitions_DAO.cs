@@ -63,7 +63,7 @@ namespace LibDAO.Statistiques
 		{
 			try
 			{
-				Records_DAO.Executer("DELETE FROM " + TABLE + " WHERE id_competition=@id_competition AND id_phase=@id_phase AND type=@type", c =>
+				Requete_DAO.Executer("DELETE FROM " + TABLE + " WHERE id_competition=@id_competition AND id_phase=@id_phase AND type=@type", c =>
 				{
 					c.Parameters.AddWithValue("@id_competition", id_competition);
 					c.Parameters.AddWithValue("@id_phase", id_phase);

@@ -44,22 +44,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		internal static List<StatistiquesRecordJoueur> Lire(string table, Func<SQLiteCommand, string> conditions, byte[] types)
 		{
-			List<StatistiquesRecordJoueur> liste = new List<StatistiquesRecordJoueur>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM " + table + " WHERE " + conditions(command) + FiltreTypes(command, types);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new StatistiquesRecordJoueur(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM " + table + " WHERE " + conditions(c) + FiltreTypes(c, types), r => new StatistiquesRecordJoueur(r));
 		}
 
 		/// <summary>
@@ -88,46 +73,20 @@ namespace LibDAO.Statistiques
 		}
 
 		/// <summary>
-		/// Exécute une commande d'écriture posée par parametres
-		/// </summary>
-		internal static void Executer(string sql, Action<SQLiteCommand> parametres)
-		{
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sql, sqlDBInfos.Item1))
-			{
-				parametres(command);
-				command.ExecuteNonQuery();
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-		}
-
-		/// <summary>
 		/// Les records sur une saison : les lignes archivées que choisit la clause, d'au moins
 		/// nb_matchs matchs, de la meilleure à la moins bonne sur le type de record, en total
 		/// (StatistiquesMoyennes.CUMULE) ou en moyenne par match
 		/// </summary>
 		internal static List<StatistiquesArchivesJoueur> ClasserLesArchives(Func<SQLiteCommand, string> conditions, int nb_matchs, byte type_record, byte total_or_average)
 		{
-			List<StatistiquesArchivesJoueur> liste = new List<StatistiquesArchivesJoueur>();
 			string valeur = COLONNES_ARCHIVES[type_record];
 			if (total_or_average != StatistiquesMoyennes.CUMULE)
 				valeur = valeur + " * 1.0 / match_joue";
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
+			return Requete_DAO.Lire(c =>
 			{
-				command.Parameters.AddWithValue("@nb_matchs", nb_matchs);
-				command.CommandText = "SELECT * FROM DYN_stat_archive_joueur WHERE " + conditions(command) + " AND match_joue >= @nb_matchs AND match_joue > 0 ORDER BY " + valeur + " DESC";
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new StatistiquesArchivesJoueur(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+				c.Parameters.AddWithValue("@nb_matchs", nb_matchs);
+				return "SELECT * FROM DYN_stat_archive_joueur WHERE " + conditions(c) + " AND match_joue >= @nb_matchs AND match_joue > 0 ORDER BY " + valeur + " DESC";
+			}, r => new StatistiquesArchivesJoueur(r));
 		}
 	}
 }

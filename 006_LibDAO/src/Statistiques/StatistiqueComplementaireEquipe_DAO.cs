@@ -20,15 +20,12 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static void Ecrire(string sql, StatistiqueComplementaireEquipe stat)
 		{
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sql, sqlDBInfos.Item1))
+			Requete_DAO.Executer(sql, command =>
 			{
 				command.Parameters.AddWithValue("@id_equipe", stat.IdEquipe);
 				command.Parameters.AddWithValue("@id_championnat", stat.IdCompetition);
 				command.Parameters.AddWithValue("@serie", stat.Serie);
-				command.ExecuteNonQuery();
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
+			});
 		}
 
 		/// <summary>
@@ -36,22 +33,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static List<StatistiqueComplementaireEquipe> Lire(Func<SQLiteCommand, string> conditions)
 		{
-			List<StatistiqueComplementaireEquipe> liste = new List<StatistiqueComplementaireEquipe>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM DYN_stat_equipe_complementaire " + conditions(command);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new StatistiqueComplementaireEquipe(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM DYN_stat_equipe_complementaire " + conditions(c), r => new StatistiqueComplementaireEquipe(r));
 		}
 
 		public static void InsererEquipe(StatistiqueComplementaireEquipe stat)

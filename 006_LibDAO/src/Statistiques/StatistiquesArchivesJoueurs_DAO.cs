@@ -31,22 +31,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static List<StatistiquesArchivesJoueur> Lire(Func<SQLiteCommand, string> conditions)
 		{
-			List<StatistiquesArchivesJoueur> liste = new List<StatistiquesArchivesJoueur>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM DYN_stat_archive_joueur " + conditions(command) + " ORDER BY saison_debut";
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new StatistiquesArchivesJoueur(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM DYN_stat_archive_joueur " + conditions(c) + " ORDER BY saison_debut", r => new StatistiquesArchivesJoueur(r));
 		}
 
 		/// <summary>

@@ -48,22 +48,8 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static List<TupleStatsAndDatePlayer> LireStatistiquesEtDates(Func<SQLiteCommand, string> conditions)
 		{
-			List<TupleStatsAndDatePlayer> liste = new List<TupleStatsAndDatePlayer>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = SELECT_STATS_ET_DATES + conditions(command);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new TupleStatsAndDatePlayer(new StatistiquesJoueur(reader), DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(reader["date_match"])), Convert.ToInt32(reader["id_equipe_contre"])));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => SELECT_STATS_ET_DATES + conditions(c),
+				r => new TupleStatsAndDatePlayer(new StatistiquesJoueur(r), DateMetier.RechercherDateDepuisSecondes(Convert.ToInt32(r["date_match"])), Convert.ToInt32(r["id_equipe_contre"])));
 		}
 
 		/// <summary>
@@ -71,22 +57,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static List<StatistiquesJoueur> LireStatistiques(Func<SQLiteCommand, string> conditions)
 		{
-			List<StatistiquesJoueur> liste = new List<StatistiquesJoueur>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = "SELECT * FROM DYN_stat " + conditions(command);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new StatistiquesJoueur(reader));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(c => "SELECT * FROM DYN_stat " + conditions(c), r => new StatistiquesJoueur(r));
 		}
 
 		/// <summary>
@@ -95,22 +66,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static List<TupleStatJoueurDouble> LireJoueursEtValeurs(Func<SQLiteCommand, string> sql)
 		{
-			List<TupleStatJoueurDouble> liste = new List<TupleStatJoueurDouble>();
-			DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-			using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
-			{
-				command.CommandText = sql(command);
-				using (SQLiteDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						liste.Add(new TupleStatJoueurDouble(Convert.ToInt32(reader["id_joueur"]), Convert.ToDouble(reader["valeur"])));
-					}
-					reader.Close();
-				}
-			}
-			if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			return liste;
+			return Requete_DAO.Lire(sql, r => new TupleStatJoueurDouble(Convert.ToInt32(r["id_joueur"]), Convert.ToDouble(r["valeur"])));
 		}
 
 		#endregion

@@ -4,6 +4,8 @@ using System.Data.SQLite;
 using LibBDD;
 using LibMETIER.Equipes.Clubs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Equipes.Clubs.Banque_DAO>;
 
 namespace LibDAO.Equipes.Clubs
 {
@@ -48,27 +50,8 @@ namespace LibDAO.Equipes.Clubs
 
 		private static List<Banque> RechercherTransactions(string condition, string methode, int id_equipe, byte mois, short annee)
 		{
-			List<Banque> transactions = new List<Banque>();
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_banque WHERE " + condition + " ORDER BY annee, mois, jour, id", sqlDBInfos.Item1))
-				{
-					command.Parameters.AddWithValue("@id_equipe", id_equipe);
-					command.Parameters.AddWithValue("@mois", mois);
-					command.Parameters.AddWithValue("@annee", annee);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						while (reader.Read())
-						{
-							transactions.Add(new Banque(reader));
-						}
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
-			return transactions;
+			return Lire("SELECT * FROM DYN_banque WHERE " + condition + " ORDER BY annee, mois, jour, id", r => new Banque(r), methode,
+				P("@id_equipe", id_equipe), P("@mois", mois), P("@annee", annee));
 		}
 
 		#endregion ACQUISITION

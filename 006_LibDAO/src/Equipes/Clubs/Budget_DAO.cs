@@ -5,6 +5,8 @@ using LibBDD;
 using LibMETIER.Competitions.Clubs.Jeunes;
 using LibMETIER.Equipes.Clubs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Equipes.Clubs.Budget_DAO>;
 
 namespace LibDAO.Equipes.Clubs
 {
@@ -178,25 +180,9 @@ namespace LibDAO.Equipes.Clubs
 
 		private static void EcrireBudget(string requete, Budget budget, string methode)
 		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddWithValue("@id_equipe", budget.Id_equipe);
-					command.Parameters.AddWithValue("@budget_init", budget.Budget_init);
-					command.Parameters.AddWithValue("@budget_actuel", budget.Budget_actuel);
-					command.Parameters.AddWithValue("@masse_salariale", budget.Masse_salariale);
-					command.Parameters.AddWithValue("@sponsor", budget.Sponsor);
-					command.Parameters.AddWithValue("@sponsor_collectivite", budget.Sponsor_collectivite);
-					command.Parameters.AddWithValue("@subvention", budget.Subvention);
-					command.Parameters.AddWithValue("@droit_tv", budget.Droit_tv);
-					command.Parameters.AddWithValue("@centre_formation", budget.Centre_formation);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
+			Executer(requete, methode, P("@id_equipe", budget.Id_equipe), P("@budget_init", budget.Budget_init), P("@budget_actuel", budget.Budget_actuel),
+				P("@masse_salariale", budget.Masse_salariale), P("@sponsor", budget.Sponsor), P("@sponsor_collectivite", budget.Sponsor_collectivite),
+				P("@subvention", budget.Subvention), P("@droit_tv", budget.Droit_tv), P("@centre_formation", budget.Centre_formation));
 		}
 
 		/// <summary>

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Linq;
 using LibBDD;
 using LibMETIER.Dates;
 using LibMETIER.Equipes.Staffs;
 using LibTRANSVERSE.Helper;
+using static LibDAO.Requete_DAO;
+using static LibDAO.Requete_DAO<LibDAO.Equipes.Staffs.Staff_DAO>;
 
 namespace LibDAO.Equipes.Staffs
 {
@@ -89,25 +92,7 @@ namespace LibDAO.Equipes.Staffs
 
 		private static T RechercherMembre<T>(int id, DateTime date_actuelle, Func<SQLiteDataReader, DateTime, T> lire, string methode) where T : MembreStaffEquipe
 		{
-			T membre = null;
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_membre_staff WHERE id = @id", sqlDBInfos.Item1))
-				{
-					command.Parameters.AddWithValue("@id", id);
-					using (SQLiteDataReader reader = command.ExecuteReader())
-					{
-						if (reader.Read())
-						{
-							membre = lire(reader, date_actuelle);
-						}
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
-			return membre;
+			return Lire("SELECT * FROM DYN_membre_staff WHERE id = @id", r => lire(r, date_actuelle), methode, P("@id", id)).FirstOrDefault();
 		}
 
 		#endregion ACQUISITION
@@ -130,23 +115,8 @@ namespace LibDAO.Equipes.Staffs
 
 		private static void EcrireStaff(string requete, Staff staff, string methode)
 		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				using (SQLiteCommand command = new SQLiteCommand(requete, sqlDBInfos.Item1))
-				{
-					command.Parameters.AddWithValue("@id_equipe", staff.IdEquipe);
-					command.Parameters.AddWithValue("@id_entraineur_adjoint", staff.IdEntraineurAdjoint);
-					command.Parameters.AddWithValue("@id_preparateur", staff.IdPreparateur);
-					command.Parameters.AddWithValue("@id_kine", staff.IdKine);
-					command.Parameters.AddWithValue("@id_scout1", staff.IdScout1);
-					command.Parameters.AddWithValue("@id_scout2", staff.IdScout2);
-					command.Parameters.AddWithValue("@id_scout3", staff.IdScout3);
-					command.ExecuteNonQuery();
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod(methode)); }
+			Executer(requete, methode, P("@id_equipe", staff.IdEquipe), P("@id_entraineur_adjoint", staff.IdEntraineurAdjoint), P("@id_preparateur", staff.IdPreparateur),
+				P("@id_kine", staff.IdKine), P("@id_scout1", staff.IdScout1), P("@id_scout2", staff.IdScout2), P("@id_scout3", staff.IdScout3));
 		}
 
 		public static void InsererEntraineurAdjoint(EntraineurAdjoint entraineurAdjoint) { InsererMembre(entraineurAdjoint); }
