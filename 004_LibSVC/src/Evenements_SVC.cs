@@ -301,13 +301,15 @@ namespace LibSVC.Evenements
         /// <summary>
         /// Schedules the draft events for the competition with id 44, all in the draft year.
         /// Registration is on 15 June, the lottery on 20 June, a message about likely draftees
-        /// three months before the draft, and the draft itself on the draft date.
+        /// three months before the draft, and the draft itself on the draft date. A base without
+        /// that league has no draft to schedule.
         /// </summary>
         private static void ManageDrafts()
         {
             try
             {
                 Competition esport = Competitions_SVC.RechercherCompetitionParId(44);
+                if (esport == null) return;
                 DateTime date_draft = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(esport);
                 AjouterEvenement(0, 20, 06, date_draft.Year, new GenererTirageAuSortDraft(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
                 AjouterEvenement(0, 15, 06, date_draft.Year, new GenererJoueursInscritsALaDraft(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");

@@ -908,7 +908,9 @@ namespace LibSVC.Equipes
         public static void AjouterLEvenementRetourDeVacances(int id_equipe, DateTime date)
         {
             // Only one return event is kept per team. An existing one is only moved to an earlier
-            // date, never to a later one.
+            // date, never to a later one. A date already reached (a phase starting within a month)
+            // becomes the next day, as the events of a day are read when it begins.
+            if (date <= Partie_Memoire.DateActuelle) date = Partie_Memoire.DateActuelle.Date.AddDays(1);
             IEvenement _evenement = Evenement.rechercherEvenementsParArgIdEtFonction("retourDeVacances", id_equipe).FirstOrDefault(); 
 
             if (_evenement == null)

@@ -104,7 +104,7 @@ namespace LibSVC.Joueurs
         {
             try
             {
-                List<EquipeClub> liste = EquipesClubs_SVC.RechercherToutesLesEquipesSelonTypeRecrutement(100, true, true, true, (byte)TypeCompetition.CHAMPIONNAT, true);
+                List<EquipeClub> liste = EquipesClubs_SVC.RechercherToutesLesEquipesSelonTypeRecrutement(100, true, true, true, (byte)LibMETIER.Contrats.TypeRecrutement.Jeune, true);
                 int equipe_plus_basse = 0;
 
                 List<Tuple<EquipeClub, List<int>>> liste_rempl = new List<Tuple<EquipeClub, List<int>>>();

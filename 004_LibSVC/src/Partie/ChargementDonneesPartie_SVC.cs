@@ -96,9 +96,9 @@ namespace LibSVC.Partie
                 }
                 LireLesCaracteristiquesInternationales(connexion, competitionsInternationales);
 
-                // Clubs : CorrespondanceChampionnat[id] donne la place dans ListeChampionnatsClubs (-1 sans compétition)
-                int idMax = competitionsClubs.Count > 0 ? competitionsClubs.Max(u => u.Id) : 0;
-                CompetitionsClubs_Memoire.CorrespondanceChampionnat = Enumerable.Repeat(-1, idMax + 1).ToArray();
+                // Clubs : CorrespondanceChampionnat[id] donne la place dans ListeChampionnatsClubs pour tout id de club
+                // (sous ID_MIN_COMPETITION_INTERNATIONALE), -1 sans compétition
+                CompetitionsClubs_Memoire.CorrespondanceChampionnat = Enumerable.Repeat(-1, ID_MIN_COMPETITION_INTERNATIONALE).ToArray();
                 CompetitionsClubs_Memoire.ListeChampionnatsClubs = competitionsClubs.ToArray();
                 for (int i = 0; i < competitionsClubs.Count; i++)
                 {
