@@ -5,6 +5,7 @@ using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Matchs.Joue;
+using LibSVC;
 using LibSVC.Partie;
 using Xunit;
 
@@ -112,6 +113,32 @@ namespace Tests
             // The box score: every player's points add up to his team's
             Assert.Equal((long)home, Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = " + match.ObjetMatch.IdMatch + " AND id_equipe = " + match.ObjetMatch.EquipeHome));
             Assert.Equal(home, match.Equipes[0].Joueurs.Sum(j => j.Stats.Points));
+        }
+
+        [Fact]
+        public void ApresLaFinDeSaisonLaSuivanteCommenceAvecSesEffectifsEtSonCalendrier()
+        {
+            carriere.Charger("Saison");
+            // The teams came back from their holidays a day after the game began, a month before the championship
+            Assert.Equal(0L, Valeur("SELECT SUM(vacances) FROM DYN_equipe WHERE id_equipe > 0"));
+            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 8, 12))
+                Program.JouerUnJour();
+            // The days of the season's end: renewals (26 June), end of season (30 June), contracts ending and the
+            // new season's calendar (1 July)
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 20));
+            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2017, 7, 1))
+                Program.JouerUnJour();
+
+            // The clubs run by the game kept players whose contracts ended by renewing them; the user's club keeps
+            // those signed beyond 2017; no club is left without a team
+            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 0 AND id_equipe > 1 AND debut_annee = 2017") > 0);
+            Assert.Equal(8L, Valeur("SELECT COUNT(*) FROM DYN_joueur WHERE team_id = 1"));
+            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_equipe e WHERE id_equipe > 0 AND (SELECT COUNT(*) FROM DYN_joueur WHERE team_id = e.id_equipe) < 8"));
+            // No club of the example has a youth team: the season's youth step tells of no youth player leaving
+            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_email WHERE type IN (118, 119)"));
+            // The new season's championship: four legs of three rounds from August 2017
+            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0 AND date >= "
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2017, 8, 1))));
         }
 
         [Fact]
