@@ -134,6 +134,8 @@ namespace Tests
             Assert.True(Valeur("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 0 AND id_equipe > 1 AND debut_annee = 2017") > 0);
             Assert.Equal(8L, Valeur("SELECT COUNT(*) FROM DYN_joueur WHERE team_id = 1"));
             Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_equipe e WHERE id_equipe > 0 AND (SELECT COUNT(*) FROM DYN_joueur WHERE team_id = e.id_equipe) < 8"));
+            // Each club begins the new season with the budget its season earned
+            Assert.Equal(4L, Valeur("SELECT COUNT(*) FROM DYN_budget WHERE id_equipe > 0 AND budget_actuel = budget_init"));
             // No club of the example has a youth team: the season's youth step tells of no youth player leaving
             Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_email WHERE type IN (118, 119)"));
             // The new season's championship: four legs of three rounds from August 2017

@@ -114,7 +114,8 @@ namespace LibSVC.Objectifs
         }
 
         /// <summary>
-        /// À la fin de la saison, les dirigeants de chaque équipe jugent ses objectifs
+        /// À la fin de la saison, les dirigeants de chaque équipe jugent ses objectifs, et chaque club
+        /// professionnel en tire son budget de la saison prochaine (tant que ses objectifs sont là)
         /// </summary>
         public static void SatisfactionFinSaison()
         {
@@ -123,6 +124,13 @@ namespace LibSVC.Objectifs
                 foreach (Satisfaction satisfaction in RechercherToutesLesSatisfactions())
                 {
                     Impact_SatisfactionDirigeant(satisfaction, true);
+                    EquipeClub equipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParId(satisfaction.Id_equipe);
+                    if (equipe != null && equipe.TypeRecrutement != (byte)LibMETIER.Contrats.TypeRecrutement.Jeune)
+                    {
+                        Budget budget = LibSVC.Equipes.Clubs.Budgets_SVC.RechercherBudgetParEquipe(equipe.IdEquipe);
+                        budget.Budget_init = LibSVC.Equipes.Clubs.Budgets_SVC.EvolutionBudgetFinSaisonByEquipePro(equipe, budget, satisfaction);
+                        LibSVC.Equipes.Clubs.Budgets_SVC.GererBudgetNextSaisonPro(equipe, budget);
+                    }
                 }
             }
             catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
