@@ -2,6 +2,10 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using LibBDD;
+using Xunit;
+
+// Connexion_Bdd holds the current game in statics: tests that open a game must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {

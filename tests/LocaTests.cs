@@ -11,6 +11,13 @@ namespace Tests
     public class LocaTests
     {
         [Fact]
+        public void UneCleSansTexteRevientTelleQuelle()
+        {
+            Assert.Equal("Default database", Localisation.GetStringFromResources("NEW_GAME_DATABASE_DEFAULT"));
+            Assert.Equal("CLE_INCONNUE", Localisation.GetStringFromResources("CLE_INCONNUE"));
+        }
+
+        [Fact]
         public void LesTextesAnglaisOntUneCleUniqueEtLeursOrdinauxSeRemplissent()
         {
             var cles = new List<string>();
