@@ -934,11 +934,10 @@ namespace LibSVC.Evenements
                                 pourc /= 100;
 
                                 double gggg = pourc * (b.JourMax - b.JourMini);
-                                // The number of days out is the minimum plus the maximum minus the
-                                // share times the range. Example: with a minimum of 10, a maximum
-                                // of 20 and a share of 0.5, the player is out 10+20-5=25 days. The
-                                // result can exceed the maximum.
-                                idblesse = b.JourMini + b.JourMax - System.Convert.ToInt32(Math.Round(gggg, 0));
+                                // The number of days out is the maximum minus the share times the
+                                // range. Example: with a minimum of 10, a maximum of 20 and a share
+                                // of 0.5, the player is out 20-5=15 days.
+                                idblesse = b.JourMax - System.Convert.ToInt32(Math.Round(gggg, 0));
 
                                 res[0] = b.id;
                                 res[1] = idblesse;

@@ -1275,13 +1275,11 @@ namespace LibSVC.Classements
                             coach.Renomee += GainRenomeeCoachALaFinDeLaCompetition(coach, competition, i + 1);
                             Coachs_SVC.PersisterRenomeeCoach(coach);
                         }
-
-                        // This achievement needs the player's own team to be last in its own
-                        // league. The check sits inside the trophy block, so it can only match
-                        // when that last place is also within the top two or three.
-                        if (i == classements.Count - 1 && classements[i] == Partie_Memoire.Equipe_id && Partie_Memoire.Equipe_id > 0 && competition.Id == EquipesClubs_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id).ChampionnatId)
-                            Achievements_SVC.AjouterAchievment("TANT_PIS");
                     }
+
+                    // This achievement needs the player's own team to be last in its own league.
+                    if (i == classements.Count - 1 && classements[i] == Partie_Memoire.Equipe_id && Partie_Memoire.Equipe_id > 0 && competition.Id == EquipesClubs_SVC.RechercherEquipeParId(Partie_Memoire.Equipe_id).ChampionnatId)
+                        Achievements_SVC.AjouterAchievment("TANT_PIS");
 
                     // This is the first phase whose cumulative count covers the position, which is
                     // the phase where the team was eliminated.

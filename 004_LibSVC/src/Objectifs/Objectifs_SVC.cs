@@ -982,9 +982,9 @@ namespace LibSVC.Objectifs
             float note = 0;
             try
             {
-                // The switch reads obj.Objectif_coach, not type_objectif, so a call that passes
-                // the board goal still scores the coach goal.
-                switch (obj.Objectif_coach)
+                // The goal scored is the one passed in: the coach goal, or the board goal when the
+                // arrogance check asks whether the board's own goal was met.
+                switch (type_objectif)
                 {
                     case 0:
                     case 1:

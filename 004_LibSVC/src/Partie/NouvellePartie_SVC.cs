@@ -670,14 +670,14 @@ namespace LibSVC.Partie
                 using (SQLiteDataReader reader = command.ExecuteReader())
                 {
                     int i = 0;
-                    // This date is set here but the Joueur objects below are built against the
-                    // current clock.
+                    // Ages, and the values that depend on them, are computed on 1 July of the
+                    // start year.
                     DateTime dateDebutPartie = new DateTime(RechercherDateDebutPartie(), 7, 1);
                     while (reader.Read())
                     {
                         try
                         {
-                            Joueur joueur = new Joueur(reader, databaseInfos.Item1, System.DateTime.Now, Connexion_Bdd.IsOpenDatabaseCrypted, true, true, true);
+                            Joueur joueur = new Joueur(reader, databaseInfos.Item1, dateDebutPartie, Connexion_Bdd.IsOpenDatabaseCrypted, true, true, true);
                             joueur.CalculerMoyenneJoueur(true);
 
                             // The average is bound as a double parameter. Value and age are

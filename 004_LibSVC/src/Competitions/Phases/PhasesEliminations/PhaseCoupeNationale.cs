@@ -607,11 +607,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                     nb_match_resultat++;
                                 }
                                 r.Close();
-                                // This parity test is on nb_match, the number of ties in the
-                                // round, not on the number of legs in the tie; rounds with an even
-                                // tie count are decided on summed points, others on legs won.
-                                // Equal points or equal wins always go to slot 1.
-                                if ((nb_match % 2) == 0)
+                                // A two-leg tie is decided on summed points, as VerifierPlay
+                                // settles it; other ties on legs won. Equal points or equal wins
+                                // always go to slot 1.
+                                if (nb_match_resultat == 2)
                                 {
                                     // Nb match pair, on voit par rapport aux scores des 2 mathcs
                                     if (nb_point_home > nb_point_away)

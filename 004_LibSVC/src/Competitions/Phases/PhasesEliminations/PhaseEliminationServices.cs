@@ -495,10 +495,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                 }
                                 dr.Close();
 
-                                // An even match count for the round picks the winner on aggregate
-                                // score; an odd count picks it on legs won. A tie on either
-                                // measure goes to the first-row away team.
-                                if (match_nbr % 2 == 0)
+                                // A two-leg tie picks the winner on aggregate score, as
+                                // VerifierPlay settles it; other ties pick it on legs won. A tie on
+                                // either measure goes to the first-row away team.
+                                if (col == 2)
                                 {
                                     if (score_team_1 > score_team_2)
                                     {

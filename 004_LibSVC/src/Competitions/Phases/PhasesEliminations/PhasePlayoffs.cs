@@ -188,10 +188,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                 }
                 m_dbReader.Close ();
 
-                // With an even number of pairings in the round, aggregate goals decide. With an
-                // odd number, including a single final, legs won decide. Equal totals go to team
-                // B.
-                if (nb_match % 2 == 0)
+                // A two-leg pairing is decided on aggregate goals, as VerifierPlay settles it.
+                // Other pairings are decided on legs won. Equal totals go to team B.
+                if (ca == 2)
                 {
                   if (sa > sb)
                   {

@@ -549,10 +549,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                     t_MatchNB++;
                                 }
                                 dr.Close();
-                                // Even tie counts decide by total score and odd ones by legs won.
-                                // This depends on the round's number of ties, not the number of
-                                // legs.
-                                if ((t_NumeroInitialRecherche % 2) == 0)
+                                // A two-leg tie is decided by total score, as VerifierPlay
+                                // settles it; other ties by legs won.
+                                if (t_MatchNB == 2)
                                 {
                                     if (t_PointsHome > t_PointsAway)
                                     {
