@@ -11,6 +11,7 @@ using LibMETIER.Equipes;
 using LibMETIER.Humains;
 using LibMETIER.Joueurs;
 using LibMETIER.Matchs;
+using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
 using LibMETIER.Matchs.Simule;
@@ -245,6 +246,26 @@ namespace Tests
                 return;
             Assert.All(match.Equipes.SelectMany(e => e.Joueurs.Take(5)), j => Assert.Equal(tickBallon, j.GetEnCours()));
             Assert.All(match.Arbitres, a => Assert.Equal(tickBallon, a.GetEnCours()));
+        }
+
+        [Fact]
+        public void UnTirContreCompteUneFoisLeTirRateEtLeContre()
+        {
+            MatchJoue match = CreerMatchJoue(false);
+            for (int appels = 0; appels < 30; appels++)
+                match.SimulerUneAction();
+            byte attaque = match.Score.EquipeQuiPossedeLaBalle, defense = Match.GetEquipeAutre(attaque);
+            JoueurMatchJoue tireur = match.Equipes[attaque].Joueurs[0], contreur = match.Equipes[defense].Joueurs[0];
+            int tentes = tireur.Stats.TirsTentes, contres = contreur.Stats.Contres, contresEquipe = match.Equipes[defense].Stats.Contres;
+
+            TirContre contre = new TirContre(false, match) { JoueurQuiFaitLeContre = 1, RangEquipeDuJoueurQuiFaitLeContre = defense };
+            contre.AjouterStatPending(new StatistiquesPendings { IdJoueur = tireur.ObjetJoueur.EtatCivil.IdJoueur, RangEquipe = attaque, Stats = new StatistiquesJoueur(0) { TirsTentes = 1 } });
+            contre.AjouterStatPending(new StatistiquesPendings { IdJoueur = contreur.ObjetJoueur.EtatCivil.IdJoueur, RangEquipe = defense, Stats = new StatistiquesJoueur(0) { Contres = 1 } });
+            Assert.NotNull(contre.FaireFinAction());
+
+            Assert.Equal(tentes + 1, tireur.Stats.TirsTentes);
+            Assert.Equal(contres + 1, contreur.Stats.Contres);
+            Assert.Equal(contresEquipe + 1, match.Equipes[defense].Stats.Contres);
         }
 
         [Fact]

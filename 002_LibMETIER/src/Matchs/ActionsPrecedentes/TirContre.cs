@@ -25,7 +25,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
         }
 
         /// <summary>
-        /// Pending stats are also flushed inside GererPositions, so this path writes them twice.
+        /// Pending stats are flushed inside GererPositions, once.
         /// </summary>
         public override ActionFuture FaireFinAction()
         {
@@ -34,8 +34,6 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
             {
                 // On gère les positions
                 GererPositions();
-                // On ajoute les stats pendings
-                AjouterLesStatistiques();
                 aF = FaireLeContre();
             }
             catch (Exception ex)
