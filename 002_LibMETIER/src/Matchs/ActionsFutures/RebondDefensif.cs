@@ -339,7 +339,7 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                     double coefB = position_depart_balle.Y - coefA * position_depart_balle.X;
 
-                    int temps_montee_max_en_pourcent_trajectoire = 55;
+                    double temps_montee_max_en_pourcent_trajectoire = 55;
 
                     // Peak height grows with distance and is clamped to 3.5 to 6.5 m. For example,
                     // a 10 m bounce gives 0.2108 × 10 + 3.427 = 5.535 m.
@@ -358,9 +358,8 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                     double difZ1 = position_depart_balle.Z;
 
-                    // This fits a parabola z(t) = b·t² + a·t + z0 over t in 0 to 100. The integer
-                    // divisions 10000/3025 = 3 and 10000/55 = 181 are truncated, so the peak near
-                    // 55% only approximates hauteur_max.
+                    // This fits a parabola z(t) = b·t² + a·t + z0 over t in 0 to 100 that peaks
+                    // near 55% at hauteur_max.
                     double aBalle = (((cent * cent) / (temps_montee_max_en_pourcent_trajectoire * temps_montee_max_en_pourcent_trajectoire)) * (hauteur_max - difZ1) + (difZ1 - position_finale_balle.Z))
                          /
                                 (((cent * cent) / (temps_montee_max_en_pourcent_trajectoire)) - cent);
@@ -443,10 +442,9 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                         BallonDuMatch.AjouterPosition(new Position(positionX, positionY, positionZBall), taille_balle, 3, true, null);
 
-                        // The commentary is added two ticks before the flight ends. The i == 0
-                        // alternative can never match because i starts at 1, so flights of two
-                        // ticks or fewer get no commentary.
-                        if ((nb_cycles - 2 > 0 && i == nb_cycles - 2) || (nb_cycles - 2 <= 0 && i == 0))
+                        // The commentary is added two ticks before the flight ends, or on the first
+                        // tick of a flight of two ticks or fewer.
+                        if ((nb_cycles - 2 > 0 && i == nb_cycles - 2) || (nb_cycles - 2 <= 0 && i == 1))
                         {
                             Parent.Score.AjouterUnCommentaire(GetCommentaire());
                         }

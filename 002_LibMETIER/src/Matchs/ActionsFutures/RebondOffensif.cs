@@ -318,9 +318,9 @@ namespace LibMETIER.Matchs.ActionsFutures
 
                         BallonDuMatch.AjouterPosition(new Position(positionX, positionY), taille_balle, 3, true, null);
 
-                        // As in the defensive version, flights of two ticks or fewer never produce
-                        // the commentary, because i starts at 1.
-                        if ((nb_cycles - 2 > 0 && i == nb_cycles - 2) || (nb_cycles - 2 <= 0 && i == 0))
+                        // As in the defensive version, flights of two ticks or fewer produce the
+                        // commentary on their first tick.
+                        if ((nb_cycles - 2 > 0 && i == nb_cycles - 2) || (nb_cycles - 2 <= 0 && i == 1))
                         {
                             Parent.Score.AjouterUnCommentaire(GetCommentaire());
                         }

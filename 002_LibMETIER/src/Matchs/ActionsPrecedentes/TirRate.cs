@@ -384,10 +384,10 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                             double detente = 0.2661 * Parent.Equipes[indexEquipeLoop].Joueurs[rangJoueurLoop].ObjetJoueur.EtatCivil.Taille - 39.673;
 
                             double differenceDeDistance = Math.Abs(distance - distanceReference);
-                            // differenceDeDistance is added, not subtracted, so a player further
-                            // from the ideal distance scores higher here. The random part adds
-                            // 0..40 before the division by 13.
-                            double proba = (3 * rebond + Parent.Equipes[indexEquipeLoop].Joueurs[rangJoueurLoop].ObjetJoueur.Attributs.DetenteMatch + 3 * detente + Parent.Equipes[indexEquipeLoop].Joueurs[rangJoueurLoop].ObjetJoueur.Attributs.PlacementMatch + avantageRebond + (Parent.Aleatoire.Next(0, 21) * 2) + differenceDeDistance * 2) / 13;
+                            // differenceDeDistance is subtracted, so a player further from the
+                            // ideal distance scores lower. The random part adds 0..40 before the
+                            // division by 13.
+                            double proba = (3 * rebond + Parent.Equipes[indexEquipeLoop].Joueurs[rangJoueurLoop].ObjetJoueur.Attributs.DetenteMatch + 3 * detente + Parent.Equipes[indexEquipeLoop].Joueurs[rangJoueurLoop].ObjetJoueur.Attributs.PlacementMatch + avantageRebond + (Parent.Aleatoire.Next(0, 21) * 2) - differenceDeDistance * 2) / 13;
                             // On short shots, players more than 3 away from the target have their
                             // score halved.
                             if (distanceAvecPosition <= 3 && distance > 3)
@@ -665,7 +665,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                     double b = departPosition.Y - a * departPosition.X;
 
-                    int height_max = 55;
+                    double height_max = 55;
                     double height_cible = 0.2108 * distanceKickerPanier + 3.427;
                     if (height_cible < 3.5)
                     {
@@ -679,8 +679,8 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     double height_depart = departPosition.Z;
 
                     // The height parabola is in percent of flight (0..100), with height_max acting
-                    // as the 0..100 scale point of the apex. Integer division applies:
-                    // 100*100/(55*55) = 3, not 3.31, and 10000/55 = 181.
+                    // as the 0..100 scale point of the apex: 100*100/(55*55) = 3.31 and
+                    // 10000/55 = 181.8.
                     double y_param_A = ((height_basket * height_basket / (height_max * height_max)) * (height_cible - height_depart) + (height_depart - arriveePosition.Z)) / ((height_basket * height_basket / height_max) - height_basket);
                     double x_param_A = (arriveePosition.Z - y_param_A * height_basket - height_depart) / (height_basket * height_basket);
                     double x_value = 0;

@@ -424,7 +424,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                 double yPointBTemp = 0;
                 double xPointBTemp = 0;
                 double zPointBTemp = zBalle;
-                int RaisonMonte_FDCL;
+                double RaisonMonte_FDCL;
                 double RaisonChuteAB_FDCL;
                 double RaisonChuteC_FDCL;
 
@@ -615,9 +615,9 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     }
                     BallonDuMatch.AjouterPosition(new Position(AngleX, yPointBTemp, ZPointArrivee), taille, Comportements_CONSTANTES.COMPORTEMENT_BALLON_AERIEN, true, null);
 
-                    // Adds the comment two ticks before the end of the flight. With fewer than
-                    // three ticks the check i == 0 never holds, so no comment is added.
-                    if (((numImageMax2 - 2 > 0) && i == numImageMax2 - 2) || ((numImageMax2 - 2 <= 0) && i == 0))
+                    // Adds the comment two ticks before the end of the flight, or on the first
+                    // tick when the flight has fewer than three.
+                    if (((numImageMax2 - 2 > 0) && i == numImageMax2 - 2) || ((numImageMax2 - 2 <= 0) && i == 1))
                     {
                         Parent.Score.AjouterUnCommentaire(GetCommentaire());
                     }

@@ -378,7 +378,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                     double bDroiteX = PosActuelleBallon.Y - aDroiteX * PosActuelleBallon.X;
 
-                    int milieubervin = 55;
+                    double milieubervin = 55;
 
                     // Apex height grows with distance and is clamped to the range 3.5 to 6.5. For
                     // example, a distance of 10 gives 5.535.
@@ -398,8 +398,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     int brisemilieu = 100;
                     double y0 = PosActuelleBallon.Z;
 
-                    // The squares are computed as ints: 100²/55² is 10000/3025, which gives 3, and
-                    // 10000/55 gives 181.
+                    // 100²/55² is 10000/3025, about 3.31, and 10000/55 about 181.8.
                     double C = (((brisemilieu * brisemilieu) / (milieubervin * milieubervin)) * (hauteurdunrebord - y0) + (y0 - PosArrivee.Z)) / ((brisemilieu * brisemilieu) / milieubervin - brisemilieu);
 
                     double A = (PosArrivee.Z - C * brisemilieu - y0) / (brisemilieu * brisemilieu);

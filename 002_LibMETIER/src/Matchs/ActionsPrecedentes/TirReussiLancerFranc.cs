@@ -293,7 +293,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                 Offset1 = position.Y - pente * position.X;
 
 
-                int hauteurMaximum = 55;
+                double hauteurMaximum = 55;
                 // Peak height grows with distance and is clamped to 3.5–6.5. For example, a
                 // distance of 10 gives 0.2108*10 + 3.427 = 5.535.
                 double hauteurCloche = 0.2108 * distance + 3.427;
@@ -392,7 +392,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
 
                     BallonDuMatch.AjouterPosition(new Position(X, Y, Z), tempsEnMillisecondes, (byte)2, true, null);
                     // The commentary is added two ticks before the ball reaches the basket.
-                    if (nbTicksPourCloche - 2 > 0 && i == nbTicksPourCloche - 2 || nbTicksPourCloche - 2 <= 0 && i == 0)
+                    if (nbTicksPourCloche - 2 > 0 && i == nbTicksPourCloche - 2 || nbTicksPourCloche - 2 <= 0 && i == 1)
                     {
                         Parent.Score.AjouterUnCommentaire(GetCommentaire());
                     }
