@@ -681,17 +681,15 @@ namespace LibMETIER.Matchs.Joue
 
                     if( objectif_pour_la_fin_gestion_temps != null )
                     {
-                        // The duration is taken from the last position of the player concerned by
-                        // the previous request, and only afterwards is the request pointed at the
-                        // shooter. The team rank is reset too, because the inner loop may have
-                        // left it on the defending team.
-                        int temp = objectif_pour_la_fin_gestion_temps.ElementDESystemeAAccomplir.DureeElementEnTicks( req_parametre.JoueurConcerne.GetLastPosition() );
+                        // The duration is taken from the shooter's last position, then the request
+                        // is pointed at the shooter. The team rank is reset too, because the inner
+                        // loop may have left it on the defending team.
+                        int temp = objectif_pour_la_fin_gestion_temps.ElementDESystemeAAccomplir.DureeElementEnTicks( joueur_objectif_pour_la_fin_gestion_temps.GetLastPosition() );
                         req_parametre.JoueurConcerne = joueur_objectif_pour_la_fin_gestion_temps;
                         req_parametre.RangEquipeDuJoueurConcerne = rang_equipe_qui_a_la_balle;
 
-                        // The outcome is handed over with the last objective seen in the loop, not
-                        // with the deferred shot objective.
-                        this.SimulerUnTickGererLaFinDuBoulot( objectif_pour_la_fin_gestion_temps.ElementDESystemeAAccomplir.FaisTonBoulotRapidement( req_parametre, no_tick_total, ref temp ), objectif );
+                        // The outcome is handed over with the deferred shot objective.
+                        this.SimulerUnTickGererLaFinDuBoulot( objectif_pour_la_fin_gestion_temps.ElementDESystemeAAccomplir.FaisTonBoulotRapidement( req_parametre, no_tick_total, ref temp ), objectif_pour_la_fin_gestion_temps );
                         no_tick = temp;
                         if( objectif_pour_la_fin_gestion_temps.EstAtteint )
                         {

@@ -577,9 +577,9 @@ namespace LibMETIER.Matchs.Joue
 
                             // The & operator has no short-circuit, but both sides are plain bools,
                             // so the result matches &&. bonneDistanceDefenseur starts false and is
-                            // only set inside this block, so this block is entered only if that
-                            // flag is already true.
-                            if (!(distanceDefenseur == -1) & bonneDistanceDefenseur)
+                            // set inside this block, so the user's shooting distance turns down at
+                            // most one system per search.
+                            if (!(distanceDefenseur == -1) & !bonneDistanceDefenseur)
                             {
                                 if (distanceDefenseur > 75 && temp_list_systeme[rangSysteme].TypeDeFinDuSysteme != 0 && Aleatoire.Next(0, 4) < 2)
                                 {

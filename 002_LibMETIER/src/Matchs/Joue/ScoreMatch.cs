@@ -361,10 +361,8 @@ namespace LibMETIER.Matchs.Joue
             EtatScore to_return = _listeEtatsScoreComplet.Where(u => u != null && u.TempsEcoule == temps_ecoule).FirstOrDefault();
             if (to_return == null) {
                 // Fallback when no snapshot has exactly this elapsed time: takes the first
-                // snapshot whose time minus the wanted time is at most one tick interval. Any
-                // earlier snapshot also satisfies this, so the result is the oldest stored state,
-                // not necessarily the nearest one.
-                to_return = _listeEtatsScoreComplet.Where(u => u != null && u.TempsEcoule - temps_ecoule <= Systemes_CONSTANTES.INTERVAL_TICK).FirstOrDefault();
+                // snapshot within one tick interval of the wanted time, on either side.
+                to_return = _listeEtatsScoreComplet.Where(u => u != null && Math.Abs(u.TempsEcoule - temps_ecoule) <= Systemes_CONSTANTES.INTERVAL_TICK).FirstOrDefault();
             }
             return to_return;
         }

@@ -246,8 +246,8 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 rep.ActionPrecedente.AjouterLesStatistiques();
 
 
-                // The log line names the attacker, but passes the defending team's id.
-                req.Parent.AjouterLogAction(req.JoueurConcerne.ObjetJoueur.EtatCivil.IdJoueur, req.Parent.Equipes[rangEquipeDefenseur].ObjetEquipe.IdEquipe, (int)LogType.COEQUIPIER_EXPERIENCE, req.Parent.Score.TempsEcoule, req.Parent.Score.GetPointsHome(), req.Parent.Score.GetPointsAway());
+                // The log line names the defender who fouls, with the defending team's id.
+                req.Parent.AjouterLogAction(defenseur.ObjetJoueur.EtatCivil.IdJoueur, req.Parent.Equipes[rangEquipeDefenseur].ObjetEquipe.IdEquipe, (int)LogType.COEQUIPIER_EXPERIENCE, req.Parent.Score.TempsEcoule, req.Parent.Score.GetPointsHome(), req.Parent.Score.GetPointsAway());
 
 
                 Boolean isFauteTechnique = false;
@@ -378,9 +378,9 @@ namespace LibMETIER.Systemes.ElementsSystemes
                 req.Parent.AjouterLogAction(defenseur.ObjetJoueur.EtatCivil.IdJoueur, req.Parent.Equipes[rangEquipeDefenseur].ObjetEquipe.IdEquipe,
                     (int)LogType.BALLE_INTERCEPTEE, req.Parent.Score.TempsEcoule, req.Parent.Score.GetPointsHome(), req.Parent.Score.GetPointsAway());
 
-                // The intercepter's morale is raised with the attacker's team rank, while the
-                // detailed path passes the intercepter's own rank.
-                MoralUp(req.Parent, defenseur, ActionMoralMatch.Interception, req.RangEquipeDuJoueurConcerne);
+                // The intercepter's morale is raised with his own team's rank, as in the detailed
+                // path, so his teammates share it.
+                MoralUp(req.Parent, defenseur, ActionMoralMatch.Interception, rangEquipeDefenseur);
                 defenseur.AjouterDerniereAction((Int32)DerniereActionType.INTERCEPTION, req.Parent.Score.TempsEcoule);
                 req.JoueurConcerne.AjouterDerniereAction((Int32)DerniereActionType.BALLE_PERDUE, req.Parent.Score.TempsEcoule);
                 req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.INTERCEPTION);

@@ -467,10 +467,9 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     Position posActuelle = humain.GetPositionFromTicks(match_en_cours);
 
                     double coef = 0.0;
-                    // The slope is left at 0 when the two Y values are equal; a vertical line
-                    // (equal X with different Y) still divides by zero and gives an infinite slope
-                    // in double arithmetic.
-                    if (posCible.Y != posActuelle.Y)
+                    // The slope is left at 0 when the two X values are equal, so a vertical line
+                    // never divides by zero.
+                    if (posCible.X != posActuelle.X)
                     {
                         coef = (posCible.Y - posActuelle.Y) / (posCible.X - posActuelle.X);
                     }
