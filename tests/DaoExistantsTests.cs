@@ -38,6 +38,18 @@ namespace Tests
         }
 
         [Fact]
+        public void UnBesoinStrategiqueNeRetientQueLesJoueursPassesParLeCursusDuChampionnatDeLEquipe()
+        {
+            BaseDeTest.CreerPartie(
+                "INSERT INTO DYN_equipe (id_equipe, championnat_id) VALUES (10, 3);" +
+                "INSERT INTO DYN_joueur (joueur_id, sexe, age, team_id, statut, retraite, blesse, moyenne, joueur_valeur) VALUES (7, 0, 20, 0, 0, 0, 0, 12, 1000), (8, 0, 20, 0, 0, 0, 0, 12, 1000);" +
+                "INSERT INTO DYN_joueur_cursus VALUES (7, 3, 1), (8, 4, 2);");
+            BesoinJoueurEquipe bje = new BesoinJoueurEquipe(10, 0, 0, 1000, 0, 12, 0, 0, (byte)Enumerations.EtrangerBesoinEquipe.STRATEGIQUE, 0, 1, 0);
+
+            Assert.Equal(new List<int> { 7 }, BesoinJoueurEquipe_DAO.RechercheJoueurBesoin(bje, new List<int> { 5 }, 1000, 0, 2017, false));
+        }
+
+        [Fact]
         public void UnRecordNeSEcritQueSIlBatCeluiEnBase()
         {
             BaseDeTest.CreerPartie("INSERT INTO DYN_record_joueur VALUES (4, 1, 0, 1, 25, 10, 20, 0);");

@@ -7,6 +7,7 @@ using System.Data.SQLite;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;
 using System.Linq;
+using static LibDAO.Requete_Paires_DAO<LibDAO.Contrats.BesoinJoueurEquipe_DAO>;
 
 namespace LibDAO.Contrats
 {
@@ -495,6 +496,8 @@ namespace LibDAO.Contrats
                 string joueurEnCours = TradJoueurEnCours(bje.Id_equipe);
                 string filtreMoyenne = TradMoyenne(bje.Moyenne, deuxiemePassage);
                 string endReq = TradOrderByLimit(deuxiemePassage);
+                // The STRATEGIQUE filter looks at the cursus in the team's own championship.
+                int idCompetition = Convert.ToInt32(Scalaire("SELECT championnat_id FROM DYN_equipe WHERE id_equipe = @id_equipe", P("@id_equipe", bje.Id_equipe)));
 
                 //Strings
                 string req = " SELECT DISTINCT j.joueur_id FROM DYN_joueur as j " +
@@ -528,6 +531,7 @@ namespace LibDAO.Contrats
                     cmd.Parameters.Add(new SQLiteParameter("@statut", System.Data.DbType.Byte) { Value = (byte)Enumerations.StatutJoueur.PRO });
                     cmd.Parameters.Add(new SQLiteParameter("@id_equipe", System.Data.DbType.Int32) { Value = bje.Id_equipe });
                     cmd.Parameters.Add(new SQLiteParameter("@annee", System.Data.DbType.Int16) { Value = annee });
+                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", System.Data.DbType.Int32) { Value = idCompetition });
 
                     // The average filter and the price filter are mutually exclusive. TradMoyenne
                     // is not empty only when bje.Moyenne != 0, and TradPrix is not empty only when
@@ -755,6 +759,7 @@ namespace LibDAO.Contrats
                     cmd.Parameters.Add(new SQLiteParameter("@sexe", System.Data.DbType.Byte) { Value = sexe });
                     cmd.Parameters.Add(new SQLiteParameter("@blessure", System.Data.DbType.Byte) { Value = (byte)Enumerations.EtatBlessure.EN_BONNE_SANTE });
                     cmd.Parameters.Add(new SQLiteParameter("@statut", System.Data.DbType.Byte) { Value = (byte)Enumerations.StatutJoueur.AMATEUR });
+                    cmd.Parameters.Add(new SQLiteParameter("@idCompetition", System.Data.DbType.Int32) { Value = competition.Id });
 
                     if (filtreMoyenne.Length > 0)
                     {
@@ -1947,8 +1952,7 @@ namespace LibDAO.Contrats
                     if(!second_passage || besoin.Moyenne > 10)
                     {
                         // This condition keeps only players whose cursus row for @idCompetition
-                        // shows at least one completed year. Only the MELTANIA search binds
-                        // @idCompetition, so the other searches would fail on this filter.
+                        // shows at least one completed year. Each search binds @idCompetition.
                         filtreEtranger += " (SELECT IFNULL(annees_effectuees,0) FROM DYN_joueur_cursus WHERE id_joueur=j.joueur_id AND id_competition=@idCompetition) > 0   ";
                     }
                     else
