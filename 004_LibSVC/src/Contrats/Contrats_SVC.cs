@@ -2014,13 +2014,14 @@ namespace LibSVC.Contrats
                     if (negatif != null)
                     {
                         // For example, a positive value of 7 against a negative value of 3 leaves
-                        // a total of 4. The negative factor is removed and the full positive
-                        // factor is added, not one with a value of 4.
+                        // a total of 4: the negative factor is removed and the positive factor is
+                        // added with a value of 4.
                         int total = positif.ValeurFacteur - negatif.ValeurFacteur;
 
                         if (total > 0)
                         {
                             EtatJoueurs_SVC.SupprimerFacteurMoral(negatif, joueur);
+                            positif.ValeurFacteur -= negatif.ValeurFacteur;
                             EtatJoueurs_SVC.AjouterMoralJoueur(joueur, positif);
                         }
                         else if (total < 0)
@@ -2058,6 +2059,7 @@ namespace LibSVC.Contrats
                         if (total > 0)
                         {
                             EtatJoueurs_SVC.SupprimerFacteurMoral(positif, joueur);
+                            negatif.ValeurFacteur -= positif.ValeurFacteur;
                             EtatJoueurs_SVC.AjouterMoralJoueur(joueur, negatif);
                         }
                         else if (total < 0)

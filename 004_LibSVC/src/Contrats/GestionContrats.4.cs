@@ -91,10 +91,10 @@ namespace LibSVC.Contrats
                 contrat.Responsabilite = ancien_contrat.Responsabilite;
 
                 contrat.Promesse = 5;
-                // The bounds are scaled by 10 to draw an integer, but the draw is divided by the
-                // int 10 before the float cast. For example, bounds 0.5 and 2.5 draw 5..24, giving
-                // 0 to 2 in whole steps. The upper bound is exclusive.
-                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10);
+                // The bounds are scaled by 10 to draw an integer, and the draw is divided back by
+                // 10 as a float, so the raise keeps its tenths. For example, bounds 0.5 and 2.5
+                // draw 5..24, giving 0.5 to 2.4. The upper bound is exclusive.
+                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
 
                 contrat.Prime = dice.Next(0, ancien_contrat.Prime);
                 contrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
@@ -164,7 +164,7 @@ namespace LibSVC.Contrats
                 contrat.Responsabilite = 1;
 
                 contrat.Promesse = 5;
-                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10);
+                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 10)) / 10f);
 
                 contrat.Prime = dice.Next(0, ancien_contrat.Prime);
                 contrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
@@ -289,7 +289,7 @@ namespace LibSVC.Contrats
                 // narrower than in the other MELTANIA builders. If max*5 falls below min*10,
                 // Random.Next throws ArgumentOutOfRangeException, which is logged, and the unsaved
                 // contract is still returned.
-                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 5)) / 10);
+                contrat.Augmentation_annuelle = (float)(dice.Next((int)(exception.Augmentation_min * 10), (int)(exception.Augmentation_max * 5)) / 10f);
 
                 contrat.Prime = dice.Next(0, ancien_contrat.Prime);
                 contrat.Victoire_championnat = ancien_contrat.Victoire_championnat;
@@ -361,21 +361,20 @@ namespace LibSVC.Contrats
 
                 contrat_joueur.DateFinContrat = new DateTime(Partie_Memoire.DateActuelle.AddYears(nbAnnees).Year, 7, 1);
 
-                // Integer division: dice.Next(-40, 50) / 1000 is always 0 for values in [-40, 49],
-                // so the factor stays 1 and the salary is carried over unchanged. The same applies
-                // to the bonus, title and raise lines below.
-                contrat_joueur.SalaireAnnuel = ancien_contrat.SalaireAnnuel * (1 + (dice.Next(-40, 50) / 1000));
+                // The salary moves by -4% to +4.9% (dice.Next(-40, 50) thousandths). The bonus,
+                // title and raise lines below move by -8% to +9.9% the same way.
+                contrat_joueur.SalaireAnnuel = Convert.ToInt32(ancien_contrat.SalaireAnnuel * (1 + (dice.Next(-40, 50) / 1000.0)));
 
                 contrat_joueur.Liberation_non_qualification_europe = ancien_contrat.Liberation_non_qualification_europe;
                 contrat_joueur.Liberation_relegation = ancien_contrat.Liberation_relegation;
                 contrat_joueur.Logement = ancien_contrat.Logement;
-                contrat_joueur.Victoire_championnat = ancien_contrat.Victoire_championnat * (1 + (dice.Next(-80, 100) / 1000));
-                contrat_joueur.Victoire_coupe = ancien_contrat.Victoire_coupe * (1 + (dice.Next(-80, 100) / 1000));
+                contrat_joueur.Victoire_championnat = Convert.ToInt32(ancien_contrat.Victoire_championnat * (1 + (dice.Next(-80, 100) / 1000.0)));
+                contrat_joueur.Victoire_coupe = Convert.ToInt32(ancien_contrat.Victoire_coupe * (1 + (dice.Next(-80, 100) / 1000.0)));
                 contrat_joueur.Voiture = ancien_contrat.Voiture;
                 contrat_joueur.Logement = ancien_contrat.Logement;
-                contrat_joueur.Prime = ancien_contrat.Prime * (1 + (dice.Next(-80, 100) / 1000));
+                contrat_joueur.Prime = Convert.ToInt32(ancien_contrat.Prime * (1 + (dice.Next(-80, 100) / 1000.0)));
 
-                contrat_joueur.Augmentation_annuelle = ancien_contrat.Augmentation_annuelle * (1 + (dice.Next(-80, 100) / 1000));
+                contrat_joueur.Augmentation_annuelle = ancien_contrat.Augmentation_annuelle * (1 + (dice.Next(-80, 100) / 1000f));
 
                 contrat_joueur.Promesse = ancien_contrat.Promesse;
                 contrat_joueur.Responsabilite = ancien_contrat.Responsabilite;
@@ -497,9 +496,9 @@ namespace LibSVC.Contrats
                 DateTime today_date = Partie_Memoire.DateActuelle;
                 Random dice = Partie_Memoire.random;
                 
-                // sal / 12 is integer division before the conversion, so the fraction is dropped
-                // ahead of Math.Round. For example, 30000 / 12 = 2500, then 500 to 1499 is added.
-                int salaire = Convert.ToInt32(Math.Round(Convert.ToDouble(sal /12),0)) + dice.Next(500, 1500);
+                // The yearly salary is split into months and rounded. For example, 30000 / 12 =
+                // 2500, then 500 to 1499 is added.
+                int salaire = Convert.ToInt32(Math.Round(Convert.ToDouble(sal /12.0),0)) + dice.Next(500, 1500);
 
                 bool droitimage = (dice.Next(0, 2) == 1 ? true : false);
                 bool libcas = droitimage;

@@ -110,8 +110,8 @@ namespace LibSVC.Equipes
 
                 if (informationEntrainement != null)
                 {
-                    // Attack is applied once per day, so the gains compound over nbJour days. The
-                    // two defence values are applied only once, whatever nbJour is.
+                    // The three values are applied once per day, so the gains compound over nbJour
+                    // days.
                     for (int index = 0; index < nbJour; index++)
                     {
                         valeur1 = equipe.CohesionAttaque + Convert.ToSingle(equipe.CohesionAttaque / 40) * informationEntrainement.CohesionAttaque
@@ -119,7 +119,6 @@ namespace LibSVC.Equipes
                         // Training results are capped at 100, but no lower bound is applied.
                         coeffsRetour[0] = valeur1 > 100 ? 100 : valeur1;
                         equipe.CohesionAttaque = coeffsRetour[0];
-                    }
 
                     if (informationEntrainement.CohesionDefenseIndividuelle != 0)
                     {
@@ -136,6 +135,7 @@ namespace LibSVC.Equipes
                         coeffsRetour[2] = valeur3 > 100 ? 100 : valeur3;
 
                         equipe.CohesionDefenseZone = coeffsRetour[2];
+                    }
                     }
                 }
 

@@ -53,8 +53,7 @@ namespace LibSVC.Humains
                     nom = LibLOCA.Localisation.GetStringFromResources("HUMAIN_RELATION_COUSINE");
                     break;
                 case 10:
-                    // Types 4 and 10 both resolve to the same father key.
-                    nom = LibLOCA.Localisation.GetStringFromResources("HUMAIN_RELATION_PERE");
+                    nom = LibLOCA.Localisation.GetStringFromResources("HUMAIN_RELATION_MERE");
                     break;
                 case 11:
                     nom = LibLOCA.Localisation.GetStringFromResources("HUMAIN_RELATION_TANTE");

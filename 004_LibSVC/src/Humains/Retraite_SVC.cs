@@ -427,14 +427,12 @@ namespace LibSVC.Humains
 
                         if (idEquipe > 0)
                         {
-                            // This reads coach.EquipeId rather than the saved idEquipe, so it
-                            // depends on whatever value LibererCoach left on the retiring coach.
-                            Coachs_SVC.AjouterCoachDansEquipe(coach.EquipeId, coachDelegue);
+                            Coachs_SVC.AjouterCoachDansEquipe(idEquipe, coachDelegue);
                         }
 
                         if (idEquipeNat > 0)
                         {
-                            Coachs_SVC.AjouterCoachDansEquipe(coach.EquipeNationaleId, coachDelegue);
+                            Coachs_SVC.AjouterCoachDansEquipe(idEquipeNat, coachDelegue);
                         }
 
                         var terminaisonSexe = Design_SVC.RechercherStringSexe(coach.Sexe);

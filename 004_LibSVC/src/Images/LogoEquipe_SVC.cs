@@ -116,10 +116,9 @@ namespace LibSVC.Images
                 // special.
                 while (forme == null && num_choix < 30) // On tente 30 fois de générer forme pour l'équipe (car certaines formes ne sont possible qu'une fois sur X, il ne s'agit pas d'élimination réelle)
                 {
-                    // The upper bound of Random.Next is exclusive, so the last shape in the list
-                    // is never drawn; with 3 shapes only indices 0 and 1 can come out. An empty
-                    // list makes this throw.
-                    forme = formes[random.Next(0, formes.Count - 1)];
+                    // The upper bound of Random.Next is exclusive, so every shape in the list can
+                    // be drawn. An empty list makes this throw.
+                    forme = formes[random.Next(0, formes.Count)];
 
                     // Conditions spéciales pour certaines forme (reservée à certaines compétitions)
                     if (forme.NomImage == "forme11" || forme.NomImage == "forme12" || forme.NomImage == "forme13" || forme.NomImage == "forme14")
@@ -165,7 +164,7 @@ namespace LibSVC.Images
                 {
                     // This fallback skips the special-shape rule, so a team outside championship
                     // 71 can still end up with a special shape here.
-                    forme = formes[random.Next(0, formes.Count - 1)];
+                    forme = formes[random.Next(0, formes.Count)];
                 }
 
                 logo.Forme = forme;
@@ -175,9 +174,8 @@ namespace LibSVC.Images
 
                 // On sélectionne le motif de la forme aléatoire
                 List<RessourceGenerationImage> motifs = RessourcesGenerationImages_SVC.RechercherTouteLesMotifsLiesAUneForme(logo.Forme.Id);
-                // The last pattern is never chosen because of the exclusive bound, and an empty
-                // pattern list makes this throw.
-                logo.Motif = motifs[random.Next(0, motifs.Count - 1)];
+                // An empty pattern list makes this throw.
+                logo.Motif = motifs[random.Next(0, motifs.Count)];
                 logo.Motif.PathFolder = path_folder_resources;
 
                 // On sélectionne l'outline de la forme aléatoire
@@ -187,7 +185,7 @@ namespace LibSVC.Images
                 logo.Outline.PathFolder = path_folder_resources;
 
                 // On sélectionne un logo de symbole aléatoire
-                logo.Symbole = symboles.Count > 0 ? symboles[random.Next(0, symboles.Count - 1)] : null;
+                logo.Symbole = symboles.Count > 0 ? symboles[random.Next(0, symboles.Count)] : null;
                 if (logo.Symbole != null)
                     logo.Symbole.PathFolder = path_folder_resources;
 

@@ -42,12 +42,12 @@ namespace LibSVC.Joueurs
                     else if (equipe.ChampionnatId > 0)
                     {
                         LibMETIER.Competitions.Clubs.CompetitionClub compet = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipe.ChampionnatId);
-                        if (compet.ChampionnatPays == LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipeGestion.ChampionnatId).ChampionnatPays)
+                        LibMETIER.Competitions.Clubs.CompetitionClub competGestion = LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherCompetitionParId(equipeGestion.ChampionnatId);
+                        if (compet.ChampionnatPays == competGestion.ChampionnatPays)
                         {
-                            // The subtracted term is always zero, since it is the difference of
-                            // Division with itself. Only the reputation tenth is used: a
-                            // reputation of 47 gives 4.
-                            reput = Convert.ToInt32(Math.Floor((double)compet.Reputation / 10)) - Convert.ToInt32(Math.Abs((double)compet.Division - (double)compet.Division));
+                            // The reputation tenth, less the gap in divisions with the manager's
+                            // league: a reputation of 47 one division away gives 4 - 1 = 3.
+                            reput = Convert.ToInt32(Math.Floor((double)compet.Reputation / 10)) - Convert.ToInt32(Math.Abs((double)compet.Division - (double)competGestion.Division));
                         }
                         else
                         {

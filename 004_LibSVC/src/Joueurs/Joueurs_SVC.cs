@@ -1157,11 +1157,12 @@ namespace LibSVC.Joueurs
             try
             {
                 int id_comp_jou = 0;
-                // The switch is on the recruiting team's id, compared against 44 and 71. A team
-                // with id 44 cannot take a player from championship 71, and a team with id 71
-                // cannot take one from championship 44. Any other team cannot take players from
-                // either championship. If an exception occurs, the result stays true.
-                switch (_me.IdEquipe)
+                // The switch is on the recruiting team's championship, compared against 44 and 71.
+                // A team of championship 44 cannot take a player from championship 71, and a team
+                // of championship 71 cannot take one from championship 44. Any other team cannot
+                // take players from either championship. If an exception occurs, the result stays
+                // true.
+                switch (_me.ChampionnatId)
                 {
                     case 44:
                         if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 71)

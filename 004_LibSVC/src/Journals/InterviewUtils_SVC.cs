@@ -40,10 +40,9 @@ namespace LibSVC.Journals
 			string methode = MethodInfoHelper.GetCurrentMethod("recupererRandomLibelleIdentifiant").ToString();
 			try
 			{
-				// The upper bound of Random.Next is exclusive, so indices run from 0 to nb - 2;
-				// with nb = 5 the key ending in 4 is never chosen. nb must be at least 1 or Next
-				// throws.
-				int indice = new Random().Next(0, nb - 1);
+				// The upper bound of Random.Next is exclusive, so indices run from 0 to nb - 1;
+				// with nb = 5 the keys ending in 0 to 4 can all be chosen.
+				int indice = new Random().Next(0, nb);
 				string identifiant = string.Concat(prefixe, indice, sexe);
 				string libelle = Localisation.GetStringFromResources(identifiant);
 				if (libelle == null)

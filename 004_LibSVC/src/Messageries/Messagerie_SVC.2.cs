@@ -163,21 +163,21 @@ namespace LibSVC.Messageries
 
                     bool meme_milestone = false;
                     // Decides whether the earlier win falls in the current season, which starts in
-                    // the year given by GetAnneeDebut. Periodicity 2 uses the month (after July of
+                    // the year given by GetAnneeDebut. Periodicity 2 uses the month (from July of
                     // the start year, or any month of the next year); periodicity 1 works from the
                     // first date of the recorded week. For 3 and 4 the year is compared with the
                     // new award's year instead.
                     switch (recompense_palmares.Periodicite)
                     {
                         case 3: meme_milestone = (recompense_palmares.Annee == recompense.Annee); break;
-                        case 2: meme_milestone = (recompense_palmares.Annee == annee_debut && recompense_palmares.Mois > 7) || recompense_palmares.Annee == annee_debut + 1; break;
+                        case 2: meme_milestone = (recompense_palmares.Annee == annee_debut && recompense_palmares.Mois >= 7) || recompense_palmares.Annee == annee_debut + 1; break;
                         case 4: meme_milestone = (recompense_palmares.Annee == recompense.Annee); break;
                         case 1:
                             //Récompense du joueur
                             DateTime premiere_date_recompense = Date_Utils.GetFirstDateOfWeek(recompense_palmares.Annee, recompense_palmares.Journee);
-                            // A week starting in July never counts as the same season here, since
-                            // both tests exclude month 7.
-                            meme_milestone = (premiere_date_recompense.Month > 7 && premiere_date_recompense.Year == annee_debut) || (premiere_date_recompense.Month < 7 && premiere_date_recompense.Year == annee_debut + 1);
+                            // A week starting from July of the start year to June of the next
+                            // counts as the same season.
+                            meme_milestone = (premiere_date_recompense.Month >= 7 && premiere_date_recompense.Year == annee_debut) || (premiere_date_recompense.Month < 7 && premiere_date_recompense.Year == annee_debut + 1);
                             break;
                     }
                     if (meme_milestone)

@@ -427,7 +427,7 @@ namespace LibSVC.Messageries
                                 if (stats_archivees_joueur_top.Count == 0 || liste_periodes_top.Count == 0 || nb_total_equipes_top <= 1)
                                 {
                                     // On comparera sur la période actuelle
-                                    sentence.Text = sentence.Text + " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_3" + s_sexe).Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_top.ToString());
+                                    sentence.Text = sentence.Text + " " + LibLOCA.Localisation.GetStringFromResources("MESSAGE_PLAYER_CAREER_TEAM_DESCRIPTION_27_4" + s_sexe).Replace("#j1", "#j500").Replace("#t1", "#t500").Replace("#nb", nb_top.ToString());
                                     // The leader and club use the keys #j500 and #t500 so they
                                     // stay separate from the #t1 link already on this sentence.
                                     sentence.Links.Add(new LinkSentence("#j500", joueurTop.EtatCivil.NomCourt, joueurTop, false));

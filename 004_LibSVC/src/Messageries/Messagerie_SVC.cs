@@ -127,10 +127,8 @@ namespace LibSVC.Messageries
 		private static void AvertirLUtilisateurDansLaSimulation(MessageEmail email)
 		{
 			// Two ranges raise a simulation notice: any type from 10000 up except 10002, and any
-			// type from 5000 up except 5001 and 5002. Because the second test also covers every
-			// type at or above 10000, 10002 still gets a notice; only 5001 and 5002 are left out,
-			// along with everything below 5000.
-			if ((email.TypeEmail >= 10000 && email.TypeEmail != 10002) || (email.TypeEmail >= 5000 && email.TypeEmail != 5001 && email.TypeEmail != 5002))
+			// type from 5000 to 9999 except 5001 and 5002. Everything below 5000 is left out.
+			if ((email.TypeEmail >= 10000 && email.TypeEmail != 10002) || (email.TypeEmail >= 5000 && email.TypeEmail < 10000 && email.TypeEmail != 5001 && email.TypeEmail != 5002))
 			{
 				// The notice carries the message built in memory with id 0, not the stored row, so
 				// it cannot be used to find the stored message by id.

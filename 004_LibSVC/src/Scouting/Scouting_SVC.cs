@@ -588,13 +588,13 @@ namespace LibSVC.Scouting
 							// The index returned for the scout's renown selects a slot in this
 							// table, so it must stay between 0 and 5 or the lookup throws. Slot 0
 							// holds no error, and each later slot holds a smaller error than the
-							// one before. The estimate is computed and clamped at 0, but it is
-							// never written to the report.
+							// one before. The estimate is clamped at 0 and written to the report.
 							salaire_estime += Partie_Memoire.random.Next(-salaires[indexRenommeeScout], salaires[indexRenommeeScout]);
 							if (salaire_estime <= 0)
 							{
 								salaire_estime = 0;
 							}
+							rapport.Salaire = salaire_estime;
 						}
 						break;
 					}
@@ -627,10 +627,10 @@ namespace LibSVC.Scouting
 						// The rating is scaled by 5 before the random error is added and divided
 						// by 5 afterwards, so the error moves it by a fraction of a point. For
 						// example, potential 14 with a variation of 15 gives 70 plus a value from
-						// -15 to 14, so 55..84, and integer division by 5 yields 11..16.
-						// Random.Next excludes its upper bound, so this error is slightly biased
-						// downwards, unlike the other ratings, which add +1 to the upper bound.
-						new_potentiel = (new_potentiel * 5) + Partie_Memoire.random.Next(-variations[indexRenommeeScout], variations[indexRenommeeScout]);
+						// -15 to 15, so 55..85, and integer division by 5 yields 11..17.
+						// As for the other ratings, +1 makes the upper bound of Random.Next
+						// inclusive.
+						new_potentiel = (new_potentiel * 5) + Partie_Memoire.random.Next(-variations[indexRenommeeScout], variations[indexRenommeeScout] + 1);
 						new_potentiel /= 5;
 
 						if (new_potentiel <= 0)
@@ -1056,10 +1056,10 @@ namespace LibSVC.Scouting
 						}
 						else if (nbPlayersInCompetition >= 20)
 						{
-							// Both averages read attribute 1, so averageDefFinal gives the same
-							// value whichever branch _3FirstLetterIsC selects.
+							// The league average of the attribute the player is judged on:
+							// attribute 1 for positions 4 and 5, attribute 2 otherwise.
 							double averageDefInt = lavg.Where(u => u.Item1 == 1).FirstOrDefault().Item2;
-							double averageDefExt = lavg.Where(u => u.Item1 == 1).FirstOrDefault().Item2;
+							double averageDefExt = lavg.Where(u => u.Item1 == 2).FirstOrDefault().Item2;
 							double averageDefFinal = _3FirstLetterIsC ? averageDefInt : averageDefExt;
 
 							if (defenseur >= averageDefFinal + 2)

@@ -84,12 +84,9 @@ namespace LibSVC.Equipes.Clubs
                                 // competition reputation: more than 70 pays the full amount, 50 to
                                 // 70 pays 75%, 31 to 49 pays 50%, 30 or less pays 30%, and a club
                                 // with no competition pays 25%. For example, 120000 at reputation
-                                // 60 gives 120000 * 0.75 / 12 = 7500. In the top branch the
-                                // division by 12 runs before the conversion to double, so if
-                                // Centre_formation is an integer type the remainder is truncated
-                                // and not rounded.
+                                // 60 gives 120000 * 0.75 / 12 = 7500.
                                 if (comp.Reputation > 70)
-                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(budget.Centre_formation / 12))));
+                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(budget.Centre_formation / 12.0))));
                                 else if (comp.Reputation > 49)
                                     profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.75)) / 12)))));
                                 else if (comp.Reputation > 30)
