@@ -198,6 +198,7 @@ namespace Tests
                 int[] points = { match.ScoreHome, match.ScoreAway };
                 for (int e = 0; e < 2; e++)
                     VerifierFeuilleDeMatch(match.Equipes[e].Stats, match.Equipes[e].Joueurs.Select(c => c.JoueurObjetMatch.Stats), points[e], 5 * dureeMs, 0);
+                Assert.Equal(match.Equipes[0].Stats.Fautes, match.Equipes[1].Stats.FautesProvoquees);
             }
         }
 

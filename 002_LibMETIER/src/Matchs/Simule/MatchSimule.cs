@@ -1184,8 +1184,8 @@ namespace LibMETIER.Matchs.Simule
             {
 
 
-                // Drawn fouls already credited by FaireLF. The loop then credits more until this
-                // count reaches the opposing team's NbFaute minus that same starting count.
+                // Drawn fouls already credited by FaireLF. The loop then credits the rest, until
+                // the team's drawn fouls reach the opposing team's NbFaute.
                 int fp = Equipes[h].Stats.FautesProvoquees;
                 int diff;
 
@@ -1199,12 +1199,12 @@ namespace LibMETIER.Matchs.Simule
                 StatistiquesJoueur statfp = new StatistiquesJoueur(0);
                 statfp.FautesProvoquees = 1;
 
-                while (fp < diff)
+                while (diff > 0)
                 {
                     int aleatoire = _random.Next(0, Proba.Count);
                     AjouterStatistiques(statfp, h, Convert.ToInt32(Proba[aleatoire]), true);
 
-                    fp++;
+                    diff--;
                 }
             }
             catch (Exception e)

@@ -292,17 +292,16 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
 
         public override int DureeElementEnTicks(Position _positionInitiale)
         {
-            // zdest and zInit both copy Y, so the z term is always zero and the distance stays
-            // planar.
+            // The distance is measured in 3D, from the passer's ball position to the receiver's.
             var dest = Ballon.GetPositionBalleFromJoueur(_PositionFinaleDestinataire, AttaqueADroite);
             double xdest = dest.X;
             double ydest = dest.Y;
-            double zdest = dest.Y;
+            double zdest = dest.Z;
 
             var src = Ballon.GetPositionBalleFromJoueur(PositionExpediteurPasse, AttaqueADroite);
             var xInit = src.X;
             var yInit = src.Y;
-            var zInit = src.Y;
+            var zInit = src.Z;
 
             double xDeltaCarre = (xdest - xInit) * (xdest - xInit);
             double yDeltaCarre = (ydest - yInit) * (ydest - yInit);

@@ -526,6 +526,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                             objectif.EstAtteint = false;
 
                             req.JoueurConcerne.AjouterObjectifARealiser(objectif);
+                            a_change_son_obj = true;
                         }
                         else if(EstCeQueJePeuxPenetrer(req, isLeader))
                         {
@@ -539,13 +540,14 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                             objectif.EstAtteint = false;
 
                             req.JoueurConcerne.AjouterObjectifARealiser(objectif);
+                            a_change_son_obj = true;
                         }
                         #endregion
                     }
                 }
 
-                // a_change_son_obj is never set to true here, so a 400 ms hold with the ball is
-                // always inserted at index 1, even after a shot or drive has been queued.
+                // Without a shot or drive queued above, a 400 ms hold with the ball is inserted at
+                // index 1, right after the catch.
                 if(!a_change_son_obj)
                 {
                     AttendreAvecBallon attendreasansballon = new AttendreAvecBallon();
