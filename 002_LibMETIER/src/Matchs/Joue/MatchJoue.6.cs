@@ -324,10 +324,10 @@ namespace LibMETIER.Matchs.Joue
                         int nbreReussi = 0;
 
 
-                        // Counts, among the last eight successes, those whose team matches UserId.
+                        // Counts, among the last eight successes, those of the other team.
                         for (int i = max; i >= min; i--)
                         {
-                            if (Convert.ToByte(Score.EquipeReussi[i]) == UserId)
+                            if (Convert.ToByte(Score.EquipeReussi[i]) == Match.GetEquipeAutre(index_equipe))
                             {
                                 nbreReussi++;
                             }
