@@ -149,6 +149,15 @@ namespace Tests
         }
 
         [Fact]
+        public void LeReposCouteDeLaFormeAuProrataDesHeures()
+        {
+            Monde(() => Joueur(10, 3, 2001, "forme", 50));
+            Joueur joueur = Joueurs_SVC.RechercherJoueurParId(10);
+            EtatJoueurs_SVC.ModifierFormeEtFatigueJoueurApresRepos(joueur, 2);
+            Assert.Equal(50 - 2 / 3.0, joueur.EtatDuJoueur.Forme, 3);
+        }
+
+        [Fact]
         public void UneBlessureDureLeTempsDeSonTypePuisLeJoueurRevient()
         {
             Monde(() => Joueur(10, 3, 2001));

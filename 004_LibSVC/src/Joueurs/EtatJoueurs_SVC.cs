@@ -585,10 +585,9 @@ namespace LibSVC.Joueurs
                                                 // For example, fatigue 50 with 3 hours gives (75 −
                                                 // 11) × 3 / 6 = 32.
                                                 var _Fatigue2 = ((float)1.5 * _Fatigue - 11) * _NbrHeures / 6;
-                                                // 2 * _NbrHeures / 6 is integer division before the
-                                                // subtraction. 3 hours costs 1 point of form, and 2
-                                                // hours cost 0.
-                                                var _Forme2 = _Forme - 2*_NbrHeures / 6;
+                                                // Form loses 2 points per 6 hours: 3 hours cost 1
+                                                // point, and 2 hours cost 2/3 of a point.
+                                                var _Forme2 = _Forme - 2f*_NbrHeures / 6;
                                                 _Forme = _Forme2 < 0 ? 0 : _Forme2;
                                                 _Fatigue = _Fatigue2 < 0 ? 0 : _Fatigue2;
                                             }
@@ -1105,9 +1104,9 @@ namespace LibSVC.Joueurs
         {
             try
             {
-                // Integer division again: 6 rest hours cost 2 form, 3 hours cost 1, and 2 hours
-                // cost 0.
-                var _ValeurForme = joueur.EtatDuJoueur.Forme - 2 * nombreHeures / 6;
+                // Form loses 2 points per 6 rest hours: 3 hours cost 1, and 2 hours cost 2/3 of a
+                // point.
+                var _ValeurForme = joueur.EtatDuJoueur.Forme - 2f * nombreHeures / 6;
                 // Fatigue 50 with 6 hours loses (−2.5 + 11) = 8.5 and becomes 41.5. Higher fatigue
                 // recovers less per hour.
                 var _ValeurFatigue = joueur.EtatDuJoueur.Fatigue -

@@ -437,11 +437,7 @@ namespace LibSVC.Messageries
 									idsJoueurs += ((JoueurEtatCivil)list[i].EtatCivil).IdJoueur;
 								}
 								string sexe = Design_SVC.RechercherStringSexe(equipeClub.Sexe);
-								// contratsFinissants is not null on this path: the branch is only
-								// reached after the query returned an empty list, so the
-								// one-or-many choice always takes the plural-side title (_1 here,
-								// _3 and _7 below).
-								envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((contratsFinissants.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_0" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_1" + sexe)), 118, idsJoueurs, Partie_Memoire.Equipe_id, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
+								envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((list.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_0" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_1" + sexe)), 118, idsJoueurs, Partie_Memoire.Equipe_id, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
 							}
 						}
 						else if (equipeClub.TypeRecrutement == 2 && equipeClub.IdEquipeAssociee > 0)
@@ -459,7 +455,7 @@ namespace LibSVC.Messageries
 									idsJoueurs += ((JoueurEtatCivil)list[j].EtatCivil).IdJoueur;
 								}
 								string sexe = Design_SVC.RechercherStringSexe(equipeClub.Sexe);
-								envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((contratsFinissants.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_2" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_3" + sexe)), 118, idsJoueurs, Partie_Memoire.Equipe_id, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
+								envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((list.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_2" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_3" + sexe)), 118, idsJoueurs, Partie_Memoire.Equipe_id, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
 							}
 							EquipeClub equipeCategorieInferieure = EquipesClubs_SVC.RechercherLEquipeDeCategorieDAgeEnDessous(equipeClub);
 							if (equipeCategorieInferieure != null)
@@ -509,7 +505,7 @@ namespace LibSVC.Messageries
 										idsJoueurs += ((JoueurEtatCivil)list[m].EtatCivil).IdJoueur;
 									}
 									string sexe = Design_SVC.RechercherStringSexe(equipeClub.Sexe);
-									envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((contratsFinissants.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_6" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_7" + sexe)), 118, idsJoueurs, equipeAssociee.IdEquipe, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
+									envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("TITRE_DIRIGEANT"), ((list.Count == 1) ? Localisation.GetStringFromResources("TITRE_MESSAGE_118_6" + sexe) : Localisation.GetStringFromResources("TITRE_MESSAGE_118_7" + sexe)), 118, idsJoueurs, equipeAssociee.IdEquipe, equipeClub.ChampionnatId, 0, 0, 0, 0, 0, 0);
 								}
 							}
 						}
