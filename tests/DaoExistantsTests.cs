@@ -103,11 +103,12 @@ namespace Tests
             rapport.Items.Add(new ItemScoutingBonDefenseur(0, 3, 0));
             Scouting_DAO.PersisterUnRapportDObservation(rapport);
             int id = rapport.Id;
-            RapportScouting suivant = new RapportScouting { IdScout = 5, IdJoueur = 7, IdEquipe = 10, Nb = 1, DateRapport = debut.AddDays(20), NiveauJoueur = 13f };
+            // the player has moved to team 11 since: his one report is still the one rewritten
+            RapportScouting suivant = new RapportScouting { IdScout = 5, IdJoueur = 7, IdEquipe = 11, Nb = 1, DateRapport = debut.AddDays(20), NiveauJoueur = 13f };
             suivant.Items.Add(new ItemScoutingBonDefenseur(0, 4, 0));
             Scouting_DAO.PersisterUnRapportDObservation(suivant);
 
-            RapportScouting relu = Scouting_DAO.RechercherLeRapportDunJoueur(7, 10);
+            RapportScouting relu = Scouting_DAO.RechercherLeRapportDunJoueur(7);
             Assert.Equal(id, relu.Id);
             Assert.Equal(2, relu.Nb);
             Assert.Equal(13f, relu.NiveauJoueur);

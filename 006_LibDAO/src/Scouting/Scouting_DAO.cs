@@ -1193,9 +1193,8 @@ namespace LibDAO.Scouting
             {
                 var dataBase = Connexion_Bdd.getCurrentSQLiteConnection();
 
-                // The existing row is found by player only, but the UPDATE below also filters on
-                // equipe_id. If the row found belongs to another team, no row is updated, while nb
-                // and Id are still taken from it.
+                // The existing row is found by player only, and the UPDATE below rewrites that row
+                // by its id, so a player who has changed team since keeps one report.
                 using (SQLiteCommand commande = new SQLiteCommand("SELECT id, nb FROM DYN_rapport_observer WHERE joueur_id = " + rs.IdJoueur, dataBase.Item1))
                 {
                     using (SQLiteDataReader reader = commande.ExecuteReader())
@@ -1211,7 +1210,7 @@ namespace LibDAO.Scouting
                                 ", niveau = @niveau, mental_travail=" + rs.MentalTravail + ", mental_comprehension=" + rs.MentalComprehension +
                                 ", mental_confiance=" + rs.MentalConfiance + ", mental_sociabilite=" + rs.MentalSociabilite +
                                 ", mental_besoin_social=" + rs.MentalBesoinSocial + ", mental_patience=" + rs.MentalPatience + ", mental_diplomatie=" + rs.MentalDiplomatie +
-                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique WHERE joueur_id = " + rs.IdJoueur + " AND equipe_id = " + rs.IdEquipe, dataBase.Item1))
+                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique WHERE id = " + rs.Id, dataBase.Item1))
                             {
                                 commande2.Prepare();
                                 commande2.Parameters.Add(new SQLiteParameter("@date", DbType.Int32) { Value = DateMetier.RechercherNombreSecondesDansLaDate(rs.DateRapport) });
