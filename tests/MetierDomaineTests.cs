@@ -104,5 +104,19 @@ namespace Tests
             Assert.Single(records.GetRecordsFromType(StatistiquesRecordJoueur.POINTS));
             Assert.Equal(4, records.GetRecordsFromType(StatistiquesRecordJoueur.POINTS)[0].IdJoueur);
         }
+
+        [Fact]
+        public void UneNoteDeCoachChangeeParSonTypeResteEntre1Et20()
+        {
+            // the yearly progression of a coach raises or lowers a rating chosen by its type
+            LibMETIER.Coachs.Coach coach = new LibMETIER.Coachs.Coach();
+            for (byte type = 0; type <= 8; type++)
+            {
+                coach.SetAttributFromType(type, 21);
+                Assert.Equal(20, coach.GetAttributFromType(type));
+                coach.SetAttributFromType(type, 0.5);
+                Assert.Equal(1, coach.GetAttributFromType(type));
+            }
+        }
     }
 }

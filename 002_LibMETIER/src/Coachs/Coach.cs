@@ -387,7 +387,7 @@ namespace LibMETIER.Coachs
             {
                 case (byte)eAttributsCoach.Experience:
 
-                    // The first six cases go through the properties and are clamped to 1..20.
+                    // Every case goes through its property, so the rating stays within 1..20.
                     AttributExperience = nouvelle_note;
                     break;
 
@@ -414,17 +414,15 @@ namespace LibMETIER.Coachs
                     break;
                 case (byte)eAttributsCoach.Sincerite:
 
-                    // These last three write the fields directly, so no 1..20 clamp is applied to
-                    // them.
-                    attribut_sincerite = nouvelle_note;
+                    AttributSincerite = nouvelle_note;
                     break;
                 case (byte)eAttributsCoach.GestionArbitre:
 
-                    attribut_gestion_arbitre = nouvelle_note;
+                    AttributGestionArbitre = nouvelle_note;
                     break;
                 case (byte)eAttributsCoach.Patience:
 
-                    attribut_patience = nouvelle_note;
+                    AttributPatience = nouvelle_note;
                     break;
             }
         }
