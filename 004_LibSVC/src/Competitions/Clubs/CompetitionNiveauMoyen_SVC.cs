@@ -25,8 +25,7 @@ namespace LibSVC.Competitions.Clubs
 		{
 			CompetitionNiveauMoyen niveauMoy = null;
 			// Only the cached value is read and the date is never checked, so a cached level stays
-			// until the dictionary is cleared. A cached null is recomputed, but the Add below then
-			// throws on the duplicate key.
+			// until the dictionary is cleared. A cached null is recomputed and replaced.
 			if (NiveauxMoyenCompetition.ContainsKey(competition.Id))
 			{
 				niveauMoy = NiveauxMoyenCompetition[competition.Id].Item1;
@@ -45,7 +44,7 @@ namespace LibSVC.Competitions.Clubs
 						niveauMoy = RechercherCompetitionEspoirNiveauMoyen(competition.Reputation, competition.Sexe, competition.Regles.AgeMinEspoirs);
 						break;
 				}
-				NiveauxMoyenCompetition.Add(competition.Id, new Tuple<CompetitionNiveauMoyen, DateTime>(niveauMoy,Partie_Memoire.DateActuelle));
+				NiveauxMoyenCompetition[competition.Id] = new Tuple<CompetitionNiveauMoyen, DateTime>(niveauMoy,Partie_Memoire.DateActuelle);
 			}
 
 			return niveauMoy;
