@@ -1075,9 +1075,8 @@ namespace LibSVC.Evenements
 
                 Random r = Partie_Memoire.random;
 
-                // This month test is true in every month, because every month is either 11 or
-                // earlier, or 7 or later.
-                if (Partie_Memoire.DateActuelle.Month <= 11 || Partie_Memoire.DateActuelle.Month >= 7)
+                // Loans are only chosen from July to November, as the loan offers are made.
+                if (Partie_Memoire.DateActuelle.Month <= 11 && Partie_Memoire.DateActuelle.Month >= 7)
                 {
                     if (j.EtatCivil.IdEquipe > 0)
                     {

@@ -28,11 +28,10 @@ namespace LibSVC.Competitions
                     bool aTrier = true;
                     while (j < nom.Length)
                     {
-                        // The fields are lowercased and stripped of diacritics, but the terms are
-                        // only lowercased. A term with an accent never matches.
-                        if ((!String_Utils.RemoveDiacritics(amj[i].NomCompetition.ToLower()).Contains(nom[j].ToLower())) &&
-                            (!String_Utils.RemoveDiacritics(amj[i].AbrevChamp.ToLower()).Contains(nom[j].ToLower())) && 
-                            (!String_Utils.RemoveDiacritics(amj[i].NomOrganisateur.ToLower()).Contains(nom[j].ToLower())))
+                        // The fields and the terms are lowercased and stripped of diacritics.
+                        if ((!String_Utils.RemoveDiacritics(amj[i].NomCompetition.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower()))) &&
+                            (!String_Utils.RemoveDiacritics(amj[i].AbrevChamp.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower()))) && 
+                            (!String_Utils.RemoveDiacritics(amj[i].NomOrganisateur.ToLower()).Contains(String_Utils.RemoveDiacritics(nom[j].ToLower()))))
                         {
                             aTrier = false;
                         }

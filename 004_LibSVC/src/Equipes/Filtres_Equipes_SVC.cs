@@ -32,11 +32,10 @@ namespace LibSVC.Equipes
 					for (j = 0; j < nom.Length; j++)
 					{
 						// A team is kept only if every keyword appears in its short name or its
-						// full name, after lowercasing and removing accents. The keywords are
-						// lowercased here but keep their accents. An empty keyword array keeps
-						// every team.
-						if (!LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].NomCourtEquipe.ToLower()).Contains(nom[j].ToLower())
-							&& !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].NomEquipe.ToLower()).Contains(nom[j].ToLower()))
+						// full name, both sides lowercased and without accents. An empty keyword
+						// array keeps every team.
+						if (!LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].NomCourtEquipe.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[j].ToLower()))
+							&& !LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].NomEquipe.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[j].ToLower())))
 						{
 							retenu = false;
 						}

@@ -655,10 +655,8 @@ namespace LibSVC.Joueurs
                 // terms act as AND. An empty term array keeps every player.
                 while (j < nom.Length)
                 {
-                    // Diacritics are removed from the player's names but only lowercasing is
-                    // applied to the search term. A term written with accents can therefore fail
-                    // to match.
-                    if (!(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_nom.ToLower()).Contains(nom[j].ToLower()) || LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_prenom.ToLower()).Contains(nom[j].ToLower())))// Si il correspond pas
+                    // Names and search term are compared lowercased and without diacritics.
+                    if (!(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_nom.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[j].ToLower())) || LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(amj[i].EtatCivil.Joueur_prenom.ToLower()).Contains(LibTRANSVERSE.Helper.String_Utils.RemoveDiacritics(nom[j].ToLower()))))// Si il correspond pas
                         OK = false;
                     j++;
                 }

@@ -1478,9 +1478,9 @@ namespace LibSVC.Recompenses
 
                 
 
-                // Unlike GetMVP, this keeps rows whose OrdrePhaseMax is at most phase_finale. The
-                // widening loop below drops the phase condition entirely.
-                liste_nat = liste_ext.Where(u => (u.Nb_match >= nb && u.OrdrePhaseMax <= phase_finale)).ToList();
+                // As in GetMVP, only rows whose OrdrePhaseMax reached phase_finale are kept (0xFF
+                // turns the filter off). The widening loop below drops the phase condition entirely.
+                liste_nat = liste_ext.Where(u => (u.Nb_match >= nb && (phase_finale == 0xFF || u.OrdrePhaseMax >= phase_finale))).ToList();
                 // If no player matches the nationality side, the widening loop is skipped and
                 // liste_nat stays empty, which leads to the {0} result.
                 if (liste_ext.Count != 0)

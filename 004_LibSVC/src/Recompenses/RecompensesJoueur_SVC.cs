@@ -47,7 +47,7 @@ namespace LibSVC.Recompenses
         DateTime dateActuelle = Partie_Memoire.DateActuelle;
         int id_equipe;
         // Competition ids below 10000 take the player's club; other ids take the national team the
-        // player chose. An id of exactly 10000 still takes the club lookup here.
+        // player chose (from 10000 on).
         if (id_competition < 10000)
           id_equipe = Joueurs_SVC.RechercherEquipeIdJoueur(list.Item1);
         else
@@ -67,10 +67,10 @@ namespace LibSVC.Recompenses
         }
         else if ((int) periode == 3)
           num1 = (int) byte.MaxValue;
-        // The strict "> 10000" test means id 10000 keeps the season start year, while larger ids
-        // use the current calendar year. A national competition played in 2025 is stored under
-        // 2025, not under the season's starting year.
-        if (id_competition > 10000)
+        // National competitions (ids from 10000 on, as for the team above) use the current
+        // calendar year. A national competition played in 2025 is stored under 2025, not under
+        // the season's starting year.
+        if (id_competition >= 10000)
         {
           DateTime dateTime = Partie_Memoire.DateActuelle;
           anneeDebut = (short) dateTime.Year;

@@ -295,11 +295,9 @@ namespace LibSVC.Competitions.Regles
 
                                         continuer = true;
 
-                                        // The cut-off is compared with the size of the final
-                                        // table, not the phase table. A phase table that is
-                                        // smaller than the final table keeps searching until the
-                                        // 1000-attempt limit.
-                                        if (bouclage > 1000 || position_a_chercher > _listeClassementsFinaux.Count)
+                                        // The cut-off is compared with the size of the phase
+                                        // table the positions are looked up in.
+                                        if (bouclage > 1000 || position_a_chercher > _ClassementsPhaseDestination.Count)
                                         {
                                             continuer = false;
                                             bouclage = 2000;
