@@ -44,8 +44,8 @@ namespace LibSVC.Modding
                 var pathDatabase = Path.Combine(listeDossiers[i], "Database.pbmsave");
 
                 // The Default folder's title is replaced by a localised string when loaded, so
-                // this test only matches if that string is itself "Default".
-                if (inclure_default_mod || item.m_szTitle != "Default")
+                // the test compares with that string.
+                if (inclure_default_mod || item.m_szTitle != Localisation.GetStringFromResources("MODDING_DEFAULT_MOD"))
                 {
                     if (!inclure_uniquement_mods_avec_db || File.Exists(pathDatabase))
                     {

@@ -549,17 +549,16 @@ namespace LibSVC.Tactiques
                     // per slot in.
                     foreach (Joueur _j2 in _joueurs.Where(u => u.Aptitudes.Poste[poste_voulu] == 100).ToList().OrderByDescending(u => u.Aptitudes.Moyenne))
                     {
-                        // The quota check updates the counters even when it fails, so a rejected
-                        // foreign player still counts toward later checks.
+                        // The counters the quota check returns are kept only for a player taken.
                         if (Joueurs_SVC.EstCeQueLeJoueurEstDisponiblePourJouer(_j2, equipe, true) && (_nb_postes[i_postes] == 0 && !_joueursDansLaCompo.Contains(((JoueurEtatCivil)_j2.EtatCivil).IdJoueur)))
                         {
                             Tuple<int, int, bool> _verifs = EstCeQueLesQuotasSontRespectes(_j2, _compteurEtrangers, _compteurUS, maxAmericains, maxEtrangersAbsolu, _pays_assoc);
                             bool _quotasRespectes = _verifs.Item3;
-                            _compteurEtrangers = _verifs.Item1;
-                            _compteurUS = _verifs.Item2;
 
                             if (_quotasRespectes)
                             {
+                                _compteurEtrangers = _verifs.Item1;
+                                _compteurUS = _verifs.Item2;
                                 CompositionEquipe _ce = new CompositionEquipe(equipe.IdEquipe, ((JoueurEtatCivil)_j2.EtatCivil).IdJoueur, 0, (byte)increment_poste, (byte)poste, 0);
                                 _ce.JoueurObjetMatch = new JoueurMatch(_j2, equipe.IdEquipe, game.IdCompetition, game.IdPhase, 1, _ce);
                                 compositions.Add(_ce);
@@ -585,11 +584,11 @@ namespace LibSVC.Tactiques
                             { 
                                 Tuple<int, int, bool> _verifs = EstCeQueLesQuotasSontRespectes(_triParPosteEtAptitude[j], _compteurEtrangers, _compteurUS, maxAmericains, maxEtrangersAbsolu, _pays_assoc);
                                 bool _quotasRespectes = _verifs.Item3;
-                                _compteurEtrangers = _verifs.Item1;
-                                _compteurUS = _verifs.Item2;
 
                                 if (_quotasRespectes)
                                 {
+                                    _compteurEtrangers = _verifs.Item1;
+                                    _compteurUS = _verifs.Item2;
                                     CompositionEquipe _ce3 = new CompositionEquipe(equipe.IdEquipe, ((JoueurEtatCivil)_triParPosteEtAptitude[j].EtatCivil).IdJoueur, 0, (byte)increment_poste, (byte)_poste, 0);
                                     _ce3.JoueurObjetMatch = new JoueurMatch(_triParPosteEtAptitude[j], equipe.IdEquipe, game.IdCompetition, game.IdPhase, 1, _ce3);
                                     compositions.Add(_ce3);
@@ -612,11 +611,11 @@ namespace LibSVC.Tactiques
                     {
                         Tuple<int, int, bool> _verifs = EstCeQueLesQuotasSontRespectes(_j3, _compteurEtrangers, _compteurUS, maxAmericains, maxEtrangersAbsolu, _pays_assoc);
                         bool _quotasRespectes = _verifs.Item3;
-                        _compteurEtrangers = _verifs.Item1;
-                        _compteurUS = _verifs.Item2;
 
                         if (_quotasRespectes)
                         {
+                            _compteurEtrangers = _verifs.Item1;
+                            _compteurUS = _verifs.Item2;
                             CompositionEquipe _ce5 = new CompositionEquipe(equipe.IdEquipe, ((JoueurEtatCivil)_j3.EtatCivil).IdJoueur, 0, (byte)increment_poste, 6, 0);
                             _ce5.JoueurObjetMatch = new JoueurMatch(_j3, equipe.IdEquipe, game.IdCompetition, game.IdPhase, 0, _ce5);
                             compositions.Add(_ce5);
