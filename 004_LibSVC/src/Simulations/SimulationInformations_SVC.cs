@@ -232,9 +232,9 @@ namespace LibSVC.Simulations
                             int nbMois = Convert.ToInt32(Math.Ceiling(injury.DureeBlessure / (double)DateTime_Extension.NB_JOURS_PAR_MOIS));
                             // Next(30, 34) draws one of the four month sentences 30 to 33.
                             int rand = Partie_Memoire.random.Next(30, 34);
-                            // The end-of-season date is built in the season's starting year. An
-                            // injury ending after that date counts as lasting past the season.
-                            bool finSaison = new DateTime((int)Calculs.GetAnneeDebut(), Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day) < injury.DateFinBlessure;
+                            // The season ends in the year after its starting year. An injury ending
+                            // after that date counts as lasting past the season.
+                            bool finSaison = new DateTime((int)Calculs.GetAnneeDebut() + 1, Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day) < injury.DateFinBlessure;
                             // Variant 31 is kept only for injuries that run past the end of the
                             // season; otherwise it is redrawn. The loop ends as soon as 30, 32 or
                             // 33 comes up.

@@ -172,13 +172,13 @@ namespace LibSVC.Simulations
                 else
                 {
                     // Strength is a base of Random.Next(1,6), which gives 1 to 5, plus five times
-                    // the integer team average, plus a noise value from -6 to 5. For example, base
-                    // 3, average 7.8 (becoming 7) and noise -2 gives 3 + 35 - 2 = 36. The cast
-                    // binds to the average before the multiplication.
-                    resultat_equipe1 += (int)Equipes_SVC.RechercherMoyenneEquipe(equipe_id_1) * 5
+                    // the team average (truncated after the multiplication), plus a noise value
+                    // from -6 to 5. For example, base 3, average 7.8 (39) and noise -2 gives
+                    // 3 + 39 - 2 = 40.
+                    resultat_equipe1 += (int)(Equipes_SVC.RechercherMoyenneEquipe(equipe_id_1) * 5)
                                         + Partie_Memoire.random.Next(-6, 6);
 
-                    resultat_equipe2 += (int)Equipes_SVC.RechercherMoyenneEquipe(equipe_id_2) * 5
+                    resultat_equipe2 += (int)(Equipes_SVC.RechercherMoyenneEquipe(equipe_id_2) * 5)
                                         + Partie_Memoire.random.Next(-6, 6);
                 }
 
