@@ -613,7 +613,7 @@ namespace LibSVC.Matchs
                                                     .Replace("#c1", competition.NomCompetition);
                                             break;
                                         case 9:
-                                            message = IHM_CONSTANTES.ReplaceOrdinalNumber(Localisation.GetStringFromResources("SUJET_MESSAGE_147_8" + suffixe)
+                                            message = IHM_CONSTANTES.ReplaceOrdinalNumber(Localisation.GetStringFromResources("SUJET_MESSAGE_147_9" + suffixe)
                                                     .Replace("#j1", _joueurs[j].ObjetJoueur.EtatCivil.NomCourt)
                                                     .Replace("#c1", competition.NomCompetition), indexJoueurDsRecordTotalApresCeMatch + 1, Localisation.CurrentCulture, 255);
                                             break;
