@@ -393,5 +393,16 @@ namespace Tests
             Assert.Equal(new[] { 90, 70 }, Matchs_DAO.RechercherResultatMatch(2));
             Assert.Equal(0, Matchs_DAO.RechercherCountResultat(6));
         }
+
+        [Fact]
+        public void LaRechercheDEquipesIgnoreLesAccentsDesNomsCommeDesMotsCherches()
+        {
+            List<LibMETIER.Equipes.Equipe> equipes = new List<LibMETIER.Equipes.Equipe>
+            {
+                new LibMETIER.Equipes.Equipe { NomEquipe = "Real Sévilla", NomCourtEquipe = "SEV" },
+                new LibMETIER.Equipes.Equipe { NomEquipe = "Paris", NomCourtEquipe = "PAR" }
+            };
+            Assert.Equal(new[] { "Real Sévilla" }, Filtres_Equipes_SVC.TrierSelonNom(new[] { "Sév" }, equipes).Select(u => u.NomEquipe));
+        }
     }
 }
