@@ -464,8 +464,8 @@ namespace LibSVC.Matchs
 
 
                             double base_blessure = 3;
-                            // Fatigue is read as 0..100; the factor falls from 1.7073 at fatigue 0
-                            // to 1.7073 - 0.81 = 0.8973 at fatigue 100, so a fresher player weighs
+                            // Fatigue is read as 0..100; the factor rises from 1.7073 - 0.81 =
+                            // 0.8973 at fatigue 0 to 1.7073 at fatigue 100, so a tired player weighs
                             // more in this term.
                             double probabilite_fatigue = -0.0081 * (100f - jm.ObjetJoueur.EtatDuJoueur.Fatigue) + 1.7073;
 
