@@ -104,8 +104,9 @@ namespace LibSVC.Contrats
                 var _joueur = Joueurs_SVC.RechercherJoueurParId(idj);
                 var _pret = Pret_DAO.RecherchePretEnCours(idj);
 
-                // The status is set on the loaded object. Nothing below saves it.
+                // The loan is marked expired and saved, so it is no longer the one in progress.
                 _pret.Accepte = (byte)enumAccepte.Expire;
+                Pret_DAO.InsertOrupdate(_pret);
                 int idt = _pret.IdtReception;
                 string terminaison = Design_SVC.RechercherStringSexe(_joueur.EtatCivil.Sexe);
                 EquipeClub _equipe = EquipesClubs_SVC.RechercherEquipeParId(idt);

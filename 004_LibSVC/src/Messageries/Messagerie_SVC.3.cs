@@ -181,8 +181,7 @@ namespace LibSVC.Messageries
                     Competition cp = Competitions_SVC.RechercherCompetitionParId(v.Item1.IdCompetition);
                     Equipe eqv = Equipes_SVC.RechercherEquipeParId(v.Item3);
 
-                    // Only competitions with IdContinent 1 put the game's Evaluation into #nb. In
-                    // the other branch, the same resource keeps its #nb placeholder unreplaced.
+                    // Both branches put the game's Evaluation into #nb.
                     if (cp.IdContinent == 1)
                     {
                         string string_stats = Localisation.GetStringFromResources("STATS_DESCRIPTION");
@@ -212,6 +211,7 @@ namespace LibSVC.Messageries
 
                         sentence_s.Text += Localisation.GetStringFromResources("MESSAGE_PLAYER_SEASON_DESCRIPTION_2" + id_end_sentence)
                             .Replace("#date", v.Item2.ToString("d", Localisation.CurrentCulture))
+                            .Replace("#nb", v.Item1.Evaluation.ToString())
                             .Replace("#stats", resultat);
 
                         sentence_s.Links.Add(new LinkSentence("#t1", eqv.NomCourtEquipe, eqv));
