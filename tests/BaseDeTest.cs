@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using LibBDD;
 using Xunit;
 
@@ -27,6 +29,35 @@ namespace Tests
             }
             Connexion_Bdd.MettreString("Test");
             return dossier;
+        }
+
+        /// <summary>
+        /// Une ligne complète dans une table de la partie : les colonnes données prennent leur valeur,
+        /// les autres 0 (ou un texte vide ; la clé, si elle n'est pas donnée, se numérote), comme une ligne que le jeu aurait écrite
+        /// </summary>
+        public static void Ligne(string table, params object[] colonnesEtValeurs)
+        {
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            Dictionary<string, object> valeurs = new Dictionary<string, object>();
+            using (SQLiteCommand pragma = new SQLiteCommand("PRAGMA table_info(" + table + ")", connexion))
+            using (SQLiteDataReader r = pragma.ExecuteReader())
+            {
+                while (r.Read())
+                {
+                    if (Convert.ToInt32(r["pk"]) == 0)
+                        valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
+                }
+            }
+            for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
+            {
+                valeurs[(string)colonnesEtValeurs[i]] = colonnesEtValeurs[i + 1];
+            }
+            using (SQLiteCommand insertion = new SQLiteCommand("INSERT INTO " + table + " (" + string.Join(", ", valeurs.Keys) + ") VALUES ("
+                + string.Join(", ", valeurs.Keys.Select(c => "@" + c)) + ")", connexion))
+            {
+                foreach (var v in valeurs) insertion.Parameters.AddWithValue("@" + v.Key, v.Value);
+                insertion.ExecuteNonQuery();
+            }
         }
 
         public static object Valeur(string sql)

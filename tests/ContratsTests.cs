@@ -23,29 +23,10 @@ namespace Tests
 {
     public class ContratsTests
     {
-        /// <summary>Une ligne de la partie : les colonnes données, les autres à 0 (ou vides)</summary>
-        private static void Ligne(string table, params object[] colonnesEtValeurs)
-        {
-            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
-            Dictionary<string, object> valeurs = new Dictionary<string, object>();
-            using (SQLiteCommand pragma = new SQLiteCommand("PRAGMA table_info(" + table + ")", connexion))
-            using (SQLiteDataReader r = pragma.ExecuteReader())
-                while (r.Read())
-                    if (Convert.ToInt32(r["pk"]) == 0)
-                        valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
-            for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
-                valeurs[(string)colonnesEtValeurs[i]] = colonnesEtValeurs[i + 1];
-            using (SQLiteCommand insertion = new SQLiteCommand("INSERT INTO " + table + " (" + string.Join(", ", valeurs.Keys) + ") VALUES ("
-                + string.Join(", ", valeurs.Keys.Select(c => "@" + c)) + ")", connexion))
-            {
-                foreach (var v in valeurs) insertion.Parameters.AddWithValue("@" + v.Key, v.Value);
-                insertion.ExecuteNonQuery();
-            }
-        }
 
         private static void Joueur(int id, int equipe, int annee_naissance, params object[] autres)
         {
-            Ligne("DYN_joueur", new object[] { "joueur_id", id, "joueur_nom", "Nom" + id, "joueur_prenom", "Prenom", "team_id", equipe, "jour_naissance", 1,
+            BaseDeTest.Ligne("DYN_joueur", new object[] { "joueur_id", id, "joueur_nom", "Nom" + id, "joueur_prenom", "Prenom", "team_id", equipe, "jour_naissance", 1,
                 "mois_naissance", 3, "annee_naissance", annee_naissance, "taille", 190, "moyenne", 12.0, "nationalite", 1 }.Concat(autres).ToArray());
         }
 
@@ -59,21 +40,21 @@ namespace Tests
             Partie_Memoire.random = new Random(5);
             Partie_Memoire.DateActuelle = new DateTime(2021, 7, 10);
             Partie_Memoire.Equipe_id = 0;
-            Ligne("DYN_pays", "id", 1, "nom_pays", "Pays", "abreviation", "PAY");
-            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60, "division", 1);
-            Ligne("STA_competition_niveau_moyen", "reputation", 60, "min_star", 13.0, "max_star", 16.0, "min_bon", 11.0, "max_bon", 13.0, "min_remplacant", 9.0,
+            BaseDeTest.Ligne("DYN_pays", "id", 1, "nom_pays", "Pays", "abreviation", "PAY");
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60, "division", 1);
+            BaseDeTest.Ligne("STA_competition_niveau_moyen", "reputation", 60, "min_star", 13.0, "max_star", 16.0, "min_bon", 11.0, "max_bon", 13.0, "min_remplacant", 9.0,
                 "max_remplacant", 11.0, "min_mauvais", 7.0, "max_mauvais", 9.0, "nb_joueur", 10, "taille_moyenne", 195, "salaire_annuel_titulaire", 120000,
                 "salaire_annuel_bon", 80000, "salaire_annuel_remplacant", 50000, "salaire_annuel_mauvais", 30000);
-            Ligne("DYN_equipe", "id_equipe", 0, "nom_equipe", "Libres", "nom_court_equipe", "L");
+            BaseDeTest.Ligne("DYN_equipe", "id_equipe", 0, "nom_equipe", "Libres", "nom_court_equipe", "L");
             foreach (int equipe in new[] { 3, 4 })
             {
-                Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
                     "budget", 1000000, "masse_salariale", 500000, "renomee", 60, "pays_id", 1);
-                Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
-                Ligne("DYN_besoin_equipe", "id", equipe, "id_equipe", equipe, "poste", 1, "phase", 2);
+                BaseDeTest.Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
+                BaseDeTest.Ligne("DYN_besoin_equipe", "id", equipe, "id_equipe", equipe, "poste", 1, "phase", 2);
             }
-            Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 1, "jour_max", 10);
-            Ligne("STA_blessure", "id", 2, "nom", "Fracture", "jour_mini", 20, "jour_max", 60);
+            BaseDeTest.Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 1, "jour_max", 10);
+            BaseDeTest.Ligne("STA_blessure", "id", 2, "nom", "Fracture", "jour_mini", 20, "jour_max", 60);
             joueurs();
 
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;

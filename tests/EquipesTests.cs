@@ -31,35 +31,6 @@ namespace Tests
 {
     public class EquipesTests
     {
-        /// <summary>
-        /// Une ligne complète dans une table de la partie : les colonnes données prennent leur valeur,
-        /// les autres 0 (ou un texte vide ; la clé, si elle n'est pas donnée, se numérote), comme une ligne que le jeu aurait écrite
-        /// </summary>
-        internal static void Ligne(string table, params object[] colonnesEtValeurs)
-        {
-            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
-            Dictionary<string, object> valeurs = new Dictionary<string, object>();
-            using (SQLiteCommand pragma = new SQLiteCommand("PRAGMA table_info(" + table + ")", connexion))
-            using (SQLiteDataReader r = pragma.ExecuteReader())
-            {
-                while (r.Read())
-                {
-                    if (Convert.ToInt32(r["pk"]) == 0)
-                        valeurs[Convert.ToString(r["name"])] = Convert.ToString(r["type"]).ToUpperInvariant().Contains("TEXT") ? (object)"" : 0;
-                }
-            }
-            for (int i = 0; i < colonnesEtValeurs.Length; i += 2)
-            {
-                valeurs[(string)colonnesEtValeurs[i]] = colonnesEtValeurs[i + 1];
-            }
-            using (SQLiteCommand insertion = new SQLiteCommand("INSERT INTO " + table + " (" + string.Join(", ", valeurs.Keys) + ") VALUES ("
-                + string.Join(", ", valeurs.Keys.Select(c => "@" + c)) + ")", connexion))
-            {
-                foreach (var v in valeurs) insertion.Parameters.AddWithValue("@" + v.Key, v.Value);
-                insertion.ExecuteNonQuery();
-            }
-        }
-
         /// <summary>Une date comme la base la garde</summary>
         private static long Secondes(DateTime date)
         {
@@ -77,28 +48,28 @@ namespace Tests
             Partie_Memoire.DateActuelle = new DateTime(2021, 10, 2);
             Partie_Memoire.Equipe_id = equipeDuJoueur;
             SimulationInformations_SVC.ResetInformationsSimulation();
-            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", (int)ConstCompetition.TYPE_SIMULATION.SIMPLE, "reputation", 60, "division", 1);
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", (int)ConstCompetition.TYPE_SIMULATION.SIMPLE, "reputation", 60, "division", 1);
             string[] attributs = { "attribut_3_points", "attribut_2_points", "attribut_lancer_franc", "attribut_tir_interieur", "attribut_penetration", "attribut_creation_shoot",
                 "attribut_dribble", "attribut_passe", "attribut_defense_int", "attribut_defense_ext", "attribut_interception", "attribut_contre", "attribut_rebond_def",
                 "attribut_rebond_off", "attribut_collectif", "attribut_sang_froid", "attribut_placement", "attribut_influence", "attribut_regularite", "attribut_experience",
                 "attribut_vitesse", "attribut_endurance", "attribut_detente", "attribut_puissance", "attribut_explosivite", "attribut_acc" };
             foreach (int equipe in new[] { 3, 4 })
             {
-                Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
                     "budget", 1000000, "capacite_salle", 3000, "renomee", 60);
-                Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
-                Ligne("DYN_satisfaction", "id_equipe", equipe, "satisfaction_dirigeant", 50, "satisfaction_supporter", 50);
+                BaseDeTest.Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
+                BaseDeTest.Ligne("DYN_satisfaction", "id_equipe", equipe, "satisfaction_dirigeant", 50, "satisfaction_supporter", 50);
                 for (int i = 0; i < 12; i++)
                 {
                     int id = equipe * 100 + i;
                     List<object> colonnes = new List<object> { "joueur_id", id, "joueur_nom", "J" + id, "team_id", equipe, "jour_naissance", 1 + i, "mois_naissance", 3, "annee_naissance", 1995, "taille", 190 + i };
                     foreach (string attribut in attributs) colonnes.AddRange(new object[] { attribut, equipe == 3 ? 13 : 12 });
-                    Ligne("DYN_joueur", colonnes.ToArray());
-                    Ligne("DYN_composition", "id_equipe", equipe, "id_joueur", id, "poste", i < 5 ? i + 1 : 6, "temps_jeu", i < 5 ? 30 : 10);
+                    BaseDeTest.Ligne("DYN_joueur", colonnes.ToArray());
+                    BaseDeTest.Ligne("DYN_composition", "id_equipe", equipe, "id_joueur", id, "poste", i < 5 ? i + 1 : 6, "temps_jeu", i < 5 ? 30 : 10);
                 }
             }
-            Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(Partie_Memoire.DateActuelle), "equipe_home", 3, "equipe_away", 4, "id_competition", 1, "journee", 1);
-            Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 0, "jour_max", 400);
+            BaseDeTest.Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(Partie_Memoire.DateActuelle), "equipe_home", 3, "equipe_away", 4, "id_competition", 1, "journee", 1);
+            BaseDeTest.Ligne("STA_blessure", "id", 1, "nom", "Entorse", "jour_mini", 0, "jour_max", 400);
 
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
             ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
@@ -151,7 +122,7 @@ namespace Tests
                     LibMETIER.Systemes.Systeme systeme = MetierMoteurTests.CreerSysteme(id, defense, tireur, tireur % 2 == 0);
                     using (StreamWriter fichier = new StreamWriter(Path.Combine(LibCONSTANTES.Systemes.Systemes_CONSTANTES.DOSSIER_SYSTEMES_LOCAL, systeme.Nom + ".xml")))
                         new System.Xml.Serialization.XmlSerializer(typeof(LibMETIER.Systemes.Systeme)).Serialize(fichier, systeme);
-                    Ligne("DYN_systeme", "id_systeme", id++, "nom", systeme.Nom, "protection", 1);
+                    BaseDeTest.Ligne("DYN_systeme", "id_systeme", id++, "nom", systeme.Nom, "protection", 1);
                 }
             LibSVC.Systemes.Systemes_SVC.ChargerTouslesSystemes();
             Assert.Equal(16, LibMEMOIRE.Systemes.Systemes_MEMOIRE.SystemesEnMemoire.Count);
@@ -181,9 +152,9 @@ namespace Tests
             Partie_Memoire.random = new Random(1);
             Partie_Memoire.Equipe_id = 3;
             SimulationInformations_SVC.ResetInformationsSimulation();
-            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
-            Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1);
-            Ligne("DYN_periode_recrutement", "id", 8, "id_competition", 1, "date_debut_negociations", Secondes(new DateTime(2021, 6, 15)),
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
+            BaseDeTest.Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1);
+            BaseDeTest.Ligne("DYN_periode_recrutement", "id", 8, "id_competition", 1, "date_debut_negociations", Secondes(new DateTime(2021, 6, 15)),
                 "date_debut_signature", Secondes(new DateTime(2021, 7, 1)), "date_fin", Secondes(new DateTime(2021, 8, 31)), "limite_nb_joueurs_effectif", 255);
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
             ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
@@ -253,10 +224,10 @@ namespace Tests
             Partie_Memoire.random = new Random(3);
             Partie_Memoire.DateActuelle = new DateTime(2021, 8, 1);
             Partie_Memoire.Equipe_id = 3;
-            Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
-            Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1, "budget", 1200000, "masse_salariale", 500000);
-            Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(new DateTime(2021, 7, 20)), "equipe_home", 4, "equipe_away", 3, "id_competition", 1);
-            Ligne("DYN_calendrier", "match_id", 2, "date", Secondes(new DateTime(2021, 7, 27)), "equipe_home", 5, "equipe_away", 3, "id_competition", 7);
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60);
+            BaseDeTest.Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1, "budget", 1200000, "masse_salariale", 500000);
+            BaseDeTest.Ligne("DYN_calendrier", "match_id", 1, "date", Secondes(new DateTime(2021, 7, 20)), "equipe_home", 4, "equipe_away", 3, "id_competition", 1);
+            BaseDeTest.Ligne("DYN_calendrier", "match_id", 2, "date", Secondes(new DateTime(2021, 7, 27)), "equipe_home", 5, "equipe_away", 3, "id_competition", 7);
             Kine kine = new Kine(50, 0, 0, new DateTime(2021, 7, 1), "Nom", "Prenom", 1, 2, 1975, 0, 5, 0, 0, 1, 1, 1, 2);
             Staff_DAO.InsererKine(kine);
             kine.EquipeId = 3;

@@ -133,22 +133,22 @@ namespace Tests
             Partie_Memoire.DateActuelle = new DateTime(2025, 3, 16, 1, 0, 0);
             Partie_Memoire.Equipe_id = 3;
             Partie_Memoire.random = new Random(1);
-            EquipesTests.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
-            EquipesTests.Ligne("STA_competition_regles", "ligue_id", 1);
-            EquipesTests.Ligne("STA_competition_recompenses_informations", "id_competition", 1, "type_recompense_mvp_semaine", 1);
-            EquipesTests.Ligne("STA_competition_phases", "id", 70, "id_competition", 1, "ordre", 1, "isActive", 1, "classe_phase", "PhaseSaisonReguliereClassique");
-            EquipesTests.Ligne("DYN_avancement_championnat", "id_competition", 1, "avancement", 1);
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+            BaseDeTest.Ligne("STA_competition_regles", "ligue_id", 1);
+            BaseDeTest.Ligne("STA_competition_recompenses_informations", "id_competition", 1, "type_recompense_mvp_semaine", 1);
+            BaseDeTest.Ligne("STA_competition_phases", "id", 70, "id_competition", 1, "ordre", 1, "isActive", 1, "classe_phase", "PhaseSaisonReguliereClassique");
+            BaseDeTest.Ligne("DYN_avancement_championnat", "id_competition", 1, "avancement", 1);
             foreach (int equipe in new[] { 3, 4, 5 })
             {
-                EquipesTests.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1);
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1);
                 for (int id = equipe * 100 + 1; id <= equipe * 100 + 2; id++)
-                    EquipesTests.Ligne("DYN_joueur", "joueur_id", id, "joueur_nom", "J" + id, "joueur_prenom", "P", "team_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1995);
+                    BaseDeTest.Ligne("DYN_joueur", "joueur_id", id, "joueur_nom", "J" + id, "joueur_prenom", "P", "team_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1995);
             }
             // Match 1 the Saturday before the week (10 to 16 March 2025), 2 and 3 in it
             DateTime[] dates = { new DateTime(2025, 3, 8, 20, 0, 0), new DateTime(2025, 3, 11, 20, 0, 0), new DateTime(2025, 3, 15, 20, 0, 0) };
             int[][] equipes = { new[] { 4, 5 }, new[] { 3, 4 }, new[] { 5, 3 } };
             for (int m = 0; m < 3; m++)
-                EquipesTests.Ligne("DYN_calendrier", "match_id", m + 1, "date", Secondes(dates[m]), "equipe_home", equipes[m][0], "equipe_away", equipes[m][1], "id_competition", 1, "id_phase", 70, "journee", m + 1);
+                BaseDeTest.Ligne("DYN_calendrier", "match_id", m + 1, "date", Secondes(dates[m]), "equipe_home", equipes[m][0], "equipe_away", equipes[m][1], "id_competition", 1, "id_phase", 70, "journee", m + 1);
             Statistiques_DAO dao = new Statistiques_DAO();
             // 401 is the best, but only his match 2 is in the week; 302 scores more than 301, who has the better note (26 against 24)
             foreach (int match in new[] { 1, 2 })
@@ -192,8 +192,8 @@ namespace Tests
             BaseDeTest.CreerPartie();
             Partie_Memoire.DateActuelle = new DateTime(2024, 8, 19, 1, 0, 0);
             foreach (int equipe in new[] { 3, 4 })
-                EquipesTests.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1, "vacances", 1);
-            EquipesTests.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1, "vacances", 1);
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
             ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
             ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
