@@ -78,32 +78,13 @@ namespace LibDAO.Contrats
 		/// <summary>Ajoute le prêt s'il n'est pas encore en base (il prend alors son id), sinon le met à jour</summary>
 		public static void InsertOrupdate(Pret pret)
 		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				string req = pret.Id == 0
-					? "INSERT INTO DYN_pret (id_joueur, idt_emission, idt_reception, date, accepte) VALUES (@id_joueur, @idt_emission, @idt_reception, @date, @accepte)"
-					: "UPDATE DYN_pret SET id_joueur = @id_joueur, idt_emission = @idt_emission, idt_reception = @idt_reception, date = @date, accepte = @accepte WHERE id = @id";
-				using (SQLiteCommand command = new SQLiteCommand(req, sqlDBInfos.Item1))
-				{
-					command.Parameters.Add(new SQLiteParameter("@id", System.Data.DbType.Int32) { Value = pret.Id });
-					command.Parameters.Add(new SQLiteParameter("@id_joueur", System.Data.DbType.Int32) { Value = pret.Id_Joueur });
-					command.Parameters.Add(new SQLiteParameter("@idt_emission", System.Data.DbType.Int32) { Value = pret.IdtEmission });
-					command.Parameters.Add(new SQLiteParameter("@idt_reception", System.Data.DbType.Int32) { Value = pret.IdtReception });
-					command.Parameters.Add(new SQLiteParameter("@date", System.Data.DbType.Int32) { Value = DateMetier.RechercherNombreSecondesDansLaDate(pret.Date) });
-					command.Parameters.Add(new SQLiteParameter("@accepte", System.Data.DbType.Int32) { Value = pret.Accepte });
-					command.ExecuteNonQuery();
-				}
-				if (pret.Id == 0)
-				{
-					using (SQLiteCommand command = new SQLiteCommand("SELECT last_insert_rowid()", sqlDBInfos.Item1))
-					{
-						pret.Id = Convert.ToInt32(command.ExecuteScalar());
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("InsertOrupdate")); }
+			object id = Scalaire(pret.Id == 0
+				? "INSERT INTO DYN_pret (id_joueur, idt_emission, idt_reception, date, accepte) VALUES (@id_joueur, @idt_emission, @idt_reception, @date, @accepte); SELECT last_insert_rowid()"
+				: "UPDATE DYN_pret SET id_joueur = @id_joueur, idt_emission = @idt_emission, idt_reception = @idt_reception, date = @date, accepte = @accepte WHERE id = @id",
+				P("@id", pret.Id), P("@id_joueur", pret.Id_Joueur), P("@idt_emission", pret.IdtEmission), P("@idt_reception", pret.IdtReception),
+				P("@date", DateMetier.RechercherNombreSecondesDansLaDate(pret.Date)), P("@accepte", pret.Accepte));
+			if (pret.Id == 0)
+				pret.Id = Convert.ToInt32(id);
 		}
 
 		#endregion EDITION

@@ -63,33 +63,13 @@ namespace LibDAO.Contrats
 		/// <summary>Ajoute l'offre si elle n'est pas encore en base (elle prend alors son id), sinon la met à jour</summary>
 		public static void UpdateInsertObjetTransfert(Transfert transfert)
 		{
-			try
-			{
-				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-				string req = transfert.Id == 0
-					? "INSERT INTO DYN_transfert (id_joueur, idt_emission, idt_reception, montant, accepte, date, valide) VALUES (@id_joueur, @idt_emission, @idt_reception, @montant, @accepte, @date, 0)"
-					: "UPDATE DYN_transfert SET id_joueur = @id_joueur, idt_emission = @idt_emission, idt_reception = @idt_reception, montant = @montant, accepte = @accepte, date = @date WHERE id = @id";
-				using (SQLiteCommand command = new SQLiteCommand(req, sqlDBInfos.Item1))
-				{
-					command.Parameters.Add(new SQLiteParameter("@id", System.Data.DbType.Int32) { Value = transfert.Id });
-					command.Parameters.Add(new SQLiteParameter("@id_joueur", System.Data.DbType.Int32) { Value = transfert.Id_Joueur });
-					command.Parameters.Add(new SQLiteParameter("@idt_emission", System.Data.DbType.Int32) { Value = transfert.Idt_Emission });
-					command.Parameters.Add(new SQLiteParameter("@idt_reception", System.Data.DbType.Int32) { Value = transfert.Idt_Reception });
-					command.Parameters.Add(new SQLiteParameter("@montant", System.Data.DbType.Int32) { Value = transfert.Montant });
-					command.Parameters.Add(new SQLiteParameter("@accepte", System.Data.DbType.Int32) { Value = transfert.Accepte });
-					command.Parameters.Add(new SQLiteParameter("@date", System.Data.DbType.Int32) { Value = DateMetier.RechercherNombreSecondesDansLaDate(transfert.Date) });
-					command.ExecuteNonQuery();
-				}
-				if (transfert.Id == 0)
-				{
-					using (SQLiteCommand command = new SQLiteCommand("SELECT last_insert_rowid()", sqlDBInfos.Item1))
-					{
-						transfert.Id = Convert.ToInt32(command.ExecuteScalar());
-					}
-				}
-				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }
-			}
-			catch (Exception exc) { Monitoring.Exception(exc, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("UpdateInsertObjetTransfert")); }
+			object id = Scalaire(transfert.Id == 0
+				? "INSERT INTO DYN_transfert (id_joueur, idt_emission, idt_reception, montant, accepte, date, valide) VALUES (@id_joueur, @idt_emission, @idt_reception, @montant, @accepte, @date, 0); SELECT last_insert_rowid()"
+				: "UPDATE DYN_transfert SET id_joueur = @id_joueur, idt_emission = @idt_emission, idt_reception = @idt_reception, montant = @montant, accepte = @accepte, date = @date WHERE id = @id",
+				P("@id", transfert.Id), P("@id_joueur", transfert.Id_Joueur), P("@idt_emission", transfert.Idt_Emission), P("@idt_reception", transfert.Idt_Reception),
+				P("@montant", transfert.Montant), P("@accepte", transfert.Accepte), P("@date", DateMetier.RechercherNombreSecondesDansLaDate(transfert.Date)));
+			if (transfert.Id == 0)
+				transfert.Id = Convert.ToInt32(id);
 		}
 
 		/// <summary>Valide le transfert : le joueur a changé d'équipe, l'offre devient un ancien transfert</summary>
