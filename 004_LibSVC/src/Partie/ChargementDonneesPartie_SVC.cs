@@ -199,8 +199,9 @@ namespace LibSVC.Partie
         #region Équipes, staffs, contrats, matchs, joueurs, coachs
         /// <summary>
         /// Charge les équipes de clubs, rangées par identifiant (la première, d'identifiant 0, réunit
-        /// les joueurs libres), et les sélections nationales ; chaque club retrouve ses équipes
-        /// associées, chaque équipe ses statistiques complémentaires
+        /// les joueurs libres), celles de la ligue MELTANIA dans MELTANIA_CONSTANTES.IDT_EQUIPES, et les
+        /// sélections nationales ; chaque club retrouve ses équipes associées, chaque équipe ses
+        /// statistiques complémentaires
         /// </summary>
         public static void ChargerEquipe()
         {
@@ -215,6 +216,7 @@ namespace LibSVC.Partie
                 {
                     EquipesClubs_Memoire.CorrespondanceIdEquipe[clubs[i].IdEquipe] = i;
                 }
+                LibCONSTANTES.Competitions.Clubs.MELTANIA_CONSTANTES.IDT_EQUIPES = clubs.Where(u => u.ChampionnatId == Competition.Championnat_MELTANIA_ID).Select(u => u.IdEquipe).ToList();
                 for (int i = 0; i < clubs.Count; i++)
                 {
                     EquipesClubs_SVC.InstancierEquipe(clubs[i], null, StatistiquesDe(statistiques, clubs[i].IdEquipe));

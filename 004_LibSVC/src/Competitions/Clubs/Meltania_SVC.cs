@@ -23,8 +23,10 @@ namespace LibSVC.Competitions.Clubs
 
         /// <summary>
         /// Propose au joueur choisi à la draft le contrat de l'échelle des débutants de l'équipe qui l'a
-        /// choisi : au salaire de sa place au premier tour pour sa première saison, sur quatre saisons ;
-        /// après le premier tour, au salaire de la dernière place du premier tour, sur deux saisons
+        /// choisi, à partir de la saison qui suit la draft (le 1er juillet, hors de la période de
+        /// recrutement de fin de saison et de sa limite de signatures) : au salaire de sa place au premier
+        /// tour pour sa première saison, sur quatre saisons ; après le premier tour, au salaire de la
+        /// dernière place du premier tour, sur deux saisons
         /// </summary>
         public static void EnvoyerContratAuJoueurDrafte(DraftPick pick)
         {
@@ -35,13 +37,14 @@ namespace LibSVC.Competitions.Clubs
                 bool premier_tour = pick.tour == 1;
                 int position = premier_tour ? pick.position : MELTANIA_CONSTANTES.IDT_EQUIPES.Count;
                 DateTime aujourdhui = Partie_Memoire.DateActuelle;
+                DateTime debut = aujourdhui.Month < 7 ? new DateTime(aujourdhui.Year, 7, 1) : aujourdhui;
 
                 Contrat_Rookie_scale contrat = new Contrat_Rookie_scale();
                 contrat.Id_joueur = pick.joueur_choisi;
                 contrat.Id_equipe = pick.idt;
                 contrat.DateEmissionContrat = aujourdhui;
-                contrat.DateDebutContrat = aujourdhui;
-                contrat.DateFinContrat = new DateTime(Calculs.GetAnneeDebut(aujourdhui) + (premier_tour ? DUREE_CONTRAT_PREMIER_TOUR : DUREE_CONTRAT_AUTRES_TOURS), 6, 30);
+                contrat.DateDebutContrat = debut;
+                contrat.DateFinContrat = new DateTime(Calculs.GetAnneeDebut(debut) + (premier_tour ? DUREE_CONTRAT_PREMIER_TOUR : DUREE_CONTRAT_AUTRES_TOURS), 6, 30);
                 contrat.SalaireAnnuel = MELTANIA_DAO.RechercherSalairePremierTourDraft(position, 1);
                 contrat.Accepte = LibCONSTANTES.Contrats.StatutContrat.EN_ATTENTE;
 
