@@ -162,17 +162,17 @@ namespace LibSVC.Joueurs
                     _division = Convert.ToByte(competition.Division);
                 }
 
+                // Recherche la planche de stat correspondante
+                var _competitionNiveauMoyenEspoir = CompetitionNiveauMoyen_SVC.RechercherCompetitionEspoirNiveauMoyen(_reputationCompetition, sexe, _age_moyen_Joueurs_Du_Niveau);
+
                 // Race fix conso limite age
                 if (age_moins_un)
                 {
-                    // One year younger than the age the level table is looked up for, for example
-                    // AgeMinEspoirs 18 becomes 17. The table lookup below also uses the reduced
-                    // age.
+                    // The players are made one year younger than the age the level table was
+                    // looked up for (the competition's, as at a game's start), for example
+                    // AgeMinEspoirs 18 becomes 17.
                     _age_moyen_Joueurs_Du_Niveau--;
                 }
-
-                // Recherche la planche de stat correspondante
-                var _competitionNiveauMoyenEspoir = CompetitionNiveauMoyen_SVC.RechercherCompetitionEspoirNiveauMoyen(_reputationCompetition, sexe, _age_moyen_Joueurs_Du_Niveau);
 
                 // If there is no level table for this reputation, sex and age, the competition
                 // adds nothing.
