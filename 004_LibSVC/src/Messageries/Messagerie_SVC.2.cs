@@ -232,7 +232,7 @@ namespace LibSVC.Messageries
                 sentences.Add(sentence_palmares);
 
             //BLOC DE RECHERCHE DES STATISTIQUES
-            List<TupleStatsAndDatePlayer> stats_du_joueur_sur_la_competition = Statistiques_SVC.RechercherToutesLesStatistiquesDUnJoueur(joueur.EtatCivil.IdJoueur).Where(u => u.Item2 <= date_max).ToList();
+            List<TupleStatsAndDatePlayer> stats_du_joueur_sur_la_competition = Statistiques_SVC.RechercherToutesLesStatistiquesDUnJoueur(joueur.EtatCivil.IdJoueur).Where(u => u.Item2 <= date_max && u.Item1.TypeCompetition != 2).ToList();
 
             //BLOC DE RECHERCHE DES STATISTIQUES
             Sentence sentence_stats = new Sentence();

@@ -284,10 +284,10 @@ namespace LibDAO.Calendriers
 				P("@id_competition", cm.IdCompetition), P("@type_competition", cm.Type_competition), P("@pays_id", cm.Pays_id));
 		}
 
-		/// <summary>Tous les matchs de la compétition</summary>
+		/// <summary>Tous les matchs de la compétition, sans les amicaux (type 2) rangés sous son id</summary>
 		public static List<CalendrierMatch> RechercherMatchParChampionnat(int id_competition)
 		{
-			return Matchs("id_competition = @id_competition", "RechercherMatchParChampionnat", P("@id_competition", id_competition));
+			return Matchs("id_competition = @id_competition AND type_competition <> 2", "RechercherMatchParChampionnat", P("@id_competition", id_competition));
 		}
 
 		/// <summary>Les matchs d'une journée de la phase pour la saison, jusqu'à la date</summary>
@@ -378,10 +378,10 @@ namespace LibDAO.Calendriers
 				P("@id_competition", id_competition), P("@id_phase", id_phase), P("@archive", archive), P("@idt", id_equipe));
 		}
 
-		/// <summary>Les matchs de la compétition entre les deux dates</summary>
+		/// <summary>Les matchs de la compétition entre les deux dates, sans les amicaux (type 2)</summary>
 		public static List<CalendrierMatch> RechercherMatchSelonPlage(int id_competition, DateTime d1, DateTime d2)
 		{
-			return Matchs("id_competition = @id_competition AND date >= @d1 AND date <= @d2", "RechercherMatchSelonPlage", P("@id_competition", id_competition), P("@d1", Secondes(d1)), P("@d2", Secondes(d2)));
+			return Matchs("id_competition = @id_competition AND type_competition <> 2 AND date >= @d1 AND date <= @d2", "RechercherMatchSelonPlage", P("@id_competition", id_competition), P("@d1", Secondes(d1)), P("@d2", Secondes(d2)));
 		}
 
 		/// <summary>Les matchs de l'équipe entre les deux dates</summary>

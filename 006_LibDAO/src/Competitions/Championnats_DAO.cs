@@ -90,9 +90,10 @@ namespace LibDAO.Competitions
 			Executer("INSERT OR REPLACE INTO DYN_avancement_championnat (id_competition, avancement) VALUES (@id, @avancement)", nomClasse, "AjouterAvancementChampionnat", P("@id", id_competition), P("@avancement", avancement));
 		}
 
+		/// <summary>Enregistre l'avancement, que la ligne soit là ou non (la fin de saison les vide toutes)</summary>
 		public static void updateAvancementChampionnat(int id_competition, byte avancement)
 		{
-			Executer("UPDATE DYN_avancement_championnat SET avancement = @avancement WHERE id_competition = @id", nomClasse, "updateAvancementChampionnat", P("@id", id_competition), P("@avancement", avancement));
+			AjouterAvancementChampionnat(id_competition, avancement);
 		}
 
 		/// <summary>Oublie l'avancement de toutes les compétitions (fin de saison)</summary>

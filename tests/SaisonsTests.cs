@@ -1,0 +1,110 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using Jeu;
+using LibBDD;
+using LibMEMOIRE.Partie;
+using LibMETIER.Joueurs;
+using LibSVC;
+using LibSVC.Competitions;
+using LibSVC.Joueurs;
+using LibSVC.Messageries;
+using LibSVC.Recompenses;
+using LibSVC.Statistiques;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// A career of the example whose league has playoffs after its regular season (the four clubs, one leg each round),
+    /// played through July and saved on the eve of the league's first day
+    /// </summary>
+    public class CarriereAvecPlayoffs
+    {
+        public string Dossier { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public CarriereAvecPlayoffs()
+        {
+            Program.Lancer(Dossier, new string[0]);
+            Executer(Connexion_Bdd.BASE_PAR_DEFAUT, "UPDATE STA_competition_phases SET nombre_equipes_qualifiees = 4 WHERE id = 1;"
+                + "INSERT INTO STA_competition_phases VALUES (2, 1, 1, '', '', 1, 0, 2, 2, 2, 1, 1, 0, 4, 0, 0, 0, 0, 0, 0, 0, 0, 4, 0, 1, 1, 0, 0, 1, 0, 'PhasePlayoffs');");
+            Program.NouvelleCarriere("Playoffs");
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
+                Program.JouerUnJour();
+            Connexion_Bdd.SauvegarderPartie();
+        }
+
+        private void Executer(string partie, string sql)
+        {
+            using (SQLiteConnection c = new SQLiteConnection("Data Source=" + Path.Combine(Dossier, "Database", partie + ".pbmsave")))
+            {
+                c.Open();
+                new SQLiteCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// A copy of the saved career, changed by the given SQL, loaded as the start's load does
+        /// </summary>
+        public void Charger(string partie, string sql = "")
+        {
+            Program.Lancer(Dossier, new string[0]);
+            File.Copy(Path.Combine(Dossier, "Database", "Playoffs.pbmsave"), Path.Combine(Dossier, "Database", partie + ".pbmsave"), true);
+            if (sql.Length > 0)
+                Executer(partie, sql);
+            Assert.True(Program.ChargerCarriere(partie));
+        }
+
+        public static void JouerJusquAu(DateTime jour)
+        {
+            while (Partie_Memoire.DateActuelle.Date <= jour)
+                Program.JouerUnJour();
+        }
+    }
+
+    /// <summary>
+    /// Seasons, match days and the start, played as the program plays them
+    /// </summary>
+    public class SaisonsTests : IClassFixture<CarriereAvecPlayoffs>
+    {
+        private readonly CarriereAvecPlayoffs carriere;
+
+        public SaisonsTests(CarriereAvecPlayoffs carriere)
+        {
+            this.carriere = carriere;
+        }
+
+        [Fact]
+        public void LaSecondeSaisonEnregistreLaPhaseDeSonChampionnat()
+        {
+            carriere.Charger("Phase");
+            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2016, 8, 23));
+            // The season's end empties the phases; the second season's regular season plays until 18 August 2017 and
+            // ends three days later, when its playoffs are drawn
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 20));
+            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2017, 8, 21));
+
+            Assert.Equal(1, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
+        }
+
+        [Fact]
+        public void LesMatchsDuChampionnatNeComptentPasLesAmicaux()
+        {
+            carriere.Charger("Amicaux");
+            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2016, 8, 23));
+            const string matchsDuChampionnat = " JOIN DYN_calendrier c ON c.match_id = s.match_id WHERE c.id_competition = 1 AND c.type_competition <> 2 AND ";
+
+            // July holds only friendlies: no player of the month for it
+            Assert.DoesNotContain(RecompensesJoueur_SVC.RechercherToutesLesRecompenses(1, 2), u => u.Mois == 7);
+            // The teams' averages over the league's games
+            double points = Convert.ToDouble(BaseDeTest.Valeur("SELECT 1.0 * SUM(s.points) / COUNT(DISTINCT s.match_id) FROM DYN_stat s" + matchsDuChampionnat + "s.id_equipe = 1"));
+            Assert.Equal(points, Statistiques_SVC.RechercherLesStatsdeLaCompetition(1).Single(u => u.Id_equipe == 1).Points, 6);
+            // The season award's message counts the player's league games
+            var recompense = RecompensesJoueur_SVC.RechercherToutesLesRecompenses(1, 3).First();
+            object matchs = BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_stat s" + matchsDuChampionnat + "s.id_joueur = " + recompense.Id_joueur);
+            Joueur joueur = Joueurs_SVC.RechercherJoueurParId(recompense.Id_joueur);
+            Assert.Contains(matchs + " games, ", string.Concat(Messagerie_SVC.RechercherDescriptionRecompense(joueur, recompense, Partie_Memoire.DateActuelle).Select(u => u.Text)));
+        }
+    }
+}
