@@ -6,12 +6,16 @@ using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Joueurs;
+using LibMETIER.Matchs;
 using LibSVC;
+using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
+using LibSVC.Options;
 using LibSVC.Recompenses;
 using LibSVC.Statistiques;
+using LibMEMOIRE.Options;
 using Xunit;
 
 namespace Tests
@@ -105,6 +109,45 @@ namespace Tests
             object matchs = BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_stat s" + matchsDuChampionnat + "s.id_joueur = " + recompense.Id_joueur);
             Joueur joueur = Joueurs_SVC.RechercherJoueurParId(recompense.Id_joueur);
             Assert.Contains(matchs + " games, ", string.Concat(Messagerie_SVC.RechercherDescriptionRecompense(joueur, recompense, Partie_Memoire.DateActuelle).Select(u => u.Text)));
+        }
+
+        [Fact]
+        public void UnForfaitDuMatchDeLUtilisateurLaisseLeClassementDansLOrdre()
+        {
+            // The user's club has four players left
+            carriere.Charger("Forfait", "UPDATE DYN_joueur SET team_id = 0 WHERE team_id = 1 AND joueur_id > 4");
+            Program.JouerUnJour();
+            Program.JouerUnJour();
+
+            var classement = Classements_SVC.RechercherLesClassementsClassiques(1, 2016, 1).OrderBy(u => u.Position).ToList();
+            Assert.Equal(2L, BaseDeTest.Valeur("SELECT defaites FROM DYN_classement_classique WHERE id_equipe = 1"));
+            Assert.Equal(classement.Select(u => u.Points).OrderByDescending(u => u), classement.Select(u => u.Points));
+        }
+
+        [Fact]
+        public void UneCarriereAbsenteNeLaissePasDeSauvegardeVide()
+        {
+            Program.Lancer(carriere.Dossier, new string[0]);
+            Assert.False(Program.ChargerCarriere("Absente"));
+            Assert.False(File.Exists(Path.Combine(carriere.Dossier, "Database", "Absente.pbmsave")));
+        }
+
+        [Fact]
+        public void LEchelleDesNotesEtLOrdreDesMatchsTiennentApresUnRedemarrage()
+        {
+            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Program.Lancer(dossier, new string[0]);
+            Options_Memoire.Params.TYPE_ECHELLE_NOTES = 1;
+            Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS = 1;
+            Options_SVC.CreerFichierParametre();
+            Joueur.COEFFICIENT_MULTIPLICATEUR_DES_NOTES = 1;
+            ResultatMatch.type_affichage = 0;
+
+            Program.Lancer(dossier, new string[0]);
+
+            Assert.Equal(5.0, Joueur.COEFFICIENT_MULTIPLICATEUR_DES_NOTES);
+            Assert.Equal(1, ResultatMatch.type_affichage);
+            Program.Lancer(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), new string[0]);
         }
     }
 }

@@ -142,7 +142,8 @@ namespace LibBDD
         /// </summary>
         public static SQLiteConnection ProvisoireDocument(string nomPartie)
         {
-            return Ouvrir(CheminDeLaPartie(nomPartie));
+            // Une partie absente n'est pas créée vide (elle paraîtrait dans la liste des parties)
+            return Ouvrir(CheminDeLaPartie(nomPartie) + ";FailIfMissing=True");
         }
 
         /// <summary>

@@ -222,7 +222,11 @@ namespace Jeu
 
             MatchJoue match = new MatchJoue(cm, false);
             if (!Matchs_SVC.CreateMatchJoue(match, cm, equipe, composition))
+            {
+                // Un forfait : son résultat est enregistré, le classement se refait comme à la fin d'un match
+                Classements_SVC.MettreAJourTousLesClassements(0);
                 return null;
+            }
             // L'utilisateur laisse le moteur diriger aussi son équipe (remplacements, temps morts), comme un match simulé jusqu'au bout
             while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME
                 && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY)

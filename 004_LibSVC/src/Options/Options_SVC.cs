@@ -86,6 +86,9 @@ namespace LibSVC.Options
                 finally { fs.Close(); }
                 Options_Memoire.Params.LoadParametersToUnity();
                 Options_Memoire.Params.LoadCurrency();
+                // Leurs setters portent l'échelle des notes et l'ordre des matchs là où le jeu les lit
+                Options_Memoire.Params.TYPE_ECHELLE_NOTES = Options_Memoire.Params.TYPE_ECHELLE_NOTES;
+                Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS = Options_Memoire.Params.TYPE_AFFICHAGE_MATCHS;
                 if (Options_Memoire.Params.CustomShorcuts == null)
                 {
                     Options_Memoire.Params.CustomShorcuts = new System.Collections.Generic.List<System.Tuple<LibMETIER.IHM.ShortcutType, System.Collections.Generic.HashSet<KeyCode>>>();
