@@ -83,10 +83,11 @@ namespace Tests
         public void LaSecondeSaisonEnregistreLaPhaseDeSonChampionnat()
         {
             carriere.Charger("Phase");
-            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2016, 8, 23));
-            // The season's end empties the phases; the second season's regular season plays until 18 August 2017 and
-            // ends three days later, when its playoffs are drawn
-            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 20));
+            // The days of the season's end (which empties the phases) and of the new calendar, then the second season's
+            // regular season, from 7 to 18 August 2017: it ends three days later and its playoffs are drawn
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 25));
+            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2017, 7, 1));
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 8, 6));
             CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2017, 8, 21));
 
             Assert.Equal(1, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
