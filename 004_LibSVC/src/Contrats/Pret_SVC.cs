@@ -155,10 +155,6 @@ namespace LibSVC.Contrats
                 objetContrat.Accepte = (byte)enumContratAccepte.Termine;
                 Contrats_SVC.PersistContratJoueur(objetContrat);
 
-                // The IdtEmission contract runs from today until ps.Date. It is pending (Attente)
-                // and always professional. For example, today 1 Sept, ps.Date 1 Jan and an old end
-                // of 30 June give IdtEmission 1 Sept–1 Jan and IdtReception 1 Jan–30 June.
-                Contrats_SVC.PersistContratJoueur(new ContratJoueurSimple(idj, ps.IdtEmission, 0, Partie_Memoire.DateActuelle, ps.Date, objetContrat.Salaire, objetContrat.Voiture, objetContrat.Logement, objetContrat.Statut, objetContrat.Responsabilite, objetContrat.Promesse, (byte)enumContratAccepte.Attente, Partie_Memoire.DateActuelle, objetContrat.Prime, objetContrat.Victoire_championnat, objetContrat.Victoire_coupe, objetContrat.Clause_liberatoire, objetContrat.Liberation_non_qualification_europe, objetContrat.Liberation_relegation, objetContrat.Augmentation_annuelle , (byte)enumTypeContrat.JoueurProfessionnel));
                 
                 // maj satisfaction du joueur qui quitte son club
                 EtatJoueurs_SVC.GererLaSatisfactionDuJoueurQuiQuitteSonEquipe(_joueur, EquipesClubs_SVC.RechercherEquipeParId(_joueur.EtatCivil.IdEquipe));
@@ -166,6 +162,11 @@ namespace LibSVC.Contrats
                 var _equipe = EquipesClubs_SVC.RechercherEquipeParId(idt);
                 // The player is released before a number is assigned in the new team.
                 Contrats_SVC.LibererJoueur(idj);
+                // Written after the release, which ends the running contract, so that it stays running.
+                // The IdtEmission contract runs from today until ps.Date. It is pending (Attente)
+                // and always professional. For example, today 1 Sept, ps.Date 1 Jan and an old end
+                // of 30 June give IdtEmission 1 Sept–1 Jan and IdtReception 1 Jan–30 June.
+                Contrats_SVC.PersistContratJoueur(new ContratJoueurSimple(idj, ps.IdtEmission, 0, Partie_Memoire.DateActuelle, ps.Date, objetContrat.Salaire, objetContrat.Voiture, objetContrat.Logement, objetContrat.Statut, objetContrat.Responsabilite, objetContrat.Promesse, (byte)enumContratAccepte.Attente, Partie_Memoire.DateActuelle, objetContrat.Prime, objetContrat.Victoire_championnat, objetContrat.Victoire_coupe, objetContrat.Clause_liberatoire, objetContrat.Liberation_non_qualification_europe, objetContrat.Liberation_relegation, objetContrat.Augmentation_annuelle , (byte)enumTypeContrat.JoueurProfessionnel));
                 EquipesClubs_SVC.AssignerUnNumeroAuJoueur(_equipe, _joueur);
 
                 Joueurs_SVC.AjouterJoueurDansEquipe(ps.IdtEmission, _joueur);
