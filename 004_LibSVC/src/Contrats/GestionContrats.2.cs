@@ -436,6 +436,9 @@ namespace LibSVC.Contrats
                     BesoinJoueurEquipe_SVC.AjouterUneAnalyse(item);
                 }
                 LibMEMOIRE.Contrats.Contrats_Memoire.ListeDesEquipesQuiOntBesoinDUneAnalyse.Clear();
+                // Les clubs sans coach en cherchent un, au salaire qu'un club offre à un coach qui postule
+                foreach (EquipeClub equipe in EquipesClubs_SVC.RechercherEquipeSansCoachs())
+                    recruterCoach(equipe, equipe.MasseSalariale / 144.0);
                 Connexion_Bdd.CommiterTransaction(transaction2);
             }
             catch (Exception e)
