@@ -786,7 +786,7 @@ namespace LibSVC.Matchs
         }
 
         /// <summary>
-        /// Enregistre un match joué jusqu'au bout : le résultat, avec l'homme du match, les plus grandes avances et les
+        /// Enregistre un match joué jusqu'au bout : l'affluence et la recette du club qui reçoit, le résultat, avec l'homme du match, les plus grandes avances et les
         /// scores par quart-temps, les statistiques de chaque joueur, puis la fin du match dans sa compétition
         /// </summary>
         private static void SauverStats(MatchJoue Parent)
@@ -796,6 +796,10 @@ namespace LibSVC.Matchs
                 CalendrierMatch cm = Parent.ObjetMatch;
                 int scoreHome = Parent.Score.GetPointsHome();
                 int scoreAway = Parent.Score.GetPointsAway();
+                // L'affluence et la recette, comme pour un match simulé : un match de club dans la salle du club qui reçoit
+                EquipeClub domicile = Parent.EquipeQuiJoueADomicile > -1 ? Parent.Equipes[Parent.EquipeQuiJoueADomicile].ObjetEquipe as EquipeClub : null;
+                if (domicile != null && domicile.Salle != null && domicile.Salle.IdEquipe == domicile.IdEquipe)
+                    Equipes.Clubs.Salle_SVC.simuAffluence(cm.IdSalle, domicile.IdEquipe, Parent.Equipes[1 - Parent.EquipeQuiJoueADomicile].ObjetEquipe.IdEquipe, cm.Type_competition, cm.IdCompetition, cm.IdMatch, cm.DateDuMatch, cm);
                 InsererResultat(cm, (short)scoreHome, (short)scoreAway, TrouverHommeDuMatch(Parent), (short)Parent.Equipes[0].AvanceMax, (short)Parent.Equipes[1].AvanceMax, Parent.ScoresParQT);
 
                 for (int rang = 0; rang <= 1; rang++)

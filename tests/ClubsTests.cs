@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using Jeu;
+using LibBDD;
+using LibDAO.Contrats;
+using LibMEMOIRE.Partie;
+using LibMETIER.Contrats;
+using LibMETIER.Matchs.Joue;
+using LibSVC.Coachs;
+using LibSVC.Contrats;
+using LibSVC.Equipes;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Les clubs d'une carrière de l'exemple : leurs contrats, leurs coachs, leurs recettes, leur recrutement
+    /// </summary>
+    public class ClubsTests
+    {
+        private static long Valeur(string sql)
+        {
+            return Convert.ToInt64(BaseDeTest.Valeur(sql));
+        }
+
+        /// <summary>Une nouvelle carrière de l'exemple, au club 1, à son deuxième jour (2 juillet 2016)</summary>
+        private static void Carriere()
+        {
+            Program.Lancer(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), new string[0]);
+            Program.NouvelleCarriere("Clubs");
+        }
+
+        [Fact]
+        public void UnJoueurPreteJoueAuClubQuiLEmprunteSousUnContratEnCours()
+        {
+            Carriere();
+            int salaire = Contrats_DAO.RechercherContratJoueurEnCours(13).Salaire;
+            int masse = Contrats_DAO.RechercherSommeSalaireParEquipe(1);
+            Pret pret = new Pret(13, 1, 2, Partie_Memoire.DateActuelle.AddMonths(5));
+            Pret_DAO.InsertOrupdate(pret);
+
+            Pret_SVC.AccepterPretUser(pret.Id);
+
+            Assert.Equal(1, Contrats_DAO.RechercherContratJoueurEnCours(13).Id_equipe);
+            Assert.Equal(1L, Valeur("SELECT team_id FROM DYN_joueur WHERE joueur_id = 13"));
+            Assert.Equal(masse + salaire, Contrats_DAO.RechercherSommeSalaireParEquipe(1));
+        }
+
+        [Fact]
+        public void LeClubDeLaCarriereASonCoach()
+        {
+            Carriere();
+            Assert.Equal(Partie_Memoire.Coach_id, EquipesClubs_SVC.RechercherEquipeParId(1).CoachId);
+        }
+
+        [Fact]
+        public void UnClubDontLeCoachPartEnEngageUnAutreEtJoueSesMatchs()
+        {
+            Carriere();
+            Contrats_SVC.LicencierCoach(Coachs_SVC.RechercherCoachParId(2), 2);
+            for (int jour = 0; jour < 12; jour++)
+                Program.JouerUnJour();
+
+            Assert.Equal(1L, Valeur("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 2"));
+            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE (equipe_home = 2 OR equipe_away = 2) AND match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(Partie_Memoire.DateActuelle)));
+        }
+
+        [Fact]
+        public void LeMatchADomicileDeLUtilisateurLuiRapporteSaRecette()
+        {
+            Carriere();
+            MatchJoue match = null;
+            while (match == null || match.ObjetMatch.EquipeHome != 1)
+                match = Program.JouerUnJour();
+
+            Assert.True(Valeur("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 1 AND type = 13 AND complement = " + match.ObjetMatch.IdMatch) > 0);
+        }
+    }
+}
