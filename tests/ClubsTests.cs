@@ -9,6 +9,8 @@ using LibMETIER.Matchs.Joue;
 using LibSVC.Coachs;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
+using LibSVC.Joueurs;
+using LibSVC.Scouting;
 using Xunit;
 
 namespace Tests
@@ -75,6 +77,18 @@ namespace Tests
                 match = Program.JouerUnJour();
 
             Assert.True(Valeur("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 1 AND type = 13 AND complement = " + match.ObjetMatch.IdMatch) > 0);
+        }
+
+        [Fact]
+        public void LeRapportSurUnJoueurQuiAChangeDEquipeSeTrouveSousSaNouvelleEquipe()
+        {
+            Carriere();
+            Scouting_SVC.FaireUnRapportCompletDuJoueur(Joueurs_SVC.RechercherJoueurParId(13), true);
+            Contrats_SVC.LibererJoueur(13);
+
+            Scouting_SVC.FaireUnRapportCompletDuJoueur(Joueurs_SVC.RechercherJoueurParId(13), true);
+
+            Assert.NotNull(Scouting_SVC.RechercherLeRapportsSurUnJoueur(13, 0));
         }
     }
 }

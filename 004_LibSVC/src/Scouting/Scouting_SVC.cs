@@ -526,6 +526,8 @@ namespace LibSVC.Scouting
 		{
 			try
 			{
+				// le rapport suit le joueur dans son équipe d'aujourd'hui
+				rapport.IdEquipe = joueur.EtatCivil.IdEquipe;
 				//avancer le rapport pour chaque type de joueur
 				for (int type = 0; type <= 6; type++)
 				{

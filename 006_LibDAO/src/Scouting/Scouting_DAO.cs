@@ -1194,7 +1194,8 @@ namespace LibDAO.Scouting
                 var dataBase = Connexion_Bdd.getCurrentSQLiteConnection();
 
                 // The existing row is found by player only, and the UPDATE below rewrites that row
-                // by its id, so a player who has changed team since keeps one report.
+                // by its id, with the player's team and country of now, so a player who has changed
+                // team since keeps one report, found under his new team.
                 using (SQLiteCommand commande = new SQLiteCommand("SELECT id, nb FROM DYN_rapport_observer WHERE joueur_id = " + rs.IdJoueur, dataBase.Item1))
                 {
                     using (SQLiteDataReader reader = commande.ExecuteReader())
@@ -1210,12 +1211,14 @@ namespace LibDAO.Scouting
                                 ", niveau = @niveau, mental_travail=" + rs.MentalTravail + ", mental_comprehension=" + rs.MentalComprehension +
                                 ", mental_confiance=" + rs.MentalConfiance + ", mental_sociabilite=" + rs.MentalSociabilite +
                                 ", mental_besoin_social=" + rs.MentalBesoinSocial + ", mental_patience=" + rs.MentalPatience + ", mental_diplomatie=" + rs.MentalDiplomatie +
-                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique WHERE id = " + rs.Id, dataBase.Item1))
+                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique, equipe_id = @equipe_id, pays_id = @pays_id WHERE id = " + rs.Id, dataBase.Item1))
                             {
                                 commande2.Prepare();
                                 commande2.Parameters.Add(new SQLiteParameter("@date", DbType.Int32) { Value = DateMetier.RechercherNombreSecondesDansLaDate(rs.DateRapport) });
                                 commande2.Parameters.Add(new SQLiteParameter("@niveau", DbType.Single) { Value = rs.NiveauJoueur });
                                 commande2.Parameters.Add(new SQLiteParameter("@automatique", DbType.Boolean) { Value = rs.IsRapportAutomatique });
+                                commande2.Parameters.AddWithValue("@equipe_id", rs.IdEquipe);
+                                commande2.Parameters.AddWithValue("@pays_id", rs.IdPays);
                                 commande2.ExecuteNonQuery();
                             }
                             // Items are replaced wholesale: the old rows are deleted, then every
