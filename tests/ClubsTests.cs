@@ -90,5 +90,15 @@ namespace Tests
 
             Assert.NotNull(Scouting_SVC.RechercherLeRapportsSurUnJoueur(13, 0));
         }
+
+        [Fact]
+        public void LesJoueursQuiParlentLaMemeLangueSeLientDAmitieAuPassageMensuel()
+        {
+            Carriere();
+            // Le passage mensuel du 1er août, les équipes revenues de vacances
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 2))
+                Program.JouerUnJour();
+            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_affinite") > 0);
+        }
     }
 }

@@ -188,6 +188,8 @@ namespace LibSVC.Partie
                 Pays_Memoire.ListePays = Lire(connexion, "SELECT * FROM DYN_pays ORDER BY id", r => new Pays(r, connexion, true));
                 Continents_Memoire.ListeContinents = Lire(connexion, "SELECT * FROM STA_continent ORDER BY id", r => new Continent(r));
                 Langues_Memoire.ListeLangues = Lire(connexion, "SELECT * FROM STA_langue ORDER BY id", r => new Langue(r, connexion));
+                foreach (LangueDuPays langue in Lire(connexion, "SELECT * FROM STA_pays_langue ORDER BY id_pays, ordre", r => new LangueDuPays(r, connexion)))
+                    Pays_Memoire.ListePays.Find(u => u.Id == langue.IdPays)?.AjouterLaLangue(langue, Langues_Memoire.ListeLangues.Find(u => u.Id == langue.IdLangue));
             }
             catch (Exception e)
             {
