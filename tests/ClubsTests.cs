@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Jeu;
 using LibBDD;
 using LibDAO.Contrats;
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
+using LibMETIER.Competitions.Regles;
 using LibMETIER.Contrats;
 using LibMETIER.Matchs.Joue;
 using LibSVC.Coachs;
+using LibSVC.Competitions;
+using LibSVC.Competitions.Clubs;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
@@ -99,6 +104,26 @@ namespace Tests
             while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 2))
                 Program.JouerUnJour();
             Assert.True(Valeur("SELECT COUNT(*) FROM DYN_affinite") > 0);
+        }
+
+        [Fact]
+        public void UnClubDUnPaysComposeRecruteUnJoueurNationalDUnDesPaysQuiLeComposent()
+        {
+            ContratsTests.Monde(() =>
+            {
+                BaseDeTest.Valeur("UPDATE DYN_pays SET isPaysCompose = 1 WHERE id = 1");
+                BaseDeTest.Ligne("DYN_pays", "id", 2, "nom_pays", "Membre", "abreviation", "MEM");
+                BaseDeTest.Ligne("DYN_pays_compose", "id_pays_mere", 1, "id_pays_fils", 2);
+                BaseDeTest.Ligne("DYN_besoin_equipe", "id", 5, "id_equipe", 4, "phase", 1, "etranger", 1, "moyenne", 12.0, "prix", 100000);
+                ContratsTests.Joueur(7, 0, 1996, "nationalite", 2);
+            });
+
+            Competition ligue = Competitions_SVC.RechercherCompetitionParId(1);
+            DateTime d = Partie_Memoire.DateActuelle;
+            PeriodeRecrutement periode = new PeriodeRecrutement(1, 0, d, d, d.AddMonths(2), new Dictionary<byte, byte>(), new List<byte>(), 255, 1);
+            BesoinJoueurEquipe_SVC.RechercheJoueurParEquipePro(EquipesClubs_SVC.RechercherEquipeParId(4), periode, ligue, CompetitionNiveauMoyen_SVC.RechercherCompetitionNiveauMoyen(ligue));
+
+            Assert.NotNull(Contrats_DAO.RechercherPropositionEquipePourJoueur(7, 4));
         }
     }
 }

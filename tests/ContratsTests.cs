@@ -24,7 +24,7 @@ namespace Tests
     public class ContratsTests
     {
 
-        private static void Joueur(int id, int equipe, int annee_naissance, params object[] autres)
+        internal static void Joueur(int id, int equipe, int annee_naissance, params object[] autres)
         {
             BaseDeTest.Ligne("DYN_joueur", new object[] { "joueur_id", id, "joueur_nom", "Nom" + id, "joueur_prenom", "Prenom", "team_id", equipe, "jour_naissance", 1,
                 "mois_naissance", 3, "annee_naissance", annee_naissance, "taille", 190, "moyenne", 12.0, "nationalite", 1 }.Concat(autres).ToArray());
@@ -34,7 +34,7 @@ namespace Tests
         /// Une ligue de réputation 60 et ses niveaux, deux clubs (3 et 4) qui cherchent un meneur,
         /// les joueurs libres (0), puis la partie chargée en mémoire au 10 juillet 2021
         /// </summary>
-        private static void Monde(Action joueurs)
+        internal static void Monde(Action joueurs)
         {
             BaseDeTest.CreerPartie();
             Partie_Memoire.random = new Random(5);

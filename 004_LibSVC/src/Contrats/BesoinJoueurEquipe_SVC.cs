@@ -182,6 +182,7 @@ namespace LibSVC.Contrats
         private static List<int> RechercherLesPaysDeLEquipe(EquipeClub equipe)
         {
             List<int> pays = new List<int>() { equipe.PaysId };
+            pays.AddRange(Geographie.Pays_SVC.RechercherPaysParId(equipe.PaysId).PaysQuiComposent);
             return pays;
         }
 
