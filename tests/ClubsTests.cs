@@ -125,5 +125,32 @@ namespace Tests
 
             Assert.NotNull(Contrats_DAO.RechercherPropositionEquipePourJoueur(7, 4));
         }
+
+        [Fact]
+        public void UnClubMELTANIASansPlaceSousLeCapCherchePuisProposeUnEchange()
+        {
+            DateTime d = new DateTime(2021, 7, 10);
+            ContratsTests.Monde(() =>
+            {
+                BaseDeTest.Ligne("DYN_championnat", "id", 44, "nom", "MELTANIA", "championnat_pays", 1, "joue", 1, "reputation", 60, "division", 1);
+                BaseDeTest.Valeur("UPDATE DYN_equipe SET championnat_id = 44, type_recrutement = 1 WHERE id_equipe IN (3, 4)");
+                // Le club 3 dépasse le cap avec son joueur 10 ; son joueur 13, le moins bon, peut être échangé contre le meneur 20 du club 4
+                foreach (var j in new[] { Tuple.Create(10, 3, 14.0, 8000000), Tuple.Create(11, 3, 13.5, 1000), Tuple.Create(12, 3, 13.0, 1000), Tuple.Create(13, 3, 12.0, 1000), Tuple.Create(20, 4, 13.2, 1000) })
+                {
+                    ContratsTests.Joueur(j.Item1, j.Item2, 1995, "moyenne", j.Item3, "aptitude_meneur", j.Item1 == 20 ? 100 : 0);
+                    Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(j.Item1, j.Item2, 0, d.AddYears(-1), d.AddYears(2), j.Item4, false, false, 0, 0, 0, 0, d, 0, 0, 0, 0, false, false));
+                }
+            });
+            // La valeur que le jeu calcule au chargement, la même pour ces joueurs
+            BaseDeTest.Valeur("UPDATE DYN_joueur SET joueur_valeur = " + Joueurs_SVC.RechercherJoueurParId(20).Valeur);
+            Competition ligue = Competitions_SVC.RechercherCompetitionParId(44);
+            PeriodeRecrutement periode = new PeriodeRecrutement(44, 0, d, d, d.AddMonths(2), new Dictionary<byte, byte>(), new List<byte>(), 255, 1);
+
+            BesoinJoueurEquipe_SVC.AnalyseBesoinEnJoueurMELTANIA(periode, EquipesClubs_SVC.RechercherEquipeParId(3), true);
+            BesoinJoueurEquipe_SVC.RechercheJoueurParEquipeMELTANIA(EquipesClubs_SVC.RechercherEquipeParId(3), periode, ligue, CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyen(60, 0));
+
+            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_besoin_equipe WHERE id_equipe = 3 AND type = 1") > 0);
+            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_trade_element e JOIN DYN_trade t ON t.id = e.id_trade WHERE t.idt1 = 3 AND t.idt2 = 4 AND e.idj = 20") > 0);
+        }
     }
 }

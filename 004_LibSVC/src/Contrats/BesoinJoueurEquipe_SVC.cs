@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LibCONSTANTES.Competitions.Clubs;
 using LibDAO.Coachs;
 using LibDAO.Contrats;
 using LibMEMOIRE.Contrats;
@@ -100,11 +101,12 @@ namespace LibSVC.Contrats
 
         /// <summary>
         /// L'analyse d'une équipe de la ligue MELTANIA : la même, ses besoins seront comblés par des
-        /// contrats de la ligue
+        /// contrats de la ligue, ou par des échanges quand il ne lui reste plus de place sous le salary cap
         /// </summary>
         public static void AnalyseBesoinEnJoueurMELTANIA(PeriodeRecrutement periode, EquipeClub equipe, bool forcer_recrutement)
         {
-            AnalyserLEffectif(equipe, periode, forcer_recrutement, LibCONSTANTES.Contrats.TypeBesoinContrat.CONTRAT);
+            AnalyserLEffectif(equipe, periode, forcer_recrutement, Contrats_SVC.RechercherSommeSalaireParEquipe(equipe.IdEquipe) * 12 >= MELTANIA_CONSTANTES.SALARY_CAP
+                ? LibCONSTANTES.Contrats.TypeBesoinContrat.TRADE : LibCONSTANTES.Contrats.TypeBesoinContrat.CONTRAT);
         }
 
         private static void AnalyserLEffectif(EquipeClub equipe, PeriodeRecrutement periode, bool forcer_recrutement, byte type)
@@ -188,11 +190,13 @@ namespace LibSVC.Contrats
 
         /// <summary>
         /// Les joueurs libres qui répondent au besoin : d'abord au plus près de la moyenne voulue,
-        /// puis, si personne, en élargissant la recherche
+        /// puis, si personne, en élargissant la recherche ; pour un besoin d'échange, ceux des autres équipes
         /// </summary>
         private static List<int> RechercherLesCandidats(BesoinJoueurEquipe bje, EquipeClub equipe, bool meltania)
         {
             short annee = Calculs.GetAnneeDebut();
+            if (bje.Type == LibCONSTANTES.Contrats.TypeBesoinContrat.TRADE)
+                return BesoinJoueurEquipe_DAO.RechercheJoueurBesoinTrade(bje, bje.Prix, equipe.Sexe, annee, false);
             List<int> pays = RechercherLesPaysDeLEquipe(equipe);
             List<int> candidats = meltania ? BesoinJoueurEquipe_DAO.RechercheJoueurBesoinMELTANIA(bje, pays, bje.Prix, equipe.Sexe, annee, false)
                 : BesoinJoueurEquipe_DAO.RechercheJoueurBesoin(bje, pays, bje.Prix, equipe.Sexe, annee, false);
