@@ -137,7 +137,8 @@ namespace LibDAO
 		{
 			if (emails.Count > 0)
 			{
-				Executer("DELETE FROM DYN_email WHERE id IN (" + string.Join(",", emails.Select(u => u.Id)) + ")", "SupprimerEmails");
+				List<SQLiteParameter> p = new List<SQLiteParameter>();
+				Executer("DELETE FROM DYN_email WHERE id IN (" + Requete_DAO.ParametresIn("id", emails.Select(u => u.Id), (n, v) => p.Add(new SQLiteParameter(n, v))) + ")", "SupprimerEmails", p.ToArray());
 			}
 		}
 

@@ -26,10 +26,19 @@ namespace LibDAO
 			return DateMetier.RechercherNombreSecondesDansLaDate(date);
 		}
 
-		/// <summary>Les ids séparés par des virgules, pour un IN (...) ; "-1" si la liste est vide</summary>
-		internal static string ListeIds(IEnumerable<int> ids)
+		/// <summary>
+		/// Passe à lier un paramètre par valeur (@prefixe0, @prefixe1...) et rend leurs noms séparés par des
+		/// virgules, pour un IN (...) ; rien pour une liste vide (IN () ne trouve rien, NOT IN () trouve tout)
+		/// </summary>
+		internal static string ParametresIn<T>(string prefixe, IEnumerable<T> valeurs, Action<string, object> lier)
 		{
-			return ids.Any() ? String.Join(",", ids.Select(u => Convert.ToString(u))) : "-1";
+			List<string> noms = new List<string>();
+			foreach (T valeur in valeurs)
+			{
+				noms.Add("@" + prefixe + noms.Count);
+				lier(noms.Last(), valeur);
+			}
+			return String.Join(",", noms);
 		}
 
 		/// <summary>Lit les lignes que rend la requête</summary>

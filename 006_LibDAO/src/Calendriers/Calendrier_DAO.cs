@@ -90,7 +90,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Les matchs de ces ids</summary>
 		public List<CalendrierMatch> RechercherMatchsFromId(List<int> ids_matchs)
 		{
-			return Matchs("match_id IN (" + ListeIds(ids_matchs) + ")", "RechercherMatchsFromId");
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("m", ids_matchs, (n, v) => p.Add(P(n, v)));
+			return Matchs("match_id IN (" + ids + ")", "RechercherMatchsFromId", p.ToArray());
 		}
 
 		/// <summary>Les matchs de l'équipe à partir de cette date</summary>
@@ -114,8 +116,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Les compétitions dans lesquelles ces équipes ont des matchs au calendrier</summary>
 		public static List<int> DeterminerLesEquipesDansLesquellesNotreEquipeEstEngagee(List<int> equipes)
 		{
-			string ids = ListeIds(equipes);
-			return Lire("SELECT DISTINCT id_competition FROM DYN_calendrier WHERE equipe_home IN (" + ids + ") OR equipe_away IN (" + ids + ")", r => Convert.ToInt32(r[0]), "DeterminerLesEquipesDansLesquellesNotreEquipeEstEngagee");
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("e", equipes, (n, v) => p.Add(P(n, v)));
+			return Lire("SELECT DISTINCT id_competition FROM DYN_calendrier WHERE equipe_home IN (" + ids + ") OR equipe_away IN (" + ids + ")", r => Convert.ToInt32(r[0]), "DeterminerLesEquipesDansLesquellesNotreEquipeEstEngagee", p.ToArray());
 		}
 
 		/// <summary>Vrai si l'équipe a déjà joué un match de cette phase pendant la saison</summary>
@@ -210,7 +213,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Le nombre de ces matchs qui ont un résultat</summary>
 		public static int RechercherLeNombreDeMatchsTermines(List<CalendrierMatch> matchs)
 		{
-			return LireEntier("SELECT COUNT(*) FROM DYN_resultat WHERE id_match IN (" + ListeIds(matchs.Select(u => u.IdMatch)) + ")", "RechercherLeNombreDeMatchsTermines");
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("m", matchs.Select(u => u.IdMatch), (n, v) => p.Add(P(n, v)));
+			return LireEntier("SELECT COUNT(*) FROM DYN_resultat WHERE id_match IN (" + ids + ")", "RechercherLeNombreDeMatchsTermines", p.ToArray());
 		}
 
 		/// <summary>Le prochain match de l'équipe dans la compétition (id, type et pays)</summary>
@@ -223,19 +228,21 @@ namespace LibDAO.Calendriers
 		/// <summary>Les matchs joués de la phase pendant la saison, jusqu'à la date, entre deux de ces équipes</summary>
 		public static List<CalendrierMatch> RechercherLesConfrontationsEntrePlusieursEquipes(int id_competition, int id_phase, short annee, DateTime date, List<int> equipes)
 		{
-			string ids = ListeIds(equipes);
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("e", equipes, (n, v) => p.Add(P(n, v)));
 			return Matchs("id_competition = @id_competition AND id_phase = @id_phase AND date <= @date AND equipe_home IN (" + ids + ") AND equipe_away IN (" + ids + ") AND" + JOUE + "AND" + SAISON, "RechercherLesConfrontationsEntrePlusieursEquipes",
-				Saison(annee).Concat(new[] { P("@id_competition", id_competition), P("@id_phase", id_phase), P("@date", Secondes(date)) }).ToArray());
+				Saison(annee).Concat(new[] { P("@id_competition", id_competition), P("@id_phase", id_phase), P("@date", Secondes(date)) }).Concat(p).ToArray());
 		}
 
 		/// <summary>Pour chacune de ces équipes : { id, points marqués, points encaissés } sur les matchs joués de la phase pendant la saison, jusqu'à la date</summary>
 		public static List<int[]> RechercherLesPointsAveragesDesEquipes(int id_competition, int id_phase, short annee, DateTime date, List<int> equipes)
 		{
 			List<int[]> averages = equipes.Select(u => new int[] { u, 0, 0 }).ToList();
-			string ids = ListeIds(equipes);
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("e", equipes, (n, v) => p.Add(P(n, v)));
 			foreach (int[] score in Lire("SELECT equipe_home, equipe_away, home_score, away_score FROM DYN_calendrier, DYN_resultat WHERE DYN_resultat.id_match = DYN_calendrier.match_id AND id_competition = @id_competition AND id_phase = @id_phase AND date <= @date AND (equipe_home IN (" + ids + ") OR equipe_away IN (" + ids + ")) AND" + SAISON,
 				r => new int[] { Convert.ToInt32(r["equipe_home"]), Convert.ToInt32(r["equipe_away"]), Convert.ToInt32(r["home_score"]), Convert.ToInt32(r["away_score"]) }, "RechercherLesPointsAveragesDesEquipes",
-				Saison(annee).Concat(new[] { P("@id_competition", id_competition), P("@id_phase", id_phase), P("@date", Secondes(date)) }).ToArray()))
+				Saison(annee).Concat(new[] { P("@id_competition", id_competition), P("@id_phase", id_phase), P("@date", Secondes(date)) }).Concat(p).ToArray()))
 			{
 				int[] home = averages.FirstOrDefault(u => u[0] == score[0]);
 				int[] away = averages.FirstOrDefault(u => u[0] == score[1]);
@@ -262,7 +269,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Les victoires et défaites de l'équipe sur ces matchs</summary>
 		public static int[] RechercherLesResultatsSurLesMatchs(int id_equipe, List<CalendrierMatch> matchs)
 		{
-			return VictoiresDefaites(id_equipe, "match_id IN (" + ListeIds(matchs.Select(u => u.IdMatch)) + ")", "RechercherLesResultatsSurLesMatchs");
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("m", matchs.Select(u => u.IdMatch), (n, v) => p.Add(P(n, v)));
+			return VictoiresDefaites(id_equipe, "match_id IN (" + ids + ")", "RechercherLesResultatsSurLesMatchs", p.ToArray());
 		}
 
 		/// <summary>Les matchs que l'équipe joue à l'extérieur entre les deux dates</summary>
@@ -318,7 +327,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Les matchs du jour de ces compétitions ; sans ceux dont les cotes sont déjà calculées si avecCotesCalculees est faux</summary>
 		public static List<CalendrierMatch> RechercherMatchParDate(DateTime date, List<Competition> competitions, bool avecCotesCalculees)
 		{
-			return Matchs("date >= @debut_jour AND date < @fin_jour AND id_competition IN (" + ListeIds(competitions.Select(u => u.Id)) + ")" + (avecCotesCalculees ? "" : " AND cote_home = 0 AND cote_away = 0"), "RechercherMatchParDate", Jour(date));
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("c", competitions.Select(u => u.Id), (n, v) => p.Add(P(n, v)));
+			return Matchs("date >= @debut_jour AND date < @fin_jour AND id_competition IN (" + ids + ")" + (avecCotesCalculees ? "" : " AND cote_home = 0 AND cote_away = 0"), "RechercherMatchParDate", Jour(date).Concat(p).ToArray());
 		}
 
 		/// <summary>Les matchs de la compétition ce jour-là</summary>
@@ -490,8 +501,9 @@ namespace LibDAO.Calendriers
 		/// <summary>Les matchs pas encore joués de ces équipes à partir de la date</summary>
 		public static List<CalendrierMatch> RechercherTousLesMatchsNonJouesDesEquipes(List<int> equipes, DateTime date)
 		{
-			string ids = ListeIds(equipes);
-			return Matchs("date >= @date AND (equipe_home IN (" + ids + ") OR equipe_away IN (" + ids + ")) AND" + NON_JOUE, "RechercherTousLesMatchsNonJouesDesEquipes", P("@date", Secondes(date)));
+			List<SQLiteParameter> p = new List<SQLiteParameter>() { P("@date", Secondes(date)) };
+			string ids = ParametresIn("e", equipes, (n, v) => p.Add(P(n, v)));
+			return Matchs("date >= @date AND (equipe_home IN (" + ids + ") OR equipe_away IN (" + ids + ")) AND" + NON_JOUE, "RechercherTousLesMatchsNonJouesDesEquipes", p.ToArray());
 		}
 
 		/// <summary>Les équipes qui ont des matchs dans la phase pendant la saison</summary>

@@ -192,13 +192,14 @@ namespace LibDAO.Contrats
 			try
 			{
 				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
+				List<SQLiteParameter> p = new List<SQLiteParameter>();
 				string req = "SELECT COALESCE(AVG(c.salaire), 0) FROM DYN_contrat AS c" +
 					" JOIN DYN_joueur AS j ON j.joueur_id = c.id_joueur" +
 					" JOIN DYN_equipe AS e ON e.id_equipe = c.id_equipe" +
 					" JOIN DYN_championnat AS ch ON ch.id = e.championnat_id" +
 					" WHERE c.accepte = " + EN_COURS + " AND j.sexe = @sexe AND j.moyenne >= @moyenne_min AND j.moyenne <= @moyenne_max" +
 					" AND ch.reputation >= @reputation_min AND ch.reputation <= @reputation_max" +
-					" AND c.statut IN (" + string.Join(", ", statuts.Select((u, i) => "@statut" + i)) + ")";
+					" AND c.statut IN (" + Requete_DAO.ParametresIn("statut", statuts, (n, v) => p.Add(new SQLiteParameter(n, System.Data.DbType.Int32) { Value = v })) + ")";
 				using (SQLiteCommand command = new SQLiteCommand(req, sqlDBInfos.Item1))
 				{
 					command.Parameters.Add(new SQLiteParameter("@sexe", System.Data.DbType.Int32) { Value = sexe });
@@ -206,8 +207,7 @@ namespace LibDAO.Contrats
 					command.Parameters.Add(new SQLiteParameter("@moyenne_max", System.Data.DbType.Double) { Value = moyenne_max });
 					command.Parameters.Add(new SQLiteParameter("@reputation_min", System.Data.DbType.Int32) { Value = reputation_min });
 					command.Parameters.Add(new SQLiteParameter("@reputation_max", System.Data.DbType.Int32) { Value = reputation_max });
-					for (int i = 0; i < statuts.Count; i++)
-						command.Parameters.Add(new SQLiteParameter("@statut" + i, System.Data.DbType.Int32) { Value = statuts[i] });
+					command.Parameters.AddRange(p.ToArray());
 					salaire = Convert.ToInt32(Math.Round(Convert.ToDouble(command.ExecuteScalar())));
 				}
 				if (sqlDBInfos.Item2) { Connexion_Bdd.resetCurrentSQLiteConnection(); }

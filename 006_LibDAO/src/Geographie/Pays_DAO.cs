@@ -21,12 +21,9 @@ namespace LibDAO.Geographie
 				if (liste_id.Count > 0)
 				{
 					DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
-					using (SQLiteCommand command = new SQLiteCommand("SELECT * FROM DYN_pays WHERE id IN (" + string.Join(", ", liste_id.Select((id, i) => "@id" + i)) + ")", sqlDBInfos.Item1))
+					using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
 					{
-						for (int i = 0; i < liste_id.Count; i++)
-						{
-							command.Parameters.AddWithValue("@id" + i, liste_id[i]);
-						}
+						command.CommandText = "SELECT * FROM DYN_pays WHERE id IN (" + Requete_DAO.ParametresIn("id", liste_id, (n, v) => command.Parameters.AddWithValue(n, v)) + ")";
 						using (SQLiteDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())

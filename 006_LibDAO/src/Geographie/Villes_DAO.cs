@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
 using LibMETIER.Geographie;
@@ -14,13 +15,13 @@ namespace LibDAO.Geographie
 		/// <summary>Recherche une ville par son id, null si elle n'existe pas</summary>
 		public static Ville RechercherVilleParId(int id_ville)
 		{
-			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id = @id0", new List<int> { id_ville }, "RechercherVilleParId").FirstOrDefault();
+			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id = @id", "RechercherVilleParId", P("@id", id_ville)).FirstOrDefault();
 		}
 
 		/// <summary>Recherche toutes les villes d'un pays</summary>
 		public static List<Ville> RechercherToutesLesVillesDuPays(int id_pays)
 		{
-			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id_pays = @id0", new List<int> { id_pays }, "RechercherToutesLesVillesDuPays");
+			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id_pays = @id", "RechercherToutesLesVillesDuPays", P("@id", id_pays));
 		}
 
 		/// <summary>Recherche toutes les villes des pays de la liste</summary>
@@ -30,19 +31,21 @@ namespace LibDAO.Geographie
 			{
 				return new List<Ville>();
 			}
-			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id_pays IN (" + string.Join(", ", liste_id_pays.Select((id, i) => "@id" + i)) + ")", liste_id_pays, "RechercherToutesLesVillesDesPays");
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			string ids = ParametresIn("id", liste_id_pays, (n, v) => p.Add(P(n, v)));
+			return RechercherDesVilles("SELECT * FROM STA_ville WHERE id_pays IN (" + ids + ")", "RechercherToutesLesVillesDesPays", p.ToArray());
 		}
 
 		/// <summary>Recherche toutes les villes de la partie</summary>
 		public static List<Ville> RechercherToutesLesVilles()
 		{
-			return RechercherDesVilles("SELECT * FROM STA_ville", new List<int>(), "RechercherToutesLesVilles");
+			return RechercherDesVilles("SELECT * FROM STA_ville", "RechercherToutesLesVilles");
 		}
 
-		/// <summary>Les villes que donne la requête, ses paramètres @id0, @id1 ... valant les ids de la liste</summary>
-		private static List<Ville> RechercherDesVilles(string requete, List<int> ids, string nomMethode)
+		/// <summary>Les villes que donne la requête avec ses paramètres</summary>
+		private static List<Ville> RechercherDesVilles(string requete, string nomMethode, params SQLiteParameter[] parametres)
 		{
-			return Lire(requete, r => new Ville(r, Connexion_Bdd.IsOpenDatabaseCrypted), nomMethode, ids.Select((id, i) => P("@id" + i, id)).ToArray());
+			return Lire(requete, r => new Ville(r, Connexion_Bdd.IsOpenDatabaseCrypted), nomMethode, parametres);
 		}
 	}
 }

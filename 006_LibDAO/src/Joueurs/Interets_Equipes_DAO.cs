@@ -34,7 +34,8 @@ namespace LibDAO.Joueurs
 		{
 			if (equipes == null || equipes.Count == 0)
 				return new List<JoueurInteret>();
-			return RechercherInterets("id_equipe IN (" + string.Join(", ", equipes.Select(u => u.IdEquipe).Distinct()) + ")");
+			List<KeyValuePair<string, object>> p = new List<KeyValuePair<string, object>>();
+			return RechercherInterets("id_equipe IN (" + Requete_DAO.ParametresIn("e", equipes.Select(u => u.IdEquipe).Distinct(), (n, v) => p.Add(P(n, v))) + ")", p.ToArray());
 		}
 
 		/// <summary>Les intérêts de toutes les équipes, rangés par joueur</summary>

@@ -65,8 +65,9 @@ namespace LibDAO.Joueurs
 			List<int> ids = new List<int>() { pays.Id };
 			if (pays.PaysQuiComposent != null)
 				ids.AddRange(pays.PaysQuiComposent);
+			List<KeyValuePair<string, object>> p = new List<KeyValuePair<string, object>>() { P("@sexe", sexe) };
 			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE team_id = 0 AND retraite = 0 AND statut = " + STATUT_PRO +
-				" AND sexe = @sexe AND nationalite IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
+				" AND sexe = @sexe AND nationalite IN (" + Requete_DAO.ParametresIn("n", ids.Distinct(), (n, v) => p.Add(P(n, v))) + ")", p.ToArray()));
 		}
 
 		/// <summary>Compte les joueurs de ce sexe du pays (ou d'un pays qui le compose), par leur nationalité ou par la seconde</summary>
@@ -75,8 +76,9 @@ namespace LibDAO.Joueurs
 			List<int> ids = new List<int>() { pays.Id };
 			if (pays.PaysQuiComposent != null)
 				ids.AddRange(pays.PaysQuiComposent);
+			List<KeyValuePair<string, object>> p = new List<KeyValuePair<string, object>>() { P("@sexe", sexe) };
 			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") +
-				" IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
+				" IN (" + Requete_DAO.ParametresIn("n", ids.Distinct(), (n, v) => p.Add(P(n, v))) + ")", p.ToArray()));
 		}
 
 		/// <summary>La plus petite valeur des joueurs de ce sexe et de cette nationalité (0 s'il n'y en a pas)</summary>
@@ -363,8 +365,8 @@ namespace LibDAO.Joueurs
 		private static List<string> RechercherNoms(string table, string colonne, int id_pays, int sexe, int limite)
 		{
 			List<string> noms = new List<string>();
-			Lire("SELECT " + colonne + " FROM " + table + " WHERE id_pays = @id_pays AND sexe = @sexe ORDER BY RANDOM()" + (limite > 0 ? " LIMIT " + limite : ""),
-				r => noms.Add(Convert.ToString(r[colonne])), P("@id_pays", id_pays), P("@sexe", sexe));
+			Lire("SELECT " + colonne + " FROM " + table + " WHERE id_pays = @id_pays AND sexe = @sexe ORDER BY RANDOM()" + (limite > 0 ? " LIMIT @limite" : ""),
+				r => noms.Add(Convert.ToString(r[colonne])), P("@id_pays", id_pays), P("@sexe", sexe), P("@limite", limite));
 			return noms;
 		}
 

@@ -83,7 +83,8 @@ namespace LibDAO.Matchs
 			{
 				return new List<ResultatMatch>();
 			}
-			return Lire("SELECT * FROM DYN_resultat WHERE id_match IN (" + string.Join(",", ids) + ")", r => new ResultatMatch(r), methode);
+			List<SQLiteParameter> p = new List<SQLiteParameter>();
+			return Lire("SELECT * FROM DYN_resultat WHERE id_match IN (" + Requete_DAO.ParametresIn("m", ids, (n, v) => p.Add(new SQLiteParameter(n, v))) + ")", r => new ResultatMatch(r), methode, p.ToArray());
 		}
 	}
 }

@@ -207,13 +207,7 @@ namespace LibDAO.Recompenses
 				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
 				using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
 				{
-					List<string> noms = new List<string>();
-					for (int i = 0; i < list.Count; i++)
-					{
-						noms.Add("@j" + i);
-						command.Parameters.AddWithValue("@j" + i, list[i].IdJoueur);
-					}
-					command.CommandText = "SELECT id_joueur, COUNT(*) AS nb FROM " + TABLE_JOUEUR + " WHERE id_joueur IN (" + (noms.Count > 0 ? string.Join(",", noms) : "NULL") + ") GROUP BY id_joueur ORDER BY nb DESC";
+					command.CommandText = "SELECT id_joueur, COUNT(*) AS nb FROM " + TABLE_JOUEUR + " WHERE id_joueur IN (" + Requete_DAO.ParametresIn("j", list.Select(u => u.IdJoueur), (n, v) => command.Parameters.AddWithValue(n, v)) + ") GROUP BY id_joueur ORDER BY nb DESC";
 					using (SQLiteDataReader reader = command.ExecuteReader())
 					{
 						while (reader.Read())

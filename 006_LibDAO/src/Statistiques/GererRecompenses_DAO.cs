@@ -37,16 +37,10 @@ namespace LibDAO.Statistiques
 					List<CalendrierMatch> lot = listMatch.Skip(debut).Take(TAILLE_LOT).ToList();
 					using (SQLiteCommand command = new SQLiteCommand(sqlDBInfos.Item1))
 					{
-						List<string> parametres = new List<string>();
-						for (int i = 0; i < lot.Count; i++)
-						{
-							parametres.Add("@m" + i);
-							command.Parameters.AddWithValue("@m" + i, lot[i].IdMatch);
-						}
 						command.CommandText = "SELECT s.id_joueur, s.id_equipe, s.match_id, 1 AS nb_match, s.points, s.troispts_reussis, s.troispts_tentes, s.tirs_reussis, " +
 							"s.tirs_tentes, s.lf_reussis, s.lf_tentes, s.passe_decisive, s.rebond_def, s.rebond_off, s.contres, s.balles_perdues, s.interceptions, s.fautes, " +
 							"s.evaluation, s.cinq_majeur, IFNULL(p.ordre, 0) AS ordre_phase_max FROM DYN_stat s LEFT JOIN STA_competition_phases p ON p.id = s.id_phase " +
-							"WHERE s.match_id IN (" + string.Join(",", parametres) + ")";
+							"WHERE s.match_id IN (" + Requete_DAO.ParametresIn("m", lot.Select(u => u.IdMatch), (n, v) => command.Parameters.AddWithValue(n, v)) + ")";
 						using (SQLiteDataReader reader = command.ExecuteReader())
 						{
 							while (reader.Read())

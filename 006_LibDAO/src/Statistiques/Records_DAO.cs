@@ -29,13 +29,7 @@ namespace LibDAO.Statistiques
 		{
 			if (types == null)
 				return "";
-			List<string> noms = new List<string>();
-			for (int i = 0; i < types.Length; i++)
-			{
-				noms.Add("@t" + i);
-				command.Parameters.AddWithValue("@t" + i, types[i]);
-			}
-			return " AND type IN (" + (noms.Count > 0 ? string.Join(",", noms) : "NULL") + ")";
+			return " AND type IN (" + Requete_DAO.ParametresIn("t", types, (n, v) => command.Parameters.AddWithValue(n, v)) + ")";
 		}
 
 		/// <summary>

@@ -42,16 +42,7 @@ namespace LibDAO.Statistiques
 			List<StatistiquesArchivesJoueur> liste = new List<StatistiquesArchivesJoueur>();
 			try
 			{
-				liste = Lire(c =>
-				{
-					List<string> noms = new List<string>();
-					for (int i = 0; i < valeurs.Count; i++)
-					{
-						noms.Add("@v" + i);
-						c.Parameters.AddWithValue("@v" + i, valeurs[i]);
-					}
-					return "WHERE " + colonne + " IN (" + (noms.Count > 0 ? string.Join(",", noms) : "NULL") + ")";
-				});
+				liste = Lire(c => "WHERE " + colonne + " IN (" + Requete_DAO.ParametresIn("v", valeurs, (n, v) => c.Parameters.AddWithValue(n, v)) + ")");
 			}
 			catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
 			return liste;

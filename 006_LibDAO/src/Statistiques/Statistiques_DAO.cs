@@ -29,17 +29,11 @@ namespace LibDAO.Statistiques
 
 		/// <summary>
 		/// Ajoute à la commande un paramètre par identifiant et renvoie la liste "@p0,@p1..." d'un IN
-		/// (NULL pour une liste vide, qui ne trouve rien)
+		/// (vide pour une liste vide, qui ne trouve rien)
 		/// </summary>
 		private static string ParametresIn(SQLiteCommand command, string prefixe, List<int> ids)
 		{
-			List<string> noms = new List<string>();
-			for (int i = 0; i < ids.Count; i++)
-			{
-				noms.Add("@" + prefixe + i);
-				command.Parameters.AddWithValue("@" + prefixe + i, ids[i]);
-			}
-			return noms.Count > 0 ? string.Join(",", noms) : "NULL";
+			return Requete_DAO.ParametresIn(prefixe, ids, (n, v) => command.Parameters.AddWithValue(n, v));
 		}
 
 		/// <summary>

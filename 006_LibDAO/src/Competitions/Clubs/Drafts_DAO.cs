@@ -106,14 +106,14 @@ namespace LibDAO.Competitions.Clubs
 		/// </summary>
 		public static List<JoueurEtatCivilComplet> RechercherJoueursSelonLesRegles(DraftInscriptions inscriptions, int annee_draft, int id_competition, byte sexe, List<int> ids_competitions, bool dans_les_competitions, int nombre)
 		{
+			List<SQLiteParameter> p = new List<SQLiteParameter>() { P("@sexe", sexe), P("@annee", annee_draft), P("@age_min", inscriptions.AgeMin), P("@age_max", inscriptions.AgeMax), P("@id_competition", id_competition), P("@nombre", nombre) };
 			string requete = "SELECT DYN_joueur.* FROM DYN_joueur LEFT JOIN DYN_equipe ON DYN_equipe.id_equipe = DYN_joueur.team_id"
 				+ " WHERE DYN_joueur.sexe = @sexe AND DYN_joueur.retraite = 0 AND @annee - DYN_joueur.annee_naissance BETWEEN @age_min AND @age_max"
 				+ " AND DYN_joueur.joueur_id NOT IN (SELECT id_joueur FROM DYN_draft_inscrit WHERE id_competition = @id_competition AND annee = @annee)"
 				+ " AND DYN_joueur.joueur_id NOT IN (SELECT joueur_choisi FROM DYN_draft_pick WHERE id_championnat = @id_competition)"
-				+ " AND IFNULL(DYN_equipe.championnat_id, 0) " + (dans_les_competitions ? "IN" : "NOT IN") + " (" + ListeIds(ids_competitions) + ")"
+				+ " AND IFNULL(DYN_equipe.championnat_id, 0) " + (dans_les_competitions ? "IN" : "NOT IN") + " (" + ParametresIn("c", ids_competitions, (n, v) => p.Add(P(n, v))) + ")"
 				+ " ORDER BY DYN_joueur.moyenne DESC LIMIT @nombre";
-			return Lire(requete, r => new JoueurEtatCivilComplet(r, Connexion_Bdd.getCurrentSQLiteConnection().Item1, Connexion_Bdd.IsOpenDatabaseCrypted, false, true), nomClasse, "RechercherJoueursSelonLesRegles",
-				P("@sexe", sexe), P("@annee", annee_draft), P("@age_min", inscriptions.AgeMin), P("@age_max", inscriptions.AgeMax), P("@id_competition", id_competition), P("@nombre", nombre));
+			return Lire(requete, r => new JoueurEtatCivilComplet(r, Connexion_Bdd.getCurrentSQLiteConnection().Item1, Connexion_Bdd.IsOpenDatabaseCrypted, false, true), nomClasse, "RechercherJoueursSelonLesRegles", p.ToArray());
 		}
 	}
 }
