@@ -34,10 +34,10 @@ namespace LibSVC.Messageries
 
                 // Sorted by descending rating so that FirstOrDefault in the switch names the
                 // highest-rated player each team gives up.
-                var listeJ1 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenne).ToList();
-                var listeJ2 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt2).Select(x => x.Joueur).OrderByDescending(y => y.Moyenne).ToList();
+                var listeJ1 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
+                var listeJ2 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt2).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
 
-                List<Joueur> listeChoix1Proposee = trade.ListeJoueurs.Where(t => t.IdtOrigine == t.Idt1 && t.EstChoix == 1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenne).ToList();
+                List<Joueur> listeChoix1Proposee = trade.ListeJoueurs.Where(t => t.IdtOrigine == t.Idt1 && t.EstChoix == 1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
 
                 if (trade.Idt3 > 0)
                 {
