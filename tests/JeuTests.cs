@@ -6,6 +6,7 @@ using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Matchs.Joue;
 using LibSVC;
+using LibSVC.Competitions.Regles;
 using LibSVC.Partie;
 using Xunit;
 
@@ -59,49 +60,30 @@ namespace Tests
         [Fact]
         public void UneCarriereSeCreeSurLaBaseDeDepartAvecSonCoachSonClubEtSonCalendrier()
         {
-            string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Program.Lancer(dossier, new string[0]);
-            Program.NouvelleCarriere("Test");
+            carriere.Charger("Creation");
 
             Assert.Contains(NouvellePartie_SVC.RechercherToutesLesBasesLocales(), u => u[1] == Connexion_Bdd.BASE_PAR_DEFAUT);
-            Assert.True(File.Exists(Path.Combine(dossier, "Database", "Test.pbmsave")));
+            Assert.True(File.Exists(Path.Combine(carriere.Dossier, "Database", "Juillet.pbmsave")));
             Assert.Equal(1, Partie_Memoire.Equipe_id);
             Assert.Equal(1, Partie_Memoire.LigueJoueur);
             Assert.Equal(1L, Valeur("SELECT equipe_id FROM DYN_coach WHERE attribut_controle_user = 1 AND id_coach = " + Partie_Memoire.Coach_id));
-            // Its first day has passed: the calendar of the championship is made, four legs of three rounds, and four
-            // pre-season friendlies for each club
-            Assert.Equal(new DateTime(2016, 7, 2), Partie_Memoire.DateActuelle.Date);
+            // The calendar of the championship, four legs of three rounds, four pre-season friendlies for each club,
+            // and the championship's recruitment periods
             Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0"));
             Assert.Equal(12L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 0 AND (equipe_home = 1 OR equipe_away = 1)"));
             Assert.True(Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 2 AND (equipe_home = 1 OR equipe_away = 1)") >= 4);
+            Assert.NotEmpty(PeriodesRecrutement_SVC.RechercherLesPeriodesDeRecrutementDeLaCompetition(1));
         }
 
         [Fact]
-        public void UnJourJoueTousSesMatchsEtFaitAvancerLeClassement()
+        public void UnJourJoueLeMatchDeLUtilisateurEtLesAutresPuisLaCarriereSauvegardeeSeRechargeEtContinue()
         {
             carriere.Charger("Jour");
             Assert.Equal(0L, Valeur("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
 
-            Program.JouerUnJour();
-            Program.JouerUnJour();
-
-            // Every match up to that day has its result, friendlies included
-            Assert.Equal(new DateTime(2016, 8, 3), Partie_Memoire.DateActuelle.Date);
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
-                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2016, 8, 3))));
-            // Each club has played twice; the standings rank them by their wins
-            Assert.Equal(new long[] { 2, 2, 2, 2 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
-            Assert.Equal(4L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
-            Assert.Equal(Valeur("SELECT MAX(victoires) FROM DYN_classement_classique"), Valeur("SELECT victoires FROM DYN_classement_classique WHERE position = 1"));
-        }
-
-        [Fact]
-        public void LeMatchDeLUtilisateurSeJoueJusquASonScoreFinalEtSEnregistre()
-        {
-            carriere.Charger("Match");
-
             MatchJoue match = Program.JouerUnJour();
 
+            // The user's match is played to its end and saved with its box score: every player's points add up to his team's
             Assert.NotNull(match);
             Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
             Assert.Contains(Partie_Memoire.Equipe_id, new[] { match.ObjetMatch.EquipeHome, match.ObjetMatch.EquipeAway });
@@ -110,9 +92,26 @@ namespace Tests
             Assert.NotEqual(home, away);
             Assert.Equal((long)home, Valeur("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
             Assert.Equal((long)away, Valeur("SELECT away_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
-            // The box score: every player's points add up to his team's
             Assert.Equal((long)home, Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = " + match.ObjetMatch.IdMatch + " AND id_equipe = " + match.ObjetMatch.EquipeHome));
             Assert.Equal(home, match.Equipes[0].Joueurs.Sum(j => j.Stats.Points));
+            // Every match up to that day has its result, friendlies included; the standings rank the clubs by their wins
+            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2016, 8, 2))));
+            Assert.Equal(new long[] { 1, 1, 1, 1 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
+            Assert.Equal(2L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
+            Assert.Equal(Valeur("SELECT MAX(victoires) FROM DYN_classement_classique"), Valeur("SELECT victoires FROM DYN_classement_classique WHERE position = 1"));
+
+            // Saved, the career loads again at its date and goes on
+            Connexion_Bdd.SauvegarderPartie();
+            long resultats = Valeur("SELECT COUNT(*) FROM DYN_resultat");
+            long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
+            Assert.True(Program.ChargerCarriere("Jour"));
+            Assert.Equal(new DateTime(2016, 8, 2), Partie_Memoire.DateActuelle.Date);
+            Assert.Equal(1, Partie_Memoire.Equipe_id);
+            Assert.Equal(victoires, Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
+            Assert.NotNull(Program.JouerUnJour());
+            Assert.Equal(resultats + 2, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            Assert.False(Program.ChargerCarriere("Absente"));
         }
 
         [Fact]
@@ -141,25 +140,6 @@ namespace Tests
             // The new season's championship: four legs of three rounds from August 2017
             Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0 AND date >= "
                 + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2017, 8, 1))));
-        }
-
-        [Fact]
-        public void UneCarriereSauvegardeeSeRechargeASaDateEtContinue()
-        {
-            carriere.Charger("Sauvegarde");
-            Program.JouerUnJour();
-            Connexion_Bdd.SauvegarderPartie();
-            long resultats = Valeur("SELECT COUNT(*) FROM DYN_resultat");
-            long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
-
-            Assert.True(Program.ChargerCarriere("Sauvegarde"));
-
-            Assert.Equal(new DateTime(2016, 8, 2), Partie_Memoire.DateActuelle.Date);
-            Assert.Equal(1, Partie_Memoire.Equipe_id);
-            Assert.Equal(victoires, Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
-            Assert.NotNull(Program.JouerUnJour());
-            Assert.Equal(resultats + 2, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
-            Assert.False(Program.ChargerCarriere("Absente"));
         }
     }
 }

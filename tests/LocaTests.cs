@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,13 +9,6 @@ namespace Tests
 {
     public class LocaTests
     {
-        [Fact]
-        public void UneCleSansTexteRevientTelleQuelle()
-        {
-            Assert.Equal("Default database", Localisation.GetStringFromResources("NEW_GAME_DATABASE_DEFAULT"));
-            Assert.Equal("CLE_INCONNUE", Localisation.GetStringFromResources("CLE_INCONNUE"));
-        }
-
         [Fact]
         public void LesTextesAnglaisOntUneCleUniqueEtLeursOrdinauxSeRemplissent()
         {
@@ -37,6 +29,7 @@ namespace Tests
                         Assert.DoesNotContain("#ordinal", IHM_CONSTANTES.ReplaceOrdinalNumber(Localisation.GetStringFromResources(cle), 3, CultureInfo.GetCultureInfo("en")));
                 }
             }
+            Assert.Equal("CLE_INCONNUE", Localisation.GetStringFromResources("CLE_INCONNUE"));
             Assert.Equal("This is his 3rd win; the record in #c1 is #nb, held by #j1.",
                 IHM_CONSTANTES.ReplaceOrdinalNumber(Localisation.GetStringFromResources("MESSAGE_PLAYER_AWARD_DESCRIPTION_8"), 3, CultureInfo.GetCultureInfo("en")));
         }

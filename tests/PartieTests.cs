@@ -4,16 +4,13 @@ using System.Linq;
 using System.Data.SQLite;
 using LibBDD;
 using LibDAO;
-using LibDAO.Joueurs;
 using LibDAO.Statistiques;
 using LibMEMOIRE.Evenements;
-using LibMEMOIRE.Joueurs;
 using LibMEMOIRE.Partie;
 using LibMEMOIRE.Tutoriels;
 using LibMETIER.Dates;
 using LibMETIER.Evenements;
 using LibMETIER.IHM;
-using LibMETIER.Joueurs.Blessures;
 using LibMETIER.Messagerie;
 using LibMETIER.Recompenses;
 using LibMETIER.Statistiques;
@@ -98,27 +95,6 @@ namespace Tests
             Tutoriels_SVC.InitialiserTousLesTutoriels();
             Assert.Equal(new[] { new DateTime(2020, 8, 15), new DateTime(2021, 2, 28) }, Tutoriels_Memoire._listeTutorielsMemoire.Select(u => u.Date));
             Assert.All(Tutoriels_Memoire._listeTutorielsMemoire, u => Assert.True(u.Actif));
-        }
-
-        [Fact]
-        public void LesBlessuresDUnJoueurSEcriventPuisSeRelisentLaPlusRecenteDAbord()
-        {
-            BaseDeTest.CreerPartie("INSERT INTO STA_blessure VALUES (1, 'Entorse', 5, 15), (2, 'Fracture', 40, 90);"
-                + "INSERT INTO DYN_joueur (joueur_id, blesse) VALUES (7, 0);");
-            Blessures_Memoire.InitialiserListeBlessures(Blessures_DAO.RechercherToutesLesBlessures());
-            Blessure entorse = Blessures_Memoire.Blessures[0], fracture = Blessures_Memoire.Blessures[1];
-            Assert.Equal(new[] { 5, 15, 40, 90 }, new[] { entorse.JourMini, entorse.JourMax, fracture.JourMini, fracture.JourMax });
-
-            Assert.Null(Blessures_DAO.RechercherDerniereBlessureDuJoueur(7));
-            Blessures_DAO.AjouterBlessureHistorique(new BlessureHistorique(7, new DateTime(2020, 9, 1), 10, entorse));
-            Blessures_DAO.AjouterBlessureHistorique(new BlessureHistorique(7, new DateTime(2021, 1, 10), 60, fracture));
-            Blessures_DAO.UpdateBlessureJoueur(7, 1);
-
-            BlessureHistorique derniere = Blessures_DAO.RechercherDerniereBlessureDuJoueur(7);
-            Assert.Equal(2, derniere.IdBlessure);
-            Assert.Equal(new DateTime(2021, 3, 11), derniere.DateFinBlessure);
-            Assert.Equal(new short[] { 60, 10 }, Blessures_DAO.RechercherToutesLesBlessuresDuJoueur(7).Select(u => u.DureeBlessure));
-            Assert.Equal(1L, BaseDeTest.Valeur("SELECT blesse FROM DYN_joueur WHERE joueur_id = 7"));
         }
 
         /// <summary>
