@@ -1211,7 +1211,7 @@ namespace LibDAO.Scouting
                                 ", niveau = @niveau, mental_travail=" + rs.MentalTravail + ", mental_comprehension=" + rs.MentalComprehension +
                                 ", mental_confiance=" + rs.MentalConfiance + ", mental_sociabilite=" + rs.MentalSociabilite +
                                 ", mental_besoin_social=" + rs.MentalBesoinSocial + ", mental_patience=" + rs.MentalPatience + ", mental_diplomatie=" + rs.MentalDiplomatie +
-                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique, equipe_id = @equipe_id, pays_id = @pays_id WHERE id = " + rs.Id, dataBase.Item1))
+                                ", interet_renomee = " + rs.InteretRenomee + ", scout_id = " + rs.IdScout + ", isRapportAutomatique = @automatique, equipe_id = @equipe_id, pays_id = @pays_id WHERE id = @id", dataBase.Item1))
                             {
                                 commande2.Prepare();
                                 commande2.Parameters.Add(new SQLiteParameter("@date", DbType.Int32) { Value = DateMetier.RechercherNombreSecondesDansLaDate(rs.DateRapport) });
@@ -1219,6 +1219,7 @@ namespace LibDAO.Scouting
                                 commande2.Parameters.Add(new SQLiteParameter("@automatique", DbType.Boolean) { Value = rs.IsRapportAutomatique });
                                 commande2.Parameters.AddWithValue("@equipe_id", rs.IdEquipe);
                                 commande2.Parameters.AddWithValue("@pays_id", rs.IdPays);
+                                commande2.Parameters.AddWithValue("@id", rs.Id);
                                 commande2.ExecuteNonQuery();
                             }
                             // Items are replaced wholesale: the old rows are deleted, then every
