@@ -91,7 +91,7 @@ namespace LibSVC.Matchs
 
                 
                 //la texture du terrain avec les lignes
-                ImageExtensions.LoadImage(path + (half_court ? "terrain-lines-half.png" : "terrain-lines.png"));
+                Texture2D textureLignes = ImageExtensions.LoadImage(path + (half_court ? "terrain-lines-half.png" : "terrain-lines.png"));
 
                 // Not lines-only adds a 33-pixel border on each side for the floor frame: 2 * 33 =
                 // 66 pixels more in height; lines-only adds nothing.
@@ -112,9 +112,9 @@ namespace LibSVC.Matchs
                     imagesTOMerge.Add(new ImageToMerge(textureCadre, Color.white, ColorMergeType.Luminosity));
                 }
 
-                // The returned texture is blank at the computed size; the loaded line image and
-                // the merge list are not drawn onto it here.
-                return textureFond;
+                // The lines are drawn last, over the floor frame, on the texture at the computed size
+                imagesTOMerge.Add(new ImageToMerge(textureLignes, couleur_lignes));
+                return ImageExtensions.ConstruireImageAPartirDuneColorMatrix(textureFond, imagesTOMerge);
             }
             catch (Exception e)
             {
