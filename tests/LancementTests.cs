@@ -53,5 +53,28 @@ namespace Tests
             }
             finally { File.Delete(lignes); }
         }
+
+        [Fact]
+        public void LExempleDonneAuxVisagesLeurPeauEtAuxClubsUnStaffDontLeScoutTrouveDesJoueurs()
+        {
+            Program.Lancer(Dossier(), new string[0]);
+            Program.NouvelleCarriere("Exemple");
+            string peau = ImageBlanche("images/decor/faces/men/skin.png");
+            try
+            {
+                Color32 pixel = Humains_SVC.RechercherLaFaceDeLaPersonne(Joueurs_SVC.RechercherJoueurParId(1)).GetPixels32()[0];
+                Assert.True(pixel.r > 0);
+            }
+            finally { File.Delete(peau); }
+
+            // A year on, the players that the start's scouting reported on can be found again
+            Partie_Memoire.DateActuelle = Partie_Memoire.DateActuelle.AddYears(1);
+            // The clubs' staff is hired from the free staff drawn at the start: a scout of one of them searches the country
+            LibMETIER.Equipes.Staffs.Scout scout = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(1).Select(u => u.StaffObjet?.Scout1).First(u => u != null);
+            Scouting_SVC.EnvoyerUnScoutDansUnPays(scout, Pays_SVC.RechercherPaysParId(1), 1, 15, 45, 0, true, true, true, true, true, false, false, 0, 0);
+            Scouting_SVC.Nouveau_rapport_observation_pays(Scouting_SVC.RechercherUneOperationDeScoutingDansUnPaysEnCoursSelonIdScout(scout.IdScout).Id);
+            // The message of a search that found players (132 when it finds nobody)
+            Assert.Contains(Messagerie_SVC.RechercherTousLesEmails(), u => u.TypeEmail == 131);
+        }
     }
 }

@@ -32,10 +32,10 @@ INSERT INTO DYN_salle VALUES
 (4, 'Westmoor Arena', 4, '', '', '', 0, 0);
 INSERT INTO DYN_equipe VALUES
 (0, 'Free agents', 0, 0, 0, 0, 0, 0, 0, 0, 'Free agents', 0, 0, '', '', 0, 0, 0, 0, 0, 0, '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0),
-(1, 'Ravens', 1, 1, 0, 0, 1, 50, 50, 50, 'Northport Ravens', 4000000, 0, 'NOR', '', 0, 0, 0, 0, 4000, 1, 'President 1', -16776961, -1, 0, 0, 0, 1, 1, 50, 50, 0, 0, 0),
-(2, 'Comets', 1, 1, 0, 0, 2, 50, 50, 50, 'Eastfield Comets', 4000000, 0, 'EAS', '', 0, 0, 0, 0, 4000, 2, 'President 2', -65536, -1, 0, 0, 0, 2, 1, 50, 50, 0, 0, 0),
-(3, 'Sharks', 1, 1, 0, 0, 3, 50, 50, 50, 'Southbay Sharks', 4000000, 0, 'SOU', '', 0, 0, 0, 0, 4000, 3, 'President 3', -16744448, -1, 0, 0, 0, 3, 1, 50, 50, 0, 0, 0),
-(4, 'Wolves', 1, 1, 0, 0, 4, 50, 50, 50, 'Westmoor Wolves', 4000000, 0, 'WES', '', 0, 0, 0, 0, 4000, 4, 'President 4', -8388480, -1, 0, 0, 0, 4, 1, 50, 50, 0, 0, 0);
+(1, 'Ravens', 1, 1, 0, 0, 1, 50, 50, 50, 'Northport Ravens', 4000000, 2000000, 'NOR', 'nor', 0, 0, 0, 0, 4000, 1, 'President 1', -16776961, -1, 0, 0, 0, 1, 1, 50, 50, 0, 0, 0),
+(2, 'Comets', 1, 1, 0, 0, 2, 50, 50, 50, 'Eastfield Comets', 4000000, 2000000, 'EAS', 'eas', 0, 0, 0, 0, 4000, 2, 'President 2', -65536, -1, 0, 0, 0, 2, 1, 50, 50, 0, 0, 0),
+(3, 'Sharks', 1, 1, 0, 0, 3, 50, 50, 50, 'Southbay Sharks', 4000000, 2000000, 'SOU', 'sou', 0, 0, 0, 0, 4000, 3, 'President 3', -16744448, -1, 0, 0, 0, 3, 1, 50, 50, 0, 0, 0),
+(4, 'Wolves', 1, 1, 0, 0, 4, 50, 50, 50, 'Westmoor Wolves', 4000000, 2000000, 'WES', 'wes', 0, 0, 0, 0, 4000, 4, 'President 4', -8388480, -1, 0, 0, 0, 4, 1, 50, 50, 0, 0, 0);
 INSERT INTO DYN_coach VALUES
 (1, 'Vance', 'Alex', 1, 0, 0, 2, 12, 12, 12, 12, 12, 12, 12, 12, 12, 50, 0, 1, 1, 1970, 1, 0, 0, 1, 1, 1, 0, 48),
 (2, 'Walsh', 'Ben', 2, 0, 0, 2, 12, 12, 12, 12, 12, 12, 12, 12, 12, 50, 0, 1, 1, 1970, 1, 0, 0, 1, 1, 1, 0, 48),
@@ -177,10 +177,10 @@ INSERT INTO STA_prenom VALUES
 (1, 0, 'Eli'),
 (1, 0, 'Finn');
 INSERT INTO STA_pays_couleur_peau VALUES
-(1, 1, 100);
+(1, 0, 60), (1, 20, 20), (1, 50, 20);
 INSERT INTO STA_coiffure VALUES
-(1, 0, '1', '1;2'),
-(2, 0, '1', '1');
+(1, 0, '0;10;20;30;40;50;60', '1;2'),
+(2, 0, '0;10;20;30;40;50;60', '1');
 INSERT INTO STA_profil_joueur VALUES
 (1, '9;10;6', '17;8;3', '2;16'),
 (2, '6;25;8', '11;2;17', '9;10'),
@@ -202,3 +202,6 @@ INSERT INTO STA_entrainement VALUES
 (3, 'ENTRAINEMENT_TYPE_EQUILIBRE_EXTERIEURS', -1, 0.1, 0.1, 0.1);
 INSERT INTO STA_entrainement_attribut SELECT id, column1, 1 FROM STA_entrainement, (VALUES (0), (1), (2), (3), (4), (5), (6), (7), (8), (9),
 (10), (11), (12), (13), (14), (15), (16), (17), (18), (19), (20), (21), (22), (23), (25));
+-- The players' skins on the code's scale (0, 10 ... 60) and their aptitudes on each position on 0-100
+UPDATE DYN_joueur SET couleur_peau = joueur_id % 6 * 10, aptitude_meneur = aptitude_meneur * 5, aptitude_arriere = aptitude_arriere * 5,
+    aptitude_ailier = aptitude_ailier * 5, aptitude_interieur = aptitude_interieur * 5, aptitude_pivot = aptitude_pivot * 5;
