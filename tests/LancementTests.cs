@@ -43,6 +43,16 @@ namespace Tests
         }
 
         [Fact]
+        public void LeLancementLivreLesSuccesQuiSeDebloquentAvecLeurNom()
+        {
+            Program.Lancer(Dossier(), new string[0]);
+
+            Assert.Contains(Achievements_SVC.RechercherTousLesAchievements(), u => u.Cle == "VICTOIRE_MATCH");
+            Assert.Equal("First win", Achievements_SVC.GetNomDeLAchievement("VICTOIRE_MATCH"));
+            Assert.Equal("3 seasons", Achievements_SVC.GetNomDeLAchievement("SAISON_3"));
+        }
+
+        [Fact]
         public void LeTerrainSeDessineAvecSesLignes()
         {
             string lignes = ImageBlanche("images/decor/terrain/terrain-lines.png");

@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using LibBDD;
+using LibCONSTANTES.Achievements;
 using LibCONSTANTES.Competitions;
 using LibCONSTANTES.Options;
 using LibLOCA;
@@ -22,6 +23,7 @@ using LibMETIER.Matchs.Joue;
 using LibMETIER.Messagerie;
 using LibMETIER.Partie;
 using LibSVC;
+using LibSVC.Achievements;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
 using LibSVC.Competitions;
@@ -82,8 +84,9 @@ namespace Jeu
         }
 
         /// <summary>
-        /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque),
-        /// les paramètres, les options, la version, les textes, Steam, puis les fichiers du joueur (systèmes de jeu, mod par défaut)
+        /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque) et celle des
+        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur,
+        /// puis les fichiers du joueur (systèmes de jeu, mod par défaut)
         /// </summary>
         public static void Lancer(string dossier, string[] args)
         {
@@ -102,26 +105,38 @@ namespace Jeu
             // Les textes du jeu, dans la langue livrée
             Localisation.CurrentLanguage = GameLanguage.en;
             Steam_SVC.InitialiserSteam();
+            // Les succès du joueur, copiés de ceux du jeu ; un succès débloqué montre son nom
+            Achievements_SVC.CreerLesAchievementsEnLocal();
+            Steam_SVC.Call_Add_Achievement = cle => { Console.WriteLine("  Achievement: " + Achievements_SVC.GetNomDeLAchievement(cle)); return true; };
             SimulationInformations_SVC.ResetInformationsSimulation();
             // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
             Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
         }
 
         /// <summary>
-        /// La base de départ BM_database.pbmsave, faite du schéma et des données de l'exemple si elle n'est pas là
+        /// La base de départ BM_database.pbmsave, faite du schéma et des données de l'exemple, et celle des succès success.db,
+        /// faite de Database/success.sql, si elles ne sont pas là
         /// </summary>
         private static void CreerLaBaseDeDepart()
         {
-            string fichier = Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave");
+            string dossierApplication = AppDomain.CurrentDomain.BaseDirectory;
+            CreerUneBase(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave"),
+                Path.Combine(dossierApplication, "schema.sql"), Path.Combine(dossierApplication, "Exemple", "exemple.sql"));
+            CreerUneBase(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Achievements_CONSTANTES.FICHIER_ACHIEVEMENTS), Path.Combine(dossierApplication, "Database", "success.sql"));
+        }
+
+        /// <summary>
+        /// Une base SQLite faite des scripts donnés, si elle n'est pas là
+        /// </summary>
+        private static void CreerUneBase(string fichier, params string[] scripts)
+        {
             if (File.Exists(fichier))
                 return;
             Directory.CreateDirectory(Connexion_Bdd.FOLDER_LOCAL_DATABASE);
-            string dossierApplication = AppDomain.CurrentDomain.BaseDirectory;
             using (SQLiteConnection connexion = new SQLiteConnection("Data Source=" + fichier))
             {
                 connexion.Open();
-                using (SQLiteCommand commande = new SQLiteCommand(File.ReadAllText(Path.Combine(dossierApplication, "schema.sql"))
-                    + File.ReadAllText(Path.Combine(dossierApplication, "Exemple", "exemple.sql")), connexion))
+                using (SQLiteCommand commande = new SQLiteCommand(string.Concat(scripts.Select(File.ReadAllText)), connexion))
                     commande.ExecuteNonQuery();
             }
         }

@@ -392,9 +392,8 @@ namespace LibSVC.Achievements {
                 }
                 if (!System.IO.File.Exists(Achievements_CONSTANTES.GetLienAchievements()))
                 {
-                    // The source success.db is resolved against the current working directory,
-                    // unlike the badge images.
-                    System.IO.File.Copy(System.IO.Path.GetFullPath("Database") + "/success.db", Achievements_CONSTANTES.GetLienAchievements());
+                    // The source success.db ships in the game's databases folder
+                    System.IO.File.Copy(System.IO.Path.Combine(LibBDD.Connexion_Bdd.FOLDER_LOCAL_DATABASE, Achievements_CONSTANTES.FICHIER_ACHIEVEMENTS), Achievements_CONSTANTES.GetLienAchievements());
                 }
             }
             catch (Exception e)
