@@ -24,8 +24,15 @@ namespace Tests
     /// <summary>
     /// What the start does at its launch and after the user's match, and the art and example data the jobs read
     /// </summary>
-    public class LancementTests
+    public class LancementTests : IClassFixture<CarriereALaVeilleDuChampionnat>
     {
+        private readonly CarriereALaVeilleDuChampionnat carriere;
+
+        public LancementTests(CarriereALaVeilleDuChampionnat carriere)
+        {
+            this.carriere = carriere;
+        }
+
         private static string Dossier()
         {
             return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -62,6 +69,20 @@ namespace Tests
                 Assert.Equal(new byte[] { 255, 255, 255, 255 }, new[] { pixel.r, pixel.g, pixel.b, pixel.a });
             }
             finally { File.Delete(lignes); }
+        }
+
+        [Fact]
+        public void LesMatchsDeLUtilisateurOntLeursInterviewsEtLeDimancheLeJournalDeLaSemaine()
+        {
+            carriere.Charger("Presse");
+            List<MatchJoue> matchs = new List<MatchJoue>();
+            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 8, 7))
+                matchs.Add(Program.JouerUnJour());
+
+            // Each match: its two best players and its two coaches
+            Assert.All(matchs.Where(u => u != null), m => Assert.Equal(4L, Convert.ToInt64(BaseDeTest.Valeur("SELECT COUNT(*) FROM DYN_interview WHERE id_match = " + m.ObjetMatch.IdMatch))));
+            LibMETIER.Journal.Journal journal = LibSVC.Journals.Journal_SVC.recupererJournal(1, Partie_Memoire.DateActuelle.AddDays(-1));
+            Assert.Equal(matchs.Count(u => u != null), journal.articles.Count);
         }
 
         [Fact]

@@ -18,6 +18,7 @@ using LibMETIER.Competitions.Amicaux;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
+using LibMETIER.Journal;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Messagerie;
@@ -29,6 +30,7 @@ using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
+using LibSVC.Journals;
 using LibSVC.Matchs;
 using LibSVC.Messageries;
 using LibSVC.Options;
@@ -202,7 +204,8 @@ namespace Jeu
 
         /// <summary>
         /// Un jour passe : les événements et les matchs du jour, celui de l'utilisateur joué par le moteur de match
-        /// quand le jour le donne à l'écran ; puis ce que l'écran montre du jour
+        /// quand le jour le donne à l'écran, suivi de ses interviews ;
+        /// puis ce que l'écran montre du jour, et le dimanche le journal de la semaine du championnat de l'utilisateur
         /// </summary>
         public static MatchJoue JouerUnJour()
         {
@@ -218,9 +221,15 @@ namespace Jeu
                     IHM_Memoire.RemoveControleAAfficher(i);
                 }
             }
-            AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
+            if (match != null)
+                InterviewUtils_SVC.creerInterviewsApresMath(match.ObjetMatch.IdMatch, match.Score.GetPointsHome(), match.Score.GetPointsAway());
+            DateTime jour = Partie_Memoire.DateActuelle.AddDays(-1);
+            AfficherLeJour(jour);
             if (match != null)
                 AfficherLaFeuilleDeMatch(match);
+            if (jour.DayOfWeek == DayOfWeek.Sunday && Journal_SVC.creerJournal(jour, Partie_Memoire.LigueJoueur))
+                foreach (Article article in Journal_SVC.recupererJournal(Partie_Memoire.LigueJoueur, jour).articles)
+                    Console.WriteLine("  Newspaper: " + Texte(article.id_titre, article.info1, article.info2, article.info3, article.info4));
             return match;
         }
 
@@ -303,6 +312,16 @@ namespace Jeu
                 foreach (JoueurMatchJoue joueur in equipe.Joueurs)
                     Console.WriteLine(string.Format("   {0,-20}{1,4}{2,4}{3,4}{4,4}", joueur.ObjetJoueur.EtatCivil.NomComplet, joueur.Stats.TempsDeJeu / 60000, joueur.Stats.Points, joueur.Stats.Rebonds, joueur.Stats.PassesDecisives));
             }
+            foreach (Interview interview in Interview_SVC.recupererInterviewChampionnatEntreDeuxDates(match.ObjetMatch.DateDuMatch, match.ObjetMatch.DateDuMatch, match.ObjetMatch.IdCompetition))
+                Console.WriteLine("  Interview: " + Texte(interview.id_titre_interview, interview.info1, interview.info2, interview.info3, interview.info4));
+        }
+
+        /// <summary>
+        /// Un texte du jeu, ses repères (#t1, #j1...) remplacés par les noms et les nombres donnés
+        /// </summary>
+        private static string Texte(string cle, params int[] infos)
+        {
+            return InterviewUtils_SVC.remplirTexteInterview(Localisation.GetStringFromResources(cle), infos.Select(u => (int?)u).ToArray());
         }
     }
 }
