@@ -86,6 +86,35 @@ namespace Tests
         }
 
         [Fact]
+        public void LaSessionLaCarriereEtLeMatchDeLUtilisateurArriventAuServeurDesMetriques()
+        {
+            TcpListener portLibre = new TcpListener(IPAddress.Loopback, 0);
+            portLibre.Start();
+            Serveurs.ServeurMetriques = "http://localhost:" + ((IPEndPoint)portLibre.LocalEndpoint).Port + "/";
+            portLibre.Stop();
+            MetricsServer.ServeurMetriques serveur = new MetricsServer.ServeurMetriques(Serveurs.ServeurMetriques);
+            serveur.Demarrer();
+            try
+            {
+                Program.Lancer(Dossier(), new string[0]);
+                Program.NouvelleCarriere("Metriques");
+                while (Program.JouerUnJour() == null) { }
+
+                // Session, its configuration, the new career, the match
+                string[] attendus = { "4", "6", "1", "8" };
+                for (int i = 0; i < 50 && attendus.Except(Recus(serveur)).Any(); i++)
+                    Thread.Sleep(100);
+                Assert.Equal(attendus.OrderBy(u => u), Recus(serveur).OrderBy(u => u));
+            }
+            finally { serveur.Arreter(); }
+        }
+
+        private static string[] Recus(MetricsServer.ServeurMetriques serveur)
+        {
+            lock (serveur.MetriquesRecues) { return serveur.MetriquesRecues.Select(u => u.Key).ToArray(); }
+        }
+
+        [Fact]
         public void LExempleDonneAuxVisagesLeurPeauEtAuxClubsUnStaffDontLeScoutTrouveDesJoueurs()
         {
             Program.Lancer(Dossier(), new string[0]);

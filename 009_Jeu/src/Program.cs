@@ -33,6 +33,8 @@ using LibSVC.Equipes;
 using LibSVC.Journals;
 using LibSVC.Matchs;
 using LibSVC.Messageries;
+using LibSVC.Metrics;
+using LibSVC.Online;
 using LibSVC.Options;
 using LibSVC.Partie;
 using LibSVC.Simulations;
@@ -82,12 +84,13 @@ namespace Jeu
                 JouerUnJour();
             Connexion_Bdd.SauvegarderPartie();
             Console.WriteLine("Saved " + partie + " on " + Partie_Memoire.DateActuelle.ToString("yyyy-MM-dd"));
+            Metrics_SVC.TerminerLaSession();
             return 0;
         }
 
         /// <summary>
         /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque) et celle des
-        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur,
+        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur, la session des métriques,
         /// puis les fichiers du joueur (systèmes de jeu, mod par défaut)
         /// </summary>
         public static void Lancer(string dossier, string[] args)
@@ -110,6 +113,9 @@ namespace Jeu
             // Les succès du joueur, copiés de ceux du jeu ; un succès débloqué montre son nom
             Achievements_SVC.CreerLesAchievementsEnLocal();
             Steam_SVC.Call_Add_Achievement = cle => { Console.WriteLine("  Achievement: " + Achievements_SVC.GetNomDeLAchievement(cle)); return true; };
+            // La session des métriques s'ouvre (la résolution de l'écran, sans compte) et la version du jeu se vérifie
+            Metrics_SVC.InitialiserLaSession(UnityEngine.Screen.resolutions[0].width + "x" + UnityEngine.Screen.resolutions[0].height, "");
+            Metrics_SVC.VerifierQueLeJeuEstAJour((int)Options_Memoire.VERSION_ACTUELLE_DU_JEU, "");
             SimulationInformations_SVC.ResetInformationsSimulation();
             // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
             Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
@@ -170,6 +176,7 @@ namespace Jeu
             NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId,
                 new List<Tuple<int, byte>> { Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer) }, 0, 0, 0, 0);
             Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
+            Metrics_SVC.EnvoyerUneMetricALaCreationDePartie(club.IdEquipe, true, club.ChampionnatId, club.PaysId, Connexion_Bdd.BASE_PAR_DEFAUT);
 
             Charger_SVC.InitialiserLaPartie(true);
             AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
@@ -204,7 +211,7 @@ namespace Jeu
 
         /// <summary>
         /// Un jour passe : les événements et les matchs du jour, celui de l'utilisateur joué par le moteur de match
-        /// quand le jour le donne à l'écran, suivi de ses interviews ;
+        /// quand le jour le donne à l'écran, suivi de ses interviews, de ses métriques et de son envoi aux classements en ligne ;
         /// puis ce que l'écran montre du jour, et le dimanche le journal de la semaine du championnat de l'utilisateur
         /// </summary>
         public static MatchJoue JouerUnJour()
@@ -222,7 +229,11 @@ namespace Jeu
                 }
             }
             if (match != null)
+            {
                 InterviewUtils_SVC.creerInterviewsApresMath(match.ObjetMatch.IdMatch, match.Score.GetPointsHome(), match.Score.GetPointsAway());
+                Metrics_SVC.EnvoyerUneMetricSurUnMatch(match.Metrics);
+                OnlineStandings_SVC.AjouterUnMatch(match);
+            }
             DateTime jour = Partie_Memoire.DateActuelle.AddDays(-1);
             AfficherLeJour(jour);
             if (match != null)
