@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using LibBDD;
+using LibCONSTANTES.Achievements;
 using LibCONSTANTES.Competitions;
 using LibCONSTANTES.Options;
 using LibLOCA;
@@ -17,18 +18,23 @@ using LibMETIER.Competitions.Amicaux;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
+using LibMETIER.Journal;
 using LibMETIER.Matchs;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Messagerie;
 using LibMETIER.Partie;
 using LibSVC;
+using LibSVC.Achievements;
 using LibSVC.Calendriers;
 using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
 using LibSVC.Equipes;
+using LibSVC.Journals;
 using LibSVC.Matchs;
 using LibSVC.Messageries;
+using LibSVC.Metrics;
+using LibSVC.Online;
 using LibSVC.Options;
 using LibSVC.Partie;
 using LibSVC.Simulations;
@@ -78,12 +84,14 @@ namespace Jeu
                 JouerUnJour();
             Connexion_Bdd.SauvegarderPartie();
             Console.WriteLine("Saved " + partie + " on " + Partie_Memoire.DateActuelle.ToString("yyyy-MM-dd"));
+            Metrics_SVC.TerminerLaSession();
             return 0;
         }
 
         /// <summary>
-        /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque),
-        /// les paramètres, les options, la version, les textes, Steam, puis les fichiers du joueur (systèmes de jeu, mod par défaut)
+        /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque) et celle des
+        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur, la session des métriques,
+        /// puis les fichiers du joueur (systèmes de jeu, mod par défaut)
         /// </summary>
         public static void Lancer(string dossier, string[] args)
         {
@@ -102,26 +110,41 @@ namespace Jeu
             // Les textes du jeu, dans la langue livrée
             Localisation.CurrentLanguage = GameLanguage.en;
             Steam_SVC.InitialiserSteam();
+            // Les succès du joueur, copiés de ceux du jeu ; un succès débloqué montre son nom
+            Achievements_SVC.CreerLesAchievementsEnLocal();
+            Steam_SVC.Call_Add_Achievement = cle => { Console.WriteLine("  Achievement: " + Achievements_SVC.GetNomDeLAchievement(cle)); return true; };
+            // La session des métriques s'ouvre (la résolution de l'écran, sans compte) et la version du jeu se vérifie
+            Metrics_SVC.InitialiserLaSession(UnityEngine.Screen.resolutions[0].width + "x" + UnityEngine.Screen.resolutions[0].height, "");
+            Metrics_SVC.VerifierQueLeJeuEstAJour((int)Options_Memoire.VERSION_ACTUELLE_DU_JEU, "");
             SimulationInformations_SVC.ResetInformationsSimulation();
             // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
             Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
         }
 
         /// <summary>
-        /// La base de départ BM_database.pbmsave, faite du schéma et des données de l'exemple si elle n'est pas là
+        /// La base de départ BM_database.pbmsave, faite du schéma et des données de l'exemple, et celle des succès success.db,
+        /// faite de Database/success.sql, si elles ne sont pas là
         /// </summary>
         private static void CreerLaBaseDeDepart()
         {
-            string fichier = Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave");
+            string dossierApplication = AppDomain.CurrentDomain.BaseDirectory;
+            CreerUneBase(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Connexion_Bdd.BASE_PAR_DEFAUT + ".pbmsave"),
+                Path.Combine(dossierApplication, "schema.sql"), Path.Combine(dossierApplication, "Exemple", "exemple.sql"));
+            CreerUneBase(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, Achievements_CONSTANTES.FICHIER_ACHIEVEMENTS), Path.Combine(dossierApplication, "Database", "success.sql"));
+        }
+
+        /// <summary>
+        /// Une base SQLite faite des scripts donnés, si elle n'est pas là
+        /// </summary>
+        private static void CreerUneBase(string fichier, params string[] scripts)
+        {
             if (File.Exists(fichier))
                 return;
             Directory.CreateDirectory(Connexion_Bdd.FOLDER_LOCAL_DATABASE);
-            string dossierApplication = AppDomain.CurrentDomain.BaseDirectory;
             using (SQLiteConnection connexion = new SQLiteConnection("Data Source=" + fichier))
             {
                 connexion.Open();
-                using (SQLiteCommand commande = new SQLiteCommand(File.ReadAllText(Path.Combine(dossierApplication, "schema.sql"))
-                    + File.ReadAllText(Path.Combine(dossierApplication, "Exemple", "exemple.sql")), connexion))
+                using (SQLiteCommand commande = new SQLiteCommand(string.Concat(scripts.Select(File.ReadAllText)), connexion))
                     commande.ExecuteNonQuery();
             }
         }
@@ -153,6 +176,7 @@ namespace Jeu
             NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId,
                 new List<Tuple<int, byte>> { Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer) }, 0, 0, 0, 0);
             Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
+            Metrics_SVC.EnvoyerUneMetricALaCreationDePartie(club.IdEquipe, true, club.ChampionnatId, club.PaysId, Connexion_Bdd.BASE_PAR_DEFAUT);
 
             Charger_SVC.InitialiserLaPartie(true);
             AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
@@ -187,7 +211,8 @@ namespace Jeu
 
         /// <summary>
         /// Un jour passe : les événements et les matchs du jour, celui de l'utilisateur joué par le moteur de match
-        /// quand le jour le donne à l'écran ; puis ce que l'écran montre du jour
+        /// quand le jour le donne à l'écran, suivi de ses interviews, de ses métriques et de son envoi aux classements en ligne ;
+        /// puis ce que l'écran montre du jour, et le dimanche le journal de la semaine du championnat de l'utilisateur
         /// </summary>
         public static MatchJoue JouerUnJour()
         {
@@ -203,9 +228,19 @@ namespace Jeu
                     IHM_Memoire.RemoveControleAAfficher(i);
                 }
             }
-            AfficherLeJour(Partie_Memoire.DateActuelle.AddDays(-1));
+            if (match != null)
+            {
+                InterviewUtils_SVC.creerInterviewsApresMath(match.ObjetMatch.IdMatch, match.Score.GetPointsHome(), match.Score.GetPointsAway());
+                Metrics_SVC.EnvoyerUneMetricSurUnMatch(match.Metrics);
+                OnlineStandings_SVC.AjouterUnMatch(match);
+            }
+            DateTime jour = Partie_Memoire.DateActuelle.AddDays(-1);
+            AfficherLeJour(jour);
             if (match != null)
                 AfficherLaFeuilleDeMatch(match);
+            if (jour.DayOfWeek == DayOfWeek.Sunday && Journal_SVC.creerJournal(jour, Partie_Memoire.LigueJoueur))
+                foreach (Article article in Journal_SVC.recupererJournal(Partie_Memoire.LigueJoueur, jour).articles)
+                    Console.WriteLine("  Newspaper: " + Texte(article.id_titre, article.info1, article.info2, article.info3, article.info4));
             return match;
         }
 
@@ -292,6 +327,16 @@ namespace Jeu
                 foreach (JoueurMatchJoue joueur in equipe.Joueurs)
                     Console.WriteLine(string.Format("   {0,-20}{1,4}{2,4}{3,4}{4,4}", joueur.ObjetJoueur.EtatCivil.NomComplet, joueur.Stats.TempsDeJeu / 60000, joueur.Stats.Points, joueur.Stats.Rebonds, joueur.Stats.PassesDecisives));
             }
+            foreach (Interview interview in Interview_SVC.recupererInterviewChampionnatEntreDeuxDates(match.ObjetMatch.DateDuMatch, match.ObjetMatch.DateDuMatch, match.ObjetMatch.IdCompetition))
+                Console.WriteLine("  Interview: " + Texte(interview.id_titre_interview, interview.info1, interview.info2, interview.info3, interview.info4));
+        }
+
+        /// <summary>
+        /// Un texte du jeu, ses repères (#t1, #j1...) remplacés par les noms et les nombres donnés
+        /// </summary>
+        private static string Texte(string cle, params int[] infos)
+        {
+            return InterviewUtils_SVC.remplirTexteInterview(Localisation.GetStringFromResources(cle), infos.Select(u => (int?)u).ToArray());
         }
     }
 }
