@@ -30,6 +30,7 @@ namespace LibMETIER.Competitions.Clubs
                 _typeCompetition = Convert.ToByte(r["type"]);
                 _championnatPays = Convert.ToInt32(r["championnat_pays"]);
                 _typeDeSimulation = Convert.ToByte(r["joue"]);
+                _isActive = _typeDeSimulation != 0;
                 _reputation = Convert.ToByte(r["reputation"]);
                 _sexe = Convert.ToByte(r["sexe"]);
                 _categorieAgeCalendrier = Convert.ToByte(r["categorie_age_calendrier"]);
