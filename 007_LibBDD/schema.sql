@@ -721,7 +721,7 @@ CREATE TABLE DYN_equipe (
     division INTEGER
 );
 
--- The national teams, pays_id being their country (EquipeNationale; cohesion as DYN_equipe).
+-- The national teams, pays_id being their country, joue whether it plays, sexe its sex (EquipeNationale; cohesion as DYN_equipe).
 CREATE TABLE DYN_equipe_nationale (
     id_equipe INTEGER PRIMARY KEY,
     pays_id INTEGER,
@@ -732,7 +732,9 @@ CREATE TABLE DYN_equipe_nationale (
     nom_court_equipe TEXT,
     en_selection INTEGER,
     effectif_modifiable INTEGER,
-    renomee REAL
+    renomee REAL,
+    joue INTEGER,
+    sexe INTEGER
 );
 
 -- The players called up by a national team: its starters and its reservists (reserviste = 1).

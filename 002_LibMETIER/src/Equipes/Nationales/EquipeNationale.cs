@@ -25,6 +25,8 @@ namespace LibMETIER.Equipes.Nationales
                 PaysId = Convert.ToInt32(r["pays_id"]);
                 EstEnSelection = Convert.ToBoolean(r["en_selection"]);
                 EstCeQueLEffectifEstModifiable = Convert.ToBoolean(r["effectif_modifiable"]);
+                IsEquipeActive = Convert.ToBoolean(r["joue"]);
+                _sexe = Convert.ToByte(r["sexe"]);
                 InitialisationCohesion(r, connev);
             }
             catch (Exception e)
