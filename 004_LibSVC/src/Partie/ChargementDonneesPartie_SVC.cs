@@ -187,6 +187,8 @@ namespace LibSVC.Partie
             {
                 Pays_Memoire.ListePays = Lire(connexion, "SELECT * FROM DYN_pays ORDER BY id", r => new Pays(r, connexion, true));
                 Continents_Memoire.ListeContinents = Lire(connexion, "SELECT * FROM STA_continent ORDER BY id", r => new Continent(r));
+                foreach (Pays pays in Pays_Memoire.ListePays)
+                    Continents_Memoire.ListeContinents.FirstOrDefault(u => u.Id == pays.IdContinentParent)?.AjouterPays(pays);
                 Langues_Memoire.ListeLangues = Lire(connexion, "SELECT * FROM STA_langue ORDER BY id", r => new Langue(r, connexion));
             }
             catch (Exception e)
