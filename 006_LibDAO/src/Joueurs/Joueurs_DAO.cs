@@ -75,8 +75,9 @@ namespace LibDAO.Joueurs
 			List<int> ids = new List<int>() { pays.Id };
 			if (pays.PaysQuiComposent != null)
 				ids.AddRange(pays.PaysQuiComposent);
-			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") +
-				" IN (" + string.Join(", ", ids.Distinct()) + ")", P("@sexe", sexe)));
+			string dans = " IN (" + string.Join(", ", ids.Distinct()) + ")";
+			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND (nationalite" + dans +
+				(nationalite_bis ? " OR nationalite_bis" + dans : "") + ")", P("@sexe", sexe)));
 		}
 
 		/// <summary>La plus petite valeur des joueurs de ce sexe et de cette nationalité (0 s'il n'y en a pas)</summary>
