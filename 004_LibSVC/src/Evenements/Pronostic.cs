@@ -1,12 +1,15 @@
 using System.Linq;
-using LibMETIER.Equipes.Clubs;
+using LibDAO.Competitions.Nationales;
+using LibMETIER.Equipes;
 using LibMETIER.Evenements;
+using LibSVC.Equipes;
 
 namespace LibSVC.Evenements
 {
     /// <summary>
     /// Handler placed a week before the season of the competition given by Arg_id: the league news
-    /// names the favourite, the team with the best average.
+    /// names the favourite, the team with the best average: among its clubs, or for a competition of national teams (id
+    /// from 10000) among the teams qualified this season.
     /// </summary>
     public class Pronostic : LibMETIER.Evenements.FonctionEvenement
     {
@@ -18,8 +21,10 @@ namespace LibSVC.Evenements
         public override RepEvenement Start(ReqEvenement req)
         {
             RepEvenement rep = new RepEvenement();
-            EquipeClub favori = LibSVC.Equipes.EquipesClubs_SVC.RechercherEquipeParChampionnat(req.Evenement.Arg_id)
-                .OrderByDescending(u => LibSVC.Equipes.EquipesClubs_SVC.GetMoyenneEquipe(u.IdEquipe)).FirstOrDefault();
+            int id = req.Evenement.Arg_id;
+            Equipe favori = (id < 10000 ? EquipesClubs_SVC.RechercherEquipeParChampionnat(id).Cast<Equipe>()
+                : CompetitionsNationales_DAO.RechercherEquipesQualifiees(id, Calculs.GetAnneeDebut()).Select(Equipes_SVC.RechercherEquipeParId))
+                .OrderByDescending(u => Equipes_SVC.RechercherMoyenneEquipe(u.IdEquipe)).FirstOrDefault();
             // A competition without teams has no favourite, and no news is published.
             if (favori != null)
             {
