@@ -205,6 +205,8 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 {
                     classement.Add(classementFinal[i].IdEquipe);
                 }
+                // The competition is over: its teams are released, as the other international phases do
+                CompetitionsNationales_SVC.LibererToutesLesEquipes(_idCompetition);
             }
             catch (Exception e)
             {
