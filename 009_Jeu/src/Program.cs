@@ -26,6 +26,7 @@ using LibSVC.Calendriers;
 using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Competitions.Clubs;
+using LibSVC.Competitions.Nationales;
 using LibSVC.Equipes;
 using LibSVC.Matchs;
 using LibSVC.Messageries;
@@ -150,8 +151,10 @@ namespace Jeu
             CompetitionClub championnat = CompetitionsClubs_SVC.RechercherToutesLesCompetitions().First(u => u.CetteCompetitionPeutElleEtreJouable);
             EquipeClub club = EquipesClubs_SVC.RechercherEquipeParChampionnat(championnat.Id).OrderBy(u => u.IdEquipe).First();
             int annee = NouvellePartie_SVC.RechercherDateDebutPartie();
-            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId,
-                new List<Tuple<int, byte>> { Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer) }, 0, 0, 0, 0);
+            // Les compétitions cochées jouées : le championnat du club, et celles de sélections que la base donne jouées
+            List<Tuple<int, byte>> jouees = CompetitionsNationales_SVC.RechercherToutesLesCompetitions().Where(u => u.TypeDeSimulation != 0).Select(u => Tuple.Create(u.Id, u.TypeDeSimulation)).ToList();
+            jouees.Add(Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer));
+            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId, jouees, 0, 0, 0, 0);
             Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
 
             Charger_SVC.InitialiserLaPartie(true);
