@@ -77,8 +77,9 @@ namespace LibDAO.Joueurs
 			if (pays.PaysQuiComposent != null)
 				ids.AddRange(pays.PaysQuiComposent);
 			List<KeyValuePair<string, object>> p = new List<KeyValuePair<string, object>>() { P("@sexe", sexe) };
-			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND " + (nationalite_bis ? "nationalite_bis" : "nationalite") +
-				" IN (" + Requete_DAO.ParametresIn("n", ids.Distinct(), (n, v) => p.Add(P(n, v))) + ")", p.ToArray()));
+			string dans = " IN (" + Requete_DAO.ParametresIn("n", ids.Distinct(), (n, v) => p.Add(P(n, v))) + ")";
+			return Convert.ToInt32(Scalaire("SELECT COUNT(*) FROM DYN_joueur WHERE retraite = 0 AND sexe = @sexe AND (nationalite" + dans +
+				(nationalite_bis ? " OR nationalite_bis" + dans : "") + ")", p.ToArray()));
 		}
 
 		/// <summary>La plus petite valeur des joueurs de ce sexe et de cette nationalité (0 s'il n'y en a pas)</summary>
