@@ -64,5 +64,11 @@ namespace Tests
         {
             return new SQLiteCommand(sql, Connexion_Bdd.getCurrentSQLiteConnection().Item1).ExecuteScalar();
         }
+
+        /// <summary>Le nombre que rend une requête sur la partie ouverte</summary>
+        public static long Nombre(string sql)
+        {
+            return Convert.ToInt64(Valeur(sql));
+        }
     }
 }

@@ -25,11 +25,6 @@ namespace Tests
     /// </summary>
     public class ClubsTests
     {
-        private static long Valeur(string sql)
-        {
-            return Convert.ToInt64(BaseDeTest.Valeur(sql));
-        }
-
         /// <summary>Une nouvelle carrière de l'exemple, au club 1, à son deuxième jour (2 juillet 2016)</summary>
         private static void Carriere()
         {
@@ -49,7 +44,7 @@ namespace Tests
             Pret_SVC.AccepterPretUser(pret.Id);
 
             Assert.Equal(1, Contrats_DAO.RechercherContratJoueurEnCours(13).Id_equipe);
-            Assert.Equal(1L, Valeur("SELECT team_id FROM DYN_joueur WHERE joueur_id = 13"));
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT team_id FROM DYN_joueur WHERE joueur_id = 13"));
             Assert.Equal(masse + salaire, Contrats_DAO.RechercherSommeSalaireParEquipe(1));
         }
 
@@ -68,8 +63,8 @@ namespace Tests
             for (int jour = 0; jour < 12; jour++)
                 Program.JouerUnJour();
 
-            Assert.Equal(1L, Valeur("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 2"));
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE (equipe_home = 2 OR equipe_away = 2) AND match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 2"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE (equipe_home = 2 OR equipe_away = 2) AND match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
                 + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(Partie_Memoire.DateActuelle)));
         }
 
@@ -81,7 +76,7 @@ namespace Tests
             while (match == null || match.ObjetMatch.EquipeHome != 1)
                 match = Program.JouerUnJour();
 
-            Assert.True(Valeur("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 1 AND type = 13 AND complement = " + match.ObjetMatch.IdMatch) > 0);
+            Assert.True(BaseDeTest.Nombre("SELECT SUM(prix) FROM DYN_banque WHERE id_equipe = 1 AND type = 13 AND complement = " + match.ObjetMatch.IdMatch) > 0);
         }
 
         [Fact]
@@ -103,7 +98,7 @@ namespace Tests
             // Le passage mensuel du 1er août, les équipes revenues de vacances
             while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 2))
                 Program.JouerUnJour();
-            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_affinite") > 0);
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_affinite") > 0);
         }
 
         [Fact]
@@ -149,8 +144,8 @@ namespace Tests
             BesoinJoueurEquipe_SVC.AnalyseBesoinEnJoueurMELTANIA(periode, EquipesClubs_SVC.RechercherEquipeParId(3), true);
             BesoinJoueurEquipe_SVC.RechercheJoueurParEquipeMELTANIA(EquipesClubs_SVC.RechercherEquipeParId(3), periode, ligue, CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyen(60, 0));
 
-            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_besoin_equipe WHERE id_equipe = 3 AND type = 1") > 0);
-            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_trade_element e JOIN DYN_trade t ON t.id = e.id_trade WHERE t.idt1 = 3 AND t.idt2 = 4 AND e.idj = 20") > 0);
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_besoin_equipe WHERE id_equipe = 3 AND type = 1") > 0);
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_trade_element e JOIN DYN_trade t ON t.id = e.id_trade WHERE t.idt1 = 3 AND t.idt2 = 4 AND e.idj = 20") > 0);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Jeu;
@@ -19,23 +20,43 @@ namespace Tests
     public class CarriereALaVeilleDuChampionnat
     {
         public string Dossier { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string nom;
 
-        public CarriereALaVeilleDuChampionnat()
+        public CarriereALaVeilleDuChampionnat() : this("Juillet", "")
         {
+        }
+
+        /// <summary>The career of the given name, made on the base changed by the given SQL</summary>
+        protected CarriereALaVeilleDuChampionnat(string nom, string sqlDeLaBase)
+        {
+            this.nom = nom;
             Program.Lancer(Dossier, new string[0]);
-            Program.NouvelleCarriere("Juillet");
+            if (sqlDeLaBase.Length > 0)
+                Executer(Connexion_Bdd.BASE_PAR_DEFAUT, sqlDeLaBase);
+            Program.NouvelleCarriere(nom);
             while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
                 Program.JouerUnJour();
             Connexion_Bdd.SauvegarderPartie();
         }
 
+        private void Executer(string partie, string sql)
+        {
+            using (SQLiteConnection c = new SQLiteConnection("Data Source=" + Path.Combine(Dossier, "Database", partie + ".pbmsave")))
+            {
+                c.Open();
+                new SQLiteCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
         /// <summary>
-        /// A copy of the saved career, loaded as the start's load does
+        /// A copy of the saved career, changed by the given SQL, loaded as the start's load does
         /// </summary>
-        public void Charger(string partie)
+        public void Charger(string partie, string sql = "")
         {
             Program.Lancer(Dossier, new string[0]);
-            File.Copy(Path.Combine(Dossier, "Database", "Juillet.pbmsave"), Path.Combine(Dossier, "Database", partie + ".pbmsave"), true);
+            File.Copy(Path.Combine(Dossier, "Database", nom + ".pbmsave"), Path.Combine(Dossier, "Database", partie + ".pbmsave"), true);
+            if (sql.Length > 0)
+                Executer(partie, sql);
             Assert.True(Program.ChargerCarriere(partie));
         }
     }
@@ -52,11 +73,6 @@ namespace Tests
             this.carriere = carriere;
         }
 
-        private static long Valeur(string sql)
-        {
-            return Convert.ToInt64(BaseDeTest.Valeur(sql));
-        }
-
         [Fact]
         public void UneCarriereSeCreeSurLaBaseDeDepartAvecSonCoachSonClubEtSonCalendrier()
         {
@@ -66,12 +82,12 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(carriere.Dossier, "Database", "Juillet.pbmsave")));
             Assert.Equal(1, Partie_Memoire.Equipe_id);
             Assert.Equal(1, Partie_Memoire.LigueJoueur);
-            Assert.Equal(1L, Valeur("SELECT equipe_id FROM DYN_coach WHERE attribut_controle_user = 1 AND id_coach = " + Partie_Memoire.Coach_id));
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT equipe_id FROM DYN_coach WHERE attribut_controle_user = 1 AND id_coach = " + Partie_Memoire.Coach_id));
             // The calendar of the championship, four legs of three rounds, four pre-season friendlies for each club,
             // and the championship's recruitment periods
-            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0"));
-            Assert.Equal(12L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 0 AND (equipe_home = 1 OR equipe_away = 1)"));
-            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 2 AND (equipe_home = 1 OR equipe_away = 1)") >= 4);
+            Assert.Equal(24L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0"));
+            Assert.Equal(12L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 0 AND (equipe_home = 1 OR equipe_away = 1)"));
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE type_competition = 2 AND (equipe_home = 1 OR equipe_away = 1)") >= 4);
             Assert.NotEmpty(PeriodesRecrutement_SVC.RechercherLesPeriodesDeRecrutementDeLaCompetition(1));
         }
 
@@ -79,7 +95,7 @@ namespace Tests
         public void UnJourJoueLeMatchDeLUtilisateurEtLesAutresPuisLaCarriereSauvegardeeSeRechargeEtContinue()
         {
             carriere.Charger("Jour");
-            Assert.Equal(0L, Valeur("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT SUM(victoires + defaites) FROM DYN_classement_classique"));
 
             MatchJoue match = Program.JouerUnJour();
 
@@ -90,27 +106,27 @@ namespace Tests
             Assert.Equal(1, match.ObjetMatch.IdCompetition);
             int home = match.Score.GetPointsHome(), away = match.Score.GetPointsAway();
             Assert.NotEqual(home, away);
-            Assert.Equal((long)home, Valeur("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
-            Assert.Equal((long)away, Valeur("SELECT away_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
-            Assert.Equal((long)home, Valeur("SELECT SUM(points) FROM DYN_stat WHERE match_id = " + match.ObjetMatch.IdMatch + " AND id_equipe = " + match.ObjetMatch.EquipeHome));
+            Assert.Equal((long)home, BaseDeTest.Nombre("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
+            Assert.Equal((long)away, BaseDeTest.Nombre("SELECT away_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
+            Assert.Equal((long)home, BaseDeTest.Nombre("SELECT SUM(points) FROM DYN_stat WHERE match_id = " + match.ObjetMatch.IdMatch + " AND id_equipe = " + match.ObjetMatch.EquipeHome));
             Assert.Equal(home, match.Equipes[0].Joueurs.Sum(j => j.Stats.Points));
             // Every match up to that day has its result, friendlies included; the standings rank the clubs by their wins
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE match_id NOT IN (SELECT id_match FROM DYN_resultat) AND date < "
                 + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2016, 8, 2))));
-            Assert.Equal(new long[] { 1, 1, 1, 1 }, Enumerable.Range(1, 4).Select(e => Valeur("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
-            Assert.Equal(2L, Valeur("SELECT SUM(victoires) FROM DYN_classement_classique"));
-            Assert.Equal(Valeur("SELECT MAX(victoires) FROM DYN_classement_classique"), Valeur("SELECT victoires FROM DYN_classement_classique WHERE position = 1"));
+            Assert.Equal(new long[] { 1, 1, 1, 1 }, Enumerable.Range(1, 4).Select(e => BaseDeTest.Nombre("SELECT victoires + defaites FROM DYN_classement_classique WHERE id_equipe = " + e)));
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT SUM(victoires) FROM DYN_classement_classique"));
+            Assert.Equal(BaseDeTest.Nombre("SELECT MAX(victoires) FROM DYN_classement_classique"), BaseDeTest.Nombre("SELECT victoires FROM DYN_classement_classique WHERE position = 1"));
 
             // Saved, the career loads again at its date and goes on
             Connexion_Bdd.SauvegarderPartie();
-            long resultats = Valeur("SELECT COUNT(*) FROM DYN_resultat");
-            long victoires = Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
+            long resultats = BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat");
+            long victoires = BaseDeTest.Nombre("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1");
             Assert.True(Program.ChargerCarriere("Jour"));
             Assert.Equal(new DateTime(2016, 8, 2), Partie_Memoire.DateActuelle.Date);
             Assert.Equal(1, Partie_Memoire.Equipe_id);
-            Assert.Equal(victoires, Valeur("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
+            Assert.Equal(victoires, BaseDeTest.Nombre("SELECT victoires FROM DYN_classement_classique WHERE id_equipe = 1"));
             Assert.NotNull(Program.JouerUnJour());
-            Assert.Equal(resultats + 2, Valeur("SELECT COUNT(*) FROM DYN_resultat"));
+            Assert.Equal(resultats + 2, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat"));
             Assert.False(Program.ChargerCarriere("Absente"));
         }
 
@@ -119,7 +135,7 @@ namespace Tests
         {
             carriere.Charger("Saison");
             // The teams came back from their holidays a day after the game began, a month before the championship
-            Assert.Equal(0L, Valeur("SELECT SUM(vacances) FROM DYN_equipe WHERE id_equipe > 0"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT SUM(vacances) FROM DYN_equipe WHERE id_equipe > 0"));
             while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 8, 12))
                 Program.JouerUnJour();
             // The days of the season's end: renewals (26 June), end of season (30 June), contracts ending and the
@@ -130,15 +146,15 @@ namespace Tests
 
             // The clubs run by the game kept players whose contracts ended by renewing them; the user's club keeps
             // those signed beyond 2017; no club is left without a team
-            Assert.True(Valeur("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 0 AND id_equipe > 1 AND debut_annee = 2017") > 0);
-            Assert.Equal(8L, Valeur("SELECT COUNT(*) FROM DYN_joueur WHERE team_id = 1"));
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_equipe e WHERE id_equipe > 0 AND (SELECT COUNT(*) FROM DYN_joueur WHERE team_id = e.id_equipe) < 8"));
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 0 AND id_equipe > 1 AND debut_annee = 2017") > 0);
+            Assert.Equal(8L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_joueur WHERE team_id = 1"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_equipe e WHERE id_equipe > 0 AND (SELECT COUNT(*) FROM DYN_joueur WHERE team_id = e.id_equipe) < 8"));
             // Each club begins the new season with the budget its season earned
-            Assert.Equal(4L, Valeur("SELECT COUNT(*) FROM DYN_budget WHERE id_equipe > 0 AND budget_actuel = budget_init"));
+            Assert.Equal(4L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_budget WHERE id_equipe > 0 AND budget_actuel = budget_init"));
             // No club of the example has a youth team: the season's youth step tells of no youth player leaving
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_email WHERE type IN (118, 119)"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_email WHERE type IN (118, 119)"));
             // The new season's championship: four legs of three rounds from August 2017
-            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0 AND date >= "
+            Assert.Equal(24L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_calendrier WHERE id_competition = 1 AND type_competition = 0 AND date >= "
                 + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(new DateTime(2017, 8, 1))));
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Jeu;
@@ -24,40 +23,11 @@ namespace Tests
     /// A career of the example whose league has playoffs after its regular season (the four clubs, one leg each round),
     /// played through July and saved on the eve of the league's first day
     /// </summary>
-    public class CarriereAvecPlayoffs
+    public class CarriereAvecPlayoffs : CarriereALaVeilleDuChampionnat
     {
-        public string Dossier { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-        public CarriereAvecPlayoffs()
+        public CarriereAvecPlayoffs() : base("Playoffs", "UPDATE STA_competition_phases SET nombre_equipes_qualifiees = 4 WHERE id = 1;"
+            + "INSERT INTO STA_competition_phases VALUES (2, 1, 1, '', '', 1, 0, 2, 2, 2, 1, 1, 0, 4, 0, 0, 0, 0, 0, 0, 0, 0, 4, 0, 1, 1, 0, 0, 1, 0, 'PhasePlayoffs');")
         {
-            Program.Lancer(Dossier, new string[0]);
-            Executer(Connexion_Bdd.BASE_PAR_DEFAUT, "UPDATE STA_competition_phases SET nombre_equipes_qualifiees = 4 WHERE id = 1;"
-                + "INSERT INTO STA_competition_phases VALUES (2, 1, 1, '', '', 1, 0, 2, 2, 2, 1, 1, 0, 4, 0, 0, 0, 0, 0, 0, 0, 0, 4, 0, 1, 1, 0, 0, 1, 0, 'PhasePlayoffs');");
-            Program.NouvelleCarriere("Playoffs");
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
-                Program.JouerUnJour();
-            Connexion_Bdd.SauvegarderPartie();
-        }
-
-        private void Executer(string partie, string sql)
-        {
-            using (SQLiteConnection c = new SQLiteConnection("Data Source=" + Path.Combine(Dossier, "Database", partie + ".pbmsave")))
-            {
-                c.Open();
-                new SQLiteCommand(sql, c).ExecuteNonQuery();
-            }
-        }
-
-        /// <summary>
-        /// A copy of the saved career, changed by the given SQL, loaded as the start's load does
-        /// </summary>
-        public void Charger(string partie, string sql = "")
-        {
-            Program.Lancer(Dossier, new string[0]);
-            File.Copy(Path.Combine(Dossier, "Database", "Playoffs.pbmsave"), Path.Combine(Dossier, "Database", partie + ".pbmsave"), true);
-            if (sql.Length > 0)
-                Executer(partie, sql);
-            Assert.True(Program.ChargerCarriere(partie));
         }
 
         public static void JouerJusquAu(DateTime jour)

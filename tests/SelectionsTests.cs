@@ -12,11 +12,6 @@ namespace Tests
     /// </summary>
     public class SelectionsTests
     {
-        private static long Valeur(string sql)
-        {
-            return Convert.ToInt64(BaseDeTest.Valeur(sql));
-        }
-
         [Fact]
         public void UneCoupeDeSelectionsChoisieJoueeConvoqueSesJoueursSeJoueJusquASonClassementFinalEtLesLibere()
         {
@@ -43,13 +38,13 @@ namespace Tests
             // The clock went on past the cup's last day (6 September)
             Assert.Equal(new DateTime(2016, 9, 9), Partie_Memoire.DateActuelle.Date);
             // Each team called up twelve players (a reserve may take an injured one's place), all of those who chose its country
-            Assert.Equal(24L, Valeur("SELECT COUNT(*) FROM DYN_selection WHERE reserviste = 0"));
-            Assert.Equal(0L, Valeur("SELECT COUNT(*) FROM DYN_selection s JOIN DYN_joueur j ON j.joueur_id = s.id_joueur JOIN DYN_equipe_nationale e ON e.id_equipe = s.id_equipe WHERE j.id_pays_selection_choisie <> e.pays_id"));
+            Assert.Equal(24L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_selection WHERE reserviste = 0"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_selection s JOIN DYN_joueur j ON j.joueur_id = s.id_joueur JOIN DYN_equipe_nationale e ON e.id_equipe = s.id_equipe WHERE j.id_pays_selection_choisie <> e.pays_id"));
             // Both matches played, the final ranking and the trophies given, the teams released
-            Assert.Equal(2L, Valeur("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_competition = 10000"));
-            Assert.Equal(3L, Valeur("SELECT SUM(position) FROM DYN_classement_final WHERE id_competition = 10000"));
-            Assert.Equal(2L, Valeur("SELECT COUNT(*) FROM DYN_trophee WHERE id_championnat = 10000"));
-            Assert.Equal(0L, Valeur("SELECT SUM(en_selection) FROM DYN_equipe_nationale"));
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_competition = 10000"));
+            Assert.Equal(3L, BaseDeTest.Nombre("SELECT SUM(position) FROM DYN_classement_final WHERE id_competition = 10000"));
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_trophee WHERE id_championnat = 10000"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT SUM(en_selection) FROM DYN_equipe_nationale"));
         }
     }
 }
