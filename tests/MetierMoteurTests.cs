@@ -213,9 +213,15 @@ namespace Tests
             MatchJoue match;
             try
             {
-                match = CreerMatchJoue(rapide);
-                for (int appels = 0; match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && appels < 20000; appels++)
-                    match.SimulerUneAction();
+                // A side left with fewer than five players (fouls, injuries) forfeits, a rare end that the rules give:
+                // that match is played again
+                int essais = 0;
+                do
+                {
+                    match = CreerMatchJoue(rapide);
+                    for (int appels = 0; match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && match.EtatDuMatch < MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME && appels < 20000; appels++)
+                        match.SimulerUneAction();
+                } while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && ++essais < 3);
             }
             finally
             {
