@@ -20,7 +20,7 @@ INSERT INTO STA_ville VALUES
 INSERT INTO DYN_championnat VALUES
 (1, 1, 0, 1, 'Basketland League', 10, 0, 0, 'BKL', 'bkl', 1, 1, 'Basketland Federation', 0, 1);
 INSERT INTO STA_competition_regles VALUES
-(1, '2016-08-01', 1, 2, 2, 5, 6.75, 10, 4, 24, 0, 0, 5, 0, 0, 0, 0, '', 2, 1, 12, 0, 8, 5, 0, 3, 0);
+(1, '2016-08-01', 1, 2, 2, 5, 6.75, 10, 4, 24, 0, 0, 5, 0, 0, 0, 0, '', 2, 1, 12, 0, 8, 5, 5, 3, 0);
 INSERT INTO STA_competition_phases VALUES
 (1, 1, 0, '', '', 0, 0, 1, 0, 0, 0, 4, 1, 4, 0, 0, 0, 0, 0, 4, 0, 1, 0, 0, 1, 1, 0, 0, 0, 0, 'PhaseSaisonReguliereClassique');
 INSERT INTO DYN_avancement_championnat VALUES
