@@ -104,6 +104,8 @@ namespace Tests
             Assert.Equal(MatchJoue.CONSTANTE_MATCH_TERMINE, match.EtatDuMatch);
             Assert.Contains(Partie_Memoire.Equipe_id, new[] { match.ObjetMatch.EquipeHome, match.ObjetMatch.EquipeAway });
             Assert.Equal(1, match.ObjetMatch.IdCompetition);
+            // The league's rules give free throws from a team's fifth non-shooting foul
+            Assert.Equal(new byte[] { 5, 5 }, new[] { match.Score.ReglesDuMatch.NombreFautesCollectivesPour2Lancers, match.Score.ReglesDuMatch.NombreFautesCollectivesPour1Lancer });
             int home = match.Score.GetPointsHome(), away = match.Score.GetPointsAway();
             Assert.NotEqual(home, away);
             Assert.Equal((long)home, BaseDeTest.Nombre("SELECT home_score FROM DYN_resultat WHERE id_match = " + match.ObjetMatch.IdMatch));
