@@ -1069,6 +1069,7 @@ namespace LibSVC.Contrats
                 // Only pending offers of the same kind, club or national, are dropped. A coach can
                 // still hold offers of the other kind.
                 supprimerContratsPendingsCoach(id_coach, type_equipe);
+                supprimerContratsPendingsEquipeCoach(_contratChoix.Equipe.IdEquipe, type_equipe);
 
                 Evenement.supprimerEvenementsParArgId13EtFonction("envoyer_postulation", id_coach, type_equipe);
 
@@ -1153,6 +1154,7 @@ namespace LibSVC.Contrats
                 }
 
                 supprimerContratsPendingsCoach(id_coach, type_equipe);
+                supprimerContratsPendingsEquipeCoach(_contratChoix.Equipe.IdEquipe, type_equipe);
                 Evenement.supprimerEvenementsParArgId13EtFonction("envoyer_postulation", id_coach, type_equipe);
             }
             catch (Exception e)
@@ -1771,6 +1773,23 @@ namespace LibSVC.Contrats
                 {
                     Contrats_SVC.SupprimerContrat(mcc[i]);
                 }
+            }
+            catch (Exception e)
+            { Monitoring.Exception(e, "Contrats_SVC > " + MethodInfoHelper.GetCurrentMethod()); }
+        }
+
+        /// <summary>
+        /// Methode permettant de supprimer les contrats en attente qu'une equipe a proposes a des coachs, pour un type d'equipe :
+        /// l'equipe a signe son coach
+        /// </summary>
+        /// <param name="id_equipe">id de l'equipe concernee</param>
+        /// <param name="type_contrat">0==club,1==nationale</param>
+        public static void supprimerContratsPendingsEquipeCoach(int id_equipe, byte type_contrat)
+        {
+            try
+            {
+                foreach (ContratCoach autre in rechercherContratsPendingsEquipeParCoach(id_equipe).Where(u => u.TypeContrat == type_contrat).ToList())
+                    Contrats_SVC.SupprimerContrat(autre);
             }
             catch (Exception e)
             { Monitoring.Exception(e, "Contrats_SVC > " + MethodInfoHelper.GetCurrentMethod()); }
