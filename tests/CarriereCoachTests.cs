@@ -39,5 +39,29 @@ namespace Tests
             GestionContrats.Choisir_contrat_coach(1);
             Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 2"));
         }
+
+        [Fact]
+        public void UnTradeAvecUnChoixDeDraftEnvoieSonMessageEtSaNouvelle()
+        {
+            // The example's league is the MELTANIA league (44), its clubs with their draft picks
+            DraftTests.NouvelleCarriere("UPDATE DYN_championnat SET id = 44; UPDATE DYN_equipe SET championnat_id = 44 WHERE id_equipe > 0; UPDATE STA_competition_regles SET ligue_id = 44;"
+                + " UPDATE STA_competition_phases SET id_competition = 44; UPDATE DYN_avancement_championnat SET id_competition = 44;");
+            List<string> succes = new List<string>();
+            Steam_SVC.Call_Add_Achievement = cle => { succes.Add(cle); return true; };
+            // The user's club gives its best player and a pick for club 2's weakest, the other club choosing the next day
+            Trade_MELTANIA trade = new Trade_MELTANIA { Date = Partie_Memoire.DateActuelle, Idt1 = 1, Idt2 = 2, Etat = EnumTrade_MELTANIA.ATTENTE_SIGNATURE };
+            trade.AjouterJoueur((int)BaseDeTest.Nombre("SELECT joueur_id FROM DYN_joueur WHERE team_id = 2 ORDER BY moyenne LIMIT 1"), 2, 1);
+            trade.AjouterJoueur((int)BaseDeTest.Nombre("SELECT joueur_id FROM DYN_joueur WHERE team_id = 1 ORDER BY moyenne DESC LIMIT 1"), 1, 2);
+            trade.AjouterDraft((int)BaseDeTest.Nombre("SELECT MIN(id) FROM DYN_draft_pick WHERE idt = 1"), 1, 2);
+            ContratMELTANIA_SVC.PersisterUnTrade(trade);
+            DateTime jour = Partie_Memoire.DateActuelle;
+            Evenements_SVC.AjouterEvenement(0, jour.Day, jour.Month, jour.Year, new ChoisirTrade(), trade.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
+            Program.JouerUnJour();
+
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT idt FROM DYN_draft_pick WHERE id = " + trade.ListeJoueurs[2].IdDraft));
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_email WHERE type = 100"));
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_information_championnat WHERE type = 29 AND ligue_id = 44"));
+            Assert.Contains("TRADE", succes);
+        }
     }
 }

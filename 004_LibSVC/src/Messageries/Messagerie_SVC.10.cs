@@ -33,11 +33,11 @@ namespace LibSVC.Messageries
                 listeIntMessage.AddRange(new[] { 2, 5 });
 
                 // Sorted by descending rating so that FirstOrDefault in the switch names the
-                // highest-rated player each team gives up.
-                var listeJ1 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
-                var listeJ2 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt2).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
+                // highest-rated player each team gives up. A draft pick carries no player.
+                var listeJ1 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt1 && t.Joueur != null).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
+                var listeJ2 = trade.ListeJoueurs.Where(t => t.IdtOrigine == trade.Idt2 && t.Joueur != null).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
 
-                List<Joueur> listeChoix1Proposee = trade.ListeJoueurs.Where(t => t.IdtOrigine == t.Idt1 && t.EstChoix == 1).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
+                List<Joueur> listeChoix1Proposee = trade.ListeJoueurs.Where(t => t.IdtOrigine == t.Idt1 && t.EstChoix == 1 && t.Joueur != null).Select(x => x.Joueur).OrderByDescending(y => y.Moyenneratings()).ToList();
 
                 if (trade.Idt3 > 0)
                 {
