@@ -63,5 +63,13 @@ namespace Tests
             Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_information_championnat WHERE type = 29 AND ligue_id = 44"));
             Assert.Contains("TRADE", succes);
         }
+
+        [Fact]
+        public void LaPlusLongueBlessureDEntrainementTrouveSonType()
+        {
+            DraftTests.NouvelleCarriere("");
+            // Training draws a serious injury of up to 350 days, and looks for its kind among the base's
+            Assert.NotNull(Blessures_SVC.RetournerUneblessure(350));
+        }
     }
 }

@@ -189,13 +189,15 @@ INSERT INTO STA_profil_joueur VALUES
 (3, '7;11;2', '6;19;25', '5;22'),
 (4, '12;5;1', '7;20;4', '13;19'),
 (5, '13;5;4', '1;20;12', '19;18');
+-- The kinds of injury by the days they keep a player out; training and the day's events draw up to 350 days.
 INSERT INTO STA_blessure VALUES
 (1, 'Bruise', 1, 3),
 (2, 'Sprained ankle', 3, 10),
 (3, 'Hamstring strain', 7, 21),
 (4, 'Knee sprain', 14, 45),
 (5, 'Broken hand', 40, 90),
-(6, 'Torn ligament', 90, 250);
+(6, 'Torn ligament', 90, 250),
+(7, 'Ruptured Achilles tendon', 250, 350);
 -- The kinds of team training: the balanced one, and its variants for the inside and outside players, each
 -- hour working every attribute that training moves.
 INSERT INTO STA_entrainement VALUES
