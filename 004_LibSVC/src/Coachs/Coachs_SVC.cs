@@ -243,6 +243,22 @@ namespace LibSVC.Coachs
             return 100;
         }
 
+        /// <summary>
+        /// Le coach postule pour une équipe, un club ou une sélection (0 ou 1 en troisième argument) : elle étudie sa
+        /// candidature et lui répond dans 2 à 4 jours, comme un coach répond à l'offre d'un club
+        /// </summary>
+        public static void PostulerPourUneEquipe(int id_coach, int idt)
+        {
+            try
+            {
+                Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(2, 5)), new EnvoyerPostulation(), id_coach, idt, idt < 50000 ? 0 : 1);
+            }
+            catch (Exception ex)
+            {
+                Monitoring.Exception(ex, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+        }
+
         public static void AnalyserPostulationCoach(int idt, int id_coach)
         {
             // Ids of 50000 and up are national teams and lower ids are clubs.

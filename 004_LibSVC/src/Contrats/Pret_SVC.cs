@@ -74,9 +74,16 @@ namespace LibSVC.Contrats
             return false;
         }
 
+        /// <summary>
+        /// Enregistre le prêt ; une nouvelle proposition (celle qu'envoie l'écran des prêts) attend la décision du club
+        /// du joueur, dans 4 à 6 jours comme la réponse d'un joueur à une offre de contrat
+        /// </summary>
         public static void InsertOrUpdate(Pret t)
         {
+            bool nouveau = t.Id == 0;
             Pret_DAO.InsertOrupdate(t);
+            if (nouveau)
+                Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(4, 7)), new ChoisirPret(), t.Id, t.Id_Joueur);
         }
 
         public static void SupprimerToutesLesOffres(int idj, int idt)

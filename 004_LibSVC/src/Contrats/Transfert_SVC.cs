@@ -207,9 +207,16 @@ namespace LibSVC.Contrats
             }
         }
 
+        /// <summary>
+        /// Enregistre l'offre de transfert ; une nouvelle offre (celle qu'envoie l'écran des transferts) attend la décision
+        /// du club du joueur, dans 4 à 6 jours comme la réponse d'un joueur à une offre de contrat
+        /// </summary>
         public static void UpdateObjetTransfert(Transfert ts)
         {
+            bool nouvelle = ts.Id == 0;
             Transfert_DAO.UpdateInsertObjetTransfert(ts);
+            if (nouvelle)
+                Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(4, 7)), new ChoisirTransfert(), ts.Id, ts.Id_Joueur);
         }
 
         public static void SupprimerToutesLesOffres(int id_joueur, int id_equipe)

@@ -8,6 +8,8 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Equipes.Salle;
+using LibMETIER.Evenements;
+using LibSVC.Evenements;
 using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Equipes.Clubs
@@ -101,6 +103,52 @@ namespace LibSVC.Equipes.Clubs
         public static void UpdateProprietes(SalleXML salle)
         {
             Salle_DAO.UpdateSalle(salle);
+        }
+
+        /// <summary>
+        /// Des travaux de la durée donnée (en jours) sur une tribune de la salle du club : la tribune et la salle sont en
+        /// travaux dès aujourd'hui, et à leur fin la tribune est construite, ou prend la capacité et le confort donnés
+        /// </summary>
+        public static void LancerDesTravaux(int id_equipe, int couronne, string direction, int capacite, int confort, int duree)
+        {
+            try
+            {
+                SalleXML salle = EquipesClubs_SVC.RechercherEquipeParId(id_equipe).Salle;
+                salle.setEtatTravauxTribune(couronne, direction, true);
+                salle.setTempsTravauxTribune(couronne, direction, duree);
+                salle.setDateDebutTravauxTribune(couronne, direction, Partie_Memoire.DateActuelle);
+                UpdateProprietes(salle);
+                setEnTravaux(id_equipe, salle.IdSalle, true);
+                Evenements_SVC.AjouterEvenement(0, salle.getDateFinTravauxTribune(couronne, direction), new FinDesTravaux(), id_equipe, couronne, 0, capacite, confort, 0, 0, 0, 0, direction);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("LancerDesTravaux"));
+            }
+        }
+
+        /// <summary>
+        /// Le club demande à ses dirigeants d'agrandir sa salle, pour le coût donné ; ils répondent dans 4 à 6 jours, comme
+        /// un joueur à une offre de contrat : faute de budget si celui du club ne couvre pas le coût, sinon ils acceptent
+        /// deux fois sur trois et la salle passe en travaux
+        /// </summary>
+        public static void DemanderAgrandissementSalle(int id_equipe, int cout)
+        {
+            try
+            {
+                FonctionEvenement reponse;
+                if (Budgets_SVC.GetBudgetActuelByIdEquipe(id_equipe) < cout)
+                    reponse = new SimuAgrandissementSalleBudgetInsufisant();
+                else if (Partie_Memoire.random.Next(0, 3) == 0)
+                    reponse = new SimuAgrandissementSalleRefuse();
+                else
+                    reponse = new SimuAgrandissementSalleAccepte();
+                Evenements_SVC.AjouterEvenement(0, Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(4, 7)), reponse, id_equipe);
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("DemanderAgrandissementSalle"));
+            }
         }
 
         /// <summary>

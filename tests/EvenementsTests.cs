@@ -1,0 +1,96 @@
+using Jeu;
+using LibLOCA;
+using LibMEMOIRE.Partie;
+using LibMETIER.Contrats;
+using LibMETIER.Equipes.Salle;
+using LibSVC.Coachs;
+using LibSVC.Contrats;
+using LibSVC.Equipes;
+using LibSVC.Equipes.Clubs;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// What a screen starts with one call of the services (an offer, an application, works, a request to the board) and
+    /// the days then answer
+    /// </summary>
+    public class EvenementsTests : IClassFixture<CarriereALaVeilleDuChampionnat>
+    {
+        private readonly CarriereALaVeilleDuChampionnat carriere;
+
+        public EvenementsTests(CarriereALaVeilleDuChampionnat carriere)
+        {
+            this.carriere = carriere;
+        }
+
+        private static void Jouer(int jours)
+        {
+            for (int i = 0; i < jours; i++)
+                Program.JouerUnJour();
+        }
+
+        private static long Messages(string condition)
+        {
+            return BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_email WHERE " + condition);
+        }
+
+        [Fact]
+        public void UneOffreDeTransfertSousLaValeurDuJoueurEstRefuseeParSonClub()
+        {
+            carriere.Charger("Transfert");
+            int joueur = EquipesClubs_SVC.RechercherEquipeParId(2).ListeJoueurs[0];
+            Transfert_SVC.UpdateObjetTransfert(new Transfert(joueur, 1, 2, 1, Partie_Memoire.DateActuelle));
+            Jouer(7);
+            Assert.Empty(Transfert_SVC.RechercherToutesLesOffresDeTransfertEnvoyeesParLEquipe(1));
+            Assert.Equal(1L, Messages("type = 40"));
+        }
+
+        [Fact]
+        public void UneOffreDePretEstAccepteeOuRefuseeParLeClubDuJoueur()
+        {
+            carriere.Charger("Pret");
+            int joueur = EquipesClubs_SVC.RechercherEquipeParId(3).ListeJoueurs[0];
+            Pret_SVC.InsertOrUpdate(new Pret(joueur, 1, 3, Partie_Memoire.DateActuelle.AddMonths(5)));
+            Jouer(7);
+            Assert.Empty(Pret_SVC.RechercherToutesLesOffresDePretEnvoyees(1));
+            Assert.True(Pret_SVC.IsJoueurPrete(1, joueur) || Messages("type = 39") == 1);
+        }
+
+        [Fact]
+        public void LaCandidatureDuCoachAUnClubQuiAUnCoachEstRefusee()
+        {
+            carriere.Charger("Candidature");
+            Coachs_SVC.PostulerPourUneEquipe(Partie_Memoire.Coach_id, 2);
+            Jouer(5);
+            Assert.Equal(1L, Messages("type = 91"));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_evenement WHERE fonction = 'envoyer_postulation'"));
+        }
+
+        [Fact]
+        public void DesTravauxSurUneTribuneFinissentAvecSaNouvelleCapacite()
+        {
+            carriere.Charger("Travaux");
+            Salle_SVC.LancerDesTravaux(1, 1, "nord", 5000, 3, 2);
+            Assert.True(EquipesClubs_SVC.RechercherEquipeParId(1).Salle.getEtatTravauxTribune(1, "nord"));
+            Jouer(3);
+            SalleXML salle = new SalleXML(1, EquipesClubs_SVC.RechercherEquipeParId(1).IdSalle);
+            Assert.Equal(5000, salle.getTribuneCapacite(1, "nord"));
+            Assert.False(salle.getEtatTravauxTribune(1, "nord"));
+            Assert.Equal(1L, Messages("type = 139"));
+        }
+
+        [Fact]
+        public void LesDirigeantsRepondentAUneDemandeDAgrandissementDeLaSalle()
+        {
+            carriere.Charger("Agrandissement");
+            Salle_SVC.DemanderAgrandissementSalle(1, int.MaxValue);
+            Salle_SVC.DemanderAgrandissementSalle(1, 0);
+            Jouer(7);
+            // The budget can't pay for the first; the second is approved (the arena goes into works) or refused
+            Assert.Equal(1L, Messages("sujet = '" + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_BUDGET_INSUFFISANT") + "'"));
+            Assert.Equal(1L, Messages("sujet IN ('" + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_ACCEPTE") + "', '"
+                + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_REFUSE") + "')"));
+        }
+    }
+}
