@@ -1,8 +1,10 @@
+using System;
 using Jeu;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes.Salle;
+using LibSVC;
 using LibSVC.Coachs;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
@@ -13,7 +15,7 @@ namespace Tests
 {
     /// <summary>
     /// What a screen starts with one call of the services (an offer, an application, works, a request to the board) and
-    /// the days then answer
+    /// the days then answer; the renewals of a simulated league
     /// </summary>
     public class EvenementsTests : IClassFixture<CarriereALaVeilleDuChampionnat>
     {
@@ -91,6 +93,17 @@ namespace Tests
             Assert.Equal(1L, Messages("sujet = '" + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_BUDGET_INSUFFISANT") + "'"));
             Assert.Equal(1L, Messages("sujet IN ('" + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_ACCEPTE") + "', '"
                 + Localisation.GetStringFromResources("SUJET_MESSAGE_AGRANDISSEMENT_SALLE_REFUSE") + "')"));
+        }
+
+        [Fact]
+        public void LesProlongationsDesClubsDUnChampionnatSimuleOntLeurReponse()
+        {
+            carriere.Charger("Prolongations", "UPDATE DYN_championnat SET joue = 0 WHERE id = 1");
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 26));
+            Program.JouerUnJour();
+            Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 2") > 0);
+            Program.JouerUnJour();
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 2"));
         }
     }
 }

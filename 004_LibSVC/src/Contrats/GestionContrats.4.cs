@@ -409,13 +409,13 @@ namespace LibSVC.Contrats
 
         /// <summary>
         /// Le joueur répondra à l'offre de prolongation : dans 2 à 4 jours dans un championnat
-        /// jouable, le jour même sinon
+        /// jouable, le lendemain sinon (les événements du jour sont déjà pris)
         /// </summary>
         private static void PrevoirLaReponseDuJoueur(int id_joueur, bool est_jouable)
         {
             if (Evenement.rechercherEvenementsParArgIdEtFonction("choisir_contrat", id_joueur).Count == 0)
             {
-                DateTime date = est_jouable ? Partie_Memoire.DateActuelle.AddDays(Partie_Memoire.random.Next(2, 5)) : Partie_Memoire.DateActuelle;
+                DateTime date = Partie_Memoire.DateActuelle.AddDays(est_jouable ? Partie_Memoire.random.Next(2, 5) : 1);
                 Evenements_SVC.AjouterEvenement(0, date, new ChoisirContrat(), id_joueur, 0, 0, 0, 0, 0, 0, 0, 0, "");
             }
         }
