@@ -15,7 +15,7 @@ namespace Tests
 {
     /// <summary>
     /// What a screen starts with one call of the services (an offer, an application, works, a request to the board) and
-    /// the days then answer; the renewals of a simulated league
+    /// the days then answer; the renewals of a simulated league; a new career after a mod's
     /// </summary>
     public class EvenementsTests : IClassFixture<CarriereALaVeilleDuChampionnat>
     {
@@ -104,6 +104,16 @@ namespace Tests
             Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 2") > 0);
             Program.JouerUnJour();
             Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_contrat WHERE accepte = 2"));
+        }
+
+        [Fact]
+        public void UneNouvelleCarriereApresCelleDUnModNAPasDeMod()
+        {
+            carriere.Charger("AvecMod", "UPDATE DYN_param_partie SET path_mod_associe = 'Mods/Hoop', id_mod_associe = 'Hoop Mod'");
+            Assert.Equal("Hoop Mod", Partie_Memoire.ID_MOD);
+            Program.NouvelleCarriere("SansMod");
+            Assert.Equal("", Partie_Memoire.PATH_FOLDER_MODDING);
+            Assert.Equal("", BaseDeTest.Valeur("SELECT path_mod_associe || id_mod_associe FROM DYN_param_partie"));
         }
     }
 }

@@ -161,6 +161,9 @@ namespace Jeu
             Console.WriteLine("Databases: " + string.Join(", ", bases.Select(u => u[0])));
             File.Delete(Path.Combine(Connexion_Bdd.FOLDER_LOCAL_DATABASE, partie + ".pbmsave"));
 
+            // La carrière se fait sur la base de départ, qui n'a pas de mod (celui d'une carrière chargée avant ne la suit pas)
+            Partie_Memoire.PATH_FOLDER_MODDING = string.Empty;
+            Partie_Memoire.ID_MOD = string.Empty;
             NouvellePartie_SVC.ValiderLaCreationDeLaPartie(0, partie, 0, false, null, 0, 50);
 
             // Le choix de l'équipe montre les compétitions, les pays et les clubs de la base
