@@ -116,9 +116,9 @@ namespace LibSVC.Contrats
                 InformationsChampionnat_SVC.envoyerInformationLigue(Partie_Memoire.DateActuelle, EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt),
                     c, (int)enumTitreInformation._13, idj, idt); 
 
-                // The manager is mailed only when the user's team is the player's team of record,
-                // EtatCivil.IdEquipe.
-                if (Partie_Memoire.Equipe_id == _joueur.EtatCivil.IdEquipe)
+                // The manager is mailed only when the user's team is the borrowing team, which the
+                // end of its contract may already have released him from today.
+                if (Partie_Memoire.Equipe_id == _pret.IdtEmission)
                 {
                     string lt_titre = Localisation.GetStringFromResources("TITRE_DIRIGEANT");
                     string lt_message = Localisation.GetStringFromResources("MESSAGE_FIN_PRET");

@@ -35,10 +35,10 @@ namespace LibDAO.Contrats
 			return Rechercher("id_joueur = @id_joueur AND accepte = " + EN_COURS, P("@id_joueur", id_joueur)).FirstOrDefault();
 		}
 
-		/// <summary>Recherche le prêt en cours du joueur à l'équipe qui l'a en prêt (null s'il n'y en a pas)</summary>
+		/// <summary>Recherche le prêt en cours du joueur entre lui et cette équipe, qui le prête ou l'emprunte (null s'il n'y en a pas)</summary>
 		public static Pret RecherchePretEnCours(int id_joueur, int id_equipe)
 		{
-			return Rechercher("id_joueur = @id_joueur AND idt_emission = @id_equipe AND accepte = " + EN_COURS, P("@id_joueur", id_joueur), P("@id_equipe", id_equipe)).FirstOrDefault();
+			return Rechercher("id_joueur = @id_joueur AND (idt_emission = @id_equipe OR idt_reception = @id_equipe) AND accepte = " + EN_COURS, P("@id_joueur", id_joueur), P("@id_equipe", id_equipe)).FirstOrDefault();
 		}
 
 		/// <summary>Recherche la proposition de prêt que cette équipe a faite pour le joueur</summary>
