@@ -9,6 +9,7 @@ namespace LibMETIER.Statistiques
 	/// Le record d'un joueur pour un type de statistique, dans une compétition et une phase
 	/// (une ligne de DYN_record_joueur)
 	/// </summary>
+	[Serializable]
 	public class StatistiquesRecordJoueur
 	{
 		#region Types de records
