@@ -427,16 +427,16 @@ namespace LibDAO.Calendriers
 			return RechercherMatchsPlayoffsTriesParTour(id_competition, id_phase, annee).Where(u => u.Conference == conference && u.Groupe == id_groupe).ToList();
 		}
 
-		/// <summary>Le nombre de victoires de l'équipe dans la compétition pour la saison</summary>
+		/// <summary>Le nombre de victoires de l'équipe dans la compétition pour la saison, sans les amicaux (type 2)</summary>
 		public static int RechercherNombreDeVictoiresDeLEquipeDansLaCompetition(int id_equipe, int id_competition, short annee_debut)
 		{
-			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND" + SAISON, "RechercherNombreDeVictoiresDeLEquipeDansLaCompetition", Saison(annee_debut).Concat(new[] { P("@id_competition", id_competition) }).ToArray())[0];
+			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND type_competition <> 2 AND" + SAISON, "RechercherNombreDeVictoiresDeLEquipeDansLaCompetition", Saison(annee_debut).Concat(new[] { P("@id_competition", id_competition) }).ToArray())[0];
 		}
 
-		/// <summary>Le nombre de défaites de l'équipe dans la compétition pour la saison</summary>
+		/// <summary>Le nombre de défaites de l'équipe dans la compétition pour la saison, sans les amicaux (type 2)</summary>
 		public static int RechercherNombreDeDefaitesDeLEquipeDansLaCompetition(int id_equipe, int id_competition, short annee_debut)
 		{
-			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND" + SAISON, "RechercherNombreDeDefaitesDeLEquipeDansLaCompetition", Saison(annee_debut).Concat(new[] { P("@id_competition", id_competition) }).ToArray())[1];
+			return VictoiresDefaites(id_equipe, "id_competition = @id_competition AND type_competition <> 2 AND" + SAISON, "RechercherNombreDeDefaitesDeLEquipeDansLaCompetition", Saison(annee_debut).Concat(new[] { P("@id_competition", id_competition) }).ToArray())[1];
 		}
 
 		/// <summary>Le prochain match de l'équipe à partir de la date</summary>

@@ -264,7 +264,7 @@ namespace LibDAO.Statistiques
 		}
 
 		/// <summary>
-		/// Les statistiques d'une compétition, de tous ses joueurs ou de ceux de la liste
+		/// Les statistiques d'une compétition, de tous ses joueurs ou de ceux de la liste, sans les amicaux (type 2)
 		/// </summary>
 		public static List<StatistiquesJoueur> RechercherLesStatistiquesDUnChampionnat(int id_championnat, List<int> liste_joueurs_a_inclure = null)
 		{
@@ -274,7 +274,7 @@ namespace LibDAO.Statistiques
 				liste = LireStatistiques(c =>
 				{
 					c.Parameters.AddWithValue("@id_competition", id_championnat);
-					return "WHERE id_competition=@id_competition" + (liste_joueurs_a_inclure == null ? "" : " AND id_joueur IN (" + ParametresIn(c, "j", liste_joueurs_a_inclure) + ")");
+					return "WHERE id_competition=@id_competition AND type_competition <> 2" + (liste_joueurs_a_inclure == null ? "" : " AND id_joueur IN (" + ParametresIn(c, "j", liste_joueurs_a_inclure) + ")");
 				});
 			}
 			catch (Exception e) { Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod()); }
