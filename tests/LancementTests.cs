@@ -39,7 +39,7 @@ namespace Tests
         }
 
         /// <summary>A plain white picture put where the game looks for its art; the caller deletes it</summary>
-        private static string ImageBlanche(string chemin)
+        internal static string ImageBlanche(string chemin)
         {
             chemin = Path.Combine(Utils.RechercherLePathDeLApplication(), chemin);
             Directory.CreateDirectory(Path.GetDirectoryName(chemin));

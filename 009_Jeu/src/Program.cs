@@ -9,6 +9,7 @@ using LibCONSTANTES.Achievements;
 using LibCONSTANTES.Competitions;
 using LibCONSTANTES.Options;
 using LibLOCA;
+using LibMEMOIRE.Achievements;
 using LibMEMOIRE.IHM;
 using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
@@ -73,7 +74,8 @@ namespace Jeu
             string partie = arguments.Count > 1 ? arguments[1] : "Carriere";
             int jours = arguments.Count > 2 ? int.Parse(arguments[2]) : 10;
 
-            Lancer(dossier, args);
+            if (!Lancer(dossier, args))
+                return 1;
             if (arguments[0] == "new")
                 NouvelleCarriere(partie);
             else if (!ChargerCarriere(partie))
@@ -91,10 +93,11 @@ namespace Jeu
 
         /// <summary>
         /// Ce que le jeu charge à son lancement : la base de départ (faite du schéma et de l'exemple si elle manque) et celle des
-        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur, la session des métriques,
-        /// puis les fichiers du joueur (systèmes de jeu, mod par défaut)
+        /// succès, les paramètres, les options, la version, les textes, Steam, les succès du joueur, la session des métriques
+        /// et les classements en ligne, puis les fichiers du joueur (systèmes de jeu, mod par défaut) ; faux si le serveur de
+        /// la version bloque le jeu, qui s'arrête là
         /// </summary>
-        public static void Lancer(string dossier, string[] args)
+        public static bool Lancer(string dossier, string[] args)
         {
             if (dossier != null)
             {
@@ -111,15 +114,25 @@ namespace Jeu
             // Les textes du jeu, dans la langue livrée
             Localisation.CurrentLanguage = GameLanguage.en;
             Steam_SVC.InitialiserSteam();
-            // Les succès du joueur, copiés de ceux du jeu ; un succès débloqué montre son nom
+            // Les succès du joueur, copiés de ceux du jeu ; un succès débloqué s'annonce une fois, sous le jour qui l'a débloqué (AfficherLeJour)
             Achievements_SVC.CreerLesAchievementsEnLocal();
-            Steam_SVC.Call_Add_Achievement = cle => { Console.WriteLine("  Achievement: " + Achievements_SVC.GetNomDeLAchievement(cle)); return true; };
-            // La session des métriques s'ouvre (la résolution de l'écran, sans compte) et la version du jeu se vérifie
+            HashSet<string> annonces = new HashSet<string>();
+            Steam_SVC.Call_Add_Achievement = cle => { if (annonces.Add(cle)) Achievements_MEMOIRE.AjouterUnAchievementEnMemoire(cle); return true; };
+            // La session des métriques s'ouvre (la résolution de l'écran, sans compte), les classements en ligne avec elle, et la version du jeu se vérifie
             Metrics_SVC.InitialiserLaSession(UnityEngine.Screen.resolutions[0].width + "x" + UnityEngine.Screen.resolutions[0].height, "");
+            OnlineStandings_SVC.InitialiserLesClassementsEnLigne(operation => Console.WriteLine("  " + operation), null);
             Metrics_SVC.VerifierQueLeJeuEstAJour((int)Options_Memoire.VERSION_ACTUELLE_DU_JEU, "");
+            // Le serveur bloque une copie piratée ou qui n'est pas à jour : le jeu le dit et s'arrête ; sans réponse, il continue
+            byte.TryParse(Metrics_SVC.RetourServer[0], out byte action);
+            if (action == Metrics_SVC.TYPE_ACTION_BLOQUER_JEU_PIRATES || action == Metrics_SVC.TYPE_ACTION_BLOQUER_JEUX_NON_A_JOUR)
+            {
+                Console.WriteLine("The version server blocks this copy of the game (" + (action == Metrics_SVC.TYPE_ACTION_BLOQUER_JEU_PIRATES ? "not a genuine copy" : "out of date, update it") + "): it stops here.");
+                return false;
+            }
             SimulationInformations_SVC.ResetInformationsSimulation();
             // L'écran de chargement vérifie les fichiers du joueur : ses systèmes de jeu et le mod par défaut
             Charger_SVC.VerifierQueLesFichiersSontPresentsDansMesDocuments(new BackgroundWorker() { WorkerReportsProgress = true }, new DoWorkEventArgs(null));
+            return true;
         }
 
         /// <summary>
@@ -209,6 +222,7 @@ namespace Jeu
         {
             Partie_Memoire.LibererMemoire();
             IHM_Memoire.ClearControlesAAfficher();
+            Achievements_MEMOIRE.NettoyerLesAchievementsEnMemoire();
             dernierMessage = 0;
         }
 
@@ -274,7 +288,7 @@ namespace Jeu
         }
 
         /// <summary>
-        /// La date, les résultats du jour, le classement de la compétition de l'utilisateur quand elle a joué et les nouveaux messages
+        /// La date, les résultats du jour, les succès débloqués, le classement de la compétition de l'utilisateur quand elle a joué et les nouveaux messages
         /// </summary>
         private static void AfficherLeJour(DateTime jour)
         {
@@ -288,6 +302,9 @@ namespace Jeu
                 Console.WriteLine("  " + Equipes_SVC.RechercherNomCourtEquipe(cm.EquipeHome) + " " + (resultat == null ? "-" : resultat.ScoreHome + " - " + resultat.ScoreAway)
                     + " " + Equipes_SVC.RechercherNomCourtEquipe(cm.EquipeAway));
             }
+            foreach (string cle in Achievements_MEMOIRE.RechercherTousLesAchievementsEnMemoire())
+                Console.WriteLine("  Achievement: " + Achievements_SVC.GetNomDeLAchievement(cle));
+            Achievements_MEMOIRE.NettoyerLesAchievementsEnMemoire();
 
             CompetitionClubEnCours(out int id_competition, out int id_phase);
             if (id_competition > 0 && matchs.Any(u => u.IdCompetition == id_competition && u.Type_competition != CompetitionAmicale.TYPE_AMICAL))
@@ -330,7 +347,7 @@ namespace Jeu
                 foreach (JoueurMatchJoue joueur in equipe.Joueurs)
                     Console.WriteLine(string.Format("   {0,-20}{1,4}{2,4}{3,4}{4,4}", joueur.ObjetJoueur.EtatCivil.NomComplet, joueur.Stats.TempsDeJeu / 60000, joueur.Stats.Points, joueur.Stats.Rebonds, joueur.Stats.PassesDecisives));
             }
-            foreach (Interview interview in Interview_SVC.recupererInterviewChampionnatEntreDeuxDates(match.ObjetMatch.DateDuMatch, match.ObjetMatch.DateDuMatch, match.ObjetMatch.IdCompetition))
+            foreach (Interview interview in Interview_SVC.recupererInterviewChampionnatEntreDeuxDates(match.ObjetMatch.DateDuMatch.AddDays(-1), match.ObjetMatch.DateDuMatch, match.ObjetMatch.IdCompetition))
                 Console.WriteLine("  Interview: " + Texte(interview.id_titre_interview, interview.info1, interview.info2, interview.info3, interview.info4));
         }
 

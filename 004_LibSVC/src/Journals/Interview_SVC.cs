@@ -18,7 +18,7 @@ namespace LibSVC.Journals
 			return Interview_DAO.persisterInterview(interview);
 		}
 
-		/// <summary>Les interviews des matchs d'un championnat joués entre deux dates</summary>
+		/// <summary>Les interviews des matchs d'un championnat joués après debut et jusqu'à fin comprise</summary>
 		public static List<Interview> recupererInterviewChampionnatEntreDeuxDates(DateTime debut, DateTime fin, int id_championnat)
 		{
 			return Interview_DAO.recupererInterviewChampionnatEntreDeuxDates(debut, fin, id_championnat);

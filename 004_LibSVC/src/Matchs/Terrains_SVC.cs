@@ -112,8 +112,8 @@ namespace LibSVC.Matchs
                     imagesTOMerge.Add(new ImageToMerge(textureCadre, Color.white, ColorMergeType.Luminosity));
                 }
 
-                // The lines are drawn last, over the floor frame, on the texture at the computed size
-                imagesTOMerge.Add(new ImageToMerge(textureLignes, couleur_lignes));
+                // The lines are drawn last, over the floor frame, inside its 33-pixel border (lines-only: from the corner)
+                imagesTOMerge.Add(new ImageToMerge(textureLignes, couleur_lignes) { X = seulement_les_lignes ? 0 : 33, Y = seulement_les_lignes ? 0 : 33 });
                 return ImageExtensions.ConstruireImageAPartirDuneColorMatrix(textureFond, imagesTOMerge);
             }
             catch (Exception e)

@@ -21,6 +21,12 @@ namespace LibTRANSVERSE.Classes
         public Texture2D Texture { get; set; }
         public Color Color { get; set; }
         public ColorMergeType MergeType { get; set; }
+
+        /// <summary>
+        /// Où se pose le coin en bas à gauche de la couche sur l'image de destination, en pixels (0, 0 par défaut)
+        /// </summary>
+        public int X { get; set; }
+        public int Y { get; set; }
     }
 
     public enum ColorMergeType

@@ -80,7 +80,7 @@ namespace LibTRANSVERSE.Helper
 
         /// <summary>
         /// Pose les couches les unes sur les autres, dans l'ordre de la liste, sur l'image de destination : chaque
-        /// couche est teintée de sa couleur, puis fusionnée selon son mode ; les couches s'alignent en bas à gauche
+        /// couche est teintée de sa couleur, puis fusionnée selon son mode ; son coin en bas à gauche se pose à sa position (X, Y)
         /// </summary>
         public static Texture2D ConstruireImageAPartirDuneColorMatrix(Texture2D destination, List<ImageToMerge> couches)
         {
@@ -88,11 +88,11 @@ namespace LibTRANSVERSE.Helper
             foreach (ImageToMerge couche in couches)
             {
                 Color32[] source = couche.Texture.GetPixels32();
-                for (int y = 0; y < Math.Min(destination.height, couche.Texture.height); y++)
+                for (int y = 0; y < Math.Min(destination.height - couche.Y, couche.Texture.height); y++)
                 {
-                    for (int x = 0; x < Math.Min(destination.width, couche.Texture.width); x++)
+                    for (int x = 0; x < Math.Min(destination.width - couche.X, couche.Texture.width); x++)
                     {
-                        int i = y * destination.width + x;
+                        int i = (couche.Y + y) * destination.width + couche.X + x;
                         resultat[i] = Fusionner(resultat[i], Teinter(source[y * couche.Texture.width + x], couche.Color), couche.MergeType);
                     }
                 }

@@ -60,11 +60,12 @@ namespace LibDAO.Journals
 			return enregistree;
 		}
 
-		/// <summary>Recherche les interviews des matchs d'un championnat joués entre deux dates, avec leurs questions</summary>
+		/// <summary>Recherche les interviews des matchs d'un championnat joués après debut et jusqu'à fin comprise, avec leurs questions
+		/// (le journal du dimanche lit les sept jours qui finissent ce dimanche : un match n'est que dans un journal)</summary>
 		public static List<Interview> recupererInterviewChampionnatEntreDeuxDates(DateTime debut, DateTime fin, int id_championnat)
 		{
 			return RechercherInterviews("SELECT i.* FROM DYN_interview i JOIN DYN_calendrier c ON c.match_id = i.id_match "
-				+ "WHERE c.id_competition = @id_championnat AND i.date >= @debut AND i.date <= @fin ORDER BY i.date, i.id", "recupererInterviewChampionnatEntreDeuxDates",
+				+ "WHERE c.id_competition = @id_championnat AND i.date > @debut AND i.date <= @fin ORDER BY i.date, i.id", "recupererInterviewChampionnatEntreDeuxDates",
 				new SQLiteParameter("@id_championnat", id_championnat), new SQLiteParameter("@debut", DateMetier.RechercherNombreSecondesDansLaDate(debut)),
 				new SQLiteParameter("@fin", DateMetier.RechercherNombreSecondesDansLaDate(fin)));
 		}
