@@ -1,4 +1,5 @@
 using System.Data.SQLite;
+using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Competitions.Phases.PhasesClassements
 {
@@ -32,7 +33,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             string final = string.Empty;
 
             // The file path is the same for every year, since the suffix is always empty.
-            return "Database/USA_1990_1991/USA" + final + ".xml";
+            return System.IO.Path.Combine(Utils.RechercherLePathDeLApplication(), "Database/USA_1990_1991/USA" + final + ".xml");
         }
         #endregion
     }
