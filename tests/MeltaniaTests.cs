@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using Jeu;
+using LibMEMOIRE.Partie;
 using LibSVC;
 using Xunit;
 
@@ -31,6 +33,13 @@ namespace Tests
             return lignes;
         }
 
+        /// <summary>SQL giving the players of a club one level in the attributes that decide a match</summary>
+        private static string Niveau(int equipe, int note)
+        {
+            return "UPDATE DYN_joueur SET " + string.Join(", ", new[] { "3_points", "2_points", "lancer_franc", "tir_interieur", "penetration", "passe", "defense_int", "defense_ext",
+                "interception", "contre", "rebond_def", "rebond_off", "collectif" }.Select(a => "attribut_" + a + " = " + note)) + " WHERE team_id = " + equipe + ";";
+        }
+
         [Theory]
         [InlineData("PhaseSaisonReguliereMELTANIA")]
         [InlineData("PhaseSaisonReguliereMELTANIA90s")]
@@ -48,6 +57,30 @@ namespace Tests
             Date_SVC.MiseAJourDeLaDate(new DateTime(2016, 10, 26));
             Program.JouerUnJour();
             Assert.Equal(8L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_phase = 2"));
+        }
+
+        [Fact]
+        public void LeMieuxClasseDeLaSaisonRecoitLePremierMatchDeChaqueSerieEtDeLaFinale()
+        {
+            // The conference playoffs (phase 3) and the final (phase 4) of the conference champions; club 13, first of the East,
+            // gets players of the best level and club 5 (the user's), first of the West, of the lowest
+            DraftTests.NouvelleCarriere(Ligue44("PhaseSaisonReguliereMELTANIA")
+                + "INSERT INTO STA_competition_phases VALUES (3, 44, 1, '', '', 1, 0, 2, 2, 2, 1, 7, 0, 16, 0, 0, 0, 0, 0, 0, 0, 0, 2, 0, 1, 1, 0, 0, 7, 0, 'PhasePlayoffsMELTANIA'),"
+                + " (4, 44, 2, '', '', 1, 0, 2, 2, 2, 1, 7, 0, 2, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 1, 1, 0, 0, 7, 0, 'PhaseFinaleMELTANIA');"
+                + "INSERT INTO STA_competition_phase_brackets VALUES (4, 0, 0, 1, 80, 1, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0), (4, 0, 0, 2, 80, 1, 0, 0, 1, 0, 0, 0, 0, 2, 0, 0);"
+                + Niveau(13, 20) + Niveau(5, 5));
+
+            // From the eve of the regular season's end, its games left unplayed (its places those of its start, clubs 13 and 5 first
+            // of their conferences), to the final's first game
+            Date_SVC.MiseAJourDeLaDate(new DateTime(2016, 11, 25));
+            while (BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_phase = 4") == 0 && Partie_Memoire.DateActuelle.Month != 2)
+                Program.JouerUnJour();
+
+            // Each series of the three rounds and the final has its first game at the club placed better in the regular season
+            string series = "FROM DYN_playoff_correspondance p JOIN DYN_calendrier c ON c.match_id = p.id_match WHERE p.match_nb = 1";
+            string place = "(SELECT position_conference FROM DYN_classement_conference WHERE id_phase = 2 AND id_equipe = c.equipe_{0})";
+            Assert.Equal(15L, BaseDeTest.Nombre("SELECT COUNT(*) " + series));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) " + series + " AND " + string.Format(place, "home") + " > " + string.Format(place, "away")));
         }
     }
 }

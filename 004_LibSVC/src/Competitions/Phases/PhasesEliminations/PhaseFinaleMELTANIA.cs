@@ -79,8 +79,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 
                     //Déterminer la date des futurs matches
                     DateTime datour = dateActuelle;
-                    Int16 classementEquipe1 = Classements_SVC.RechercherClassementEquipe(phaseFinaleConference, equipe1, annee);
-                    Int32 classementEquipe2 = Classements_SVC.RechercherClassementEquipe(phaseFinaleConference, equipe2, annee);
+                    // The places are those of the regular season, the phase before the conference playoffs.
+                    PhaseCompetition saisonReguliere = competition.Regles.RechercherPhaseDepuisIndex((byte)(_ordre - 2));
+                    Int16 classementEquipe1 = Classements_SVC.RechercherClassementEquipe(saisonReguliere, equipe1, annee);
+                    Int32 classementEquipe2 = Classements_SVC.RechercherClassementEquipe(saisonReguliere, equipe2, annee);
                     int idEquipeClassement1 = 0;
                     int idEquipeClassement2 = 0;
                     int equipeHome = 0;

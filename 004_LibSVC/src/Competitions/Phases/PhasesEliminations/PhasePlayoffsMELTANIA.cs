@@ -792,9 +792,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                         }
 
 
-                        //on recherche les rankings de chaque équipe
-                        short ranking_1 = Classements_DAO.RechercherPositionConference(position_equipe_1, competition.Id, annee, Id);
-                        int ranking_2 = Classements_DAO.RechercherPositionConference(position_equipe_2, competition.Id, annee, Id);
+                        //on recherche les rankings de chaque équipe, ceux de la saison régulière (la phase précédente)
+                        int id_saison_reguliere = competition.Regles.RechercherPhaseDepuisIndex((byte)(this.Ordre - 1)).Id;
+                        short ranking_1 = Classements_DAO.RechercherPositionConference(position_equipe_1, competition.Id, annee, id_saison_reguliere);
+                        int ranking_2 = Classements_DAO.RechercherPositionConference(position_equipe_2, competition.Id, annee, id_saison_reguliere);
 
                         //on recherche les equipes qualifiés
                         //par defaut, team_home est la premiere equipe
