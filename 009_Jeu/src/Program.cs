@@ -14,6 +14,7 @@ using LibMEMOIRE.Options;
 using LibMEMOIRE.Partie;
 using LibMETIER.Calendrier;
 using LibMETIER.Classements;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Amicaux;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Equipes;
@@ -174,8 +175,9 @@ namespace Jeu
             CompetitionClub championnat = CompetitionsClubs_SVC.RechercherToutesLesCompetitions().First(u => u.CetteCompetitionPeutElleEtreJouable);
             EquipeClub club = EquipesClubs_SVC.RechercherEquipeParChampionnat(championnat.Id).OrderBy(u => u.IdEquipe).First();
             int annee = NouvellePartie_SVC.RechercherDateDebutPartie();
-            // Les compétitions cochées jouées : le championnat du club, et celles de sélections que la base donne jouées
-            List<Tuple<int, byte>> jouees = CompetitionsNationales_SVC.RechercherToutesLesCompetitions().Where(u => u.TypeDeSimulation != 0).Select(u => Tuple.Create(u.Id, u.TypeDeSimulation)).ToList();
+            // Les compétitions cochées jouées : le championnat du club, et celles de clubs ou de sélections que la base donne jouées
+            List<Tuple<int, byte>> jouees = CompetitionsNationales_SVC.RechercherToutesLesCompetitions().Concat<Competition>(CompetitionsClubs_SVC.RechercherToutesLesCompetitions())
+                .Where(u => u.TypeDeSimulation != 0).Select(u => Tuple.Create(u.Id, u.TypeDeSimulation)).ToList();
             jouees.Add(Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer));
             NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId, jouees, 0, 0, 0, 0);
             Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
