@@ -8,12 +8,12 @@ namespace LibTRANSVERSE.Helper
     public static class Number_Utils
     {
         /// <summary>
-        /// La plus petite puissance de 2 qui vaut au moins le nombre (1 pour 0 ou 1) : 5 donne 8, 8 donne 8
+        /// La plus petite puissance de 2 qui dépasse le nombre (1 pour 0) : 5 donne 8, 8 donne 16
         /// </summary>
         public static int ProchainePuissanceDe2(int nombre)
         {
             int puissance = 1;
-            while (puissance < nombre)
+            while (puissance <= nombre)
                 puissance *= 2;
             return puissance;
         }
