@@ -241,7 +241,8 @@ namespace LibSVC.Competitions.Phases
 
         /// <summary>
         /// L'équipe qu'une qualification d'office désigne : à sa place dans la phase d'origine, ou au
-        /// classement final de la compétition d'origine quand la phase n'y existe pas ; 0 si personne
+        /// classement final de la compétition d'origine quand la phase n'y existe pas (celui de la saison passée
+        /// pour une compétition de clubs, qui l'écrit sous l'année où sa saison commence) ; 0 si personne
         /// </summary>
         private static int RechercherLEquipeQualifiee(CompetitionEquipeQualifiee qualifiee, short annee, List<int> deja_qualifiees)
         {
@@ -252,7 +253,7 @@ namespace LibSVC.Competitions.Phases
             if (phase_origine != null)
                 return Classements_SVC.RechercherEquipeIdClassementDepuisPosition(phase_origine, qualifiee.PositionOrigine, 0, annee, qualifiee.IdConferenceOrigine, qualifiee.GroupeOrigine);
             // Sans phase, la place du classement final : la première équipe à partir de cette place qui n'est pas déjà qualifiée
-            List<ClassementFinal> classement_final = Classements_SVC.RechercherClassementFinalDepuisCompetition(origine.Id, annee);
+            List<ClassementFinal> classement_final = Classements_SVC.RechercherClassementFinalDepuisCompetition(origine.Id, origine is CompetitionInternationale ? annee : (short)(annee - 1));
             ClassementFinal trouve = classement_final.Where(u => u.Position >= qualifiee.PositionOrigine && !deja_qualifiees.Contains(u.IdEquipe)).OrderBy(u => u.Position).FirstOrDefault();
             return trouve == null ? 0 : trouve.IdEquipe;
         }
@@ -317,11 +318,13 @@ namespace LibSVC.Competitions.Phases
         }
 
         /// <summary>
-        /// Le vainqueur (ou le perdant) d'une série de playoffs : l'équipe qui a gagné le plus de ses matchs joués ; 0 sans match joué
+        /// Le vainqueur (ou le perdant) d'une série de playoffs : l'équipe qui a gagné le plus de ses matchs joués, aux points
+        /// marqués à égalité de victoires (une série aller-retour se joue aux points, comme Competitions_SVC.VerifierPlay la règle) ; 0 sans match joué
         /// </summary>
         private static int RechercherLIssueDeLaSerie(PhaseCompetition phase, byte tour, byte index_match, int id_conference, short annee, bool vainqueur)
         {
-            Dictionary<int, int> victoires = new Dictionary<int, int>();
+            // Pour chaque équipe { ses victoires, ses points }
+            Dictionary<int, int[]> victoires = new Dictionary<int, int[]>();
             foreach (PlayoffsCorrespondance correspondance in Calendrier_SVC.RechercherMatchsPlayoffsEnFonctionDuTourEtDeLaSerie(tour, index_match, phase.IdCompetition, annee, id_conference, phase.Id))
             {
                 CalendrierMatch match = Calendrier_SVC.RechercherMatchParId(correspondance.IdMatch);
@@ -329,14 +332,16 @@ namespace LibSVC.Competitions.Phases
                     continue;
                 int[] score = Calendrier_SVC.RechercherResultatMatch(match.IdMatch);
                 int gagnant = score[0] > score[1] ? match.EquipeHome : match.EquipeAway;
-                int perdant = gagnant == match.EquipeHome ? match.EquipeAway : match.EquipeHome;
-                victoires[gagnant] = (victoires.ContainsKey(gagnant) ? victoires[gagnant] : 0) + 1;
-                if (!victoires.ContainsKey(perdant))
-                    victoires[perdant] = 0;
+                foreach (int equipe in new[] { match.EquipeHome, match.EquipeAway })
+                    if (!victoires.ContainsKey(equipe))
+                        victoires[equipe] = new int[2];
+                victoires[gagnant][0]++;
+                victoires[match.EquipeHome][1] += score[0];
+                victoires[match.EquipeAway][1] += score[1];
             }
             if (victoires.Count == 0)
                 return 0;
-            List<KeyValuePair<int, int>> ordre = victoires.OrderByDescending(u => u.Value).ToList();
+            List<KeyValuePair<int, int[]>> ordre = victoires.OrderByDescending(u => u.Value[0]).ThenByDescending(u => u.Value[1]).ToList();
             return vainqueur ? ordre.First().Key : ordre.Last().Key;
         }
 
