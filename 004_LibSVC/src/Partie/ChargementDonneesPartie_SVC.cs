@@ -168,7 +168,7 @@ namespace LibSVC.Partie
                     CompetitionInternationale competition;
                     if (parId.TryGetValue(Convert.ToInt32(reader["id_competition"]), out competition))
                     {
-                        competition.Type = Convert.ToByte(reader["type"]);
+                        competition.Type = Convert.ToInt32(reader["type"]);
                         competition.Frequence = Math.Max((byte)1, Convert.ToByte(reader["frequence"]));
                         competition.AUnPaysOrganisateur = Convert.ToBoolean(reader["pays_organisateur"]);
                     }

@@ -6,9 +6,9 @@ namespace LibMETIER.Competitions.Nationales
     public class CompetitionInternationale : Competition
     {
         /// <summary>
-        /// Le type de la compétition de sélections (coupe du monde, championnat continental ...)
+        /// La compétition principale (id à partir de 10000) qu'une compétition de qualification qualifie ; 0 pour une compétition principale
         /// </summary>
-        public byte Type { get; set; }
+        public int Type { get; set; }
 
         /// <summary>
         /// Le nombre d'années entre deux éditions
