@@ -14,6 +14,7 @@ using LibMETIER.Matchs;
 using LibMETIER.Matchs.ActionsPrecedentes;
 using LibMETIER.Matchs.Joue;
 using LibMETIER.Matchs.Joue.Arbitres;
+using LibMETIER.Matchs.Reqs;
 using LibMETIER.Matchs.Simule;
 using LibMETIER.Statistiques;
 using LibMETIER.Systemes;
@@ -213,15 +214,9 @@ namespace Tests
             MatchJoue match;
             try
             {
-                // A side left with fewer than five players (fouls, injuries) forfeits, a rare end that the rules give:
-                // that match is played again
-                int essais = 0;
-                do
-                {
-                    match = CreerMatchJoue(rapide);
-                    for (int appels = 0; match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && match.EtatDuMatch < MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME && appels < 20000; appels++)
-                        match.SimulerUneAction();
-                } while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && ++essais < 3);
+                match = CreerMatchJoue(rapide);
+                for (int appels = 0; match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && appels < 20000; appels++)
+                    match.SimulerUneAction();
             }
             finally
             {
@@ -253,6 +248,30 @@ namespace Tests
                 return;
             Assert.All(match.Equipes.SelectMany(e => e.Joueurs.Take(5)), j => Assert.Equal(tickBallon, j.GetEnCours()));
             Assert.All(match.Arbitres, a => Assert.Equal(tickBallon, a.GetEnCours()));
+        }
+
+        /// <summary>
+        /// In a quick match the defender's foul is forced or forbidden on his own side's fouls: a side without a foul
+        /// late in a quarter fouls, whatever the fouls of the side with the ball.
+        /// </summary>
+        [Fact]
+        public void UnMatchRapideBorneLesFautesSurLeCoteQuiDefend()
+        {
+            MatchJoue match = CreerMatchJoue(true);
+            byte attaque = match.Score.EquipeQuiPossedeLaBalle, defense = Match.GetEquipeAutre(attaque);
+            for (int i = 0; i < 9; i++)
+                match.Score.AjouterStatistiques(attaque, new StatistiquesJoueur(0) { Fautes = 1 });
+            match.Score.QuartTempsActuel = 1;
+            match.Score.QuartTempsTime = 100000;
+            match.Score.Horloge24 = 10000;
+            match.Score.IsTempsDefileActuellement = true;
+            JoueurMatchJoue attaquant = match.Equipes[attaque].Joueurs[0];
+            attaquant.CurrentPosition = new Position(match.Score.IsDroite ? 21 : 7, 7.5);
+            var req = new ReqFaitTonBoulotJoueur { Parent = match, JoueurConcerne = attaquant, RangEquipeDuJoueurConcerne = attaque, RangEquipeAdverse = defense };
+
+            RepFaitTonBoulotJoueur rep = new FondamentalDefensif().EstCeQueCeJoueurFaitUneFauteRapidement(match.Equipes[defense].Joueurs[0], req, new RepFaitTonBoulotJoueur(attaquant), 0, 10);
+
+            Assert.Equal(defense, Assert.IsType<Faute>(rep.ActionPrecedente).RangEquipeDuJoueurQuiFaitLaFaute);
         }
 
         [Fact]

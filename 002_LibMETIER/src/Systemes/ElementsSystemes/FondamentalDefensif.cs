@@ -528,9 +528,10 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
 
                         // Correction pour borner
-                        if (req.Parent.CoefficientsPourBorner.UneFauteEstElleNecessaire(req))
+                        ReqFaitTonBoulotJoueur reqDefenseur = new ReqFaitTonBoulotJoueur { Parent = req.Parent, JoueurConcerne = defenseur_concerne, RangEquipeDuJoueurConcerne = rangEquipeDefenseur, RangEquipeAdverse = req.RangEquipeDuJoueurConcerne };
+                        if (req.Parent.CoefficientsPourBorner.UneFauteEstElleNecessaire(reqDefenseur))
                             uneFauteEstPossible = true;
-                        else if (req.Parent.CoefficientsPourBorner.UneFauteEstElleInterdite(req))
+                        else if (req.Parent.CoefficientsPourBorner.UneFauteEstElleInterdite(reqDefenseur))
                             uneFauteEstPossible = false;
 
                         // A deliberate foul always goes through, even when the bounding
