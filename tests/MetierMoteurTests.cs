@@ -252,7 +252,7 @@ namespace Tests
 
         /// <summary>
         /// In a quick match the defender's foul is forced or forbidden on his own side's fouls: a side without a foul
-        /// late in a quarter fouls, whatever the fouls of the side with the ball.
+        /// late in a quarter fouls, whatever the fouls of the side with the ball, and the foul counts for its side's limits.
         /// </summary>
         [Fact]
         public void UnMatchRapideBorneLesFautesSurLeCoteQuiDefend()
@@ -272,6 +272,7 @@ namespace Tests
             RepFaitTonBoulotJoueur rep = new FondamentalDefensif().EstCeQueCeJoueurFaitUneFauteRapidement(match.Equipes[defense].Joueurs[0], req, new RepFaitTonBoulotJoueur(attaquant), 0, 10);
 
             Assert.Equal(defense, Assert.IsType<Faute>(rep.ActionPrecedente).RangEquipeDuJoueurQuiFaitLaFaute);
+            Assert.Equal(CoefficientLastActionType.FAUTE, match.CoefficientsPourBorner.DernieresActions[defense].Single().Type);
         }
 
         [Fact]

@@ -258,7 +258,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
                 defenseur.AjouterDerniereAction((Int32)DerniereActionType.FAUTE_SOUFFERTE, req.Parent.Score.TempsEcoule);
                 req.JoueurConcerne.AjouterDerniereAction((Int32)DerniereActionType.FAUTE_PROVOQUEE, req.Parent.Score.TempsEcoule);
-                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
+                req.Parent.CoefficientsPourBorner.AjouterUneAction(rangEquipeDefenseur, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
                 if (req.Parent.IsEquipeIA(rangEquipeDefenseur))
                     req.Parent.FaireLesChangementsDeLIA();
             }
