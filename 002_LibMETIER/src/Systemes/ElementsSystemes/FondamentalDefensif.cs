@@ -258,7 +258,7 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
                 defenseur.AjouterDerniereAction((Int32)DerniereActionType.FAUTE_SOUFFERTE, req.Parent.Score.TempsEcoule);
                 req.JoueurConcerne.AjouterDerniereAction((Int32)DerniereActionType.FAUTE_PROVOQUEE, req.Parent.Score.TempsEcoule);
-                req.Parent.CoefficientsPourBorner.AjouterUneAction(req.RangEquipeDuJoueurConcerne, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
+                req.Parent.CoefficientsPourBorner.AjouterUneAction(rangEquipeDefenseur, req.Parent.Score.TempsEcoule, CoefficientLastActionType.FAUTE);
                 if (req.Parent.IsEquipeIA(rangEquipeDefenseur))
                     req.Parent.FaireLesChangementsDeLIA();
             }
@@ -528,9 +528,10 @@ namespace LibMETIER.Systemes.ElementsSystemes
 
 
                         // Correction pour borner
-                        if (req.Parent.CoefficientsPourBorner.UneFauteEstElleNecessaire(req))
+                        ReqFaitTonBoulotJoueur reqDefenseur = new ReqFaitTonBoulotJoueur { Parent = req.Parent, JoueurConcerne = defenseur_concerne, RangEquipeDuJoueurConcerne = rangEquipeDefenseur, RangEquipeAdverse = req.RangEquipeDuJoueurConcerne };
+                        if (req.Parent.CoefficientsPourBorner.UneFauteEstElleNecessaire(reqDefenseur))
                             uneFauteEstPossible = true;
-                        else if (req.Parent.CoefficientsPourBorner.UneFauteEstElleInterdite(req))
+                        else if (req.Parent.CoefficientsPourBorner.UneFauteEstElleInterdite(reqDefenseur))
                             uneFauteEstPossible = false;
 
                         // A deliberate foul always goes through, even when the bounding
