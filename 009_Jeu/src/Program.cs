@@ -152,9 +152,10 @@ namespace Jeu
 
         /// <summary>
         /// Une nouvelle carrière sur la base de départ : la partie créée, le premier club de la base choisi avec un
-        /// nouveau coach, puis la partie chargée (son premier jour passe) ; une partie du même nom est remplacée
+        /// nouveau coach (et la sélection donnée, s'il y en a une), puis la partie chargée (son premier jour passe) ;
+        /// une partie du même nom est remplacée
         /// </summary>
-        public static void NouvelleCarriere(string partie)
+        public static void NouvelleCarriere(string partie, int id_equipe_nationale = 0)
         {
             QuitterLaPartie();
             List<string[]> bases = NouvellePartie_SVC.RechercherToutesLesBasesLocales();
@@ -177,7 +178,7 @@ namespace Jeu
             // Les compétitions cochées jouées : le championnat du club, et celles de sélections que la base donne jouées
             List<Tuple<int, byte>> jouees = CompetitionsNationales_SVC.RechercherToutesLesCompetitions().Where(u => u.TypeDeSimulation != 0).Select(u => Tuple.Create(u.Id, u.TypeDeSimulation)).ToList();
             jouees.Add(Tuple.Create(club.ChampionnatId, (byte)EnumCompetitionMode.Jouer));
-            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, 0, annee, club.PaysId, jouees, 0, 0, 0, 0);
+            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, annee - 40, 0, club.IdEquipe, id_equipe_nationale, annee, club.PaysId, jouees, 0, 0, 0, 0);
             Console.WriteLine("New career " + partie + ": coach of " + club.NomCourtEquipe);
             Metrics_SVC.EnvoyerUneMetricALaCreationDePartie(club.IdEquipe, true, club.ChampionnatId, club.PaysId, Connexion_Bdd.BASE_PAR_DEFAUT);
 

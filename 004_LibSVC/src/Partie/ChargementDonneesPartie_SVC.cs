@@ -414,8 +414,8 @@ namespace LibSVC.Partie
         }
 
         /// <summary>
-        /// Charge tous les coachs (DYN_coach) avec leurs contrats en cours ; ceux qui n'ont ni club ni
-        /// sélection et ne sont pas à la retraite sont les coachs libres
+        /// Charge tous les coachs (DYN_coach) avec leurs contrats en cours ; chacun est le coach de son club
+        /// et de sa sélection ; ceux qui n'ont ni club ni sélection et ne sont pas à la retraite sont les coachs libres
         /// </summary>
         public static void ChargerCoachs()
         {
@@ -434,6 +434,8 @@ namespace LibSVC.Partie
                 {
                     Coachs_Memoire.CorrespondanceIdCoachs[coachs[i].IdCoach] = i;
                     Coachs_SVC.InstancierCoach(coachs[i]);
+                    foreach (Equipe equipe in new[] { coachs[i].EquipeId, coachs[i].EquipeNationaleId }.Where(u => u > 0).Select(RechercherEquipeChargee).Where(u => u != null))
+                        equipe.CoachId = coachs[i].IdCoach;
                     if (coachs[i].EquipeId == 0 && coachs[i].EquipeNationaleId == 0 && coachs[i].Retraite == 0)
                     {
                         Coachs_Memoire.CoachsLibres.Add(coachs[i].IdCoach);

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jeu;
+using LibBDD;
+using LibMEMOIRE.Partie;
+using LibMETIER.Equipes.Nationales;
+using LibMETIER.Joueurs;
+using LibSVC.Equipes;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The coaches of the clubs and national teams of a career made by the start, as it goes on and after a reload
+    /// </summary>
+    public class CoachsTests
+    {
+        [Fact]
+        public void LaSelectionDeLUtilisateurJoueSesMatchsDeCoupeApresUnRechargement()
+        {
+            // The base has a free coach of the second country, whom its national team hires; the user chose national team 1 as well.
+            // The day before its gathering he calls up twelve players and three reserves among those its screen lists, then the
+            // career is saved and loaded again
+            SelectionsTests.BaseAvecUneCoupeDeSelections();
+            BaseDeTest.Ligne("DYN_coach", "id_coach", 5, "nom", "Other", "prenom", "Oscar", "nationalite", 2, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
+            Connexion_Bdd.SauvegarderPartie();
+            Program.NouvelleCarriere("Selectionneur", 50001);
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 16))
+                Program.JouerUnJour();
+            EquipeNationale equipe = EquipesNationales_SVC.RechercherEquipeNationaleParId(50001);
+            List<Joueur> joueurs = EquipesNationales_SVC.RechercherTousLesJoueursSelectionnables(equipe).Where(u => EquipesNationales_SVC.LeJoueurPeutIlEtreSelectionne(u, equipe)).Take(15).ToList();
+            for (int i = 0; i < joueurs.Count; i++)
+                EquipesNationales_SVC.AjouterUnJoueurALaSelection(joueurs[i].EtatCivil.IdJoueur, (byte)(i < 12 ? 0 : 1), equipe);
+            Connexion_Bdd.SauvegarderPartie();
+            Assert.True(Program.ChargerCarriere("Selectionneur"));
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 9, 8))
+                Program.JouerUnJour();
+
+            // Its two cup matches are played, by the players he called up
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_competition = 10000"));
+            string stats = "SELECT COUNT(*) FROM DYN_stat s JOIN DYN_calendrier c ON c.match_id = s.match_id WHERE c.id_competition = 10000 AND s.id_equipe = 50001";
+            Assert.True(BaseDeTest.Nombre(stats) > 0);
+            Assert.Equal(BaseDeTest.Nombre(stats), BaseDeTest.Nombre(stats + " AND s.id_joueur IN (SELECT id_joueur FROM DYN_selection WHERE id_equipe = 50001)"));
+        }
+    }
+}
