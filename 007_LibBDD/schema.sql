@@ -712,7 +712,6 @@ CREATE TABLE DYN_equipe (
     ennemie1 INTEGER,
     ennemie2 INTEGER,
     sexe INTEGER,
-    coach_id INTEGER,
     pays_id INTEGER,
     renomee REAL,
     renomee_nationale REAL,

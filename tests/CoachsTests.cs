@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Joueurs;
+using LibSVC.Coachs;
+using LibSVC.Contrats;
 using LibSVC.Equipes;
+using LibSVC.Partie;
 using Xunit;
 
 namespace Tests
@@ -42,6 +46,23 @@ namespace Tests
             string stats = "SELECT COUNT(*) FROM DYN_stat s JOIN DYN_calendrier c ON c.match_id = s.match_id WHERE c.id_competition = 10000 AND s.id_equipe = 50001";
             Assert.True(BaseDeTest.Nombre(stats) > 0);
             Assert.Equal(BaseDeTest.Nombre(stats), BaseDeTest.Nombre(stats + " AND s.id_joueur IN (SELECT id_joueur FROM DYN_selection WHERE id_equipe = 50001)"));
+        }
+
+        [Fact]
+        public void LeClubQuiALicencieLUtilisateurEngageUnCoachApresUnRechargement()
+        {
+            // Club 1 fires the user, who asks in the game's settings to be offered no club job; the career is saved and loaded again
+            Program.Lancer(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), new string[0]);
+            Program.NouvelleCarriere("Licencie");
+            Contrats_SVC.LicencierCoach(Coachs_SVC.RechercherCoachParId(Partie_Memoire.Coach_id), 1);
+            Partie_Memoire.IgnorerOffresClubs = true;
+            ParametresPartie_SVC.MettreAJourTousLesParametres();
+            Connexion_Bdd.SauvegarderPartie();
+            Assert.True(Program.ChargerCarriere("Licencie"));
+            for (int jour = 0; jour < 12; jour++)
+                Program.JouerUnJour();
+
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 1"));
         }
     }
 }

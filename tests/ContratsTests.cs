@@ -45,7 +45,7 @@ namespace Tests
             BaseDeTest.Ligne("DYN_equipe", "id_equipe", 0, "nom_equipe", "Libres", "nom_court_equipe", "L");
             foreach (int equipe in new[] { 3, 4 })
             {
-                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1,
                     "budget", 1000000, "masse_salariale", 500000, "renomee", 60, "pays_id", 1);
                 BaseDeTest.Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
                 BaseDeTest.Ligne("DYN_besoin_equipe", "id", equipe, "id_equipe", equipe, "poste", 1, "phase", 2);

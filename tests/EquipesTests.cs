@@ -53,7 +53,7 @@ namespace Tests
                 "attribut_vitesse", "attribut_endurance", "attribut_detente", "attribut_puissance", "attribut_explosivite", "attribut_acc" };
             foreach (int equipe in new[] { 3, 4 })
             {
-                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1, "coach_id", equipe,
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "nom_court_equipe", "C" + equipe, "championnat_id", 1, "joue", 1,
                     "budget", 1000000, "capacite_salle", 3000, "renomee", 60);
                 BaseDeTest.Ligne("DYN_coach", "id_coach", equipe, "nom", "Coach", "prenom", "C", "equipe_id", equipe, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
                 BaseDeTest.Ligne("DYN_satisfaction", "id_equipe", equipe, "satisfaction_dirigeant", 50, "satisfaction_supporter", 50);

@@ -260,13 +260,6 @@ namespace LibSVC.Partie
                 //On associe notre équipe au coach depuis la BDD
                 using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_coach SET equipe_id=" + id_equipe_choisie + ", equipe_nationale_id=" + id_equipe_nationale_choisie + " WHERE attribut_controle_user=1", databaseInfos.Item1))
                     command.ExecuteNonQuery();
-                // et le club au coach : ses objectifs donnent leur renommée au coach qu'il lit
-                using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_equipe SET coach_id = @id_coach WHERE id_equipe = @id_equipe", databaseInfos.Item1))
-                {
-                    command.Parameters.AddWithValue("@id_coach", id_coach);
-                    command.Parameters.AddWithValue("@id_equipe", id_equipe_choisie);
-                    command.ExecuteNonQuery();
-                }
 
                 #region Langues
                 Langues_SVC.AjouterLesLanguesDuCoachCreationPartie(coach);

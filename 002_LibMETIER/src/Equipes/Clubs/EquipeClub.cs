@@ -46,7 +46,6 @@ namespace LibMETIER.Equipes.Clubs
                 Ennemie1 = Convert.ToInt32(r["ennemie1"]);
                 Ennemie2 = Convert.ToInt32(r["ennemie2"]);
                 _sexe = Convert.ToByte(r["sexe"]);
-                CoachId = Convert.ToInt32(r["coach_id"]);
                 PaysId = Convert.ToInt32(r["pays_id"]);
                 Renomee = Convert.ToSingle(r["renomee"]);
                 RenomeeNationale = Convert.ToSingle(r["renomee_nationale"]);

@@ -149,11 +149,11 @@ namespace LibDAO.Equipes.Clubs
 				DatabaseInfos sqlDBInfos = Connexion_Bdd.getCurrentSQLiteConnection();
 				using (SQLiteCommand command = new SQLiteCommand("INSERT OR REPLACE INTO DYN_equipe (id_equipe, nom_equipe, nom_court_equipe, championnat_id, joue, type_recrutement, "
 					+ "equipe_associee, type_association, age_min, age_max, categorie_age_calendrier, id_salle, capacite_salle, id_ville, president, abrev_nom, abrev_logo, "
-					+ "couleur_home, couleur_away, ennemie1, ennemie2, sexe, coach_id, pays_id, renomee, renomee_nationale, budget, masse_salariale, vacances, "
+					+ "couleur_home, couleur_away, ennemie1, ennemie2, sexe, pays_id, renomee, renomee_nationale, budget, masse_salariale, vacances, "
 					+ "cohesion_attaque, cohesion_defense_individuelle, cohesion_defense_zone) "
 					+ "VALUES (@id_equipe, @nom_equipe, @nom_court_equipe, @championnat_id, @joue, @type_recrutement, "
 					+ "@equipe_associee, @type_association, @age_min, @age_max, @categorie_age_calendrier, @id_salle, @capacite_salle, @id_ville, @president, @abrev_nom, @abrev_logo, "
-					+ "@couleur_home, @couleur_away, @ennemie1, @ennemie2, @sexe, @coach_id, @pays_id, @renomee, @renomee_nationale, @budget, @masse_salariale, @vacances, "
+					+ "@couleur_home, @couleur_away, @ennemie1, @ennemie2, @sexe, @pays_id, @renomee, @renomee_nationale, @budget, @masse_salariale, @vacances, "
 					+ "@cohesion_attaque, @cohesion_defense_individuelle, @cohesion_defense_zone)", sqlDBInfos.Item1))
 				{
 					command.Parameters.AddWithValue("@id_equipe", equipe.IdEquipe > 0 ? (object)equipe.IdEquipe : DBNull.Value);
@@ -178,7 +178,6 @@ namespace LibDAO.Equipes.Clubs
 					command.Parameters.AddWithValue("@ennemie1", equipe.Ennemie1);
 					command.Parameters.AddWithValue("@ennemie2", equipe.Ennemie2);
 					command.Parameters.AddWithValue("@sexe", equipe.Sexe);
-					command.Parameters.AddWithValue("@coach_id", equipe.CoachId);
 					command.Parameters.AddWithValue("@pays_id", equipe.PaysId);
 					command.Parameters.AddWithValue("@renomee", equipe.Renomee);
 					command.Parameters.AddWithValue("@renomee_nationale", equipe.RenomeeNationale);
