@@ -64,5 +64,24 @@ namespace Tests
 
             Assert.Equal(1L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_coach WHERE equipe_id = 1"));
         }
+
+        [Fact]
+        public void LeMatchDeLUtilisateurContreUnClubSansCoachSeJoueEtSEnregistre()
+        {
+            // The base's coaches of clubs 1 and 3 have retired: club 3 has no coach and finds no free one to hire
+            Program.Lancer(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), new string[0]);
+            Connexion_Bdd.MettreString(Connexion_Bdd.BASE_PAR_DEFAUT);
+            BaseDeTest.Valeur("UPDATE DYN_coach SET equipe_id = 0, retraite = 1 WHERE id_coach IN (1, 3)");
+            Connexion_Bdd.SauvegarderPartie();
+            Program.NouvelleCarriere("SansCoach");
+            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 4))
+                Program.JouerUnJour();
+
+            // The user's matches against club 3 so far (the championship's first round among them) have their results
+            string matchs = "SELECT COUNT(*) FROM DYN_calendrier WHERE 1 IN (equipe_home, equipe_away) AND 3 IN (equipe_home, equipe_away) AND date < "
+                + LibMETIER.Dates.DateMetier.RechercherNombreSecondesDansLaDate(Partie_Memoire.DateActuelle);
+            Assert.True(BaseDeTest.Nombre(matchs) > 0);
+            Assert.Equal(BaseDeTest.Nombre(matchs), BaseDeTest.Nombre(matchs + " AND match_id IN (SELECT id_match FROM DYN_resultat)"));
+        }
     }
 }
