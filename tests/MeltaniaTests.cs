@@ -25,8 +25,8 @@ namespace Tests
                 + "INSERT INTO STA_conference_championnat VALUES (1, 44, 'East', 1, 8), (2, 44, 'West', 1, 8); INSERT INTO STA_division_championnat VALUES (1, 44, 1, 'East'), (2, 44, 2, 'West');";
             for (int k = 1; k <= 4; k++)
                 lignes += DraftTests.Copie("DYN_salle", "id_salle <= 4", "id_salle = id_salle + " + 4 * k)
-                    + DraftTests.Copie("DYN_equipe", "id_equipe BETWEEN 1 AND 4", "id_equipe = id_equipe + " + 4 * k + ", id_salle = id_salle + " + 4 * k + ", championnat_id = 44, coach_id = coach_id + "
-                        + 4 * k + ", conference = " + (6 - k) / 2 + ", division = " + (6 - k) / 2)
+                    + DraftTests.Copie("DYN_equipe", "id_equipe BETWEEN 1 AND 4", "id_equipe = id_equipe + " + 4 * k + ", id_salle = id_salle + " + 4 * k + ", championnat_id = 44, conference = "
+                        + (6 - k) / 2 + ", division = " + (6 - k) / 2)
                     + DraftTests.Copie("DYN_coach", "id_coach <= 4", "id_coach = id_coach + " + 4 * k + ", equipe_id = equipe_id + " + 4 * k)
                     + DraftTests.Copie("DYN_joueur", "joueur_id <= 48", "joueur_id = joueur_id + " + 100 * k + ", team_id = team_id + " + 4 * k)
                     + DraftTests.Copie("DYN_contrat", "id_joueur <= 48", "id = id + " + 100 * k + ", id_joueur = id_joueur + " + 100 * k + ", id_equipe = id_equipe + " + 4 * k);
