@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using LibBDD;
 using Xunit;
 
@@ -63,6 +65,16 @@ namespace Tests
         public static object Valeur(string sql)
         {
             return new SQLiteCommand(sql, Connexion_Bdd.getCurrentSQLiteConnection().Item1).ExecuteScalar();
+        }
+
+        /// <summary>An address on this machine where nothing listens yet</summary>
+        public static string AdresseLibre()
+        {
+            TcpListener port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string adresse = "http://localhost:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            return adresse;
         }
 
         /// <summary>Le nombre que rend une requête sur la partie ouverte</summary>

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization;
 using Jeu;
 using LibMEMOIRE.Partie;
@@ -33,16 +31,6 @@ namespace Tests
             this.carriere = carriere;
         }
 
-        /// <summary>An address on this machine where nothing listens yet</summary>
-        private static string AdresseLibre()
-        {
-            TcpListener port = new TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            string adresse = "http://localhost:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
-            port.Stop();
-            return adresse;
-        }
-
         /// <summary>What the start prints while the action runs</summary>
         private static string Sortie(Action action)
         {
@@ -57,7 +45,7 @@ namespace Tests
         [Fact]
         public void UneCopieQueLeServeurDeLaVersionBloqueSArreteAvantLaCarriereEtDitPourquoi()
         {
-            Serveurs.ServeurMetriques = AdresseLibre();
+            Serveurs.ServeurMetriques = BaseDeTest.AdresseLibre();
             MetricsServer.ServeurMetriques serveur = new MetricsServer.ServeurMetriques(Serveurs.ServeurMetriques);
             serveur.Demarrer();
             // A steam_api.dll that is not the game's: Steam_SVC reports the copy cracked, the stand-in answers 2
@@ -85,7 +73,7 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(dossier, "Parameters"));
             using (Stream fichier = File.Create(Path.Combine(dossier, "Parameters", "offlineStorage.pbm")))
                 new DataContractSerializer(typeof(List<InformationEchouee>), new[] { typeof(AjoutSucces) }).WriteObject(fichier, new List<InformationEchouee> { new AjoutSucces("TRADE") });
-            Serveurs.ServeurClassements = AdresseLibre();
+            Serveurs.ServeurClassements = BaseDeTest.AdresseLibre();
             Program.Lancer(dossier, new string[0]);
 
             OnlineServer.ServeurClassements serveur = new OnlineServer.ServeurClassements(Serveurs.ServeurClassements);

@@ -19,8 +19,6 @@ using LibSVC.Simulations;
 using LibCONSTANTES;
 using System.Data.SQLite;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using LibSVC.Online;
 using LibTRANSVERSE.Helper;
 using Xunit;
@@ -143,10 +141,7 @@ namespace Tests
             string dossier = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(dossier, "Parameters"));
             LibCONSTANTES.Options.Options_CONSTANTES.dossierMesDocuments = dossier;
-            TcpListener portLibre = new TcpListener(IPAddress.Loopback, 0);
-            portLibre.Start();
-            Serveurs.ServeurClassements = "http://localhost:" + ((IPEndPoint)portLibre.LocalEndpoint).Port + "/";
-            portLibre.Stop();
+            Serveurs.ServeurClassements = BaseDeTest.AdresseLibre();
 
             // Sans serveur : le succès attend, gardé hors ligne d'une session à l'autre
             OnlineStandings_SVC.InitialiserLesClassementsEnLigne(null, null);

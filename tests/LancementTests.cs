@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Jeu;
 using LibMEMOIRE.Partie;
@@ -88,10 +86,7 @@ namespace Tests
         [Fact]
         public void LaSessionLaCarriereEtLeMatchDeLUtilisateurArriventAuServeurDesMetriques()
         {
-            TcpListener portLibre = new TcpListener(IPAddress.Loopback, 0);
-            portLibre.Start();
-            Serveurs.ServeurMetriques = "http://localhost:" + ((IPEndPoint)portLibre.LocalEndpoint).Port + "/";
-            portLibre.Stop();
+            Serveurs.ServeurMetriques = BaseDeTest.AdresseLibre();
             MetricsServer.ServeurMetriques serveur = new MetricsServer.ServeurMetriques(Serveurs.ServeurMetriques);
             serveur.Demarrer();
             try
