@@ -113,6 +113,9 @@ namespace Tests
         public void LExempleDonneAuxVisagesLeurPeauEtAuxClubsUnStaffDontLeScoutTrouveDesJoueurs()
         {
             Program.Lancer(Dossier(), new string[0]);
+            // The free staff's fame is drawn at random, and a club hires only a scout of fame near its level (about one
+            // draw in five): a fixed draw, so that the base's nine scouts give the clubs one
+            Partie_Memoire.random = new System.Random(1);
             Program.NouvelleCarriere("Exemple");
             string peau = ImageBlanche("images/decor/faces/men/skin.png");
             try
