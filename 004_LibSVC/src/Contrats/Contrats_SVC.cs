@@ -141,8 +141,7 @@ namespace LibSVC.Contrats
                 Coach coach = Coachs_SVC.RechercherCoachParId(idc);
 
                 // A club contract and an international contract are kept in separate fields, and a
-                // coach may hold one of each. Only the club branch writes the team id to the
-                // database.
+                // coach may hold one of each. Each branch writes its team id to the database.
                 if (_mc is ContratCoachClub)
                 {
                     coach.ContratClub = (ContratCoachClub)_mc;
@@ -155,6 +154,7 @@ namespace LibSVC.Contrats
                     coach.ContratInternational = (ContratCoachInternational)_mc;
 
                     coach.EquipeNationaleId = idt;
+                    Coachs_SVC.UpdateTeamIdNationalCoach(coach, idt);
                 }
 
                 // The team points to the new coach whichever kind of contract this is.

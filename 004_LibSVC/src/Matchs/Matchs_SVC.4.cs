@@ -1126,6 +1126,9 @@ namespace LibSVC.Matchs
                 Dictionary<int, List<RecordsJoueur>> recordsJoueurs = Statistiques.Records_Joueurs_SVC.RechercherLesRecordsSurUnMatchDesJoueurs(_joueurs.Select(u => u.ObjetJoueur.EtatCivil.IdJoueur).ToList(),
                     new byte[] { StatistiquesRecordJoueur.POINTS, StatistiquesRecordJoueur.REBONDS, StatistiquesRecordJoueur.PASSES_DECISIVES });
                 EnvoyerLesMessagesPourLesRecordsSurUnMatch(game, competition, mon_equipe, _joueurs, recordsCompetition, recordsEquipe, recordsJoueurs);
+                // Les totaux sont ceux des compétitions : un match amical (compétition 0) n'en a pas
+                if (competition.Id <= 0)
+                    return;
 
                 // Les statistiques de la saison, sans puis avec celles de ce match, filtrées comme les totaux le font
                 List<TupleStatsAndDatePlayer> saisonCompetition = LibDAO.Statistiques.Statistiques_DAO.RechercherLesStatistiquesDeLaCompetition(competition.Id, (byte)EPhasesCompetition.Toutes)

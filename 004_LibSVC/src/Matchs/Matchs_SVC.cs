@@ -848,8 +848,9 @@ namespace LibSVC.Matchs
             {
                 Parent.Score.IsMatchTermine = true;
                 // Statistics are saved only for a match that ended normally; an interrupted or
-                // force-ended match is settled by forfeit.
-                if (Parent.EtatDuMatch != (byte)LibMETIER.Enumerations.eEtatMatch.Interrompu && Parent.EtatDuMatch != (byte)LibMETIER.Enumerations.eEtatMatch.FinForce)
+                // force-ended match, or one that a side can no longer play, is settled by forfeit.
+                if (Parent.EtatDuMatch != (byte)LibMETIER.Enumerations.eEtatMatch.Interrompu && Parent.EtatDuMatch != (byte)LibMETIER.Enumerations.eEtatMatch.FinForce
+                    && Parent.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME && Parent.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY)
                 {
                     SauverStats(Parent);
                 }

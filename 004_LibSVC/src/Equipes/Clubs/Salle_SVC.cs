@@ -117,6 +117,12 @@ namespace LibSVC.Equipes.Clubs
                 salle.setEtatTravauxTribune(couronne, direction, true);
                 salle.setTempsTravauxTribune(couronne, direction, duree);
                 salle.setDateDebutTravauxTribune(couronne, direction, Partie_Memoire.DateActuelle);
+                // Une tribune à construire a dès le début la capacité et le confort de ses travaux : à leur fin, elle est seulement construite
+                if (!salle.getEtatConstructionTribune(couronne, direction))
+                {
+                    salle.setTribuneCapacite(couronne, direction, capacite);
+                    salle.setTribuneConfort(couronne, direction, confort);
+                }
                 UpdateProprietes(salle);
                 setEnTravaux(id_equipe, salle.IdSalle, true);
                 Evenements_SVC.AjouterEvenement(0, salle.getDateFinTravauxTribune(couronne, direction), new FinDesTravaux(), id_equipe, couronne, 0, capacite, confort, 0, 0, 0, 0, direction);
