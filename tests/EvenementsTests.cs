@@ -83,6 +83,24 @@ namespace Tests
         }
 
         [Fact]
+        public void UneNouvelleTribuneAjouteSesPlacesALaSalleMemeApresUnRechargement()
+        {
+            carriere.Charger("Tribune");
+            SalleXML salle = EquipesClubs_SVC.RechercherEquipeParId(2).Salle;
+            int places = salle.getTribuneCapaciteTotale();
+            Assert.False(salle.getEtatConstructionTribune(2, "nord"));
+            Salle_SVC.LancerDesTravaux(2, 2, "nord", 2000, 1, 2);
+            Jouer(3);
+            LibBDD.Connexion_Bdd.SauvegarderPartie();
+            Assert.True(Program.ChargerCarriere("Tribune"));
+
+            salle = EquipesClubs_SVC.RechercherEquipeParId(2).Salle;
+            Assert.True(salle.getEtatConstructionTribune(2, "nord"));
+            Assert.Equal(1, salle.getTribuneConfort(2, "nord"));
+            Assert.Equal(places + 2000, salle.getTribuneCapaciteTotale());
+        }
+
+        [Fact]
         public void LesDirigeantsRepondentAUneDemandeDAgrandissementDeLaSalle()
         {
             carriere.Charger("Agrandissement");

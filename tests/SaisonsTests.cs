@@ -5,15 +5,20 @@ using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
 using LibMETIER.Joueurs;
+using LibMETIER.Calendrier;
 using LibMETIER.Matchs;
+using LibMETIER.Matchs.Joue;
 using LibSVC;
+using LibSVC.Calendriers;
 using LibSVC.Classements;
 using LibSVC.Competitions;
 using LibSVC.Joueurs;
+using LibSVC.Matchs;
 using LibSVC.Messageries;
 using LibSVC.Options;
 using LibSVC.Recompenses;
 using LibSVC.Statistiques;
+using LibSVC.Tactiques;
 using LibMEMOIRE.Options;
 using Xunit;
 
@@ -93,6 +98,31 @@ namespace Tests
             var classement = Classements_SVC.RechercherLesClassementsClassiques(1, 2016, 1).OrderBy(u => u.Position).ToList();
             Assert.Equal(2L, BaseDeTest.Valeur("SELECT defaites FROM DYN_classement_classique WHERE id_equipe = 1"));
             Assert.Equal(classement.Select(u => u.Points).OrderByDescending(u => u), classement.Select(u => u.Points));
+        }
+
+        [Fact]
+        public void UnClubQuiNAPlusCinqJoueursAptesPendantSonMatchLePerdParForfait()
+        {
+            // The user's match of the day, set up as the start sets it up (Program.JouerLeMatch)
+            carriere.Charger("ForfaitEnMatch");
+            CalendrierMatch cm = Calendrier_SVC.RechercherMatchParDateEtEquipe(Partie_Memoire.DateActuelle, 1).Single();
+            Tactiques_SVC.CreerComposition(cm.EquipeHome == 1 ? cm.EquipeAway : cm.EquipeHome, cm, true);
+            MatchJoue match = new MatchJoue(cm, false);
+            Assert.True(Matchs_SVC.CreateMatchJoue(match, cm, 1, Tactiques_SVC.CreerComposition(1, cm, true)));
+
+            // All but four of the opponent's players are hurt during it: the engine ends it as his forfeit
+            int adversaire = cm.EquipeHome == 1 ? 1 : 0;
+            foreach (JoueurMatchJoue joueur in match.Equipes[adversaire].Joueurs.Skip(4))
+                joueur.Blesse = 2;
+            while (match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME
+                && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY)
+                match.SimulerUnTick(1, true);
+            Matchs_SVC.FinMatch(match);
+
+            // It is stored so: 30-0 for the user's club, whatever the score when it stopped
+            Assert.Equal(adversaire == 0 ? MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_HOME : MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY, match.EtatDuMatch);
+            Assert.Equal(adversaire == 0 ? 0L : 30L, BaseDeTest.Valeur("SELECT home_score FROM DYN_resultat WHERE id_match = " + cm.IdMatch));
+            Assert.Equal(adversaire == 0 ? 30L : 0L, BaseDeTest.Valeur("SELECT away_score FROM DYN_resultat WHERE id_match = " + cm.IdMatch));
         }
 
         [Fact]
