@@ -5,10 +5,13 @@ using System.Linq;
 using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
+using LibMETIER.Coachs;
+using LibMETIER.Contrats;
 using LibMETIER.Equipes.Nationales;
 using LibMETIER.Joueurs;
 using LibSVC.Coachs;
 using LibSVC.Contrats;
+using LibSVC.Contrats.ContratChoix;
 using LibSVC.Equipes;
 using LibSVC.Partie;
 using Xunit;
@@ -46,6 +49,30 @@ namespace Tests
             string stats = "SELECT COUNT(*) FROM DYN_stat s JOIN DYN_calendrier c ON c.match_id = s.match_id WHERE c.id_competition = 10000 AND s.id_equipe = 50001";
             Assert.True(BaseDeTest.Nombre(stats) > 0);
             Assert.Equal(BaseDeTest.Nombre(stats), BaseDeTest.Nombre(stats + " AND s.id_joueur IN (SELECT id_joueur FROM DYN_selection WHERE id_equipe = 50001)"));
+        }
+
+        [Fact]
+        public void UneSelectionQuiLePrendPlusTardResteCelleDeLUtilisateurApresUnRechargement()
+        {
+            // The user coaches national team 1 until 15 July; national team 2, which has no coach, offers him to follow on, and he accepts
+            SelectionsTests.BaseAvecUneCoupeDeSelections();
+            Program.NouvelleCarriere("Succession", 50001);
+            Coach coach = Coachs_SVC.RechercherCoachParId(Partie_Memoire.Coach_id);
+            coach.ContratInternational.Fin_jour = 15;
+            coach.ContratInternational.Fin_mois = 7;
+            coach.ContratInternational.Fin_annee = 2016;
+            Contrats_SVC.PersistContratCoach(coach.ContratInternational);
+            ContratCoachInternational offre = new ContratCoachInternational(coach.IdCoach, 50002, Partie_Memoire.DateActuelle, new DateTime(2018, 7, 1), 2000, 2, Partie_Memoire.DateActuelle, 0);
+            Contrats_SVC.PersistContratCoach(offre);
+            Contrats_SVC.AccepterContratCoachNonLibre(coach.IdCoach, new ContratChoixCoachInternational(offre));
+            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 7, 17))
+                Program.JouerUnJour();
+
+            // Once it has started, the career is saved and loaded again: he still coaches national team 2
+            Connexion_Bdd.SauvegarderPartie();
+            Assert.True(Program.ChargerCarriere("Succession"));
+            Assert.Equal(50002, Partie_Memoire.EquipeNationaleId);
+            Assert.Equal(Partie_Memoire.Coach_id, EquipesNationales_SVC.RechercherEquipeNationaleParId(50002).CoachId);
         }
 
         [Fact]
