@@ -5,7 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Jeu;
 using LibBDD;
+using LibMEMOIRE.Partie;
 using Xunit;
 
 // Connexion_Bdd holds the current game in statics: tests that open a game must not run side by side.
@@ -75,6 +77,13 @@ namespace Tests
             string adresse = "http://localhost:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
             port.Stop();
             return adresse;
+        }
+
+        /// <summary>Les jours passent, comme le programme les joue, jusqu'au jour donné compris</summary>
+        public static void JouerJusquAu(DateTime jour)
+        {
+            while (Partie_Memoire.DateActuelle.Date <= jour)
+                Program.JouerUnJour();
         }
 
         /// <summary>Le nombre que rend une requête sur la partie ouverte</summary>

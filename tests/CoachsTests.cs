@@ -65,8 +65,7 @@ namespace Tests
             ContratCoachInternational offre = new ContratCoachInternational(coach.IdCoach, 50002, Partie_Memoire.DateActuelle, new DateTime(2018, 7, 1), 2000, 2, Partie_Memoire.DateActuelle, 0);
             Contrats_SVC.PersistContratCoach(offre);
             Contrats_SVC.AccepterContratCoachNonLibre(coach.IdCoach, new ContratChoixCoachInternational(offre));
-            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 7, 17))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 7, 17));
 
             // Once it has started, the career is saved and loaded again: he still coaches national team 2
             Connexion_Bdd.SauvegarderPartie();

@@ -138,13 +138,11 @@ namespace Tests
             carriere.Charger("Saison");
             // The teams came back from their holidays a day after the game began, a month before the championship
             Assert.Equal(0L, BaseDeTest.Nombre("SELECT SUM(vacances) FROM DYN_equipe WHERE id_equipe > 0"));
-            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2016, 8, 12))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 8, 12));
             // The days of the season's end: renewals (26 June), end of season (30 June), contracts ending and the
             // new season's calendar (1 July)
             Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 20));
-            while (Partie_Memoire.DateActuelle.Date <= new DateTime(2017, 7, 1))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2017, 7, 1));
 
             // The clubs run by the game kept players whose contracts ended by renewing them; the user's club keeps
             // those signed beyond 2017; no club is left without a team

@@ -34,12 +34,6 @@ namespace Tests
             + "INSERT INTO STA_competition_phases VALUES (2, 1, 1, '', '', 1, 0, 2, 2, 2, 1, 1, 0, 4, 0, 0, 0, 0, 0, 0, 0, 0, 4, 0, 1, 1, 0, 0, 1, 0, 'PhasePlayoffs');")
         {
         }
-
-        public static void JouerJusquAu(DateTime jour)
-        {
-            while (Partie_Memoire.DateActuelle.Date <= jour)
-                Program.JouerUnJour();
-        }
     }
 
     /// <summary>
@@ -61,9 +55,9 @@ namespace Tests
             // The days of the season's end (which empties the phases) and of the new calendar, then the second season's
             // regular season, from 7 to 18 August 2017: it ends three days later and its playoffs are drawn
             Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 6, 25));
-            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2017, 7, 1));
+            BaseDeTest.JouerJusquAu(new DateTime(2017, 7, 1));
             Date_SVC.MiseAJourDeLaDate(new DateTime(2017, 8, 6));
-            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2017, 8, 21));
+            BaseDeTest.JouerJusquAu(new DateTime(2017, 8, 21));
 
             Assert.Equal(1, Competitions_SVC.RechercherAvancementDeLaCompetition(1));
         }
@@ -72,7 +66,7 @@ namespace Tests
         public void LesMatchsDuChampionnatNeComptentPasLesAmicaux()
         {
             carriere.Charger("Amicaux");
-            CarriereAvecPlayoffs.JouerJusquAu(new DateTime(2016, 8, 23));
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 8, 23));
             const string matchsDuChampionnat = " JOIN DYN_calendrier c ON c.match_id = s.match_id WHERE c.id_competition = 1 AND c.type_competition <> 2 AND ";
 
             // July holds only friendlies: no player of the month for it
