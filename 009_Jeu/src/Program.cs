@@ -269,7 +269,7 @@ namespace Jeu
 
         /// <summary>
         /// Le match de l'utilisateur joué par le moteur de match, tick après tick jusqu'au score final,
-        /// avec la composition de son équipe et les systèmes des deux équipes, puis enregistré
+        /// avec la composition de son équipe et les systèmes des deux équipes, puis enregistré ; rien (null) pour un forfait
         /// </summary>
         public static MatchJoue JouerLeMatch(CalendrierMatch cm)
         {
@@ -290,7 +290,8 @@ namespace Jeu
                 && match.EtatDuMatch != MatchJoue.CONSTANTE_MATCH_TERMINE_PAR_FORFAIT_AWAY)
                 match.SimulerUnTick(1, true);
             Matchs_SVC.FinMatch(match);
-            return match;
+            // Un forfait pendant le match est enregistré comme celui d'avant le match, et comme lui ne donne rien de son score en cours
+            return match.EtatDuMatch == MatchJoue.CONSTANTE_MATCH_TERMINE ? match : null;
         }
 
         /// <summary>

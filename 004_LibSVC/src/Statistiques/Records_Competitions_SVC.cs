@@ -790,7 +790,7 @@ namespace LibSVC.Statistiques
                 }
                 // Current-season totals are appended to this list below, so each player's archived
                 // rows and current rows are summed together.
-                List<StatistiquesArchivesJoueur> archives = StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDeLaCompetition(id_competition);                
+                List<StatistiquesArchivesJoueur> archives = StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDeLaCompetition(id_competition).Where(u => u.TypeCompetition != (byte)TypeDeLaCompetition.Championnat_Etranger).ToList();                
                 var playersSurLaSaisonGroup = _statistiquesSaisonEnCours
                     .GroupBy(u => new { idJoueur = u.Item1.IdJoueur, idCompetition = u.Item1.IdCompetition, idPhase = u.Item1.IdPhase, typeCompetition = u.Item1.TypeCompetition })
                     .Select(u => new { Cle = u.Key, Liste = u.ToList() }).ToList();

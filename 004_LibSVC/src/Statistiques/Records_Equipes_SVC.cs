@@ -576,7 +576,7 @@ namespace LibSVC.Statistiques
                     _statistiquesSaisonEnCours = Statistiques_DAO.RechercherLesStatistiquesDeLEquipe(id_equipe).Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)TypeCompetition.Publique).ToList();
                 }
                 // Recherche des stats équipe dans la table archivage
-                List<StatistiquesArchivesJoueur> statistiquesArchiveesEquipe = StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDeLEquipe(id_equipe);
+                List<StatistiquesArchivesJoueur> statistiquesArchiveesEquipe = StatistiquesArchivesJoueurs_SVC.RechercherLesStatsArchiveesDeLEquipe(id_equipe).Where(u => u.TypeCompetition != (byte)TypeCompetition.Publique).ToList();
                 // Création des statistiques joueurs à partir des stats de la saison
                 List<Tuple<Tuple<int, int, int, byte>, List<TupleStatsAndDatePlayer>>> queryCompetitionsSaison = _statistiquesSaisonEnCours.GroupBy(u => new Tuple<int, int, int, byte>(u.Item1.IdJoueur, u.Item1.IdCompetition, u.Item1.IdPhase, u.Item1.TypeCompetition), (key, grp) => new Tuple<Tuple<int, int, int, byte>, List<TupleStatsAndDatePlayer>>(key, grp.ToList())).ToList();
                 for (int i = 0; i < queryCompetitionsSaison.Count; i++)

@@ -199,7 +199,7 @@ namespace LibSVC.Statistiques
 
                 //On groupe les statistiques par équipe pour faire un traitement efficace
                 var liste_stats_by_id_equipe = (from u in liste_stats
-                                                where u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Coupe
+                                                where u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Coupe && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Amical
                                                 group u by u.Item1.IdEquipe into grp
                                                 select new
                                                 {
@@ -223,7 +223,7 @@ namespace LibSVC.Statistiques
 
                 //On groupe les statistiques par compétitions pour faire un traitement efficace
                 var liste_stats_by_id_competition = (from u in liste_stats
-                                                     where u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Coupe
+                                                     where u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Coupe && u.Item1.TypeCompetition != (byte)Constantes.Enumere.EnumTypeCompetition.Amical
                                                      group u by u.Item1.IdCompetition into grp
                                                      select new
                                                      {
