@@ -120,6 +120,19 @@ namespace Tests
         }
 
         [Fact]
+        public void UnForfaitPendantLeMatchDeLUtilisateurNeDonneNiInterviewNiFeuilleDeMatch()
+        {
+            // Each foul sends its player off: a side of the user's match soon has fewer than five players
+            carriere.Charger("ForfaitEnJeu", "UPDATE STA_competition_regles SET faute_max = 1");
+            CalendrierMatch cm = Calendrier_SVC.RechercherMatchParDateEtEquipe(Partie_Memoire.DateActuelle, 1).Single();
+
+            // The start hands nothing on, as for a forfeit before the match; the match is stored as the forfeit
+            Assert.Null(Program.JouerUnJour());
+            Assert.Equal(30L, BaseDeTest.Nombre("SELECT home_score + away_score FROM DYN_resultat WHERE id_match = " + cm.IdMatch));
+            Assert.Equal(0L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_interview WHERE id_match = " + cm.IdMatch));
+        }
+
+        [Fact]
         public void UneCarriereAbsenteNeLaissePasDeSauvegardeVide()
         {
             Program.Lancer(carriere.Dossier, new string[0]);
