@@ -135,7 +135,7 @@ namespace LibMETIER.Matchs.Joue
         {            
             listeSystemesPossibles = new List<Systeme>();            
             this.MatchParent = parent;
-            this.Coach = _coach != null ? new LibMETIER.Matchs.Joue.Coachs.CoachMatchJoue(_coach, this) : new LibMETIER.Matchs.Joue.Coachs.CoachMatchJoue(this);
+            this.Coach = _coach != null ? new LibMETIER.Matchs.Joue.Coachs.CoachMatchJoue(_coach, this) : new LibMETIER.Matchs.Joue.Coachs.CoachMatchJoue();
             this.Coach.InitEnervement();
         }
 

@@ -59,7 +59,7 @@ namespace LibMETIER.Matchs.Joue.Coachs
     /// <summary>
     /// Le coach d'une équipe qui n'en a pas : un entraîneur adjoint aux valeurs moyennes, sans objet coach, comme au match simulé
     /// </summary>
-    public CoachMatchJoue(EquipeMatchJoue _parent) :
+    public CoachMatchJoue() :
       base(0, "Entraineur Adjoint", "", 1, 1, 1980, 1, 2, 5, 7, 3, 5, 5, 5)
     {
       Initialiser();
