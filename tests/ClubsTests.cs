@@ -96,8 +96,7 @@ namespace Tests
         {
             Carriere();
             // Le passage mensuel du 1er août, les équipes revenues de vacances
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 2))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 8, 1));
             Assert.True(BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_affinite") > 0);
         }
 

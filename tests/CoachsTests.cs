@@ -33,16 +33,14 @@ namespace Tests
             BaseDeTest.Ligne("DYN_coach", "id_coach", 5, "nom", "Other", "prenom", "Oscar", "nationalite", 2, "jour_naissance", 1, "mois_naissance", 1, "annee_naissance", 1970);
             Connexion_Bdd.SauvegarderPartie();
             Program.NouvelleCarriere("Selectionneur", 50001);
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 16))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 8, 15));
             EquipeNationale equipe = EquipesNationales_SVC.RechercherEquipeNationaleParId(50001);
             List<Joueur> joueurs = EquipesNationales_SVC.RechercherTousLesJoueursSelectionnables(equipe).Where(u => EquipesNationales_SVC.LeJoueurPeutIlEtreSelectionne(u, equipe)).Take(15).ToList();
             for (int i = 0; i < joueurs.Count; i++)
                 EquipesNationales_SVC.AjouterUnJoueurALaSelection(joueurs[i].EtatCivil.IdJoueur, (byte)(i < 12 ? 0 : 1), equipe);
             Connexion_Bdd.SauvegarderPartie();
             Assert.True(Program.ChargerCarriere("Selectionneur"));
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 9, 8))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 9, 7));
 
             // Its two cup matches are played, by the players he called up
             Assert.Equal(2L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_resultat JOIN DYN_calendrier ON match_id = id_match WHERE id_competition = 10000"));
@@ -100,8 +98,7 @@ namespace Tests
             BaseDeTest.Valeur("UPDATE DYN_coach SET equipe_id = 0, retraite = 1 WHERE id_coach IN (1, 3)");
             Connexion_Bdd.SauvegarderPartie();
             Program.NouvelleCarriere("SansCoach");
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 4))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 8, 3));
 
             // The user's matches against club 3 so far (the championship's first round among them) have their results
             string matchs = "SELECT COUNT(*) FROM DYN_calendrier WHERE 1 IN (equipe_home, equipe_away) AND 3 IN (equipe_home, equipe_away) AND date < "

@@ -34,8 +34,7 @@ namespace Tests
             if (sqlDeLaBase.Length > 0)
                 Executer(Connexion_Bdd.BASE_PAR_DEFAUT, sqlDeLaBase);
             Program.NouvelleCarriere(nom);
-            while (Partie_Memoire.DateActuelle.Date < new DateTime(2016, 8, 1))
-                Program.JouerUnJour();
+            BaseDeTest.JouerJusquAu(new DateTime(2016, 7, 31));
             Connexion_Bdd.SauvegarderPartie();
         }
 
