@@ -172,7 +172,10 @@ namespace LibMEMOIRE.Championnats
         {
             // Removes every matching pair; if none is queued nothing changes. Throws for an
             // unknown competition id.
-            JourneePhaseChampionnat[(int)CorrespondanceJourneePhaseChampionnat[id_competition]].RemoveAll(u => { return u.Journee == journee && u.IdPhase == id_phase; });            
+            lock (JourneePhaseChampionnat)
+            {
+                JourneePhaseChampionnat[(int)CorrespondanceJourneePhaseChampionnat[id_competition]].RemoveAll(u => { return u.Journee == journee && u.IdPhase == id_phase; });            
+            }
         }
         #endregion
     }
