@@ -52,9 +52,10 @@ namespace LibMETIER.Competitions
 
         public ReglesCompetition(SQLiteDataReader r, SQLiteConnection connev)
         {
-            // If any read in this block throws, the fields not yet assigned keep their type
-            // defaults (zero, false or null) and the error is only logged; the imposed final
-            // ranking below has its own try, so it is still loaded.
+            // If any read in this block throws, the value fields not yet assigned keep their type
+            // defaults (zero or false), lists, rewards and the cursus key get empty defaults, and
+            // the error is only logged; the imposed final ranking below has its own try, so it is
+            // still loaded.
             try
             {
                 #region Champs de base
@@ -185,6 +186,14 @@ namespace LibMETIER.Competitions
                 // Errors are logged and swallowed, so the object is still built and callers get no
                 // exception.
                 Monitoring.Exception(e, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod(".ctor"));
+                _cleLocaCursus = _cleLocaCursus ?? "";
+                _listePeriodesRecrutementTheoriques = _listePeriodesRecrutementTheoriques ?? new List<Regles.PeriodeRecrutementTheorique>();
+                _listePeriodesRecrutementExacte = _listePeriodesRecrutementExacte ?? new List<Regles.PeriodeRecrutement>();
+                _listePhases = _listePhases ?? new List<Phases.PhaseCompetition>();
+                _listeAnciennesPhases = _listeAnciennesPhases ?? new List<Phases.PhaseCompetition>();
+                _listeRelegationsPromotions = _listeRelegationsPromotions ?? new List<Regles.CompetitionRelegationPromotion>();
+                _listeEquipesNonRelegables = _listeEquipesNonRelegables ?? new List<Regles.CompetitionEquipeNonRelegable>();
+                _informationsRecompenses = _informationsRecompenses ?? new Regles.CompetitionInformationsRecompenses(_idCompetition);
             }
 
             #region Classement final imposé
