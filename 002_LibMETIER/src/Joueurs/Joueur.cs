@@ -768,7 +768,7 @@ namespace LibMETIER.Joueurs
         /// <returns>Etat de la transaction</returns>
         public bool AjouterUnCursus(JoueurCursus cursus, bool modifier_si_existant = true)
         {
-            return _etatCivil.AjouterUnCursus(cursus, true); 
+            return _etatCivil.AjouterUnCursus(cursus, modifier_si_existant); 
         }
 
         /// <summary>
