@@ -1363,17 +1363,17 @@ namespace LibMETIER.Joueurs
                     {
                         double noteAtt = GetAttribut(att);
 
-                        // The loop stops at the first kept rating that the new one beats, with c
-                        // acting as a found flag. It replaces that entry, which is not necessarily
-                        // the weakest. Ties never replace, so the lower index wins.
-                        for (int indexListe = 0, c = 0; indexListe < nbAttributs && c == 0; indexListe++)
+                        // The loop finds the weakest kept rating, and the new one replaces it only
+                        // if it beats it. Ties never replace, so the lower index wins.
+                        int indexFaible = 0;
+                        for (int indexListe = 1; indexListe < nbAttributs; indexListe++)
                         {
-                            if (noteAtt > GetAttribut(retour[indexListe]))
-                            {
-                                retour[indexListe] = att;
-                                c = 1;
-                            }
+                            if (GetAttribut(retour[indexListe]) < GetAttribut(retour[indexFaible]))
+                                indexFaible = indexListe;
                         }
+
+                        if (noteAtt > GetAttribut(retour[indexFaible]))
+                            retour[indexFaible] = att;
                     }
                 }
 
