@@ -217,8 +217,8 @@ namespace LibMETIER.Matchs.ActionsFutures
                     }
 
                     // Ball size follows the rebound curve at the percentage of the path done,
-                    // scaled by 0.7 and divided by 100, then rounded to an integer.
-                    int taille = Convert.ToInt32(Math.Round( 0.7 * Tir.Taille_Balle_Rebond(100.0 * i / nombreCycles, distanceEntreDeuxPositions) / 100,0));
+                    // scaled by 0.7 and divided by 100.
+                    double taille = 0.7 * Tir.Taille_Balle_Rebond(100.0 * i / nombreCycles, distanceEntreDeuxPositions) / 100;
 
                     BallonDuMatch.AjouterPosition(new Position(xi, yi), taille, Ballon.BallonEtatUID.eAuSol, true, null);
                 }
