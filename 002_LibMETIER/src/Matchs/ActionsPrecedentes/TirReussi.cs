@@ -229,15 +229,20 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
             }
             catch (Exception e)
             {
-                // Fallback. The lookups repeated here can throw again if the scorer is missing. If
-                // they don't, play goes on with an inbound to the other team.
+                // Fallback. The lookups repeated here are skipped if the scorer is missing. Then
+                // play goes on with an inbound to the other team.
                 Monitoring.Exception(e, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod());
 
                 byte RangEquipeQuiALaBalle = Parent.GetRangEquipeQuiALaBalle();
 
-                int IdJoueurDeLaStatPoints = StatsPendings.Where(u => u.Stats.Points > 0).FirstOrDefault().IdJoueur;
+                StatistiquesPendings StatPoints = StatsPendings.Where(u => u.Stats.Points > 0).FirstOrDefault();
 
-                Parent.Equipes[RangEquipeQuiALaBalle].RechercherRangJoueurAPartirDeLId(IdJoueurDeLaStatPoints);
+                if (StatPoints != null)
+                {
+                    int IdJoueurDeLaStatPoints = StatPoints.IdJoueur;
+
+                    Parent.Equipes[RangEquipeQuiALaBalle].RechercherRangJoueurAPartirDeLId(IdJoueurDeLaStatPoints);
+                }
 
                 Parent.Equipes[RangEquipeQuiALaBalle].Joueurs[0].GetObjectifARealiserEnCours();
                 Parent.Equipes[RangEquipeQuiALaBalle].Joueurs[1].GetObjectifARealiserEnCours();
