@@ -237,7 +237,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     }
                     else
                     {
-                        if (diffY == 0)
+                        if (diffX == 0)
                         {
                             X = XSuivant;
                             if (Y2 > Y1)
@@ -341,7 +341,7 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                     }
                     else
                     {
-                        if (diffY == 0)
+                        if (diffX == 0)
                         {
                             X = XPrecedent;
                             if (positionCible.Y > position.Y)
