@@ -322,7 +322,7 @@ namespace LibMETIER.Matchs.Algorithmes.Parcours
                     _humain = Position_Utils.IsPositionOccupee(RequeteBoulot, _position, _humainQuiSeDeplace);
                     // Only a free first step is kept as the next position; a blocker on it leaves
                     // it null and forces detours.
-                    if (i == 1 && _humain == null)
+                    if (i == 1 && _humain == null && cheminActuel == _cheminsPossibles[0])
                     {
                         _prochainePosition = _position;
                     }
