@@ -132,8 +132,7 @@ namespace LibMETIER.Matchs
         }
 
         /// <summary>
-        /// Throws when meltaNiaSupprimer exceeds Count. The entries are then left nulled and the
-        /// exception is logged.
+        /// When meltaNiaSupprimer exceeds Count, all recorded entries are removed.
         /// </summary>
         public virtual void SupprimerLesXPremiers(int meltaNiaSupprimer)
         {
@@ -143,7 +142,7 @@ namespace LibMETIER.Matchs
                 {
                     this._ListeDesEtats[i] = null;
                 }
-                this._ListeDesEtats.RemoveRange(0, meltaNiaSupprimer);
+                this._ListeDesEtats.RemoveRange(0, Math.Min(meltaNiaSupprimer, this._ListeDesEtats.Count));
             }
             catch (Exception ex)
             {
