@@ -213,6 +213,10 @@ namespace LibMETIER.Matchs
         {
             try
             {
+                if (meltaNiaSupprimer > this._listeDesEtatDeLaPersonne.Count)
+                {
+                    meltaNiaSupprimer = this._listeDesEtatDeLaPersonne.Count;
+                }
                 // Clearing references before removal helps release each action even if another
                 // list still holds the state.
                 for (int i = 0; i < meltaNiaSupprimer && i < this._listeDesEtatDeLaPersonne.Count; i++)
@@ -225,8 +229,8 @@ namespace LibMETIER.Matchs
                     // The percentage is taken before removal, against the full count. Integer
                     // division rounds it down.
                     int num = meltaNiaSupprimer * 100 / this._listeDesEtatDeLaPersonne.Count;
-                    // Throws when meltaNiaSupprimer exceeds Count. The catch logs the error, leaving
-                    // the states nulled but not removed.
+                    // meltaNiaSupprimer is capped at Count above, so a larger request purges every
+                    // state.
                     this._listeDesEtatDeLaPersonne.RemoveRange(0, meltaNiaSupprimer);
                     // A partial purge removes at most 85% of the actions, keeping recent history.
                     // Only a full purge, exactly 100%, clears them all.
