@@ -44,6 +44,7 @@ namespace LibMETIER.Matchs.Joue.Coachs
     public CoachMatchJoue(Coach objet_coach, EquipeMatchJoue _parent) :
       base(objet_coach)
     {
+      _equipeAssociee = _parent;
       try
       {
         Initialiser();
