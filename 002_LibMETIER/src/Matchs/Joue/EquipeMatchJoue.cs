@@ -253,7 +253,7 @@ namespace LibMETIER.Matchs.Joue
 
                     // Only a player found among the five on court triggers the reassignment; for a
                     // bench rank nothing changes.
-                    if (rang < 5)
+                    if (rang < 5 && dp != 0)
                         this.Joueurs[pj].DefenseurPoste = dp;
                 }
             }
