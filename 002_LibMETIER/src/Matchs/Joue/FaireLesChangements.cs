@@ -98,7 +98,7 @@ namespace LibMETIER.Matchs.Joue
                             if ((Parent.ActionFuture is FaireLancersFrancs)
                                 && (((FaireLancersFrancs)Parent.ActionFuture).JoueurQuiTireLesLancers == Parent.Score.Changement[j][i].Item2 + 1)
                                 && (Parent.GetRangEquipeQuiALaBalle() == j)
-                                && (!Parent.Equipes[j].Joueurs[i].IsExpulse))
+                                && (!Parent.Equipes[j].Joueurs[Parent.Score.Changement[j][i].Item2].IsExpulse))
                             {
                                 nonFait.Add(new TupleSubstitutePlayer(Parent.Score.Changement[j][i].Item1, Parent.Score.Changement[j][i].Item2));
                             }
