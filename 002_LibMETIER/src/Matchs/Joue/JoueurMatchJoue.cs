@@ -98,7 +98,7 @@ namespace LibMETIER.Matchs.Joue
                 //On initialise les √©l√©ments de forme, d'opposition et de fatigue
                 FormeDuJour = 0;
                 //On pr√©pare un nouveau g√©n√©rateur al√©atoire
-                System.Random predictif = new System.Random((int)DateTime.Now.Ticks);
+                System.Random predictif = new System.Random(Guid.NewGuid().GetHashCode());
                 //La forme du joueur √©volue alors en fonction de celle-ci
                 FormeDuJour = ((ObjetJoueur.EtatDuJoueur.Forme * 0.12) + predictif.Next(-2, 5));
                 // FormeJoueur keeps the stored form rounded to a whole number. FormeDuJour is the
@@ -178,7 +178,7 @@ namespace LibMETIER.Matchs.Joue
                 //On initialise les √©l√©ments de forme, d'opposition et de fatigue
                 FormeDuJour = 0;
                 //On pr√©pare un nouveau g√©n√©rateur al√©atoire
-                System.Random predictif = new System.Random((int)DateTime.Now.Ticks);
+                System.Random predictif = new System.Random(Guid.NewGuid().GetHashCode());
                 //La forme du joueur √©volue alors en fonction de celle-ci
                 FormeDuJour = predictif.Next(8,12);
 
