@@ -42,7 +42,7 @@ namespace LibMETIER.Matchs.Joue
                                         // The replacement must have a higher Moyenne than the
                                         // starter, because moyenne starts at the starter's value
                                         // and is raised with each better candidate.
-                                        if (n.ObjetJoueur.Aptitudes.Aptitude_meneur >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax)
+                                        if (n.ObjetJoueur.Aptitudes.Aptitude_meneur >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax && n.Blesse == 0)
                                         {
                                             moyenne = this.Equipes[index_equipe].Joueurs[i].ObjetJoueur.Moyenne;
                                             homme_en_vue = i;
@@ -61,7 +61,7 @@ namespace LibMETIER.Matchs.Joue
                                     n = this.Equipes[index_equipe].Joueurs[i];
                                     if (n.Fatigue > 88 || (n.Fatigue > 80 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps && this.Score.QuartTempsTime < 180000))
                                     {
-                                        if (n.ObjetJoueur.Aptitudes.Aptitude_arriere >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax)
+                                        if (n.ObjetJoueur.Aptitudes.Aptitude_arriere >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax && n.Blesse == 0)
                                         {
                                             moyenne = n.ObjetJoueur.Moyenne;
                                             homme_en_vue = i;
@@ -80,7 +80,7 @@ namespace LibMETIER.Matchs.Joue
                                     n = this.Equipes[index_equipe].Joueurs[i];
                                     if (n.Fatigue > 91 || (n.Fatigue > 80 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps && this.Score.QuartTempsTime < 180000))
                                     {
-                                        if (n.ObjetJoueur.Aptitudes.Aptitude_ailier >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax)
+                                        if (n.ObjetJoueur.Aptitudes.Aptitude_ailier >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax && n.Blesse == 0)
                                         {
                                             moyenne = this.Equipes[index_equipe].Joueurs[i].ObjetJoueur.Moyenne;
                                             homme_en_vue = i;
@@ -99,7 +99,7 @@ namespace LibMETIER.Matchs.Joue
                                     n = this.Equipes[index_equipe].Joueurs[i];
                                     if (n.Fatigue > 91 || (n.Fatigue > 80 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps && this.Score.QuartTempsTime < 180000))
                                     {
-                                        if (n.ObjetJoueur.Aptitudes.Aptitude_interieur >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax)
+                                        if (n.ObjetJoueur.Aptitudes.Aptitude_interieur >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax && n.Blesse == 0)
                                         {
                                             moyenne = this.Equipes[index_equipe].Joueurs[i].ObjetJoueur.Moyenne;
                                             homme_en_vue = i;
@@ -118,7 +118,7 @@ namespace LibMETIER.Matchs.Joue
                                     n = this.Equipes[index_equipe].Joueurs[i];
                                     if (n.Fatigue > 91 || (n.Fatigue > 80 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps && this.Score.QuartTempsTime < 180000))
                                     {
-                                        if (n.ObjetJoueur.Aptitudes.Aptitude_pivot >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax)
+                                        if (n.ObjetJoueur.Aptitudes.Aptitude_pivot >= 80 && n.ObjetJoueur.Moyenne > moyenne && !n.IsExpulse && n.Stats.Fautes < this.Score.FauteMax && n.Blesse == 0)
                                         {
                                             moyenne = this.Equipes[index_equipe].Joueurs[i].ObjetJoueur.Moyenne;
                                             homme_en_vue = i;
@@ -149,6 +149,12 @@ namespace LibMETIER.Matchs.Joue
             // Item2 of each queued change is the on-court slot being replaced, so this returns
             // true when that slot already has a pending substitution.
             return this.Score.Changement[rang_equipe].Where(u => u.Item2 == rang_joueur).Count() > 0;
+        }
+
+        private bool EstCeQueCeRemplacantEstDejaPrevu(int index_joueur, byte rang_equipe)
+        {
+            // Item1 of each queued change is the incoming player's id.
+            return this.Score.Changement[rang_equipe].Where(u => u.Item1 == this.Equipes[rang_equipe].Joueurs[index_joueur].ObjetJoueur.EtatCivil.IdJoueur).Count() > 0;
         }
 
         private int ChangerFatigue(byte index_equipe, int nb)
@@ -332,9 +338,9 @@ namespace LibMETIER.Matchs.Joue
         {
             try
             {
-                // Only one substitution may be queued per on-court slot. A second request for the
-                // same slot is refused, and the caller does not count it.
-                if (EstCeQuUnRemplacementPourCeJoueurEstDejaPrevu((byte) ancienj, equipe))
+                // Only one substitution may be queued per on-court slot and per incoming player. A
+                // second request for either is refused, and the caller does not count it.
+                if (EstCeQuUnRemplacementPourCeJoueurEstDejaPrevu((byte) ancienj, equipe) || EstCeQueCeRemplacantEstDejaPrevu(remplacant, equipe))
                 {
                     return false;
                 }
@@ -444,7 +450,7 @@ namespace LibMETIER.Matchs.Joue
                                     JoueurMatchJoue homme_cdt = null;
                                     for (int j = Constantes_Match.MATCH_NB_JOUEURS_TERRAIN; j < this.Equipes[index_equipe].NbJoueur; j++)
                                     {
-                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre)
+                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre && !EstCeQueCeRemplacantEstDejaPrevu(j, index_equipe))
                                         {
                                             homme_cdt = this.Equipes[index_equipe].Joueurs[j];
                                             if (poste == 1)
@@ -501,7 +507,7 @@ namespace LibMETIER.Matchs.Joue
                                     JoueurMatchJoue homme_cdt = null;
                                     for (int j = Constantes_Match.MATCH_NB_JOUEURS_TERRAIN; j < this.Equipes[index_equipe].NbJoueur; j++)
                                     {
-                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre)
+                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre && !EstCeQueCeRemplacantEstDejaPrevu(j, index_equipe))
                                         {
                                             homme_cdt = this.Equipes[index_equipe].Joueurs[j];
                                             if (poste <= 3)
@@ -540,7 +546,7 @@ namespace LibMETIER.Matchs.Joue
                                     JoueurMatchJoue homme_cdt = null;
                                     for (int j = Constantes_Match.MATCH_NB_JOUEURS_TERRAIN; j < this.Equipes[index_equipe].NbJoueur; j++)
                                     {
-                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre)
+                                        if (this.Equipes[index_equipe].Joueurs[j].IsExpulse == false && this.Equipes[index_equipe].Joueurs[j].Blesse == etatjoueur_libre && !EstCeQueCeRemplacantEstDejaPrevu(j, index_equipe))
                                         {
                                             homme_cdt = this.Equipes[index_equipe].Joueurs[j];
                                             if (homme_cdt.ObjetJoueur.Moyenne > moyenne_max)
