@@ -250,17 +250,17 @@ namespace LibMETIER.Matchs.Simule
                     // 52 or more, and ceil(0.43*80) = 35 if it would be below 32.
                     if (i == _regles.NbQuartTemps / 2) //le 2
                     {
-                        // These thresholds compare the quarter's own points with a fraction of the
-                        // full score. The replacement value, though, is computed as a fraction
+                        // These thresholds compare the running total with a fraction of the
+                        // full score. The replacement value is computed as a fraction
                         // minus the points already scored, so it sets the running total.
-                        if (qt_home >= ScoreHome * 0.65)
+                        if (total_home + qt_home >= ScoreHome * 0.65)
                             qt_home = Convert.ToInt32(Math.Ceiling(ScoreHome * 0.63 - total_home));
-                        else if (qt_home < ScoreHome * 0.40)
+                        else if (total_home + qt_home < ScoreHome * 0.40)
                             qt_home = Convert.ToInt32(Math.Ceiling(ScoreHome * 0.43 - total_home));
 
-                        if (qt_away >= ScoreAway * 0.65)
+                        if (total_away + qt_away >= ScoreAway * 0.65)
                             qt_away = Convert.ToInt32(Math.Ceiling(ScoreAway * 0.63 - total_away));
-                        else if (qt_away < ScoreAway * 0.40)
+                        else if (total_away + qt_away < ScoreAway * 0.40)
                             qt_away = Convert.ToInt32(Math.Ceiling(ScoreAway * 0.43 - total_away));
                     }
                     else if (i == _regles.NbQuartTemps)  //le 4
@@ -273,14 +273,14 @@ namespace LibMETIER.Matchs.Simule
                     }
                     else if (i == (_regles.NbQuartTemps / 2) + 1) //le 3
                     {
-                        if (qt_home >= ScoreHome * 0.85)
+                        if (total_home + qt_home >= ScoreHome * 0.85)
                             qt_home = Convert.ToInt32(Math.Ceiling(ScoreHome * 0.83 - total_home));
-                        else if (qt_home < ScoreHome * 0.68)
+                        else if (total_home + qt_home < ScoreHome * 0.68)
                             qt_home = Convert.ToInt32(Math.Ceiling(ScoreHome * 0.70 - total_home));
 
-                        if (qt_away >= ScoreAway * 0.85)
+                        if (total_away + qt_away >= ScoreAway * 0.85)
                             qt_away = Convert.ToInt32(Math.Ceiling(ScoreAway * 0.83 - total_away));
-                        else if (qt_away < ScoreAway * 0.68)
+                        else if (total_away + qt_away < ScoreAway * 0.68)
                             qt_away = Convert.ToInt32(Math.Ceiling(ScoreAway * 0.70 - total_away));
                     }
                     total_home += qt_home;
