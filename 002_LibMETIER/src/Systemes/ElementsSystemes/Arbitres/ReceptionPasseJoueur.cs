@@ -132,8 +132,14 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                     // state only shows in its last state by then.
                     RecupererLAnimationDuPasseur(req);
 
-                    // With no passer found, _PositionsBalle stays null. The waiting branch below
-                    // then dereferences it, and the exception is logged.
+                    _positionBalleInitiale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(
+                        _animationDuPasseur,
+                        PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
+                    _positionBalleFinale = Arbitres_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie,
+                        _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
+
+                    // With no passer found, _PositionsBalle stays null and the ball holds its last
+                    // state.
                     if (_animationDuPasseur != null)
                     {
                         HumainMatch joueurPasseur = null;
@@ -144,12 +150,6 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                                 joueurPasseur = req.JoueursSurLeTerrain[i];
                             }
                         }
-
-                        _positionBalleInitiale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(
-                            _animationDuPasseur,
-                            PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
-                        _positionBalleFinale = Arbitres_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie,
-                            _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
 
                         _PositionsBalle = ReceptionPasse.PositionsBalleEstimees(
                             req.Parent, this, _positionBalleInitiale,
@@ -171,7 +171,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Arbitres
                     req.ArbitreConcerne.AjouterPosition(req.ArbitreConcerne.GetLastEtat());
                     // The path is read at NombreIterations - 1, so tick 1 plays point 0. Past the
                     // end of the path, the ball repeats its last state.
-                    if (NombreIterations < _PositionsBalle.Count)
+                    if (_PositionsBalle != null && NombreIterations > 0 && NombreIterations < _PositionsBalle.Count)
                     {
                         req.Parent.BallonDuMatch.AjouterPosition(
                             new Position(_PositionsBalle[NombreIterations - 1].X,
