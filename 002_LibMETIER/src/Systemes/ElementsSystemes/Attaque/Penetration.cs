@@ -1138,6 +1138,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                         var tir = new Tir { UnCommentaireEstIlPossible = true };
                         var objectif = new ObjectifARealiser { ElementDESystemeAAccomplir = tir, EstAtteint = false };
                         req.JoueurConcerne.AjouterObjectifARealiser(objectif);
+                        retour = true;
 
                     }
                 }
