@@ -110,10 +110,11 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                     // length.
                     RecupererLAnimationDuPasseur(req);
 
+                    _positionBalleInitiale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_animationDuPasseur ?? Representations_CONSTANTES.PasseDirecte, PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
+                    _positionBalleFinale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie, _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
+
                     if(_animationDuPasseur != null)
                     {
-                        _positionBalleInitiale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_animationDuPasseur, PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
-                        _positionBalleFinale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie, _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
                         _PositionsBalle = PositionsBalleEstimees(req.Parent, this, _positionBalleInitiale, _positionBalleFinale, _PositionFinaleDestinataire, _AnimationChoisie, _animationDuPasseur, _typePasse, (HumainMatch)req.Parent.Equipes[req.RangEquipeDuJoueurConcerne].Joueurs[ExpediteurPasse - 1], (HumainMatch)req.JoueurConcerne);
                     }
 
