@@ -113,15 +113,15 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                 else if (NombreIterations == 1)
                 {
                     RecupererLAnimationDuPasseur(request);
+                    // Release point from the referee's pass animation, with the scale reduced as in
+                    // GetPositionExpediteurPasse; the catch point comes from the receiver's own
+                    // animation.
+                    _positionBalleInitiale = Arbitres_CONSTANTES.GetPositionBalleFromTypePasse(_animationDuPasseur, PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
+                    _positionBalleFinale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie, _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
                     // Without the referee's animation there is no ball path, and _PositionsBalle
                     // stays null.
                     if (_animationDuPasseur != null)
                     {
-                        // Release point from the referee's pass animation, with the scale reduced
-                        // as in GetPositionExpediteurPasse; the catch point comes from the
-                        // receiver's own animation.
-                        _positionBalleInitiale = Arbitres_CONSTANTES.GetPositionBalleFromTypePasse(_animationDuPasseur, PositionExpediteurPasse, _PositionFinaleDestinataire, scaleExpediteur);
-                        _positionBalleFinale = Representations_CONSTANTES.GetPositionBalleFromTypePasse(_AnimationChoisie, _PositionFinaleDestinataire, PositionExpediteurPasse, scaleDestinataire);
                         _PositionsBalle = ReceptionPasse.PositionsBalleEstimees(request.Parent, this, _positionBalleInitiale, _positionBalleFinale, _PositionFinaleDestinataire, _AnimationChoisie, _animationDuPasseur, _typePasse, request.Parent.Arbitres[NumberoExpediteurPasse], request.JoueurConcerne);
                     }
                     duree_de_la_passe = ReceptionPasse.CalculDureeDeLaPasse(_positionBalleInitiale, _positionBalleFinale, _animationDuPasseur, _AnimationChoisie, _typePasse);
@@ -130,9 +130,8 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                 if (request.Parent.ActionPrecedente != null)
                 {
                     request.JoueurConcerne.AjouterPosition(request.JoueurConcerne.GetLastEtat());
-                    // This branch dereferences _PositionsBalle without a null check, and reads the
-                    // sample at NombreIterations - 1.
-                    if (NombreIterations < _PositionsBalle.Count)
+                    // This branch reads the sample at NombreIterations - 1 once the path exists.
+                    if (_PositionsBalle != null && NombreIterations > 0 && NombreIterations < _PositionsBalle.Count)
                     {
                         request.Parent.BallonDuMatch.AjouterPosition(new Position(_PositionsBalle[NombreIterations - 1].X, _PositionsBalle[NombreIterations - 1].Y, _PositionsBalle[NombreIterations - 1].Z),
                             0.7, ((byte)1), _PositionsBalle[NombreIterations - 1].IsBallGameplayVisible, _PositionsBalle[NombreIterations - 1].Representation3DObject);
