@@ -601,7 +601,7 @@ namespace LibMETIER.Systemes.ElementsSystemes.Attaque
                 Monitoring.Exception(ex, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod("TenterLeContre"));
             }
 
-            return 0;//ya pas de contre
+            return idJoueurContreur;
         }
 
         /// <summary>
