@@ -218,11 +218,13 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense
 
                     Int32 rangJoueurConcerne = reqFaitTonBoulot.Parent.Equipes[this._rangEquipeDuJoueurSurLequelOnFaitFaute].RechercherRangJoueurAPartirDeLId(this._idJoueurSurLequelOnFaitFaute);
 
-                    // The quick foul is called only when the rank falls outside 0 to 4. This is
-                    // the opposite of the condition used in FaisTonBoulot.
-                    if (rangJoueurConcerne < 0 || rangJoueurConcerne > 4)
+                    // The quick foul is called only when the rank falls within 0 to 4, as in
+                    // FaisTonBoulot.
+                    if (rangJoueurConcerne >= 0 && rangJoueurConcerne <= 4)
                     {
-                        rep = FaireUneFauteRapidement(req.JoueurConcerne, req, rep);
+                        // FaireUneFauteRapidement takes the request of the player who is fouled.
+                        ReqFaitTonBoulotJoueur reqAttaquant = new ReqFaitTonBoulotJoueur { Parent = req.Parent, JoueurConcerne = req.Parent.Equipes[this._rangEquipeDuJoueurSurLequelOnFaitFaute].Joueurs[rangJoueurConcerne], RangEquipeDuJoueurConcerne = this._rangEquipeDuJoueurSurLequelOnFaitFaute, RangEquipeAdverse = req.RangEquipeDuJoueurConcerne };
+                        rep = FaireUneFauteRapidement(req.JoueurConcerne, reqAttaquant, rep);
                     }
 
                 }
