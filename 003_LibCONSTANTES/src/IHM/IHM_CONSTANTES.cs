@@ -594,8 +594,8 @@ namespace LibCONSTANTES.IHM
         public const byte TYPE_AFFICHAGE_STATISTIQUES_CUMULEES = 1;
 
         /// <summary>
-        /// Returns only the suffix, without the number; an unsupported language gets the digits
-        /// back, which a caller that prefixes the number would then show twice.
+        /// Returns only the suffix, without the number; an unsupported language gets an empty
+        /// suffix, so a caller that prefixes the number shows just the digits.
         /// </summary>
         public static string GetOrdinalNumber(int number, byte subject, CultureInfo localization)
         {
@@ -610,7 +610,7 @@ namespace LibCONSTANTES.IHM
                 case "tr":
                     return GetOrdinalNumberTurkish(number, subject);
             }
-            return number.ToString();
+            return string.Empty;
         }
 
         public const byte TYPE_SUJET_MASCULIN_SINGULIER = 0;
