@@ -550,8 +550,8 @@ namespace LibSVC.Calendriers
                             Evenements_SVC.UpdateDateEvenement(evts[0]);
                         }
 
-                        // derniere_date tracks the latest date in the series. It is not read
-                        // afterwards in this method.
+                        // derniere_date tracks the latest date in the series. It is used below
+                        // for the end-of-phase and end-of-round events.
                         if (matchs_avant[i].DateDuMatch > derniere_date)
                             derniere_date = matchs_avant[i].DateDuMatch;
                     }
@@ -572,11 +572,11 @@ namespace LibSVC.Calendriers
                 List<IEvenement> evts_finphase = Evenement.rechercherEvenementsParArgId12EtFonction("fin_phase", match.IdCompetition, match.IdPhase);
                 for (i = 0; i < evts_finphase.Count; i++)
                 {
-                    // End-of-phase and end-of-round events are moved to the day after the new date
+                    // End-of-phase and end-of-round events are moved to the day after the latest series date
                     // only if they now fall on or before it, so a later phase end is left alone.
-                    if (evts_finphase[i].Date <= match.DateDuMatch)
+                    if (evts_finphase[i].Date <= derniere_date)
                     {
-                        evts_finphase[i].Date = nouvelle_date.AddDays(1);
+                        evts_finphase[i].Date = derniere_date.AddDays(1);
                         Evenements_SVC.UpdateDateEvenement(evts_finphase[i]);
                     }
                 }
@@ -584,9 +584,9 @@ namespace LibSVC.Calendriers
                 List<IEvenement> evts_tour_finphase = Evenement.rechercherEvenementsParArgId123EtFonction("fin_tour_phase", match.IdCompetition, match.Journee, match.IdPhase);
                 for (i = 0; i < evts_tour_finphase.Count; i++)
                 {
-                    if (evts_tour_finphase[i].Date <= match.DateDuMatch)
+                    if (evts_tour_finphase[i].Date <= derniere_date)
                     {
-                        evts_tour_finphase[i].Date = nouvelle_date.AddDays(1);
+                        evts_tour_finphase[i].Date = derniere_date.AddDays(1);
                         Evenements_SVC.UpdateDateEvenement(evts_tour_finphase[i]);
                     }
                 }
