@@ -80,19 +80,20 @@ namespace LibSVC.Calendriers
                         _matchs.Add(equipes[j][i], new List<CalendrierMatch>());
                     }
 
-                    // Matches are loaded per group, so a match between teams of two groups is
-                    // added once under each group's load.
+                    // Matches are loaded per group, so a match between teams of two groups comes
+                    // back in each group's load and keeps the instance loaded first.
                     List<CalendrierMatch> matchs = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(equipes[j]);
                     for (int i = 0; i < matchs.Count; i++)
                     {
-                        if (_matchs.ContainsKey(matchs[i].EquipeHome))
+                        CalendrierMatch matchACharger = _matchs.Values.SelectMany(l => l).FirstOrDefault(u => u.IdMatch == matchs[i].IdMatch) ?? matchs[i];
+                        if (_matchs.ContainsKey(matchACharger.EquipeHome) && !_matchs[matchACharger.EquipeHome].Contains(matchACharger))
                         {
-                            _matchs[matchs[i].EquipeHome].Add(matchs[i]);
+                            _matchs[matchACharger.EquipeHome].Add(matchACharger);
                         }
 
-                        if (_matchs.ContainsKey(matchs[i].EquipeAway))
+                        if (_matchs.ContainsKey(matchACharger.EquipeAway) && !_matchs[matchACharger.EquipeAway].Contains(matchACharger))
                         {
-                            _matchs[matchs[i].EquipeAway].Add(matchs[i]);
+                            _matchs[matchACharger.EquipeAway].Add(matchACharger);
                         }
                     }
                 }
@@ -167,7 +168,7 @@ namespace LibSVC.Calendriers
                             while (!dateTrouve
                                 && delai_decalage <= _delaiMaxApres)
                             {
-                                bool tousLesMatchsAwayEtHomePeuvetEtreDecales = true;
+                                bool tousLesMatchsAwayEtHomePeuvetEtreDecales = matchAujoueHome == null && matchAujoueAway == null;
                                 bool tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement = true;
                                 // Each check runs only while all earlier ones have passed, so the
                                 // first neighbour that outranks the match stops the rest. The flag
@@ -213,6 +214,13 @@ namespace LibSVC.Calendriers
 
                                 if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
                                 {
+                                    // A day found after the first pass becomes the match's date
+                                    // before its neighbours are moved.
+                                    if (delai_decalage >= -_delaiMaxAvant)
+                                    {
+                                        cm.DateDuMatch = cm.DateDuMatch.AddDays(delai_decalage);
+                                    }
+
                                     if (matchVeilleHome != null)
                                     {
                                         DecalerUnMatch(matchVeilleHome, -1, cm);
@@ -234,9 +242,8 @@ namespace LibSVC.Calendriers
                                     }
 
                                     dateTrouve = true;
-                                    // Once the neighbours have been moved or deleted the match
-                                    // keeps its own date, so the offset is reset to 0 before it is
-                                    // applied.
+                                    // The match already holds the day found, so the offset is
+                                    // reset to 0 before it is applied.
                                     delai_decalage = 0;
                                 }
                                 else
@@ -251,13 +258,12 @@ namespace LibSVC.Calendriers
                                     {
                                         delai_decalage += 1;
                                     }
-                                    // The day-before and day-after probes follow the shifted
-                                    // candidate day, but the same-day probes still use the
-                                    // unshifted date.
+                                    // The same-day, day-before and day-after probes follow the
+                                    // shifted candidate day.
                                     dateMatchVeille = cm.DateDuMatch.AddDays(delai_decalage - 1);
                                     dateMatchLendemain = cm.DateDuMatch.AddDays(delai_decalage + 1);
-                                    matchAujoueHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, cm.DateDuMatch);
-                                    matchAujoueAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, cm.DateDuMatch);
+                                    matchAujoueHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, cm.DateDuMatch.AddDays(delai_decalage));
+                                    matchAujoueAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, cm.DateDuMatch.AddDays(delai_decalage));
                                     matchVeilleHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, dateMatchVeille);
                                     matchLendemainHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, dateMatchLendemain);
                                     matchVeilleAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, dateMatchVeille);
@@ -299,6 +305,18 @@ namespace LibSVC.Calendriers
                                     ref tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement
                                     );
 
+                            if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
+                                TesterSiLeMatchPeutEtreDecale(matchVeilleHome, priorite_max, -1, -2, ref tousLesMatchsAwayEtHomePeuvetEtreDecales, ref tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement);
+
+                            if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
+                                TesterSiLeMatchPeutEtreDecale(matchVeilleAway, priorite_max, -1, -2, ref tousLesMatchsAwayEtHomePeuvetEtreDecales, ref tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement);
+
+                            if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
+                                TesterSiLeMatchPeutEtreDecale(matchLendemainHome, priorite_max, 1, 2, ref tousLesMatchsAwayEtHomePeuvetEtreDecales, ref tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement);
+
+                            if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
+                                TesterSiLeMatchPeutEtreDecale(matchLendemainAway, priorite_max, 1, 2, ref tousLesMatchsAwayEtHomePeuvetEtreDecales, ref tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement);
+
                             if (matchAujoueHome != null)
                             {
                                 priorite_du_match = RechercherLaPrioriteDumatch(matchAujoueHome);
@@ -318,8 +336,9 @@ namespace LibSVC.Calendriers
                             }
 
                             // The match yields only when a same-day clash has at least its own
-                            // priority, or when one of those clashes outranks the priority found
-                            // at the start; otherwise the same-day matches are moved aside.
+                            // priority, or when one of those clashes or neighbours outranks the
+                            // priority found at the start; otherwise the same-day matches and the
+                            // neighbours are moved aside.
                             if (priorite_max_du_jour >= RechercherLaPrioriteDumatch(cm) || !tousLesMatchsAwayEtHomePeuvetEtreDecales)
                             {
                                 bool dateTrouve = false;
@@ -327,7 +346,7 @@ namespace LibSVC.Calendriers
                                 while (!dateTrouve
                                     && delai_decalage <= _delaiMaxApres)
                                 {
-                                    tousLesMatchsAwayEtHomePeuvetEtreDecales = true;
+                                    tousLesMatchsAwayEtHomePeuvetEtreDecales = matchAujoueHome == null && matchAujoueAway == null;
                                     tousLesMatchsAwayEtHomePeuvetEtreDecalesFacilement = true;
                                     TesterSiLeMatchPeutEtreDecale(
                                         matchVeilleHome,
@@ -370,6 +389,11 @@ namespace LibSVC.Calendriers
 
                                     if (tousLesMatchsAwayEtHomePeuvetEtreDecales)
                                     {
+                                        if (delai_decalage >= -_delaiMaxAvant)
+                                        {
+                                            cm.DateDuMatch = cm.DateDuMatch.AddDays(delai_decalage);
+                                        }
+
                                         if (matchVeilleHome != null)
                                         {
                                             DecalerUnMatch(matchVeilleHome, -1, cm);
@@ -402,8 +426,8 @@ namespace LibSVC.Calendriers
                                         }
                                         dateMatchVeille = cm.DateDuMatch.AddDays(delai_decalage - 1);
                                         dateMatchLendemain = cm.DateDuMatch.AddDays(delai_decalage + 1);
-                                        matchAujoueHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, cm.DateDuMatch);
-                                        matchAujoueAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, cm.DateDuMatch);
+                                        matchAujoueHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, cm.DateDuMatch.AddDays(delai_decalage));
+                                        matchAujoueAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, cm.DateDuMatch.AddDays(delai_decalage));
                                         matchVeilleHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, dateMatchVeille);
                                         matchLendemainHome = EstCeQueLEquipeJoueACetteDate(cm.EquipeHome, dateMatchLendemain);
                                         matchVeilleAway = EstCeQueLEquipeJoueACetteDate(cm.EquipeAway, dateMatchVeille);
@@ -434,6 +458,26 @@ namespace LibSVC.Calendriers
                                 if (matchAujoueAway != null)
                                 {
                                     DecalerUnMatch(matchAujoueAway, 2, cm);
+                                }
+
+                                if (matchVeilleHome != null)
+                                {
+                                    DecalerUnMatch(matchVeilleHome, -1, cm);
+                                }
+
+                                if (matchVeilleAway != null)
+                                {
+                                    DecalerUnMatch(matchVeilleAway, -1, cm);
+                                }
+
+                                if (matchLendemainHome != null)
+                                {
+                                    DecalerUnMatch(matchLendemainHome, 1, cm);
+                                }
+
+                                if (matchLendemainAway != null)
+                                {
+                                    DecalerUnMatch(matchLendemainAway, 1, cm);
                                 }
                             }
                         }
@@ -585,6 +629,7 @@ namespace LibSVC.Calendriers
                 (EstCeQueLEquipeJoueACetteDate(match.EquipeAway, match.DateDuMatch.AddDays(nb_jours_a_tester + 1)) == null || EstCeQueLEquipeJoueACetteDate(match.EquipeAway, match.DateDuMatch.AddDays(nb_jours_a_tester + 1)).IdMatch == match.IdMatch)
                 && (EstCeQueLEquipeJoueACetteDate(match.EquipeHome, match.DateDuMatch.AddDays(nb_jours_a_tester - 1)) == null || EstCeQueLEquipeJoueACetteDate(match.EquipeHome, match.DateDuMatch.AddDays(nb_jours_a_tester - 1)).IdMatch == match.IdMatch)
                 && (EstCeQueLEquipeJoueACetteDate(match.EquipeAway, match.DateDuMatch.AddDays(nb_jours_a_tester - 1)) == null || EstCeQueLEquipeJoueACetteDate(match.EquipeAway, match.DateDuMatch.AddDays(nb_jours_a_tester - 1)).IdMatch == match.IdMatch)
+                && match.DateDuMatch.AddDays(nb_jours_a_tester) > Partie_Memoire.DateActuelle
             )
             && nb_jours_a_tester < delai_max_de_decalage_match_sans_decalage_de_delai)
             {
@@ -639,18 +684,6 @@ namespace LibSVC.Calendriers
                 }
 
                 CalendrierMatch matchVeille50 = null;
-
-                // Teams met for the first time are loaded lazily, so the date lookups below work
-                // even for teams outside the constructor list.
-                if (!_matchs.ContainsKey(match.EquipeHome))
-                {
-                    _matchs.Add(match.EquipeHome, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { match.EquipeHome }));
-                }
-
-                if (!_matchs.ContainsKey(match.EquipeAway))
-                {
-                    _matchs.Add(match.EquipeAway, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { match.EquipeAway }));
-                }
 
                 matchVeille50 = EstCeQueLEquipeJoueACetteDate(match.EquipeHome, match.DateDuMatch.AddDays(jour_test));
 
@@ -751,7 +784,8 @@ namespace LibSVC.Calendriers
         }
 
         /// <summary>
-        /// Teams not yet indexed are loaded on demand from the unplayed-match store. Matching is by
+        /// Teams not yet indexed are loaded on demand from the unplayed-match store, reusing the
+        /// instances already indexed so a moved or deleted match is seen by both teams. Matching is by
         /// calendar day only, and when several matches fall on that day the first in list order is
         /// returned.
         /// </summary>
@@ -759,7 +793,7 @@ namespace LibSVC.Calendriers
         {
             if (!_matchs.ContainsKey(id_equipe))
             {
-                _matchs.Add(id_equipe, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { id_equipe }));
+                _matchs.Add(id_equipe, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { id_equipe }).Select(m => _matchs.Values.SelectMany(l => l).FirstOrDefault(u => u.IdMatch == m.IdMatch) ?? m).ToList());
             }
 
             return _matchs[id_equipe].Where(u => u.DateDuMatch.Day == date_a_chercher.Day && u.DateDuMatch.Month == date_a_chercher.Month && u.DateDuMatch.Year == date_a_chercher.Year).FirstOrDefault();
