@@ -604,6 +604,9 @@ namespace LibSVC.Competitions.Clubs
                     tab[i] = new int[] { vw_liste_joueurs.Count, draft_informations.InscriptionsDetails[i].NombreDeJoueursQuiSePresentent + Partie_Memoire.random.Next(-draft_informations.InscriptionsDetails[i].PlusMinus, draft_informations.InscriptionsDetails[i].PlusMinus + 1) };
                 }
 
+                // Les joueurs déjà inscrits en base occupent le début de la liste
+                int nb_deja_inscrits = retour.Count;
+
                 // On crée le dictionnaire qui est utilisé pour indexer les meilleurs joueurs de la Draft (i e. les joueurs qui n'ont pas jouer avant à l'actualité)
                 List<Tuple<JoueurEtatCivilComplet, int>> liste_meilleurs_joueurs = new List<Tuple<JoueurEtatCivilComplet, int>>();
                 for (int i = 0; i < draft_informations.InscriptionsDetails.Count; i++)
@@ -728,7 +731,7 @@ namespace LibSVC.Competitions.Clubs
                     // together at the end.
                     SQLiteTransaction vw_transaction = Connexion_Bdd.CommencerTransaction();
                     //On stock les id des joueurs inscrits à la draft
-                    for (int i = 0; i < retour.Count; i++)
+                    for (int i = nb_deja_inscrits; i < retour.Count; i++)
                     {
                         // The rule id is found by matching the player in the candidate list. Each
                         // candidate carries the index of the rule that produced him.
