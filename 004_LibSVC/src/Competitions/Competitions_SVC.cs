@@ -387,9 +387,10 @@ namespace LibSVC.Competitions
 		/// </summary>
 		public static void MettreAJourLesTypesDeSimulationDesCompetitions(List<Competition> _competitions)
 		{
+			SQLiteTransaction sQLiteTransaction = null;
 			try
 			{
-				SQLiteTransaction sQLiteTransaction = Connexion_Bdd.CommencerTransaction();
+				sQLiteTransaction = Connexion_Bdd.CommencerTransaction();
 				for (int i = 0; i < _competitions.Count; i++)
 				{
 					MettreAJourLeTypeDeSimulationDUneCompetition(_competitions[i]);
@@ -399,6 +400,10 @@ namespace LibSVC.Competitions
 			catch (Exception exc)
 			{
 				Monitoring.Exception(exc, "Competitions_SVC > " + MethodInfoHelper.GetCurrentMethod("MettreAJourLesTypesDeSimulationDesCompetitions"));
+				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
+				{
+					sQLiteTransaction.Rollback();
+				}
 			}
 		}
 
