@@ -94,6 +94,9 @@ namespace LibSVC.Competitions
                     i++;
                     nb2 = nb;
                 }
+                // A run that reaches the end of the table is handled here.
+                if (IDL != 44 && nb != 1)
+                    TrierSelonDifference(connev, i - 1, nb);
             }
             catch (Exception ex) {
                 Monitoring.Exception(ex, this.GetType() + " > " + MethodInfoHelper.GetCurrentMethod("TrierVictoires"));
@@ -139,11 +142,20 @@ namespace LibSVC.Competitions
                 while (debut < fin)
                 {
                     // When a team has a better ratio than the one before it, it is moved up.
-                    // DecalerRangs compares win totals, which are equal inside the run.
+                    // It passes every team of the run with a lower ratio, and the ratios move with it.
                     if (Difference[debut] > difference)
                     { // va de l'avant et supprime et insere
-                        DecalerRangs(rang, debut);
-                        rang = debut;
+                        int posid = this.ListeId[debut], possert = this.Victoire[debut];
+                        difference = Difference[debut];
+                        for (rang = debut; rang > i - egalite + 1 && difference > Difference[rang - 1]; rang--)
+                        {
+                            this.ListeId[rang] = this.ListeId[rang - 1];
+                            this.Victoire[rang] = this.Victoire[rang - 1];
+                            Difference[rang] = Difference[rang - 1];
+                        }
+                        this.ListeId[rang] = posid;
+                        this.Victoire[rang] = possert;
+                        Difference[rang] = difference;
                     }
                     difference = Difference[debut];
                     debut++;
@@ -189,9 +201,9 @@ namespace LibSVC.Competitions
                     if (Victoire[i] > victoire) // va de l'avant et supprime et insere
                     {
                         DecalerRangs(rang, i);
-                        rang = i;
                     }
                     victoire = Victoire[i];
+                    rang = i;
                 }
             }
             catch (Exception ex) {
