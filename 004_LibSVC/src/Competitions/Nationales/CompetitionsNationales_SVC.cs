@@ -373,13 +373,12 @@ namespace LibSVC.Competitions.Nationales
                                 int id_pays_lieu = 0;
                                 if (nbintent > 30)
                                 {
-                                    // The fallback always takes the first country of the
-                                    // continent. If that country has no active team, this inner
-                                    // loop never ends, because the same id is looked up every
-                                    // time.
-                                    while (id_pays_lieu == 0 || EquipesNationales_SVC.RechercherEquipeNationaleParPays(id_pays_lieu, competition.Sexe) == null || !EquipesNationales_SVC.RechercherEquipeNationaleParPays(id_pays_lieu, competition.Sexe).IsEquipeActive)
+                                    // The fallback takes the first country of the continent
+                                    // that has an active team, or the last country if none has.
+                                    var paysContinent = Pays_SVC.RechercherPaysParContinent(competition.IdContinent, false);
+                                    for (int k = 0; k < paysContinent.Count && (id_pays_lieu == 0 || EquipesNationales_SVC.RechercherEquipeNationaleParPays(id_pays_lieu, competition.Sexe) == null || !EquipesNationales_SVC.RechercherEquipeNationaleParPays(id_pays_lieu, competition.Sexe).IsEquipeActive); k++)
                                     {
-                                        id_pays_lieu = Pays_SVC.RechercherPaysParContinent(competition.IdContinent, false)[0].Id;
+                                        id_pays_lieu = paysContinent[k].Id;
                                     }
                                 }
                                 else
