@@ -80,14 +80,16 @@ namespace LibSVC.Competitions.Phases
                 int id_serie = 0;
                 for (int numero_groupe = phase_precedente.NumeroDepartGroupes; numero_groupe < moitie_groupes + phase_precedente.NumeroDepartGroupes; numero_groupe++)
                 {
-                    // Mirror is counted from group 1, not from NumeroDepartGroupes: with 4 groups
-                    // starting at 1, group 1 meets group 4 and group 2 meets group 3.
-                    int numero_groupe_miroir = (phase_precedente.NombreGroupes + 1 - numero_groupe);
+                    // Mirror is counted from NumeroDepartGroupes: with 4 groups starting at 1,
+                    // group 1 meets group 4 and group 2 meets group 3.
+                    int numero_groupe_miroir = (2 * phase_precedente.NumeroDepartGroupes + phase_precedente.NombreGroupes - 1 - numero_groupe);
                     for (int position = 1; position <= phase_precedente.NombreEquipesQualifieesParGroupe; position++)
                     {
                         // Reverses the qualifying rank, so with 2 qualifiers per group the winner
                         // of one group meets the runner-up of its mirror group.
                         int position_miroir = (phase_precedente.NombreEquipesQualifieesParGroupe + 1) - position;
+                        if (numero_groupe == numero_groupe_miroir && position_miroir < position)
+                            continue;
 
                         list.Add(new CompetitionBracket(0, phase_future.Id, tour, (short)position, 0, (byte)numero_groupe, id_competition, phase_precedente.Ordre, 0, 0, 0, (byte)id_serie, Convert.ToByte(1), id_conference, id_groupe, 0));
                         list.Add(new CompetitionBracket(0, phase_future.Id, tour, (short)position_miroir, 0, (byte)numero_groupe_miroir, id_competition, phase_precedente.Ordre, 0, 0, 0, (byte)id_serie, Convert.ToByte(1), id_conference, id_groupe, 0));
@@ -127,11 +129,13 @@ namespace LibSVC.Competitions.Phases
                         t2 = new int[] { 4, 3 };
                         break;
                     case 16:
-                    // The 16-team table is also taken for 6 teams. With 3 series it pairs 1v16,
-                    // 4v13 and 6v11, which index past the six qualified teams.
-                    case 6:
                         t1 = new int[] { 1, 4, 6, 8, 7, 5, 3, 2 };
                         t2 = new int[] { 16, 13, 11, 9, 10, 12, 14, 15 };
+                        break;
+                    // The 6-team table pairs seeds straight from the ends: 1v6, 2v5 and 3v4.
+                    case 6:
+                        t1 = new int[] { 1, 2, 3 };
+                        t2 = new int[] { 6, 5, 4 };
                         break;
                     case 2:
                         t1 = new int[] { 1 };
@@ -173,10 +177,16 @@ namespace LibSVC.Competitions.Phases
                 int nb_series = Convert.ToInt32(nombre_equipe / 2d);
                 int id_serie = 0;
 
-                // Same seeding tables as for another competition, but only the 4-, 8- and 16-team
-                // layouts are covered here.
+                // Same seeding tables as for another competition, but only the 2-, 4-, 6-, 8- and
+                // 16-team layouts are covered here.
                 int[] t1 = new int[] { 1, 4, 3, 2 };
                 int[] t2 = new int[] { 8, 5, 6, 7 };
+                if (nombre_equipe == 2)
+                {
+                    t1 = new int[] { 1 };
+                    t2 = new int[] { 2 };
+                }
+                else
                 if (nombre_equipe == 4)
                 {
                     t1 = new int[] {1, 2};
@@ -187,6 +197,12 @@ namespace LibSVC.Competitions.Phases
                 {
                     t1 = new int[] { 1, 4, 6, 8, 7, 5, 3, 2 };
                     t2 = new int[] { 16, 13, 11, 9, 10, 12, 14, 15 };
+                }
+                else
+                if (nombre_equipe == 6)
+                {
+                    t1 = new int[] { 1, 2, 3 };
+                    t2 = new int[] { 6, 5, 4 };
                 }
 
                 while (id_serie < nb_series)
@@ -226,6 +242,10 @@ namespace LibSVC.Competitions.Phases
 
                 switch (nombre_equipe)
                 {
+                    case 2:
+                        t1 = new int[] { 1 };
+                        t2 = new int[] { 2 };
+                        break;
                     case 4:
                         t1 = new int[] { 1, 2 };
                         t2 = new int[] { 4, 3 };
@@ -233,6 +253,10 @@ namespace LibSVC.Competitions.Phases
                     case 16:
                         t1 = new int[] { 1, 4, 6, 8, 7, 5, 3, 2 };
                         t2 = new int[] { 16, 13, 11, 9, 10, 12, 14, 15 };
+                        break;
+                    case 6:
+                        t1 = new int[] { 1, 2, 3 };
+                        t2 = new int[] { 6, 5, 4 };
                         break;
                     case 32:
                     case 64:
