@@ -33,23 +33,24 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
         {
             double lat = 0;
             double lon = 0;
+            int nbVilles = 0;
 
-            // Teams without a city add nothing to the sums but still count in the divisor, pulling
-            // the centre toward zero coordinates.
+            // Teams without a city add nothing to the sums and are not counted in the divisor.
             for (int i = 0; i < _donnees.Count; i++)
             {
                 if (_donnees[i].Ville != null)
                 {
                     lat += _donnees[i].Ville.Latitude;
                     lon += _donnees[i].Ville.Longitude;
+                    nbVilles++;
                 }
             }
 
             // An empty cluster keeps a centre at zero coordinates instead of dividing by zero.
-            if (_donnees.Count > 0)
+            if (nbVilles > 0)
             {
-                lat /= _donnees.Count;
-                lon /= _donnees.Count;
+                lat /= nbVilles;
+                lon /= nbVilles;
             }
 
             coordonneesCentre = new double[] { lat, lon };
