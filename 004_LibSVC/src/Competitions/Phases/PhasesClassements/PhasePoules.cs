@@ -530,7 +530,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                             tourniquetEquipes.Add(0);
                         }
                         //algo principal rotatif
-                        int algoincrement = tourniquetEquipes[1];
+                        int algoincrement = tourniquetEquipes.Count > 1 ? tourniquetEquipes[1] : 0;
                         int a = 1;
                         int b = 1;
                         int indexCalendrier = 1;
@@ -690,6 +690,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             catch (Exception ex)
             {
                 LibTRANSVERSE.Helper.Monitoring.Exception(ex, this.GetType() + " > " + LibTRANSVERSE.Helper.MethodInfoHelper.GetCurrentMethod("CreerLeCalendrierPhasePoules"));
+                throw;
             }
             return retour;
         }
