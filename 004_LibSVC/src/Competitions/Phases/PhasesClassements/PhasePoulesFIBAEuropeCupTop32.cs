@@ -123,6 +123,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
             catch (Exception e)
             {
                 Monitoring.Exception(e, GetType() + " > " + MethodInfoHelper.GetCurrentMethod("RechercherLesGroupesAPartirDesBrackets"));
+                construction = null;
             }
 
             return construction;
