@@ -150,7 +150,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 
 
                 //Initialisation des listes (comme pour les tables de 16)
-                for (int i = 0; i < nombreTotalEquipesPourTheCompetition / 2.0; i++)
+                for (int i = 0; i < Math.Ceiling(NombreGroupes / 2.0) * NombreEquipesQualifieesParGroupe; i++)
                 {
                     lesEquipesQualifies.Add(new List<int>());
                 }
