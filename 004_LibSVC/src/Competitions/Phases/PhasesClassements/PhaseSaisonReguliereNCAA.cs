@@ -125,7 +125,8 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
         {
             // The twelve non-conference rounds plus one round-robin of the biggest conference. For
             // example, a largest conference of 14 teams gives 12 + 13 = 25 rounds.
-            return 12 + ConferenceChampionnat_DAO.RechercherLeNombreDEquipesDeLaPlusGrosseConference(_idCompetition) - 1;
+            int nbEquipesPlusGrosseConference = ConferenceChampionnat_DAO.RechercherLeNombreDEquipesDeLaPlusGrosseConference(_idCompetition);
+            return 12 + (nbEquipesPlusGrosseConference % 2 == 0 ? nbEquipesPlusGrosseConference - 1 : nbEquipesPlusGrosseConference);
         }
 
         /// <summary>
@@ -226,7 +227,8 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 DateTime tmpDate = new DateTime();
                 // Every conference uses the same round cap, taken from the largest conference, so
                 // all conferences finish within the same number of rounds.
-                int nbJournees = ConferenceChampionnat_DAO.RechercherLeNombreDEquipesDeLaPlusGrosseConference(competition.Id) - 1;
+                int nbEquipesPlusGrosseConference = ConferenceChampionnat_DAO.RechercherLeNombreDEquipesDeLaPlusGrosseConference(competition.Id);
+                int nbJournees = nbEquipesPlusGrosseConference % 2 == 0 ? nbEquipesPlusGrosseConference - 1 : nbEquipesPlusGrosseConference;
 
                 //Les dates de la phase conference debutent apres la génération des dates du non-conference avec
                 //les dates de fin de saison non-conf, puis les dates de fin de saison conf.
