@@ -132,7 +132,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                         }
                         
                         DateTime date2 = datour;
-                        CalendrierMatch m = new CalendrierMatch(_idCompetition, _equipeHome, _equipeAway, clubHome.IdSalle, date2, competition.ChampionnatPays, 0, 0, competition.TypeCompetition, (int)tour, 0, _id, (byte)0);
+                        CalendrierMatch m = new CalendrierMatch(_idCompetition, _equipeHome, _equipeAway, (_equipeHome == equipe1 ? clubHome : clubAway).IdSalle, date2, competition.ChampionnatPays, 0, 0, competition.TypeCompetition, (int)tour, 0, _id, (byte)0);
                         // DeterminerDateDuMatch can change the date of m, so from here on only
                         // m.DateDuMatch is trusted, not date2.
                         determinerDateMatch.DeterminerDateDuMatch(m);
