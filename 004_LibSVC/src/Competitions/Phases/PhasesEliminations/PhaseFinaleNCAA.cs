@@ -945,7 +945,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
 
                             // Evenement de qualification au tour suivant
                             double test3 = nombre_matchs / 2;
-                            if (i > test3 && nombre_matchs > 1)
+                            if (i > test3 && nombre_matchs > 1 || nombre_matchs == 1)
                             {
                                 DateTime date_prochain_tour = match.DateDuMatch.AddDays(1);
                                 Evenements_SVC.AjouterEvenement(
