@@ -413,6 +413,8 @@ namespace LibSVC.Competitions.Regles
                                     // done.
                                     if (valeur != 0 && LibSVC.Competitions.Competitions_SVC.EstCeQueLeChampionnatEstJouable(id_competition_espoirs_associee))
                                     {
+                                        Equipes.EquipesClubs_SVC.ModifierChampionnatEquipeClub(equipeReservesAssociee.IdEquipe, id_competition_espoirs_associee, 0);
+                                        LibMEMOIRE.Partie.Partie_Memoire.LigueJoueur = id_competition_espoirs_associee;
                                         continue;
                                     }
                                 }
