@@ -241,7 +241,7 @@ namespace LibSVC.Competitions.Regles
 
 		/// <summary>
 		/// Returns the start of signing for the current trade window. Failing that, it returns the
-		/// first window that has Trades set to 1, moved one year ahead if that window has already
+		/// first window whose Trades is not 1, moved one year ahead if that window has already
 		/// ended. With no such window, or no competition, it returns today.
 		/// </summary>
 		public static DateTime RechercherQuandLesTradesSerontAutorises(
@@ -250,7 +250,7 @@ namespace LibSVC.Competitions.Regles
 			if(competition != null)
 			{
 				PeriodeRecrutement periode = competition.Regles.ListePeriodesRecrutement.Where(
-					u => u.DateDebutSignature <= Partie_Memoire.DateActuelle && u.DateFin > Partie_Memoire.DateActuelle && u.Trades == 1
+					u => u.DateDebutSignature <= Partie_Memoire.DateActuelle && u.DateFin > Partie_Memoire.DateActuelle && u.Trades != 1
 				).FirstOrDefault();
 
 				
@@ -259,7 +259,7 @@ namespace LibSVC.Competitions.Regles
 				
 				
 				periode = competition.Regles.ListePeriodesRecrutement.Where(
-					u => u.Trades == 1
+					u => u.Trades != 1
 				).FirstOrDefault();
 
 				if(periode != null)
@@ -783,6 +783,7 @@ namespace LibSVC.Competitions.Regles
 							);
 						}
 					}
+					date_debut_saison = date_debut_saison.AddYears(1);
 				}
 
 				for(int i = 0; i < competition.Regles.ListePeriodesRecrutementTheoriques.Count; i++)
