@@ -259,6 +259,8 @@ namespace LibSVC.Competitions.Resumes
 
                 nombre_matchs_a_jouer_dans_la_phase = phase.RechercherLeNombreDeJourneesTotalesDansLaPhase();
 
+                DetermineNumberOfSentencesToGenerate(phase.NombreEquipesParGroupe);
+
                 PhaseClassement phaseClassement = (PhaseClassement)phase;
 
                 var conferences = CompetitionsClubs_SVC.RechercherLesConferencesDuChampionnat(competition.Id);
@@ -267,6 +269,8 @@ namespace LibSVC.Competitions.Resumes
                 // previous-round table.
                 for (int compteurConference = 0; compteurConference < conferences.Count; compteurConference++)
                 {
+                    _nbSentences = 0;
+
                     //on recherche les classements de la compétition
                     var classements = Classements_SVC.RechercherLesClassementsConferencesOrderByPositionConfAsc(competition.Id, year, conferences[compteurConference].Id, phase.Id);
                     List<Classement> classementsConvert = new List<Classement>();
@@ -1217,12 +1221,12 @@ namespace LibSVC.Competitions.Resumes
                                     {
                                         var lastRoundRankingTeam = _rankingsLastRound.Where(u => u.IdEquipe == rankingTeam.IdEquipe).FirstOrDefault();
                                         bool condition3 = true;
-                                        if (lastRoundRankingTeam != null && lastRoundRankingToBeInPosition != null)
+                                        if (lastRoundRankingTeam != null && lastRoundRankingTeamTheTeamHasToLeaveToNotBeInPosition != null)
                                         {
                                             // Previous-round check with one more game, so
                                             // relegation is reported only in the round it became
                                             // certain.
-                                            condition3 = lastRoundRankingToBeInPosition.Points + ((1 + nombreMatchsRestantsDansLaPhase) * competition.Regles.NombrePointsDefaite) <= lastRoundRankingTeam.Points + ((1 + nombreMatchsRestantsDansLaPhase) * competition.Regles.NombrePointsVictoire);
+                                            condition3 = lastRoundRankingTeamTheTeamHasToLeaveToNotBeInPosition.Points + ((1 + nombreMatchsRestantsDansLaPhase) * competition.Regles.NombrePointsDefaite) <= lastRoundRankingTeam.Points + ((1 + nombreMatchsRestantsDansLaPhase) * competition.Regles.NombrePointsVictoire);
                                         }
 
                                         if (condition3 && !_teamsDone.Contains(rankingTeam.IdEquipe))
