@@ -846,9 +846,11 @@ namespace LibSVC.Contrats.ContratChoix
         {
             // The previous salary score and its 450 weight are taken out before EvalSalaire adds
             // them back. Without this, both totals would count the salary twice. The amount
-            // already added to calcul is not taken out here.
+            // already added to calcul and any earlier low-salary refusal are taken out as well.
             this._interetPourLeContratTotal -= this._totalSalaire;
             this._interetPourLeContratValeur -= this._valeurSalaire;
+            this.calcul -= this._valeurSalaire;
+            this._raisonsRefus.RemoveAll(u => u is RaisonRefusSalaireTropBas);
 
 
             this.EvalSalaire();
@@ -1105,7 +1107,6 @@ namespace LibSVC.Contrats.ContratChoix
                  * Concurence du poste par rapport à l'équipe /130
                  */
                 double concurenceDuPoste = joueurPosteAPoste();
-                _interetPourEquipeValeur += concurenceDuPoste;
                 calcul += concurenceDuPoste;
 
                 /***
