@@ -23,6 +23,8 @@ namespace LibSVC.Contrats.ContratChoix
         LibMETIER.Competitions.Clubs.CompetitionClub competitionEquipe;
         public LibMETIER.Competitions.Clubs.CompetitionNiveauMoyen niveauMoyenCompetitionDeLEquipe;
         protected LibMETIER.Competitions.Clubs.CompetitionNiveauMoyen niveauMoyenEquipePourRecrutement;
+        private double _valeurAugmentation;
+        private double _totalAugmentation;
 
         public ContratChoixJoueurSimple(ContratJoueurSimple mc, bool calculer_points = true) 
             :base(mc) 
@@ -68,10 +70,9 @@ namespace LibSVC.Contrats.ContratChoix
 
             if (InteretPourEquipe < 50)
             {
-                // For an interest of 49 this gives 53, and for 0 it gives 200. Convert.ToByte
-                // throws unless the result stays within 0 to 255, so interest must stay above
-                // about -18.4.
-                Byte raison = Convert.ToByte(-3 * InteretPourEquipe + 200);
+                // For an interest of 49 this gives 53, and for 0 it gives 200. The result is
+                // held within 0 to 255 for Convert.ToByte.
+                Byte raison = Convert.ToByte(Math.Max(0, Math.Min(255, -3 * InteretPourEquipe + 200)));
                 _raisonsRefus.Add(new LibMETIER.Contrats.RaisonsRefus.RaisonRefusPasInteresseParLEquipe(raison));
             }
         }
@@ -201,6 +202,8 @@ namespace LibSVC.Contrats.ContratChoix
                 this.calcul += augm;
                 _interetPourLeContratTotal += 25;
                 _interetPourLeContratValeur += augm;
+                _valeurAugmentation = augm;
+                _totalAugmentation = 25;
             }
         }
 
@@ -246,8 +249,10 @@ namespace LibSVC.Contrats.ContratChoix
             int point = 0;
 
             // Levels are tested from highest to lowest against the recruitment level, so the first
-            // threshold the player's average reaches decides the table. This needs
-            // niveauMoyenEquipePourRecrutement to be set in the constructor.
+            // threshold the player's average reaches decides the table. When
+            // niveauMoyenEquipePourRecrutement was not set in the constructor, the status is not scored.
+            if (this.niveauMoyenEquipePourRecrutement == null)
+                return;
             if(this.joueur.EtatCivil.Moyenne >= this.niveauMoyenEquipePourRecrutement.Min_star + 1.2)
             {
                 switch (this.contrat.Statut)
@@ -520,6 +525,13 @@ namespace LibSVC.Contrats.ContratChoix
             // totals do not count salary twice.
             _interetPourLeContratTotal -= _totalSalaire;
             _interetPourLeContratValeur -= _valeurSalaire;
+            calcul -= _valeurSalaire;
+            calcul -= _valeurAugmentation;
+            _interetPourLeContratTotal -= _totalAugmentation;
+            _interetPourLeContratValeur -= _valeurAugmentation;
+            _valeurAugmentation = 0;
+            _totalAugmentation = 0;
+            _raisonsRefus.RemoveAll(r => r is RaisonRefusSalaireTropBas);
             this.EvalSalaire();
         }
 
