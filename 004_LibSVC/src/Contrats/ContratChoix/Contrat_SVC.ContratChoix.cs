@@ -350,6 +350,12 @@ namespace LibSVC.Contrats.ContratChoix
         {
             double plancher = 0;
 
+            if (coach == null)
+            {
+                _interetPourEquipeTotal += 200;
+                return plancher;
+            }
+
             // A team up to 5 fame points below the coach still gets the full 200. The thresholds
             // below apply to the gap coach minus team, which is above 5 here.
             if(Equipe.Renomee + 5.0f >= coach.Renomee)
@@ -654,6 +660,12 @@ namespace LibSVC.Contrats.ContratChoix
         private double RenomeeEquipe()
         {
             double plancher = 0;
+
+            if (coach == null)
+            {
+                _interetPourEquipeTotal += 200;
+                return plancher;
+            }
 
             if (Equipe.Renomee + 5.0f >= coach.Renomee)
             {
