@@ -136,7 +136,7 @@ namespace LibSVC.Contrats
                         string text_msg = string.Empty;
                         // Same club as the current contract means an extension. The texts use the
                         // new end year, and the league news type is 2.
-                        if (ContratActuel.Id_equipe == contrat.Joueur.EtatCivil.IdEquipe)
+                        if (ContratActuel.Id_equipe == contrat.Equipe.IdEquipe)
                         {
                             desc_mess = Localisation.GetStringFromResources("SUJET_MESSAGE_5023" + champ_sexe).Replace("#j1", joueur.EtatCivil.NomCourt).Replace("#year", contrat.Contrat.DateFinContrat.Year.ToString());
                             text_msg = Localisation.GetStringFromResources("SUJET_INFO_LIGUE_2" + champ_sexe).Replace("#j1", joueur.EtatCivil.NomCourt).Replace("#t1", contrat.Equipe.NomCourtEquipe).Replace("#year", contrat.Contrat.DateFinContrat.Year.ToString());
