@@ -458,7 +458,7 @@ namespace LibSVC.Contrats
                 contrat.DateEmissionContrat = Partie_Memoire.DateActuelle;
 
                 // Designated c'est 4+ sinon rien
-                if (exception.Duree_max <= 4)
+                if (exception.Duree_max < 4)
                     return null;
 
                 int duree = r.Next(4, exception.Duree_max + 1);
