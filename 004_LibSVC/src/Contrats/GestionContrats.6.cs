@@ -374,12 +374,14 @@ namespace LibSVC.Contrats
                         ctj.Liberation_relegation = false;
                         ctj.Augmentation_annuelle = 0;
                         ctj.Promesse = contrat_joueur_blesse.Promesse;
+                        ctj.IdJoueurBlesse = joueur_blesse.EtatCivil.IdJoueur;
                         duree = 6;
                         ctj.DateFinContrat = new DateTime(date.AddYears(3).Year, 7, 1);
                         ctj.DateDebutContrat = date;
                         ctj.DateEmissionContrat = date;
-                        // Nothing in this method persists ctj. envoi is true as soon as the
-                        // contract fields are filled.
+                        // ctj is persisted before envoi is set, so the choice event below always
+                        // refers to an existing offer.
+                        Contrats_SVC.PersistContratJoueur(ctj);
                         envoi = true;
                         if (Evenement.rechercherEvenementsParArgIdEtFonction("choisir_contrat", id_joueur).Count == 0)
                         {
