@@ -149,6 +149,8 @@ namespace LibSVC.Design
             {
                 images.Add(new ImageToMerge(texture_background_flagus, UnityEngine.Color.white));
             }
+            images.Add(new ImageToMerge(texture_frise1, couleur1));
+            images.Add(new ImageToMerge(texture_frise2, couleur2));
             images.Add(new ImageToMerge(texture_mask, UnityEngine.Color.white, ColorMergeType.MaskRGB));
 
             // Determiner la hauteur de la plus haute
