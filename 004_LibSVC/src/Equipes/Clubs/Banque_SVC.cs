@@ -45,9 +45,9 @@ namespace LibSVC.Equipes.Clubs
         /// </summary>
         public static void FaireBanque()
         {
-            // One transaction wraps the whole monthly pass for every club. An exception is logged
-            // and the loop stops, but the commit below still runs, so the clubs handled before the
-            // failure keep their debits while the rest are left untouched for this month.
+            // One transaction wraps the whole monthly pass for every club. An exception on one club
+            // is logged and that club is skipped; the other clubs are still charged and the pass
+            // is committed.
             SQLiteTransaction queryTransaction = Connexion_Bdd.CommencerTransaction();
 
             try
@@ -60,183 +60,190 @@ namespace LibSVC.Equipes.Clubs
 
                 for (int i = 0; i < ListeClubs.Count; i++)
                 {
-                    Budget budget = Budget_DAO.RechercheObjetBudgetByIdEquipe(ListeClubs[i].IdEquipe);
-                    int nouvelleValeur = budget.Budget_actuel;
-
-                    Competition comp = null; 
-                    if (ListeClubs[i].ChampionnatId > 0)
-                        comp = Competitions_SVC.RechercherCompetitionParId(ListeClubs[i].ChampionnatId);
-                    //Verification de la facture du mois précédent du club
-                    nouvelleValeur += factureDuMoisPrecedentImpayé(ListeClubs[i].IdEquipe, (byte)(dateAct.Month), (short)(dateAct.Year));
-
-                    //RETIRE L'ARGENT POUR LE PAIEMENT DES PROFESSEURS
-                    int profProPercu = 0;
-                    // Training staff are paid only by clubs whose CategorieAgeCalendrier is 0 and
-                    // that have at least one associated team of TypeAssociation 1. Every other
-                    // club keeps profProPercu at 0.
-                    if (ListeClubs[i].CategorieAgeCalendrier == 0)
+                    try
                     {
-                        if (ListeClubs[i].EquipesAssociees.Where(u => u.TypeAssociation == 1).Count() > 0)
-                        {
-                            if (comp != null)
-                            {
-                                // The monthly cost is one twelfth of Centre_formation, scaled by
-                                // competition reputation: more than 70 pays the full amount, 50 to
-                                // 70 pays 75%, 31 to 49 pays 50%, 30 or less pays 30%, and a club
-                                // with no competition pays 25%. For example, 120000 at reputation
-                                // 60 gives 120000 * 0.75 / 12 = 7500.
-                                if (comp.Reputation > 70)
-                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(budget.Centre_formation / 12.0))));
-                                else if (comp.Reputation > 49)
-                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.75)) / 12)))));
-                                else if (comp.Reputation > 30)
-                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.5)) / 12)))));
-                                else
-                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.3)) / 12)))));
-                            }
-                            else
-                                profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.25)) / 12)))));
-                        }
-                    }
-                    nouvelleValeur -= profProPercu;
+                        Budget budget = Budget_DAO.RechercheObjetBudgetByIdEquipe(ListeClubs[i].IdEquipe);
+                        int nouvelleValeur = budget.Budget_actuel;
 
-                    //RETIRE L'ARGENT POUR LE PAIEMENT DES JOUEURS ET DU COACH
-                    int totalSalaire = 0;
-                    // Salaries are fetched only when the club has players or a coach. The last
-                    // argument is true only for the player's own club.
-                    if (ListeClubs[i].ListeJoueurs.Count > 0 || ListeClubs[i].CoachId != 0)
-                    {   
-                        totalSalaire = Budgets_SVC.RechercherSalaireParEquipe(ListeClubs[i].IdEquipe, true, ListeClubs[i].IdEquipe == Partie_Memoire.Equipe_id);
-                        nouvelleValeur -= totalSalaire;
-                    }
+                        Competition comp = null; 
+                        if (ListeClubs[i].ChampionnatId > 0)
+                            comp = Competitions_SVC.RechercherCompetitionParId(ListeClubs[i].ChampionnatId);
+                        //Verification de la facture du mois précédent du club
+                        nouvelleValeur += factureDuMoisPrecedentImpayé(ListeClubs[i].IdEquipe, (byte)(dateAct.Month), (short)(dateAct.Year));
 
-                    // verif frais de logement
-                    int totalLogement = 0;
-                    // Housing is charged only for players whose current contract is a
-                    // ContratJoueurSimple with Logement set. A player with no current contract, or
-                    // with another contract type, adds nothing.
-                    for (int ij = 0; ij < ListeClubs[i].ListeJoueurs.Count; ij++)
-                    {
-                        ContratJoueur c2 = Contrats_SVC.RechercherContratJoueurEnCours(ListeClubs[i].ListeJoueurs[ij]);
-                        if (c2 != null)
+                        //RETIRE L'ARGENT POUR LE PAIEMENT DES PROFESSEURS
+                        int profProPercu = 0;
+                        // Training staff are paid only by clubs whose CategorieAgeCalendrier is 0 and
+                        // that have at least one associated team of TypeAssociation 1. Every other
+                        // club keeps profProPercu at 0.
+                        if (ListeClubs[i].CategorieAgeCalendrier == 0)
                         {
-                            if (c2 is ContratJoueurSimple)
+                            if (ListeClubs[i].EquipesAssociees.Where(u => u.TypeAssociation == 1).Count() > 0)
                             {
-                                if (((ContratJoueurSimple)c2).Logement == true)//logement fournit par club
+                                if (comp != null)
                                 {
-                                    totalLogement += Contrats_SVC.PayerLeLogement((ContratJoueurSimple)c2);
+                                    // The monthly cost is one twelfth of Centre_formation, scaled by
+                                    // competition reputation: more than 70 pays the full amount, 50 to
+                                    // 70 pays 75%, 31 to 49 pays 50%, 30 or less pays 30%, and a club
+                                    // with no competition pays 25%. For example, 120000 at reputation
+                                    // 60 gives 120000 * 0.75 / 12 = 7500.
+                                    if (comp.Reputation > 70)
+                                        profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(budget.Centre_formation / 12.0))));
+                                    else if (comp.Reputation > 49)
+                                        profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.75)) / 12)))));
+                                    else if (comp.Reputation > 30)
+                                        profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.5)) / 12)))));
+                                    else
+                                        profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.3)) / 12)))));
+                                }
+                                else
+                                    profProPercu = (Convert.ToInt32(Math.Round(Convert.ToDouble(((budget.Centre_formation * (0.25)) / 12)))));
+                            }
+                        }
+                        nouvelleValeur -= profProPercu;
+
+                        //RETIRE L'ARGENT POUR LE PAIEMENT DES JOUEURS ET DU COACH
+                        int totalSalaire = 0;
+                        // Salaries are fetched only when the club has players or a coach. The last
+                        // argument is true only for the player's own club.
+                        if (ListeClubs[i].ListeJoueurs.Count > 0 || ListeClubs[i].CoachId != 0)
+                        {   
+                            totalSalaire = Budgets_SVC.RechercherSalaireParEquipe(ListeClubs[i].IdEquipe, true, ListeClubs[i].IdEquipe == Partie_Memoire.Equipe_id);
+                            nouvelleValeur -= totalSalaire;
+                        }
+
+                        // verif frais de logement
+                        int totalLogement = 0;
+                        // Housing is charged only for players whose current contract is a
+                        // ContratJoueurSimple with Logement set. A player with no current contract, or
+                        // with another contract type, adds nothing.
+                        for (int ij = 0; ij < ListeClubs[i].ListeJoueurs.Count; ij++)
+                        {
+                            ContratJoueur c2 = Contrats_SVC.RechercherContratJoueurEnCours(ListeClubs[i].ListeJoueurs[ij]);
+                            if (c2 != null)
+                            {
+                                if (c2 is ContratJoueurSimple)
+                                {
+                                    if (((ContratJoueurSimple)c2).Logement == true)//logement fournit par club
+                                    {
+                                        totalLogement += Contrats_SVC.PayerLeLogement((ContratJoueurSimple)c2);
+                                    }
                                 }
                             }
                         }
-                    }
-                    nouvelleValeur -= totalLogement;
+                        nouvelleValeur -= totalLogement;
 
-                    // CHARGES
-                    int chargesStaff = 0;
-                    // Staff charges come from Budget_init, not the current balance, so they do not
-                    // shrink as the club spends. Championship 44 and championship 71 each have
-                    // their own rate, and so does any club with a non-zero age category. For the
-                    // others the rate steps down with reputation: 100%, 90%, 60% or 45%, and 25%
-                    // with no competition. For example, a Budget_init of 1200000 with a yearly
-                    // rate of 0.05 at reputation 60 gives 1200000 * 0.045 / 12 = 4500.
-                    if (ListeClubs[i].ChampionnatId == 44)
-                        chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_MELTANIA / 12f)));
-                    else if (ListeClubs[i].ChampionnatId == 71)
-                        chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NCAA / 12f)));
-                    else if (ListeClubs[i].CategorieAgeCalendrier != 0)
-                        chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NON_PRO / 12f)));
-                    else if (comp != null)
-                    {
-                        if (comp.Reputation > 70)//niveau 1 d'equipe entre 100 et 71
-                            chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF / 12f)));
-                        else if (comp.Reputation > 49)//niveau 2 d'equipe entre 70 et 50
-                            chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.9) / 12d)));
-                        else if (comp.Reputation > 30)//niveau 3 d'equipe entre 49 et 30
-                            chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.6) / 12d)));
-                        else //niveau 4 d'equipe en dessous de 30 de rep
-                            chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.45) / 12d)));
-                    }
-                    else
-                        chargesStaff = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.25 / 12d));
-
-                    //FRAIS DE FONCTIONNEMENT, imposition et taxe
-                    int IT = 0;
-                    int fonctionnementClub = 0;
-                    // In championship 44 the tax is a fixed monthly constant. Every other club
-                    // pays a yearly rate on Budget_init divided by 12. Running costs use the same
-                    // reputation tiers as staff charges but with the factors 100%, 85%, 65% and
-                    // 45%, and 25% when there is no competition.
-                    if (ListeClubs[i].ChampionnatId == 44)
-                    {
-                        IT = Banque_CONSTANTES.FRAIS_MENSUEL_IMPOT_TAXE_CHARGE_MELTANIA;
-                        fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_MELTANIA / 12f)));
-                    }
-                    else if (ListeClubs[i].ChampionnatId == 71)
-                    {
-                        IT = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12f)));
-                        fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_NCAA / 12f)));
-                    }
-                    else
-                    {
-                        IT = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12f)));
-                        if (comp != null)
+                        // CHARGES
+                        int chargesStaff = 0;
+                        // Staff charges come from Budget_init, not the current balance, so they do not
+                        // shrink as the club spends. Championship 44 and championship 71 each have
+                        // their own rate, and so does any club with a non-zero age category. For the
+                        // others the rate steps down with reputation: 100%, 90%, 60% or 45%, and 25%
+                        // with no competition. For example, a Budget_init of 1200000 with a yearly
+                        // rate of 0.05 at reputation 60 gives 1200000 * 0.045 / 12 = 4500.
+                        if (ListeClubs[i].ChampionnatId == 44)
+                            chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_MELTANIA / 12f)));
+                        else if (ListeClubs[i].ChampionnatId == 71)
+                            chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NCAA / 12f)));
+                        else if (ListeClubs[i].CategorieAgeCalendrier != 0)
+                            chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NON_PRO / 12f)));
+                        else if (comp != null)
                         {
                             if (comp.Reputation > 70)//niveau 1 d'equipe entre 100 et 71
-                                fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB / 12f)));
+                                chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF / 12f)));
                             else if (comp.Reputation > 49)//niveau 2 d'equipe entre 70 et 50
-                                fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.85 / 12d));
+                                chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.9) / 12d)));
                             else if (comp.Reputation > 30)//niveau 3 d'equipe entre 49 et 30
-                                fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.65 / 12d));
+                                chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.6) / 12d)));
                             else //niveau 4 d'equipe en dessous de 30 de rep
-                                fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.45 / 12d));
+                                chargesStaff = (int)(Math.Round((budget.Budget_init * (Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.45) / 12d)));
                         }
                         else
-                            fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.25 / 12d));
-                    }
-                    nouvelleValeur -= (chargesStaff + fonctionnementClub + IT);
+                            chargesStaff = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF * 0.25 / 12d));
 
-                    //FRAIS DE DEPLACEMENT
-                    int[] nbMatch = Calendrier_SVC.nbMatchExterieurMensuel(ListeClubs[i].IdEquipe, ListeClubs[i].ChampionnatId, dateAct, Partie_Memoire.DateActuelle);
-                    int fraisDeplacement = 0;
-                    if (ListeClubs[i].ChampionnatId == 44)
+                        //FRAIS DE FONCTIONNEMENT, imposition et taxe
+                        int IT = 0;
+                        int fonctionnementClub = 0;
+                        // In championship 44 the tax is a fixed monthly constant. Every other club
+                        // pays a yearly rate on Budget_init divided by 12. Running costs use the same
+                        // reputation tiers as staff charges but with the factors 100%, 85%, 65% and
+                        // 45%, and 25% when there is no competition.
+                        if (ListeClubs[i].ChampionnatId == 44)
+                        {
+                            IT = Banque_CONSTANTES.FRAIS_MENSUEL_IMPOT_TAXE_CHARGE_MELTANIA;
+                            fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_MELTANIA / 12f)));
+                        }
+                        else if (ListeClubs[i].ChampionnatId == 71)
+                        {
+                            IT = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12f)));
+                            fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_NCAA / 12f)));
+                        }
+                        else
+                        {
+                            IT = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12f)));
+                            if (comp != null)
+                            {
+                                if (comp.Reputation > 70)//niveau 1 d'equipe entre 100 et 71
+                                    fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB / 12f)));
+                                else if (comp.Reputation > 49)//niveau 2 d'equipe entre 70 et 50
+                                    fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.85 / 12d));
+                                else if (comp.Reputation > 30)//niveau 3 d'equipe entre 49 et 30
+                                    fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.65 / 12d));
+                                else //niveau 4 d'equipe en dessous de 30 de rep
+                                    fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.45 / 12d));
+                            }
+                            else
+                                fonctionnementClub = (int)(Math.Round(budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB * 0.25 / 12d));
+                        }
+                        nouvelleValeur -= (chargesStaff + fonctionnementClub + IT);
+
+                        //FRAIS DE DEPLACEMENT
+                        int[] nbMatch = Calendrier_SVC.nbMatchExterieurMensuel(ListeClubs[i].IdEquipe, ListeClubs[i].ChampionnatId, dateAct, Partie_Memoire.DateActuelle);
+                        int fraisDeplacement = 0;
+                        if (ListeClubs[i].ChampionnatId == 44)
+                        {
+                            fraisDeplacement = 12000 * nbMatch[0];
+                        }
+                        else
+                        {
+                            fraisDeplacement = 2000 * nbMatch[0] + 8400 * nbMatch[1];
+                        }
+                        nouvelleValeur -= fraisDeplacement;
+
+                        //SALAIRE DU STAFF
+                        int salaireAnnuelDuStaff = (int)(Math.Round(Staff_SVC.RechercherSalaireAnnuelDuStaff(ListeClubs[i], ListeClubs[i].IdEquipe == Partie_Memoire.Equipe_id) / 12d, 0));
+                        nouvelleValeur -= salaireAnnuelDuStaff;
+
+                        // On paie
+                        if (Partie_Memoire.Equipe_id == ListeClubs[i].IdEquipe)
+                        {
+                            // On ajoute les transactions
+                            addTransaction(ListeClubs[i].IdEquipe, (byte)8, Partie_Memoire.DateActuelle, -(fraisDeplacement), true);
+                            addTransaction(ListeClubs[i].IdEquipe, (byte)9, Partie_Memoire.DateActuelle, -(IT), true);
+                            addTransaction(ListeClubs[i].IdEquipe, (byte)6, Partie_Memoire.DateActuelle, -(chargesStaff), true);
+                            addTransaction(ListeClubs[i].IdEquipe, (byte)7, Partie_Memoire.DateActuelle, -(fonctionnementClub), true);
+                            addTransaction(ListeClubs[i].IdEquipe, (byte)5, Partie_Memoire.DateActuelle, -(profProPercu), true);
+
+                            // The snapshot is taken after every deduction, so it holds the balance as
+                            // it stands at the start of the month.
+                            Budgets_SVC.InsertionBudgetMensuel(ListeClubs[i].IdEquipe, Partie_Memoire.DateActuelle, nouvelleValeur);
+
+                            // The salary notice is sent only when salaries were actually paid. The
+                            // summary message that follows is always sent and lists each charge.
+                            if (totalSalaire > 0)
+                                Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("MESSAGE_ADMIN"), Localisation.GetStringFromResources("TITRE_SALAIRE"), 24, 0, ListeClubs[i].IdEquipe);
+
+                            Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("MESSAGE_ADMIN"), Localisation.GetStringFromResources("SUJET_MESSAGE_95"), 95, 0, totalSalaire, salaireAnnuelDuStaff, chargesStaff, fonctionnementClub, IT, fraisDeplacement, profProPercu, totalLogement);
+                        }
+
+                        // Nothing stops the balance from going negative, and no charge is capped.
+                        budget.Budget_actuel = nouvelleValeur;
+                        Budgets_SVC.MiseAJourDYNEquipeETDYNBudget(ListeClubs[i], budget);
+                    }
+                    catch (Exception ex)
                     {
-                        fraisDeplacement = 12000 * nbMatch[0];
+                        Monitoring.Exception(ex, "Banque_SVC > " + MethodInfoHelper.GetCurrentMethod("FaireBanque"));
                     }
-                    else
-                    {
-                        fraisDeplacement = 2000 * nbMatch[0] + 8400 * nbMatch[1];
-                    }
-                    nouvelleValeur -= fraisDeplacement;
-
-                    //SALAIRE DU STAFF
-                    int salaireAnnuelDuStaff = (int)(Math.Round(Staff_SVC.RechercherSalaireAnnuelDuStaff(ListeClubs[i], ListeClubs[i].IdEquipe == Partie_Memoire.Equipe_id) / 12d, 0));
-                    nouvelleValeur -= salaireAnnuelDuStaff;
-
-                    // On paie
-                    if (Partie_Memoire.Equipe_id == ListeClubs[i].IdEquipe)
-                    {
-                        // On ajoute les transactions
-                        addTransaction(ListeClubs[i].IdEquipe, (byte)8, Partie_Memoire.DateActuelle, -(fraisDeplacement), true);
-                        addTransaction(ListeClubs[i].IdEquipe, (byte)9, Partie_Memoire.DateActuelle, -(IT), true);
-                        addTransaction(ListeClubs[i].IdEquipe, (byte)6, Partie_Memoire.DateActuelle, -(chargesStaff), true);
-                        addTransaction(ListeClubs[i].IdEquipe, (byte)7, Partie_Memoire.DateActuelle, -(fonctionnementClub), true);
-                        addTransaction(ListeClubs[i].IdEquipe, (byte)5, Partie_Memoire.DateActuelle, -(profProPercu), true);
-
-                        // The snapshot is taken after every deduction, so it holds the balance as
-                        // it stands at the start of the month.
-                        Budgets_SVC.InsertionBudgetMensuel(ListeClubs[i].IdEquipe, Partie_Memoire.DateActuelle, nouvelleValeur);
-
-                        // The salary notice is sent only when salaries were actually paid. The
-                        // summary message that follows is always sent and lists each charge.
-                        if (totalSalaire > 0)
-                            Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("MESSAGE_ADMIN"), Localisation.GetStringFromResources("TITRE_SALAIRE"), 24, 0, ListeClubs[i].IdEquipe);
-
-                        Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, Localisation.GetStringFromResources("MESSAGE_ADMIN"), Localisation.GetStringFromResources("SUJET_MESSAGE_95"), 95, 0, totalSalaire, salaireAnnuelDuStaff, chargesStaff, fonctionnementClub, IT, fraisDeplacement, profProPercu, totalLogement);
-                    }
-
-                    // Nothing stops the balance from going negative, and no charge is capped.
-                    budget.Budget_actuel = nouvelleValeur;
-                    Budgets_SVC.MiseAJourDYNEquipeETDYNBudget(ListeClubs[i], budget);
                 }
             }
             catch (Exception ex)
