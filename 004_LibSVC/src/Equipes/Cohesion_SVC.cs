@@ -83,9 +83,8 @@ namespace LibSVC.Equipes
                     equipe.CohesionDefenseZone = valeur > 100 ? 100 : (valeur < 0 ? 0 : valeur); 
                 }
 
-                // Only one value is passed to the DAO: the last one computed. With type 0 that is
-                // the zone-defence value, and the DAO also receives type 0.
-                LibDAO.Equipes.Cohesion_DAO.ModifierValeurCohesionEquipeSelonType(equipe.IdEquipe, information.TypeInformation.TypeCohesion, valeur);
+                // The three clamped values are saved, whatever the type.
+                LibDAO.Equipes.Cohesion_DAO.ModifierValeurCohesionEquipe(equipe.IdEquipe, new List<Single>() { equipe.CohesionAttaque, equipe.CohesionDefenseIndividuelle, equipe.CohesionDefenseZone });
             }
             catch(Exception e)
             {
