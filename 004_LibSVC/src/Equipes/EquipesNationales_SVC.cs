@@ -432,15 +432,18 @@ namespace LibSVC.Equipes
                     if(count != null && count.Item1 == 12 && count.Item2 == 3)
                     {
                         // on ne fait rien
+                        return;
                     }
                     else
                     {
                         EquipesNationales_SVC.SupprimerLaSelectionActuelle(equipe.IdEquipe);
+                        equipe.ListeJoueurs.Clear();
                     }
                 }
                 else
                 {
                     EquipesNationales_SVC.SupprimerLaSelectionActuelle(equipe.IdEquipe);
+                    equipe.ListeJoueurs.Clear();
                 }
 
                 // Candidates are ordered by EtatCivil.Moyenne, best first. Every later step relies
