@@ -71,35 +71,35 @@ namespace LibSVC.Equipes.Staffs
                 if (objetStaff.Entraineur != null)
                 {
                     salaireAnnuelTotal += objetStaff.Entraineur.SalaireMensuel;
-                    // Each member present also books a bank transaction for minus one monthly
-                    // salary, dated today. Every role uses its own transaction code: 20, 19, 21,
-                    // then 22 to 24 for the three scout slots.
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 20, Partie_Memoire.DateActuelle, -objetStaff.Entraineur.SalaireMensuel, true, objetStaff.Entraineur.Id);
+                    // When ajouter_banque is true, each member present also books a bank
+                    // transaction for minus one monthly salary, dated today. Every role uses its
+                    // own transaction code: 20, 19, 21, then 22 to 24 for the three scout slots.
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 20, Partie_Memoire.DateActuelle, -objetStaff.Entraineur.SalaireMensuel, true, objetStaff.Entraineur.Id);
                 }
                 if (objetStaff.Preparateur != null)
                 {
                     salaireAnnuelTotal += objetStaff.Preparateur.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 19, Partie_Memoire.DateActuelle, -objetStaff.Preparateur.SalaireMensuel, true, objetStaff.Preparateur.Id);
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 19, Partie_Memoire.DateActuelle, -objetStaff.Preparateur.SalaireMensuel, true, objetStaff.Preparateur.Id);
                 }
                 if (objetStaff.KineObjet != null)
                 {
                     salaireAnnuelTotal += objetStaff.KineObjet.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 21, Partie_Memoire.DateActuelle, -objetStaff.KineObjet.SalaireMensuel, true, objetStaff.KineObjet.Id);
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 21, Partie_Memoire.DateActuelle, -objetStaff.KineObjet.SalaireMensuel, true, objetStaff.KineObjet.Id);
                 }
                 if (objetStaff.Scout1 != null)
                 {
                     salaireAnnuelTotal += objetStaff.Scout1.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 22, Partie_Memoire.DateActuelle, -objetStaff.Scout1.SalaireMensuel, true, objetStaff.Scout1.Id);
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 22, Partie_Memoire.DateActuelle, -objetStaff.Scout1.SalaireMensuel, true, objetStaff.Scout1.Id);
                 }
                 if (objetStaff.Scout2 != null)
                 {
                     salaireAnnuelTotal += objetStaff.Scout2.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 23, Partie_Memoire.DateActuelle, -objetStaff.Scout2.SalaireMensuel, true, objetStaff.Scout2.Id);
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 23, Partie_Memoire.DateActuelle, -objetStaff.Scout2.SalaireMensuel, true, objetStaff.Scout2.Id);
                 }
                 if (objetStaff.Scout3 != null)
                 {
                     salaireAnnuelTotal += objetStaff.Scout3.SalaireMensuel;
-                    Banque_SVC.addTransaction(equipe.IdEquipe, 24, Partie_Memoire.DateActuelle, -objetStaff.Scout3.SalaireMensuel, true, objetStaff.Scout3.Id);
+                    if (ajouter_banque) Banque_SVC.addTransaction(equipe.IdEquipe, 24, Partie_Memoire.DateActuelle, -objetStaff.Scout3.SalaireMensuel, true, objetStaff.Scout3.Id);
                 }
             }
 
@@ -375,7 +375,7 @@ namespace LibSVC.Equipes.Staffs
                                 scout1_renommee += 1;
                                 total_depenses += PrixScouts[scout1_renommee];
                             }
-                            else
+                            else if (equipeClub.StaffObjet.IdScout1 == 0)
                             {
                                 // Worked run with an envelope of 120000. Round 1 gives 24000 +
                                 // 30000 + 30000 + 30000 = 114000. In round 2 every next level
@@ -951,19 +951,19 @@ namespace LibSVC.Equipes.Staffs
             if (renommee > 0)
             {
                 //Plus le staff est affûté et plus le bonus sera gros
-                if (renommee <= 1)
+                if (renommee <= 20)
                 {
                     efficacite = 1.02f;
                 }
-                else if (renommee <= 2)
+                else if (renommee <= 40)
                 {
                     efficacite = 1.05f;
                 }
-                else if (renommee <= 3)
+                else if (renommee <= 60)
                 {
                     efficacite = 1.08f;
                 }
-                else if (renommee <= 4)
+                else if (renommee <= 80)
                 {
                     efficacite = 1.11f;
                 }
