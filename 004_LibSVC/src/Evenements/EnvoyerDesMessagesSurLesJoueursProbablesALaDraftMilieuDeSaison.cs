@@ -39,9 +39,9 @@ namespace LibSVC.Evenements
                 System.Collections.Generic.List<LibMETIER.Competitions.Clubs.DraftPick> _draftsDeLEquipe = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(drafts, u => u.IdtOrigineJoueur == LibMEMOIRE.Partie.Partie_Memoire.Equipe_id));
                 for (int i = 0; i < _draftsDeLEquipe.Count; i = i + 1)
                 {
-                    // Adds the number of picks in the same round to the position. For example,
-                    // position 3 in a round of 30 picks gives 33.
-                    int positionPropheteDraft = _draftsDeLEquipe[i].position + (int)System.Linq.Enumerable.Count(drafts, u => u.tour == _draftsDeLEquipe[i].tour);
+                    // Adds the number of picks in earlier rounds to the position. For example,
+                    // position 3 in the second round after a first round of 30 picks gives 33.
+                    int positionPropheteDraft = _draftsDeLEquipe[i].position + (int)System.Linq.Enumerable.Count(drafts, u => u.tour < _draftsDeLEquipe[i].tour);
                     LibMETIER.Joueurs.Joueur joueur = Joueurs.Joueurs_SVC.RechercherJoueurParId(_draftsDeLEquipe[i].joueur_choisi);
                     LibMETIER.Joueurs.JoueurEtatCivil etatCivil = (LibMETIER.Joueurs.JoueurEtatCivil)joueur.EtatCivil;
                     // The chance is rounded to an int by Convert.ToInt32, so 94.6 becomes 95 and
