@@ -223,6 +223,7 @@ namespace LibSVC.Geographie
             {
                 // Pour savoir si l'anglais va être pris en compte.
                 bool ajouter_anglais = false;
+                List<int> ids_langues_ajoutees = new List<int>();
                 if (coach_a_ajouter.NationaliteId > 0)
                 {
                     LibMETIER.Geographie.Pays pays_natal = LibSVC.Geographie.Pays_SVC.RechercherPaysParId(coach_a_ajouter.NationaliteId);
@@ -232,6 +233,7 @@ namespace LibSVC.Geographie
                     for (var i = 0; i < pays_natal.LanguesParlees.Count; i++)
                     {
                         LangueDuCoach langueDuCoach = new LangueDuCoach(coach_a_ajouter.IdCoach, pays_natal.LanguesParlees[i].IdLangue, 100);
+                        ids_langues_ajoutees.Add(pays_natal.LanguesParlees[i].IdLangue);
                         PersisterLangue(langueDuCoach, coach_a_ajouter);
 
                         if (ajouter_anglais == false)
@@ -247,8 +249,11 @@ namespace LibSVC.Geographie
 
                     for (var i = 0; i < pays_bis.LanguesParlees.Count; i++)
                     {
-                        // A language shared by both nationalities is persisted twice as two
-                        // separate new entries.
+                        // A language shared by both nationalities is only added once.
+                        if (ids_langues_ajoutees.Contains(pays_bis.LanguesParlees[i].IdLangue))
+                        {
+                            continue;
+                        }
                         LangueDuCoach langueDuCoach = new LangueDuCoach(coach_a_ajouter.IdCoach, pays_bis.LanguesParlees[i].IdLangue, 100);
                         PersisterLangue(langueDuCoach, coach_a_ajouter);
 
