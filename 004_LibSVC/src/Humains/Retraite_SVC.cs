@@ -338,7 +338,7 @@ namespace LibSVC.Humains
                                         // than 30 selectable players rank above them.
                                         if (listeAuDessus < 30)
                                         {
-                                            if (Partie_Memoire.EquipeNationaleId > 0 && joueur.EtatCivil.IdEquipe == Partie_Memoire.EquipeNationaleId)
+                                            if (Partie_Memoire.EquipeNationaleId > 0 && joueur.EtatCivil.EquipeNationaleChoisie == Partie_Memoire.EquipeNationaleId)
                                             {
                                                 String terminaisonSexe = Design_SVC.RechercherStringSexe(joueur.EtatCivil.Sexe);
 
