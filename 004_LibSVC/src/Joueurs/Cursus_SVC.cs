@@ -116,9 +116,13 @@ namespace LibSVC.Joueurs
     /// <param name="id_competition">ID de la compétition</param>
     public static JoueurCursus AugmenterLeCursusDUnJoueur(Joueur joueur, int id_competition)
     {
-      // A player with no pathway in this competition gets null here, and the increment on the next
-      // line throws.
-      JoueurCursus cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, true);
+      // A player with no pathway in this competition gets one added before the increment.
+      JoueurCursus cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, false);
+      if (cursus == null)
+      {
+        AjouterUnCursusAuJoueur(joueur, id_competition);
+        cursus = joueur.RechercherLeCursusDuJoueurDansLaCompetition(id_competition, true);
+      }
 
       // The year count is raised in memory before it is saved, so the JoueurCursus returned holds
       // the new count.
@@ -230,7 +234,7 @@ namespace LibSVC.Joueurs
               for (int k = 0; k < joueurs.Count; k++)
               {
                 // S'il n'a pas de cursus pour cette compétition,
-                if (joueurs[k].RechercherLeCursusDuJoueurDansLaCompetition(competitions[i].Id, true) == null)
+                if (joueurs[k].RechercherLeCursusDuJoueurDansLaCompetition(competitions[i].Id, false) == null)
                 {
                   // On lui ajoute un cursus
                   AjouterUnCursusAuJoueur(joueurs[k], competitions[i].Id);
