@@ -582,9 +582,9 @@ namespace LibSVC.Joueurs
                                                         entrainementSave.NombreHeureIndividuel--;
                                                 }
 
-                                                // For example, fatigue 50 with 3 hours gives (75 −
-                                                // 11) × 3 / 6 = 32.
-                                                var _Fatigue2 = ((float)1.5 * _Fatigue - 11) * _NbrHeures / 6;
+                                                // For example, fatigue 50 with 3 hours loses (−2.5 +
+                                                // 11) × 3 / 6 = 4.25 and becomes 45.75.
+                                                var _Fatigue2 = _Fatigue - (-0.05f * _Fatigue + 11) * _NbrHeures / 6;
                                                 // Form loses 2 points per 6 hours: 3 hours cost 1
                                                 // point, and 2 hours cost 2/3 of a point.
                                                 var _Forme2 = _Forme - 2f*_NbrHeures / 6;
@@ -647,10 +647,9 @@ namespace LibSVC.Joueurs
 
         public static void ModifierFatigueJoueurApresRepos( Joueur joueur, int nombreHeures )
         {
-            // This gives the new fatigue directly rather than an amount to subtract. Fatigue 50
-            // with 6 hours gives 50 × 1.05 − 13 = 39.5, and with 3 hours it gives 19.75. Negative
-            // results are clamped to 0.
-            var _ValeurFatigue = Convert.ToSingle( ( 1.05f * joueur.EtatDuJoueur.Fatigue - 13 ) * nombreHeures / 6 );
+            // This subtracts a recovery amount scaled by hours. Fatigue 50 with 6 hours gives
+            // 50 − 10.5 = 39.5, and with 3 hours it gives 44.75. Negative results are clamped to 0.
+            var _ValeurFatigue = joueur.EtatDuJoueur.Fatigue - Convert.ToSingle( ( -0.05f * joueur.EtatDuJoueur.Fatigue + 13 ) * nombreHeures / 6 );
             joueur.EtatDuJoueur.Fatigue = _ValeurFatigue < 0 ? 0 : _ValeurFatigue;
             Joueurs_DAO.ModifierFatigueDuJoueur(joueur.EtatCivil.IdJoueur, joueur.EtatDuJoueur.Fatigue);
         }
