@@ -337,6 +337,7 @@ namespace LibSVC.Joueurs
                     if (LibMEMOIRE.Joueurs.Joueurs_Memoire.ListeJoueurs[position].EtatCivil.IdJoueur != idj)
                     {
                         CreateHastable();
+                        return RechercherJoueurParId(idj);
                     }
 
                     return LibMEMOIRE.Joueurs.Joueurs_Memoire.ListeJoueurs[position];
@@ -788,7 +789,7 @@ namespace LibSVC.Joueurs
                             {
                                 _temp = RechercherJoueurParId(listej[position]);
 
-                                if (_temp.Statut == 0)
+                                if (_temp != null && _temp.Statut == 0)
                                 {
 
                                     if (_temp != null)
@@ -841,6 +842,14 @@ namespace LibSVC.Joueurs
                                         {
                                             position = 0;
                                         }
+                                    }
+                                }
+                                else
+                                {
+                                    position++;
+                                    if (position == listej.Count)
+                                    {
+                                        position = 0;
                                     }
                                 }
                             }
