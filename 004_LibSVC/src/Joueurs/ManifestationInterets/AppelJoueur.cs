@@ -162,7 +162,7 @@ namespace LibSVC.Joueurs.ManifestationInterets
                 //On récupère une liste d'amis => personnes ayant une affinité supérieure à 80
                 //Et faisant partie de l'équipe
                 Affinite affinite = leJoueur.EtatDuJoueur.ListeDAffinites
-                    .Where(u => u.ValeurAffinite > 80 && equipe.ListeJoueurs.Contains(u.IdPersonneQuiAime))
+                    .Where(u => u.ValeurAffinite > 80 && equipe.ListeJoueurs.Contains(u.IdPersonneAimee))
                     .OrderByDescending(u => u.ValeurAffinite)
                     .FirstOrDefault();
 
