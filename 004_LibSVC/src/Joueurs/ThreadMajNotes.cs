@@ -93,6 +93,8 @@ namespace LibSVC.Joueurs
                         // All attribute updates and average recalculations go into one transaction
                         // and become visible together at the commit.
                         SQLiteTransaction transaction = Connexion_Bdd.CommencerTransaction();
+                        try
+                        {
                         int nbJoueurs = Joueurs_Memoire.ListeJoueurs.Count;
 
                         for (int i = 0; i < nbJoueurs; i++)
@@ -107,9 +109,19 @@ namespace LibSVC.Joueurs
                             }
 
                         }
-                        // An exception before this line skips the commit and is only logged; the
-                        // transaction is never rolled back here.
+                        // An exception before this line skips the commit; the transaction is rolled
+                        // back and the exception is logged.
                         Connexion_Bdd.CommiterTransaction(transaction);
+                        }
+                        catch
+                        {
+                            transaction.Rollback();
+                            throw;
+                        }
+                        finally
+                        {
+                            transaction.Dispose();
+                        }
                     }
             }
             catch (Exception exc)
