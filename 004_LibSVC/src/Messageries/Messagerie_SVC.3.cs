@@ -227,9 +227,9 @@ namespace LibSVC.Messageries
             }
             
             // These are the same season and competition-type filters as list, but only for teams
-            // with ids of 50000 or more. The competition argument is not applied here, so these
-            // games are counted even when a single competition was requested.
-            var list2 = list_all_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != 2 && u.Item1.IdEquipe >= 50000 && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
+            // with ids of 50000 or more. The competition argument is applied here too, so only
+            // that competition's games are counted when a single competition was requested.
+            var list2 = list_all_stats.Where(u => u.Item1.IdCompetition > 0 && u.Item1.TypeCompetition != 2 && u.Item1.IdEquipe >= 50000 && (competition == null || u.Item1.IdCompetition == competition.Id) && u.Item2 <= date_max && u.Item2 >= date_debut_saison).OrderByDescending(u => u.Item1.Evaluation).ToList();
             double count2 = list2.Count;
             if (count2 > 0)
             {
