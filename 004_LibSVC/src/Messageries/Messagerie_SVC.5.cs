@@ -69,12 +69,12 @@ namespace LibSVC.Messageries
                 Equipe equipe = Equipes_SVC.RechercherEquipeParId(draft.idt);
                 DateTime date_apres_draft = DateTime.MinValue;
                 var date_draft = new DateTime(draft.annee, competitionDraft.Regles.InformationsSurLaDraft.DateMois, competitionDraft.Regles.InformationsSurLaDraft.DateJour);
-                // A draft held before July feeds the season that starts the following calendar
-                // year, so post-draft stats begin a year after the draft date. A draft in July or
+                // A draft held before July feeds the season that starts later in the same calendar
+                // year, so post-draft stats begin at the draft date. A draft in July or
                 // later is already in the new season.
                 if(competitionDraft.Regles.InformationsSurLaDraft.DateMois < 7)
                 {
-                    date_apres_draft = date_draft.AddYears(1);                    
+                    date_apres_draft = date_draft;                    
                 }
                 else
                 {
@@ -144,7 +144,7 @@ namespace LibSVC.Messageries
                     // A one-club career is only described when that club is the one that drafted
                     // him and it plays in the draft competition. Otherwise sentence_done stays
                     // false and the undrafted description is used later.
-                    if(nb_equipes == 1 && list_stats_draft_total[0].IdEquipe == equipe.IdEquipe)
+                    if(nb_equipes == 1 && equipes_parcourus[0].IdEquipe == equipe.IdEquipe)
                     {
                         if (equipes_parcourus[0].IdEquipe > 0 && EquipesClubs_SVC.RechercherEquipeParId(equipes_parcourus[0].IdEquipe).ChampionnatId == competitionDraft.Id)
                         {
@@ -334,10 +334,10 @@ namespace LibSVC.Messageries
                             var label = "#t" + link_counter;
                             var equipe_actuelle = Equipes_SVC.RechercherEquipeParId(equipes_parcourus_off[i].IdEquipe);
                             equipes_text += label + " ";
-                            // These team links are added to the draft sentence rather than to
-                            // sentence_off. Labels stay unique because link_counter keeps counting
+                            // These team links are added to sentence_off. Labels stay unique
+                            // because link_counter keeps counting
                             // down.
-                            sentence.Links.Add(new LinkSentence(label, equipe_actuelle.NomCourtEquipe, equipe_actuelle, false));
+                            sentence_off.Links.Add(new LinkSentence(label, equipe_actuelle.NomCourtEquipe, equipe_actuelle, false));
                             link_counter--;
                             var periods = GetPeriodesFromStats(equipes_parcourus_off[i].IdEquipe, list_stats_off, date_max);
                             for (int j = 0; j < periods.Count; j++)
