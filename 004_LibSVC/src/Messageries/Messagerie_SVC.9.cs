@@ -83,7 +83,9 @@ namespace LibSVC.Messageries
                 if (JoueursTous.Count >= 3) randoms.AddRange(new int[] { 50, 54 });
 
 
-                List<int> randoms_3teams = new List<int>() { 0, 1, 4 };
+                List<int> randoms_3teams = new List<int>() { 4 };
+                // Variants 0 and 1 name the top player, so they need at least one player.
+                if (JoueursTous.Count > 0) randoms_3teams.AddRange(new int[] { 0, 1 });
                 // Variant 3 fills #nb with the total player count, so it is offered only when at
                 // least 6 players move.
                 if (JoueursTous.Count >= 6) randoms_3teams.Add(3);
@@ -125,7 +127,7 @@ namespace LibSVC.Messageries
                     case 4:
                     default:
                         {
-                            sexe_message = Design_SVC.RechercherStringSexe(JoueursTous.FirstOrDefault().EtatCivil.Sexe);
+                            if (JoueursTous.Count > 0) sexe_message = Design_SVC.RechercherStringSexe(JoueursTous.FirstOrDefault().EtatCivil.Sexe);
 
                             Equipe e1 = Equipes_SVC.RechercherEquipeParId(_trade.Idt1);
                             Equipe e2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt2);
@@ -149,9 +151,10 @@ namespace LibSVC.Messageries
                     randoms.Add(0);
                 }
                 _type_message = 2;
-                // Variants 1, 2, 3, 5, 7 and 8 are always available. 0 and 4 name one player from
-                // each team, and 6 counts the players sent by one side.
-                List<int> randoms_2teams = new List<int>() { 1, 2, 3, 5, 7, 8 };
+                // Variants 2 and 5 are always available; 1, 3, 7 and 8 name the top player, so they
+                // need one. 0 and 4 name one player from each team, and 6 counts the players sent
+                // by one side.
+                List<int> randoms_2teams = JoueursTous.Count > 0 ? new List<int>() { 1, 2, 3, 5, 7, 8 } : new List<int>() { 2, 5 };
                 //Si au moins un joueur dans chaque équipe
                 if (JoueursEquipe1.Count > 0 && JoueursEquipe2.Count > 0)
                 {
@@ -213,12 +216,12 @@ namespace LibSVC.Messageries
                             Equipe e1 = Equipes_SVC.RechercherEquipeParId(_trade.Idt1);
                             Equipe e2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt2);
 
-                            sexe_message = Design_SVC.RechercherStringSexe(J1_message.EtatCivil.Sexe);
+                            sexe_message = Design_SVC.RechercherStringSexe((J1_message ?? J2_message).EtatCivil.Sexe);
 
                             // Swap sides so that #j1 is always the higher-rated of the two top
                             // players. The teams swap with them, keeping #t1 as the player's team
                             // and #t2 as the other.
-                            if (J2_message.EtatCivil.Moyenne > J1_message.EtatCivil.Moyenne)
+                            if (J1_message == null || (J2_message != null && J2_message.EtatCivil.Moyenne > J1_message.EtatCivil.Moyenne))
                             {
                                 J1_message = J2_message;
                                 J2_message = JoueursEquipe1.FirstOrDefault();
@@ -236,9 +239,9 @@ namespace LibSVC.Messageries
 
                             Equipe e2 = Equipes_SVC.RechercherEquipeParId(_trade.Idt2);
 
-                            sexe_message = Design_SVC.RechercherStringSexe(J1_message.EtatCivil.Sexe);
+                            sexe_message = Design_SVC.RechercherStringSexe((J1_message ?? J2_message).EtatCivil.Sexe);
                             // Same swap as above. #t2 becomes team 1 when team 2's player leads.
-                            if (J2_message.EtatCivil.Moyenne > J1_message.EtatCivil.Moyenne)
+                            if (J1_message == null || (J2_message != null && J2_message.EtatCivil.Moyenne > J1_message.EtatCivil.Moyenne))
                             {
                                 J1_message = J2_message;
                                 J2_message = JoueursEquipe1.FirstOrDefault();
