@@ -389,12 +389,13 @@ namespace LibSVC.Partie
                 Contrats_DAO.SupprimerLesContratsRefuses();
                 BesoinJoueurEquipe_SVC.ViderTable();
                 Evenements_SVC.ArchiverMatchs();
+                Connexion_Bdd.CommiterTransaction(transac);
             }
             catch (Exception ex)
             {
+                transac.Rollback();
                 Monitoring.Exception(ex, $"Partie_SVC > {MethodInfoHelper.GetCurrentMethod("NettoyerLaSaison")}");
             }
-            Connexion_Bdd.CommiterTransaction(transac);
         }
     }
 }
