@@ -58,7 +58,7 @@ namespace LibSVC.Recompenses.Helpers
                 // zero, and falls back to passing 1 to the payroll bonus.
                 if (masse_salariale_max > 0)
                 {
-                    Double pourcentg = (MasseSalarialeEquipe / masse_salariale_max);
+                    Double pourcentg = (MasseSalarialeEquipe / masse_salariale_max) * 100;
 
                     _coeff += GetCoeffEnFonctionDelaMasseSalariale(pourcentg);
                 }
