@@ -202,6 +202,7 @@ namespace LibTRANSVERSE.Classes
         // Ne pas utiliser z pour l'ui
         public static Position operator *(Position pos, float a)
         {
+            pos = new Position(pos);
             pos.X *= a;
             pos.Y *= a;
             pos.Z *= a;
