@@ -24,7 +24,7 @@ namespace LibTRANSVERSE.Helper
 
         public static int ConvertPercentageForLoading(double percentage, double percentageMin, double percentageMax)
         {
-            return Convert.ToInt32(percentageMin + (percentage / (percentageMax - percentageMin)));
+            return Convert.ToInt32(percentageMin + (percentage * (percentageMax - percentageMin) / 100));
         }
 
         public static String Pointf(Int64 nb)
