@@ -204,8 +204,8 @@ namespace LibMETIER.Matchs.ActionsFutures
                     }
 
                     // Apparent size from the rebound profile at progress i/nombreCycles percent,
-                    // times 0.7, divided by 100, rounded.
-                    int taille = Convert.ToInt32(Math.Round(0.7 * Tir.Taille_Balle_Rebond(100.0 * i / nombreCycles, distanceEntreDeuxPositions) / 100,0));
+                    // times 0.7, divided by 100.
+                    double taille = 0.7 * Tir.Taille_Balle_Rebond(100.0 * i / nombreCycles, distanceEntreDeuxPositions) / 100;
 
                     BallonDuMatch.AjouterPosition(new Position(xi, yi), taille, Ballon.BallonEtatUID.eAuSol, true, null);
                 }
