@@ -489,9 +489,8 @@ namespace LibMETIER.Matchs.Joue
         {
             try
             {
-                // Entries are nulled before removal. RemoveRange still throws when meltaNiaSupprimer
-                // exceeds Count; the exception is logged and the list is left untouched apart from
-                // the nulled slots.
+                // Entries are nulled before removal. When meltaNiaSupprimer exceeds Count, every
+                // entry is removed.
                 for (int i = 0; i < _listeEtatsScore.Count && i < meltaNiaSupprimer; i++)
                 {
                     _listeEtatsScore[i] = null;
@@ -500,7 +499,7 @@ namespace LibMETIER.Matchs.Joue
                 // Only the live list is trimmed; _listeEtatsScoreComplet keeps every snapshot, so
                 // tick indices into _listeEtatsScore shift after this call while lookups by
                 // elapsed time still work.
-                _listeEtatsScore.RemoveRange(0, meltaNiaSupprimer);
+                _listeEtatsScore.RemoveRange(0, Math.Min(meltaNiaSupprimer, _listeEtatsScore.Count));
             }
             catch (Exception e)
             {
