@@ -199,8 +199,8 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                             double nombre_match_milieu_serie_playoffs = nb_match/2d;
                             // The series check is queued only after legs past the midpoint; with 3
                             // legs the midpoint is 1.5, so legs 2 and 3 each queue one. A one-leg
-                            // tie queues none here, unlike CreerTourSuivant.
-                            if (index_match_dans_playoffs > nombre_match_milieu_serie_playoffs && (nb_match > 1))
+                            // tie queues one after its only leg, as in CreerTourSuivant.
+                            if ((index_match_dans_playoffs > nombre_match_milieu_serie_playoffs && nb_match > 1) || nb_match == 1)
                             {
                                 // Après le match du milieu, on programme une vérification de la série
                                 DateTime date_vf = m.DateDuMatch.AddDays(1);
