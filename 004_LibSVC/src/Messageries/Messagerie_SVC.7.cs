@@ -77,13 +77,12 @@ namespace LibSVC.Messageries
                     var team = Equipes_SVC.RechercherEquipeParId(draft_pick.idt);
                     var date_apres_draft = DateTime.MinValue;
                     var date_draft = new DateTime(draft_pick.annee, competition.Regles.InformationsSurLaDraft.DateMois, competition.Regles.InformationsSurLaDraft.DateJour);
-                    // This sets the date from which post-draft stats count. If the draft month is
-                    // before July, counting starts one year after the draft date. Example: a draft
-                    // on 15 June 2020 counts from 15 June 2021. A draft in July or later counts
-                    // from the draft date itself.
+                    // This sets the date from which post-draft stats count. draft_pick.annee is
+                    // already the calendar year of the draft, so counting starts at the draft date
+                    // whatever its month: a draft on 15 June 2020 counts from 15 June 2020.
                     if (competition.Regles.InformationsSurLaDraft.DateMois < 7)
                     {
-                        date_apres_draft = date_draft.AddYears(1);
+                        date_apres_draft = date_draft;
                     }
                     else
                     {
