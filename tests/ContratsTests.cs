@@ -156,6 +156,31 @@ namespace Tests
             Assert.Equal(0L, Convert.ToInt64(BaseDeTest.Valeur("SELECT blesse FROM DYN_joueur WHERE joueur_id = 10")));
         }
         [Fact]
+        public void LePigisteMedicalRecoitUneOffreEnregistreeQuiNommeLeJoueurBlesse()
+        {
+            DateTime d = new DateTime(2021, 7, 10);
+            Monde(() =>
+            {
+                Joueur(9, 3, 1996);
+                Joueur(7, 0, 1996);
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(9, 3, 0, d.AddYears(-1), d.AddYears(2), 3000, false, false, 0, 0, 0, 0, d, 0, 0, 0, 0, false, false));
+            });
+            BesoinJoueurEquipe besoin = new BesoinJoueurEquipe(3, 1, 0, 36000, 0, 12.0, 0, 0, 0, 0, 0, 0);
+
+            GestionContrats.Send_Contrat_Pigiste(besoin, EquipesClubs_SVC.RechercherEquipeParId(3), Joueurs_SVC.RechercherJoueurParId(9), 7);
+
+            Assert.Equal(9L, BaseDeTest.Nombre("SELECT id_joueur_blesse FROM DYN_contrat WHERE id_joueur = 7 AND id_equipe = 3 AND type_contrat = " + Contrat.PIGISTE_MEDICAL));
+        }
+
+        [Fact]
+        public void UneAnneeDeCursusSansCursusEnregistreCreeSaLigne()
+        {
+            Monde(() => Joueur(10, 3, 2001));
+            Cursus_SVC.AugmenterLeCursusDUnJoueur(Joueurs_SVC.RechercherJoueurParId(10), 1);
+            Assert.Equal(1L, BaseDeTest.Nombre("SELECT annees_effectuees FROM DYN_joueur_cursus WHERE id_joueur = 10 AND id_competition = 1"));
+        }
+
+        [Fact]
         public void UnPretAccepteEnvoieLeJoueurAuClubQuiEmprunteEtSaFinLeTermine()
         {
             DateTime d = new DateTime(2021, 7, 10);
