@@ -20,6 +20,7 @@ using LibMETIER.Statistiques;
 using LibMETIER.Systemes;
 using LibMETIER.Systemes.ElementsSystemes;
 using LibMETIER.Systemes.ElementsSystemes.Attaque;
+using LibMETIER.Systemes.ElementsSystemes.Defense;
 using LibTRANSVERSE.Classes;
 using Xunit;
 
@@ -150,6 +151,27 @@ namespace Tests
             return match;
         }
 
+        private static MatchSimule CreerMatchSimule(int graine, ReglesCompetition regles)
+        {
+            CalendrierMatch cm = CreerCalendrier();
+            MatchSimule match = new MatchSimule(cm, regles, new Random(graine), 0);
+            match.CompetitionDuMatch = new CompetitionDeTest();
+            match.Equipes = new[] { 10, 20 }.Select(id =>
+            {
+                EquipeMatchSimule equipe = new EquipeMatchSimule(new Equipe { IdEquipe = id }, new Coach(), cm);
+                for (int i = 0; i < 10; i++)
+                {
+                    var compo = new CompositionEquipe(id, id * 100 + i, 0, 0, (byte)(i < 5 ? i + 1 : 6), 0);
+                    compo.JoueurObjetMatch = new JoueurMatchSimule(CreerJoueur(id * 100 + i, id, i < 5 ? 13 : 11), 1, compo, cm);
+                    equipe.AjouterJoueur(compo, cm);
+                }
+                equipe.NbJoueur = equipe.Joueurs.Count;
+                equipe.CalculerMoyenne();
+                return equipe;
+            }).ToArray();
+            return match;
+        }
+
         /// <summary>
         /// Points are 2 a basket, 3 a three and 1 a free throw; the players' lines add up to the team's.
         /// </summary>
@@ -169,23 +191,8 @@ namespace Tests
         {
             for (int graine = 0; graine < 10; graine++)
             {
-                CalendrierMatch cm = CreerCalendrier();
                 ReglesCompetition regles = new ReglesCompetition(0);
-                MatchSimule match = new MatchSimule(cm, regles, new Random(graine), 0);
-                match.CompetitionDuMatch = new CompetitionDeTest();
-                match.Equipes = new[] { 10, 20 }.Select(id =>
-                {
-                    EquipeMatchSimule equipe = new EquipeMatchSimule(new Equipe { IdEquipe = id }, new Coach(), cm);
-                    for (int i = 0; i < 10; i++)
-                    {
-                        var compo = new CompositionEquipe(id, id * 100 + i, 0, 0, (byte)(i < 5 ? i + 1 : 6), 0);
-                        compo.JoueurObjetMatch = new JoueurMatchSimule(CreerJoueur(id * 100 + i, id, i < 5 ? 13 : 11), 1, compo, cm);
-                        equipe.AjouterJoueur(compo, cm);
-                    }
-                    equipe.NbJoueur = equipe.Joueurs.Count;
-                    equipe.CalculerMoyenne();
-                    return equipe;
-                }).ToArray();
+                MatchSimule match = CreerMatchSimule(graine, regles);
 
                 match.SimulerMatch(0);
                 match.TrouverStatPrelim();
@@ -201,6 +208,24 @@ namespace Tests
                     VerifierFeuilleDeMatch(match.Equipes[e].Stats, match.Equipes[e].Joueurs.Select(c => c.JoueurObjetMatch.Stats), points[e], 5 * dureeMs, 0);
                 Assert.Equal(match.Equipes[0].Stats.Fautes, match.Equipes[1].Stats.FautesProvoquees);
             }
+        }
+
+        /// <summary>
+        /// At half time the home side has 40 to 65% of its points, drawn from its quarters, not always the same forced share.
+        /// </summary>
+        [Fact]
+        public void UnMatchSimuleALaMiTempsEntre40Et65PourCentDesPointsSansPartImposee()
+        {
+            List<int> miTemps = new List<int>(), forcees = new List<int>();
+            for (int graine = 0; graine < 5; graine++)
+            {
+                MatchSimule match = CreerMatchSimule(graine, new ReglesCompetition(0));
+                match.SimulerMatch(0);
+                miTemps.Add(match.ScoresParQT.Take(2).Sum(q => q.ScoreHome));
+                Assert.InRange(miTemps.Last(), 0.40 * match.ScoreHome, 0.65 * match.ScoreHome);
+                forcees.Add((int)Math.Ceiling(0.43 * match.ScoreHome));
+            }
+            Assert.NotEqual(forcees, miTemps);
         }
 
         [Theory]
@@ -273,6 +298,44 @@ namespace Tests
 
             Assert.Equal(defense, Assert.IsType<Faute>(rep.ActionPrecedente).RangEquipeDuJoueurQuiFaitLaFaute);
             Assert.Equal(CoefficientLastActionType.FAUTE, match.CoefficientsPourBorner.DernieresActions[defense].Single().Type);
+        }
+
+        /// <summary>
+        /// In a quick match a defender told to foul an attacker on the floor fouls him: the foul is his side's, from his slot on that attacker's.
+        /// </summary>
+        [Fact]
+        public void UneFauteVoulueEnMatchRapideEstSiffleeAuDefenseurSurLAttaquantVise()
+        {
+            MatchJoue match = CreerMatchJoue(true);
+            for (int appels = 0; appels < 5; appels++)
+                match.SimulerUneAction();
+            match.ActionPrecedente = null;
+            byte attaque = match.Score.EquipeQuiPossedeLaBalle, defense = Match.GetEquipeAutre(attaque);
+            var req = new ReqFaitTonBoulotJoueur { Parent = match, JoueurConcerne = match.Equipes[defense].Joueurs[1], RangEquipeDuJoueurConcerne = defense, RangEquipeAdverse = attaque };
+            int duree = 0;
+
+            var rep = (RepFaitTonBoulotJoueur)new FaireUneFaute(match.Equipes[attaque].Joueurs[2].ObjetJoueur.EtatCivil.IdJoueur, attaque).FaisTonBoulotRapidement(req, 0, ref duree);
+
+            Faute faute = Assert.IsType<Faute>(rep.ActionPrecedente);
+            Assert.Equal(defense, faute.RangEquipeDuJoueurQuiFaitLaFaute);
+            Assert.Equal(2, faute.JoueurQuiFaitLaFaute);
+            Assert.Equal(3, faute.JoueurQuiProvoqueLaFaute);
+        }
+
+        /// <summary>
+        /// With two starters sent off, the AI queues two different bench players, one for each.
+        /// </summary>
+        [Fact]
+        public void LIARemplaceDeuxExclusParDeuxRemplacantsDifferents()
+        {
+            MatchJoue match = CreerMatchJoue(false);
+            match.Equipes[1].Joueurs[0].IsExpulse = true;
+            match.Equipes[1].Joueurs[1].IsExpulse = true;
+
+            match.FaireLesChangementsDeLIA(1);
+
+            Assert.Equal(2, match.Score.Changement[1].Count);
+            Assert.Equal(2, match.Score.Changement[1].Select(c => c.Item1).Distinct().Count());
         }
 
         [Fact]
