@@ -1,8 +1,12 @@
 using System;
+using System.Data.SQLite;
 using System.IO;
+using System.Threading.Tasks;
 using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
+using LibSVC.Competitions.Nationales;
+using LibSVC.Partie;
 using Xunit;
 
 namespace Tests
@@ -30,6 +34,23 @@ namespace Tests
             Assert.Equal(3L, BaseDeTest.Nombre("SELECT SUM(position) FROM DYN_classement_final WHERE id_competition = 10000"));
             Assert.Equal(2L, BaseDeTest.Nombre("SELECT COUNT(*) FROM DYN_trophee WHERE id_championnat = 10000"));
             Assert.Equal(0L, BaseDeTest.Nombre("SELECT SUM(en_selection) FROM DYN_equipe_nationale"));
+        }
+
+        [Fact]
+        public void LeLieuDUneCoupeSansPaysCandidatSeChoisitChezLaPremiereSelectionActive()
+        {
+            // The cup has a host country; the first country has no national team and the second only twelve players, so no country is a
+            // candidate and each edition falls back on the continent's first country with an active team
+            BaseAvecUneCoupeDeSelections();
+            BaseDeTest.Valeur("DELETE FROM DYN_equipe_nationale WHERE pays_id = 1; UPDATE DYN_joueur SET nationalite_bis = 0 WHERE team_id = 4;"
+                + "INSERT INTO STA_competition_internationale VALUES (10000, 0, 1, 1);");
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+
+            Assert.True(Task.Run(() => CompetitionsNationales_SVC.GenererLesLieuxDesCompetitions()).Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(2L, BaseDeTest.Nombre("SELECT MIN(id_pays) FROM DYN_competition_nationale_lieu WHERE id_competition = 10000 AND annee = 2016"));
         }
 
         /// <summary>
