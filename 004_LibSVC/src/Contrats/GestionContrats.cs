@@ -19,6 +19,9 @@ using LibSVC.Evenements;
 using LibMETIER.Contrats.RaisonsRefus;
 using LibMEMOIRE.Contrats;
 using LibSVC.Design;
+using LibCONSTANTES.Concurrents;
+using LibCONSTANTES.Contrats;
+using LibMETIER.Equipes;
 
 namespace LibSVC.Contrats
 {

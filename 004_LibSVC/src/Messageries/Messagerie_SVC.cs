@@ -28,6 +28,11 @@ using LibSVC.Design;
 using LibSVC.Equipes.Staffs;
 using LibMETIER.IHM;
 using LibMEMOIRE.IHM;
+using LibBDD;
+using LibCONSTANTES.Calendriers;
+using LibMEMOIRE;
+using LibMETIER.Competitions.MELTANIA;
+using LibSVC.Competitions.Clubs;
 
 namespace LibSVC.Messageries
 {
