@@ -132,17 +132,17 @@ namespace LibMETIER.Matchs
         }
 
         /// <summary>
-        /// When meltaNiaSupprimer exceeds Count, all recorded entries are removed.
+        /// When nombreASupprimer exceeds Count, all recorded entries are removed.
         /// </summary>
-        public virtual void SupprimerLesXPremiers(int meltaNiaSupprimer)
+        public virtual void SupprimerLesXPremiers(int nombreASupprimer)
         {
             try
             {
-                for (int i = 0; i < meltaNiaSupprimer && i < this._ListeDesEtats.Count; i++)
+                for (int i = 0; i < nombreASupprimer && i < this._ListeDesEtats.Count; i++)
                 {
                     this._ListeDesEtats[i] = null;
                 }
-                this._ListeDesEtats.RemoveRange(0, Math.Min(meltaNiaSupprimer, this._ListeDesEtats.Count));
+                this._ListeDesEtats.RemoveRange(0, Math.Min(nombreASupprimer, this._ListeDesEtats.Count));
             }
             catch (Exception ex)
             {

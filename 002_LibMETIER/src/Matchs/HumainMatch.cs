@@ -209,17 +209,17 @@ namespace LibMETIER.Matchs
         /// Drops the oldest ticks and trims the action history in proportion. Removing 50 of 200
         /// states, for example, gives 25%, so 25% of the actions go.
         /// </summary>
-        public virtual void SupprimerLesXPremiers(int meltaNiaSupprimer)
+        public virtual void SupprimerLesXPremiers(int nombreASupprimer)
         {
             try
             {
-                if (meltaNiaSupprimer > this._listeDesEtatDeLaPersonne.Count)
+                if (nombreASupprimer > this._listeDesEtatDeLaPersonne.Count)
                 {
-                    meltaNiaSupprimer = this._listeDesEtatDeLaPersonne.Count;
+                    nombreASupprimer = this._listeDesEtatDeLaPersonne.Count;
                 }
                 // Clearing references before removal helps release each action even if another
                 // list still holds the state.
-                for (int i = 0; i < meltaNiaSupprimer && i < this._listeDesEtatDeLaPersonne.Count; i++)
+                for (int i = 0; i < nombreASupprimer && i < this._listeDesEtatDeLaPersonne.Count; i++)
                 {
                     this._listeDesEtatDeLaPersonne[i].ActionAssociee = null;
                     this._listeDesEtatDeLaPersonne[i] = null;
@@ -228,10 +228,10 @@ namespace LibMETIER.Matchs
                 {
                     // The percentage is taken before removal, against the full count. Integer
                     // division rounds it down.
-                    int num = meltaNiaSupprimer * 100 / this._listeDesEtatDeLaPersonne.Count;
-                    // meltaNiaSupprimer is capped at Count above, so a larger request purges every
+                    int num = nombreASupprimer * 100 / this._listeDesEtatDeLaPersonne.Count;
+                    // nombreASupprimer is capped at Count above, so a larger request purges every
                     // state.
-                    this._listeDesEtatDeLaPersonne.RemoveRange(0, meltaNiaSupprimer);
+                    this._listeDesEtatDeLaPersonne.RemoveRange(0, nombreASupprimer);
                     // A partial purge removes at most 85% of the actions, keeping recent history.
                     // Only a full purge, exactly 100%, clears them all.
                     if (num > 85 && num != 100)

@@ -518,7 +518,7 @@ namespace LibSVC.Calendriers
 
             while (!_delaiMaxAvant50Atteint)
             {
-                int _meltaNiaEnleve = 0;
+                int _nbSupprimables = 0;
 
                 int _nbDeMatchs = 0;
                 if(matchAujoueHome50 != null)
@@ -533,7 +533,7 @@ namespace LibSVC.Calendriers
                         _nbDeMatchs++;
                         if (EstCeQueLeMatchEstSupprimable(matchAujoueHome50))
                         {
-                            _meltaNiaEnleve++;
+                            _nbSupprimables++;
                         }
                     }
                 }
@@ -549,7 +549,7 @@ namespace LibSVC.Calendriers
                         _nbDeMatchs++;
                         if (EstCeQueLeMatchEstSupprimable(matchAujoueAway50))
                         {
-                            _meltaNiaEnleve++;
+                            _nbSupprimables++;
                         }
                     }
                 }
@@ -559,7 +559,7 @@ namespace LibSVC.Calendriers
                 {
                     _delaiMaxAvant50Atteint = true;
                 }
-                else if(_nbDeMatchs == _meltaNiaEnleve)
+                else if(_nbDeMatchs == _nbSupprimables)
                 {
                     if(matchAujoueHome50 != null)
                     {

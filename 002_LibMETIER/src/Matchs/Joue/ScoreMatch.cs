@@ -484,14 +484,14 @@ namespace LibMETIER.Matchs.Joue
         /// <summary>
         /// Supprime les X premier etats score qui on déjà était traité
         /// </summary>
-        /// <param name="meltaNiaSupprimer"></param>
-        public void SupprimerLesXPremiers(int meltaNiaSupprimer)
+        /// <param name="nombreASupprimer"></param>
+        public void SupprimerLesXPremiers(int nombreASupprimer)
         {
             try
             {
-                // Entries are nulled before removal. When meltaNiaSupprimer exceeds Count, every
+                // Entries are nulled before removal. When nombreASupprimer exceeds Count, every
                 // entry is removed.
-                for (int i = 0; i < _listeEtatsScore.Count && i < meltaNiaSupprimer; i++)
+                for (int i = 0; i < _listeEtatsScore.Count && i < nombreASupprimer; i++)
                 {
                     _listeEtatsScore[i] = null;
                 }
@@ -499,7 +499,7 @@ namespace LibMETIER.Matchs.Joue
                 // Only the live list is trimmed; _listeEtatsScoreComplet keeps every snapshot, so
                 // tick indices into _listeEtatsScore shift after this call while lookups by
                 // elapsed time still work.
-                _listeEtatsScore.RemoveRange(0, Math.Min(meltaNiaSupprimer, _listeEtatsScore.Count));
+                _listeEtatsScore.RemoveRange(0, Math.Min(nombreASupprimer, _listeEtatsScore.Count));
             }
             catch (Exception e)
             {
