@@ -1611,8 +1611,8 @@ namespace LibSVC.Scouting
 							{
 								LibMETIER.Geographie.Ville villeEquipe = LibSVC.Geographie.Villes_SVC.RechercherVilleParId(equipe.IdVille);
 
-								List<bp<LibMETIER.Geographie.Ville,double>> lsv = lesV.
-								Select(u=>new bp<LibMETIER.Geographie.Ville,double>(u,LibSVC.Geographie.Villes_SVC.RechercherLaDistanceEntreDeuxVilles(u, villeEquipe))).
+								List<VilleDistance<LibMETIER.Geographie.Ville,double>> lsv = lesV.
+								Select(u=>new VilleDistance<LibMETIER.Geographie.Ville,double>(u,LibSVC.Geographie.Villes_SVC.RechercherLaDistanceEntreDeuxVilles(u, villeEquipe))).
 								OrderBy(u => u.Distance).ToList();
 
 								// Among the cities the player likes, only the one nearest to the

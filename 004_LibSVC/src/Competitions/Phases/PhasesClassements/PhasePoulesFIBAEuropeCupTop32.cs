@@ -92,7 +92,7 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                 // gives an infinite or undefined ratio.
                 var equipes_3 = Classements_SVC.RechercherTousLesClassementsDeLaPhase(competition.Regles.RechercherPhaseDepuisIndex((byte)(_ordre - 1)), false)
                     .Where(u => u.Position == 3)
-                    .Select(u => new h<Classement, double, double>(u, Classements_SVC.RechercherLesPointsMarquesParUneEquipe(u.IdCompetition, u.IdEquipe, u.IdPhase), Classements_SVC.RechercherLesPointsEncaissesParUneEquipe(u.IdCompetition, u.IdEquipe, u.IdPhase)))
+                    .Select(u => new ClassementPoints<Classement, double, double>(u, Classements_SVC.RechercherLesPointsMarquesParUneEquipe(u.IdCompetition, u.IdEquipe, u.IdPhase), Classements_SVC.RechercherLesPointsEncaissesParUneEquipe(u.IdCompetition, u.IdEquipe, u.IdPhase)))
                     .OrderByDescending(u => u.Classement.Points).ThenByDescending(u => u.Attaque / u.Defense).ThenByDescending(u => u.Attaque);
                 
                 var equipes_3_sel = equipes_3.ToList();

@@ -285,10 +285,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                 date_prochain_match = RechercherLaProchaineDate(date_prochain_match, 0, annee_debut, ancien_tour, 0);
 
                 //On détermine les différents groupes qui vont s'affronter
-                List<l<byte, List<CompetitionBracket>>> liste_groupe =
+                List<GroupeBrackets<byte, List<CompetitionBracket>>> liste_groupe =
                     _listeBrackets.Where(u => u.Tour == tour)
                         .GroupBy(u => u.IdGroupe)
-                        .Select(u => new l<byte, List<CompetitionBracket>>(u.Key, u.ToList()))
+                        .Select(u => new GroupeBrackets<byte, List<CompetitionBracket>>(u.Key, u.ToList()))
                         .ToList();
 
                 // Uses brackets already on the phase for this round; when none exist, default
@@ -299,7 +299,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                         CompetitionBrackets_SVC.GenererDesBracketsTourSuivantParDefaut(competition.Id, tour, this,
                             p_bracket, nb_match_dans_groupe, ancien_tour)
                             .GroupBy(u => u.IdGroupe)
-                            .Select(u => new l<byte, List<CompetitionBracket>>(u.Key, u.ToList()))
+                            .Select(u => new GroupeBrackets<byte, List<CompetitionBracket>>(u.Key, u.ToList()))
                             .ToList();
                 }
 

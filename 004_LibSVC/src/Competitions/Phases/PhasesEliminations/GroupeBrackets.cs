@@ -5,9 +5,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
     /// <summary>
     /// Un groupe d'un tour et ce qui lui appartient (les places du tableau du groupe)
     /// </summary>
-    public class l<TGroupe, TListe>
+    public class GroupeBrackets<TGroupe, TListe>
     {
-        public l(TGroupe groupe, TListe liste)
+        public GroupeBrackets(TGroupe groupe, TListe liste)
         {
             Groupe = groupe;
             Liste = liste;

@@ -3,9 +3,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
     /// <summary>
     /// Un classement et les points que l'équipe marque et encaisse par match
     /// </summary>
-    public class h<TClassement, TAttaque, TDefense>
+    public class ClassementPoints<TClassement, TAttaque, TDefense>
     {
-        public h(TClassement classement, TAttaque attaque, TDefense defense)
+        public ClassementPoints(TClassement classement, TAttaque attaque, TDefense defense)
         {
             Classement = classement;
             Attaque = attaque;

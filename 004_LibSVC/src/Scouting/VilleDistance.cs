@@ -3,9 +3,9 @@ namespace LibSVC.Scouting
     /// <summary>
     /// Une ville et sa distance à une autre, pour ranger les villes de la plus proche à la plus loin
     /// </summary>
-    public class bp<TVille, TDistance>
+    public class VilleDistance<TVille, TDistance>
     {
-        public bp(TVille ville, TDistance distance)
+        public VilleDistance(TVille ville, TDistance distance)
         {
             VilleObjet = ville;
             Distance = distance;
