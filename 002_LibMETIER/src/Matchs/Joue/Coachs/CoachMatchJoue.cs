@@ -90,7 +90,7 @@ namespace LibMETIER.Matchs.Joue.Coachs
           ElementDESystemeAAccomplir = new AttendreSansBallonCoachAssis
             {
               AttenteEffectueeEnMs = 0,
-              DureeAttenteEnMs = (long)(10 * M.MS_DANS_UNE_SECONDE)
+              DureeAttenteEnMs = (long)(10 * Temps_CONSTANTES.MS_DANS_UNE_SECONDE)
             },
           EstAtteint = false
         };
