@@ -27,11 +27,9 @@ namespace LibMETIER.Calendrier
         private byte _groupe;
 
         /// <summary>
-        /// Un nouveau match du calendrier, pas encore persisté (son id vient de la base) ; les
-        /// paramètres portent les noms que leurs appelants donnent : id_championnat est le type de
-        /// la compétition, journee_number la journée, type_competition la phase
+        /// Un nouveau match du calendrier, pas encore persisté (son id vient de la base)
         /// </summary>
-        public CalendrierMatch(int id_competition, int equipe_home, int equipe_away, int id_salle, DateTime date_du_match, int pays_id, float cote_home = 0, float cote_away = 0, byte id_championnat = 0, int journee_number = 0, byte archives = 0, int type_competition = 0, byte groupe = 0)
+        public CalendrierMatch(int id_competition, int equipe_home, int equipe_away, int id_salle, DateTime date_du_match, int pays_id, float cote_home = 0, float cote_away = 0, byte type_competition = 0, int journee_number = 0, byte archives = 0, int id_phase = 0, byte groupe = 0)
         {
             _idCompetition = id_competition;
             _equipeHome = equipe_home;
@@ -41,10 +39,10 @@ namespace LibMETIER.Calendrier
             _idPays = pays_id;
             _coteHome = cote_home;
             _coteAway = cote_away;
-            _typeCompetition = id_championnat;
+            _typeCompetition = type_competition;
             _journee = journee_number;
             _archives = archives;
-            _idPhase = type_competition;
+            _idPhase = id_phase;
             _groupe = groupe;
         }
 

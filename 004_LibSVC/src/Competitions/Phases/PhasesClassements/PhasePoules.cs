@@ -639,9 +639,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                                             teamRef is LibMETIER.Equipes.Clubs.EquipeClub ? ((LibMETIER.Equipes.Clubs.EquipeClub)teamRef).IdSalle : 0,
                                             calcMatch,
                                             competition.ChampionnatPays,
-                                            id_championnat: competition.TypeCompetition,
+                                            type_competition: competition.TypeCompetition,
                                             journee_number: indexCalendrier,
-                                            type_competition: this._id,
+                                            id_phase: this._id,
                                             groupe: num_poule_en_cours
                                             );
                                         //ajout de la date du match déterminée par l'obkect DeterminerDateMatch
