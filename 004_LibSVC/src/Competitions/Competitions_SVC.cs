@@ -562,91 +562,92 @@ namespace LibSVC.Competitions
 				DatabaseInfos currentSQLiteConnection = Connexion_Bdd.getCurrentSQLiteConnection();
 				Competition competition = RechercherCompetitionParId(id_champ);
 				PhaseElimination phaseElimination = (PhaseElimination)competition.Regles.RechercherPhaseDepuisId(id_phase, true);
-				int num = phaseElimination.NombreMatchs;
+				int nbMatchs = phaseElimination.NombreMatchs;
 				if (finale == 1)
 				{
-					num = phaseElimination.NombreMatchsFinale;
+					nbMatchs = phaseElimination.NombreMatchsFinale;
 				}
 				string arg_cond_conf_gr = string.Concat(" AND DYN_playoff_correspondance.conference=", conference, " AND DYN_playoff_correspondance.groupe=", groupe);
 				// Wins needed to take the series: ceil(matches / 2). A best of 7 needs 4 wins; 1
 				// or 2 matches give 1, and the series is then decided on total points.
-				int num2 = Convert.ToInt32(Math.Ceiling((double)num / 2.0));
+				int victoiresNecessaires = Convert.ToInt32(Math.Ceiling((double)nbMatchs / 2.0));
 				int anneeDebut = Calculs.GetAnneeDebut();
 				string cmdText = "SELECT DYN_calendrier.equipe_home, DYN_calendrier.equipe_away,DYN_playoff_correspondance.id_match,DYN_resultat.home_score, DYN_resultat.away_score FROM DYN_playoff_correspondance, DYN_resultat, DYN_calendrier WHERE DYN_calendrier.match_id=DYN_playoff_correspondance.id_match  AND DYN_playoff_correspondance.id_match IN (SELECT id_match FROM DYN_resultat) AND DYN_resultat.id_match = DYN_calendrier.match_id  AND DYN_playoff_correspondance.id_competition=" + id_champ + "  AND DYN_playoff_correspondance.id_phase=" + id_phase + "  AND DYN_playoff_correspondance.tour=" + tour + "  AND DYN_playoff_correspondance.annee=" + anneeDebut + "  AND DYN_playoff_correspondance.index_match=" + index_match + " " + arg_cond_conf_gr;
-				using (SQLiteCommand sQLiteCommand = new SQLiteCommand(cmdText, currentSQLiteConnection.Item1))
+				using (SQLiteCommand command = new SQLiteCommand(cmdText, currentSQLiteConnection.Item1))
 				{
-					using (SQLiteDataReader sQLiteDataReader = sQLiteCommand.ExecuteReader())
+					using (SQLiteDataReader reader = command.ExecuteReader())
 					{
-						int num3 = 0;
-						int num4 = 0;
-						int num5 = 0;
-						// array holds the two teams as they were home and away in the first result
-						// read. num3 and num6 count wins and points for array[0]; num4 and num7 do
-						// the same for array[1]. Rows after the first are matched by side, since
-						// home and away can swap between games.
-						int[] array = new int[2];
-						int num6 = 0;
-						int num7 = 0;
-						while (sQLiteDataReader.Read())
+						int victoiresEquipe0 = 0;
+						int victoiresEquipe1 = 0;
+						int nbResultats = 0;
+						// equipes holds the two teams as they were home and away in the first
+						// result read. victoiresEquipe0 and pointsEquipe0 count wins and points for
+						// equipes[0]; victoiresEquipe1 and pointsEquipe1 do the same for
+						// equipes[1]. Rows after the first are matched by side, since home and away
+						// can swap between games.
+						int[] equipes = new int[2];
+						int pointsEquipe0 = 0;
+						int pointsEquipe1 = 0;
+						while (reader.Read())
 						{
-							if (num5 == 0)
+							if (nbResultats == 0)
 							{
-								array[0] = Convert.ToInt32(sQLiteDataReader["equipe_home"]);
-								array[1] = Convert.ToInt32(sQLiteDataReader["equipe_away"]);
+								equipes[0] = Convert.ToInt32(reader["equipe_home"]);
+								equipes[1] = Convert.ToInt32(reader["equipe_away"]);
 							}
-							int num8 = Convert.ToInt32(sQLiteDataReader["home_score"]);
-							int num9 = Convert.ToInt32(sQLiteDataReader["away_score"]);
-							if (num8 > num9)
+							int scoreHome = Convert.ToInt32(reader["home_score"]);
+							int scoreAway = Convert.ToInt32(reader["away_score"]);
+							if (scoreHome > scoreAway)
 							{
-								if (array[0] == Convert.ToInt32(sQLiteDataReader["equipe_home"]))
+								if (equipes[0] == Convert.ToInt32(reader["equipe_home"]))
 								{
-									num3++;
-									num6 += num8;
-									num7 += num9;
+									victoiresEquipe0++;
+									pointsEquipe0 += scoreHome;
+									pointsEquipe1 += scoreAway;
 								}
 								else
 								{
-									num4++;
-									num6 += num9;
-									num7 += num8;
+									victoiresEquipe1++;
+									pointsEquipe0 += scoreAway;
+									pointsEquipe1 += scoreHome;
 								}
 							}
-							else if (array[1] == Convert.ToInt32(sQLiteDataReader["equipe_away"]))
+							else if (equipes[1] == Convert.ToInt32(reader["equipe_away"]))
 							{
-								num4++;
-								num6 += num8;
-								num7 += num9;
+								victoiresEquipe1++;
+								pointsEquipe0 += scoreHome;
+								pointsEquipe1 += scoreAway;
 							}
 							else
 							{
-								num3++;
-								num6 += num9;
-								num7 += num8;
+								victoiresEquipe0++;
+								pointsEquipe0 += scoreAway;
+								pointsEquipe1 += scoreHome;
 							}
-							num5++;
+							nbResultats++;
 						}
-						sQLiteDataReader.Close();
-						int num10 = 0;
-						if (num2 == 1)
+						reader.Close();
+						int idVainqueur = 0;
+						if (victoiresNecessaires == 1)
 						{
 							// With one win needed, total points decide: a 2-leg tie of 80-70 then
-							// 75-78 gives 155 to 148 for array[0].
-							num10 = ((num6 > num7) ? array[0] : array[1]);
+							// 75-78 gives 155 to 148 for equipes[0].
+							idVainqueur = ((pointsEquipe0 > pointsEquipe1) ? equipes[0] : equipes[1]);
 						}
-						else if (num3 >= num2)
+						else if (victoiresEquipe0 >= victoiresNecessaires)
 						{
-							num10 = array[0];
+							idVainqueur = equipes[0];
 						}
-						else if (num4 >= num2)
+						else if (victoiresEquipe1 >= victoiresNecessaires)
 						{
-							num10 = array[1];
+							idVainqueur = equipes[1];
 						}
 						// Once a team reaches the needed wins, the remaining unplayed games of a
 						// multi-game series are removed, together with their check events and
 						// playoff links.
-						if (num3 >= num2 || num4 >= num2)
+						if (victoiresEquipe0 >= victoiresNecessaires || victoiresEquipe1 >= victoiresNecessaires)
 						{
-							if (num2 > 1)
+							if (victoiresNecessaires > 1)
 							{
 								List<PlayoffsCorrespondance> list = ChampionnatRegulier_Calendrier_DAO.RechercherMatchPlayoffsNotInResultats(id_champ, tour, Calculs.GetAnneeDebut(), index_match, id_phase, arg_cond_conf_gr);
 								for (int i = 0; i < list.Count; i++)
@@ -661,7 +662,7 @@ namespace LibSVC.Competitions
 							// not win gets the disappointment entry.
 							if (tour == 80 && phaseElimination.Ordre == competition.Regles.ListePhases.Count - 1)
 							{
-								EtatJoueurs_SVC.AjouterDeceptionDefaiteEnFinale((num10 != array[0]) ? array[0] : array[1], id_champ, phaseElimination.Ordre);
+								EtatJoueurs_SVC.AjouterDeceptionDefaiteEnFinale((idVainqueur != equipes[0]) ? equipes[0] : equipes[1], id_champ, phaseElimination.Ordre);
 							}
 						}
 					}
