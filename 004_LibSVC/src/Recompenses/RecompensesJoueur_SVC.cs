@@ -56,17 +56,17 @@ namespace LibSVC.Recompenses
         // The month stored with the award depends on the period. The weekly, matchday and phase
         // periods keep the current month. The monthly period (2) uses the previous month. The
         // season period (3) stores 255 as a "no month" marker.
-        int num1 = dateActuelle.Month;
+        int mois = dateActuelle.Month;
         // Monthly awards are generated after the month has ended, so they are filed under the
         // month just finished. Run in early March, this stores 2 (February).
         if ((int) periode == 2)
         {
           DateTime dateTime = Partie_Memoire.DateActuelle;
           dateTime = dateTime.AddMonths(-1);
-          num1 = dateTime.Month;
+          mois = dateTime.Month;
         }
         else if ((int) periode == 3)
-          num1 = (int) byte.MaxValue;
+          mois = (int) byte.MaxValue;
         // National competitions (ids from 10000 on, as for the team above) use the current
         // calendar year. A national competition played in 2025 is stored under 2025, not under
         // the season's starting year.
@@ -75,7 +75,7 @@ namespace LibSVC.Recompenses
           DateTime dateTime = Partie_Memoire.DateActuelle;
           anneeDebut = (short) dateTime.Year;
         }
-        RecompenseIndividuelleJoueur individuelleJoueur = new RecompenseIndividuelleJoueur(list, id_competition, id_equipe, (int) anneeDebut, num1, jour, periode, id_phase);
+        RecompenseIndividuelleJoueur individuelleJoueur = new RecompenseIndividuelleJoueur(list, id_competition, id_equipe, (int) anneeDebut, mois, jour, periode, id_phase);
         // The award is persisted before any morale factor is built, so that its generated Id can
         // be passed to FacteurMoralRecompenseIndividuelle and the factor stays linked to this
         // award.
@@ -431,39 +431,39 @@ namespace LibSVC.Recompenses
     {
       try
       {
-        string str1 = string.Empty;
-        string str2 = string.Empty;
+        string cleMessage = string.Empty;
+        string cleAchievement = string.Empty;
         int iIdContenu = 0;
         switch (recompense.Type_recompense)
         {
           case 0:
           case 3:
           case 4:
-            str1 = "SUJET_MESSAGE_64";
+            cleMessage = "SUJET_MESSAGE_64";
             iIdContenu = 64;
             // International competitions unlock a different achievement from the national season
             // MVP, but they use the same message.
             if (competition is CompetitionInternationale)
             {
-              str2 = "MVP_COMPETITION_INTERNATIONALE";
+              cleAchievement = "MVP_COMPETITION_INTERNATIONALE";
               break;
             }
-            str2 = "MVP_ANNEE";
+            cleAchievement = "MVP_ANNEE";
             break;
           case 53:
-            str1 = "SUJET_MESSAGE_62_1";
+            cleMessage = "SUJET_MESSAGE_62_1";
             iIdContenu = 55;
-            str2 = "MVP_MOIS_CHAMP";
+            cleAchievement = "MVP_MOIS_CHAMP";
             break;
           case 88:
-            str1 = "SUJET_MESSAGE_60_2";
+            cleMessage = "SUJET_MESSAGE_60_2";
             iIdContenu = 54;
-            str2 = "MVP_SEMAINE";
+            cleAchievement = "MVP_SEMAINE";
             break;
         }
-        string contenu = Localisation.GetStringFromResources(str1 + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur)) + nom_conference_groupe;
+        string contenu = Localisation.GetStringFromResources(cleMessage + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur)) + nom_conference_groupe;
         Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, competition.AbrevChamp, contenu, iIdContenu, id_joueur, competition.Id, 0, 0, 0, 0, 0, 0, recompense.Id);
-        Achievements_SVC.AjouterAchievment(str2);
+        Achievements_SVC.AjouterAchievment(cleAchievement);
       }
       catch (Exception ex)
       {
@@ -479,14 +479,14 @@ namespace LibSVC.Recompenses
     {
       try
       {
-        string str2 = string.Empty;
+        string cleAchievement = string.Empty;
         int iIdContenu = 0;
-        string str3 = "SUJET_MESSAGE_56";
+        string cleMessage = "SUJET_MESSAGE_56";
         iIdContenu = 56;
         PhaseCompetition phaseCompetition = competition.Regles.RechercherPhaseDepuisId(recompense.IdPhase, true);
-        string contenu = Localisation.GetStringFromResources(str3 + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur)).Replace("#c1", phaseCompetition.NomPhase + " - " + competition.AbrevChamp) + nom_conference_groupe;
+        string contenu = Localisation.GetStringFromResources(cleMessage + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur)).Replace("#c1", phaseCompetition.NomPhase + " - " + competition.AbrevChamp) + nom_conference_groupe;
         Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, competition.AbrevChamp, contenu, iIdContenu, id_joueur, competition.Id, recompense.IdPhase, 0, 0, 0, 0, 0, recompense.Id);
-        Achievements_SVC.AjouterAchievment(str2);
+        Achievements_SVC.AjouterAchievment(cleAchievement);
       }
       catch (Exception ex)
       {
@@ -536,47 +536,47 @@ namespace LibSVC.Recompenses
     {
       try
       {
-        string str1 = string.Empty;
-        string str2 = string.Empty;
+        string cleMessage = string.Empty;
+        string cleAchievement = string.Empty;
         int iIdContenu = 0;
         // The young-player message is chosen by period first and by award type second. The month
         // branch uses content id 66 and the season branch uses 59.
         switch (recompense.Periodicite)
         {
           case 2:
-            str2 = "MVP_JEUNE_MOIS";
+            cleAchievement = "MVP_JEUNE_MOIS";
             iIdContenu = 66;
             switch (recompense.Type_recompense)
             {
               case 57:
-                str1 = "SUJET_MESSAGE_66_2";
+                cleMessage = "SUJET_MESSAGE_66_2";
                 break;
               case 58:
-                str1 = "SUJET_MESSAGE_109";
+                cleMessage = "SUJET_MESSAGE_109";
                 break;
             }
             break;
           case 3:
-            str2 = "MVP_JEUNE_ANNEE";
+            cleAchievement = "MVP_JEUNE_ANNEE";
             iIdContenu = 59;
             switch (recompense.Type_recompense)
             {
               case 1:
-                str1 = "SUJET_MESSAGE_66";
+                cleMessage = "SUJET_MESSAGE_66";
                 break;
               case 2:
                 // For type 2 in an international competition the achievement changes, but the
                 // subject stays SUJET_MESSAGE_109.
                 if (competition is CompetitionInternationale)
-                  str2 = "MVP_JEUNE_COMPETITION_INTERNATIONALE";
-                str1 = "SUJET_MESSAGE_109";
+                  cleAchievement = "MVP_JEUNE_COMPETITION_INTERNATIONALE";
+                cleMessage = "SUJET_MESSAGE_109";
                 break;
             }
             break;
         }
-        string contenu = Localisation.GetStringFromResources(str1 + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur));
+        string contenu = Localisation.GetStringFromResources(cleMessage + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur));
         Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, competition.AbrevChamp, contenu, iIdContenu, id_joueur, competition.Id, 0, 0, 0, 0, 0, 0, recompense.Id);
-        Achievements_SVC.AjouterAchievment(str2);
+        Achievements_SVC.AjouterAchievment(cleAchievement);
       }
       catch (Exception ex)
       {
@@ -588,56 +588,56 @@ namespace LibSVC.Recompenses
     {
       try
       {
-        string str1 = "";
-        string str2 = "";
+        string cleMessage = "";
+        string cleAchievement = "";
         // A content index of 0 means no message is sent. The achievement for the award is still
         // unlocked.
         int index = 0;
         switch (recompense.Type_recompense)
         {
           case 30:
-            str1 = "SUJET_MESSAGE_107";
+            cleMessage = "SUJET_MESSAGE_107";
             index = 69;
-            str2 = "M5_ANNEE";
+            cleAchievement = "M5_ANNEE";
             if (competition is CompetitionInternationale)
             {
-              str2 = "M5_COMPETITION_INTERNATIONALE";
+              cleAchievement = "M5_COMPETITION_INTERNATIONALE";
               break;
             }
             break;
           case 31:
-            str1 = "SUJET_MESSAGE_72";
+            cleMessage = "SUJET_MESSAGE_72";
             index = 72;
-            str2 = "M52_ANNEE";
+            cleAchievement = "M52_ANNEE";
             break;
           case 32:
-            str1 = "SUJET_MESSAGE_73";
+            cleMessage = "SUJET_MESSAGE_73";
             index = 73;
-            str2 = "M53_ANNEE";
+            cleAchievement = "M53_ANNEE";
             break;
           case 54:
-            str1 = "SUJET_MESSAGE_68";
+            cleMessage = "SUJET_MESSAGE_68";
             index = 68;
-            str2 = "M5_MOIS";
+            cleAchievement = "M5_MOIS";
             break;
           // Type 77 sets only an achievement, so through the index check it unlocks without a
           // message.
           case 77:
-            str2 = "M5_JOURNEE";
+            cleAchievement = "M5_JOURNEE";
             break;
           case 90:
-            str1 = "SUJET_MESSAGE_67";
+            cleMessage = "SUJET_MESSAGE_67";
             index = 67;
-            str2 = "M5_SEMAINE";
+            cleAchievement = "M5_SEMAINE";
             break;
         }
         if (index > 0)
         {
           string sujet = competition.AbrevChamp;
-          string contenu = Localisation.GetStringFromResources(str1 + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur));
+          string contenu = Localisation.GetStringFromResources(cleMessage + femme).Replace("#j1", Joueurs_SVC.RechercherNomCourtJoueur(id_joueur));
           Messagerie_SVC.envoyerEmail(Partie_Memoire.DateActuelle, sujet, contenu, index, id_joueur, competition.Id, 0, 0, 0, 0, 0, 0, recompense.Id);
         }
-        Achievements_SVC.AjouterAchievment(str2);
+        Achievements_SVC.AjouterAchievment(cleAchievement);
       }
       catch (Exception ex)
       {
