@@ -261,17 +261,13 @@ namespace LibSVC.Recompenses
             {
               GererRecompensesJoueurs_SVC recompensesJoueurSvc = new GererRecompensesJoueurs_SVC(match);
               CompetitionInformationsRecompenses recompenses1 = competition.Regles.InformationsRecompenses;
-              Competition competition1 = competition;
-              byte num1 = (byte) 2;
               DateTime dateActuelle3 = Partie_Memoire.DateActuelle;
               dateActuelle3 = dateActuelle3.AddMonths(-1);
               int month = dateActuelle3.Month;
-              int iIdPhase = id_phase;
-              int num2 = (int) annee;
               // The month passed here must match the one PersistRecompenseIndivJoueur derives for
               // period 2 (current month minus one). Otherwise the award and its lookup keys fall
               // into different months.
-              recompenses = recompensesJoueurSvc.CreerRecompenses(recompenses1, competition1, num1, month, iIdPhase, (short) num2);
+              recompenses = recompensesJoueurSvc.CreerRecompenses(recompenses1, competition, 2, month, id_phase, annee);
             }
             if (recompenses.Count != 0)
             {
