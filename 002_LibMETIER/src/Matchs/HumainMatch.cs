@@ -228,25 +228,25 @@ namespace LibMETIER.Matchs
                 {
                     // The percentage is taken before removal, against the full count. Integer
                     // division rounds it down.
-                    int num = nombreASupprimer * 100 / this._listeDesEtatDeLaPersonne.Count;
+                    int pourcentage = nombreASupprimer * 100 / this._listeDesEtatDeLaPersonne.Count;
                     // nombreASupprimer is capped at Count above, so a larger request purges every
                     // state.
                     this._listeDesEtatDeLaPersonne.RemoveRange(0, nombreASupprimer);
                     // A partial purge removes at most 85% of the actions, keeping recent history.
                     // Only a full purge, exactly 100%, clears them all.
-                    if (num > 85 && num != 100)
+                    if (pourcentage > 85 && pourcentage != 100)
                     {
-                        num = 85;
+                        pourcentage = 85;
                     }
-                    int num2 = this._listeDesActionsRealisees.Count * num / 100;
-                    if (num2 > 0)
+                    int nbActionsASupprimer = this._listeDesActionsRealisees.Count * pourcentage / 100;
+                    if (nbActionsASupprimer > 0)
                     {
-                        for (int j = 0; j < num2; j++)
+                        for (int j = 0; j < nbActionsASupprimer; j++)
                         {
                             this._listeDesActionsRealisees[j].ElementSysteme = null;
                             this._listeDesActionsRealisees[j] = null;
                         }
-                        this._listeDesActionsRealisees.RemoveRange(0, num2);
+                        this._listeDesActionsRealisees.RemoveRange(0, nbActionsASupprimer);
                     }
                 }
             }
