@@ -371,24 +371,24 @@ namespace LibSVC.Contrats
                     dictAnalyseToMake.Remove(Partie_Memoire.Equipe_id);
                 }
                 //On fait les analyses
-                var toto = dictAnalyseToMake.Select(u => new { EquipeObjet = EquipesClubs_SVC.RechercherEquipeParId(u.Key), ForcerRecrutement = u.Value }).GroupBy(u => u.EquipeObjet.ChampionnatId).Select(u => new { IdCompetition = u.Key, Liste = u.ToList() }).ToList();
-                for (int i = 0; i < toto.Count; i++)
+                var equipesAAnalyserParCompetition = dictAnalyseToMake.Select(u => new { EquipeObjet = EquipesClubs_SVC.RechercherEquipeParId(u.Key), ForcerRecrutement = u.Value }).GroupBy(u => u.EquipeObjet.ChampionnatId).Select(u => new { IdCompetition = u.Key, Liste = u.ToList() }).ToList();
+                for (int i = 0; i < equipesAAnalyserParCompetition.Count; i++)
                 {
                     PeriodeRecrutement periode = null;
                     bool isJouable = false;
                     // Clubs with a league id of 0 or less have no period and are not playable, so
                     // they are skipped.
-                    if (toto[i].IdCompetition > 0)
+                    if (equipesAAnalyserParCompetition[i].IdCompetition > 0)
                     {
-                        Competition comp = Competitions_SVC.RechercherCompetitionParId(toto[i].IdCompetition);
+                        Competition comp = Competitions_SVC.RechercherCompetitionParId(equipesAAnalyserParCompetition[i].IdCompetition);
                         periode = comp.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
                         isJouable = Competitions_SVC.EstCeQueLeChampionnatEstJouable(comp);
                     }
                     if (isJouable)
                     {
-                        for (int j = 0; j < toto[i].Liste.Count; j++)
+                        for (int j = 0; j < equipesAAnalyserParCompetition[i].Liste.Count; j++)
                         {
-                            BesoinJoueurEquipe_SVC.AnalyseBesoinEnJoueur(toto[i].Liste[j].EquipeObjet, periode, toto[i].Liste[j].ForcerRecrutement);
+                            BesoinJoueurEquipe_SVC.AnalyseBesoinEnJoueur(equipesAAnalyserParCompetition[i].Liste[j].EquipeObjet, periode, equipesAAnalyserParCompetition[i].Liste[j].ForcerRecrutement);
                         }
                     }
 
@@ -401,30 +401,30 @@ namespace LibSVC.Contrats
                 if (Partie_Memoire.Equipe_id > 0)
                     listRechercheDeJoueur.RemoveAll(u => u == Partie_Memoire.Equipe_id);
                 //On fait la recherche de joueur
-                var tutu = listRechercheDeJoueur.Select(u => EquipesClubs_SVC.RechercherEquipeParId(u)).GroupBy(u => u.ChampionnatId)
+                var equipesEnRechercheParCompetition = listRechercheDeJoueur.Select(u => EquipesClubs_SVC.RechercherEquipeParId(u)).GroupBy(u => u.ChampionnatId)
                     .Select(u => new { IdCompetition = u.Key, Liste = u.ToList() }).ToList();
-                for (int i = 0; i < tutu.Count; i++)
+                for (int i = 0; i < equipesEnRechercheParCompetition.Count; i++)
                 {
                     PeriodeRecrutement periodeRecrutement = null;
                     Competition comp = null;
                     CompetitionNiveauMoyen compNvMoy = null;
-                    if (tutu[i].IdCompetition > 0)
+                    if (equipesEnRechercheParCompetition[i].IdCompetition > 0)
                     {
-                        comp = Competitions_SVC.RechercherCompetitionParId(tutu[i].IdCompetition);
+                        comp = Competitions_SVC.RechercherCompetitionParId(equipesEnRechercheParCompetition[i].IdCompetition);
                         periodeRecrutement = comp.Regles.RechercherPeriodeEnCours(Partie_Memoire.DateActuelle);
                         compNvMoy = CompetitionNiveauMoyen_SVC.RechercherCompetitionNiveauMoyen(comp);
                     }
                     // Type 0 runs the pro search; type 1 runs the MELTANIA search, which needs the
                     // level cast to CompetitionNiveauMoyenPro. Other types are ignored.
-                    for (int j = 0; j < tutu[i].Liste.Count; j++)
+                    for (int j = 0; j < equipesEnRechercheParCompetition[i].Liste.Count; j++)
                     {
-                        switch (tutu[i].Liste[j].TypeRecrutement)
+                        switch (equipesEnRechercheParCompetition[i].Liste[j].TypeRecrutement)
                         {
                             case 0:
-                                BesoinJoueurEquipe_SVC.RechercheJoueurParEquipePro(tutu[i].Liste[j], periodeRecrutement, comp, compNvMoy);
+                                BesoinJoueurEquipe_SVC.RechercheJoueurParEquipePro(equipesEnRechercheParCompetition[i].Liste[j], periodeRecrutement, comp, compNvMoy);
                                 break;
                             case 1:
-                                BesoinJoueurEquipe_SVC.RechercheJoueurParEquipeMELTANIA(tutu[i].Liste[j], periodeRecrutement, comp, (CompetitionNiveauMoyenPro)compNvMoy);
+                                BesoinJoueurEquipe_SVC.RechercheJoueurParEquipeMELTANIA(equipesEnRechercheParCompetition[i].Liste[j], periodeRecrutement, comp, (CompetitionNiveauMoyenPro)compNvMoy);
                                 break;
                         }
                     }

@@ -302,10 +302,10 @@ namespace LibSVC.Contrats
                 Random _random = Partie_Memoire.random;
                 while (actuel < attendu && i < max)
                 {
-                    // piou is the number of candidates skipped in the ranking, so the team does
-                    // not always take the single best free agent. On the first attempt it is 0 to
-                    // 4.
-                    int piou = _random.Next(0, 5);
+                    // indexCandidat is the number of candidates skipped in the ranking, so the team
+                    // does not always take the single best free agent. On the first attempt it is 0
+                    // to 4.
+                    int indexCandidat = _random.Next(0, 5);
                     int nat = -1;
                     // Once the team is at its USA or foreign-player limit, the search is
                     // restricted to players of the club's own country.
@@ -318,9 +318,9 @@ namespace LibSVC.Contrats
                     // to 62 players are passed over.
                     if (nat == -1)
                     {
-                        piou += i * _random.Next(25, 30);
+                        indexCandidat += i * _random.Next(25, 30);
                     }
-                    Joueur joueurActuel = RechercherJoueurPourLeRecrutementNonJouable(equipeClub.IdEquipe, equipeClub.Sexe, nat, piou, nb_annee_meltania, _joueursLibres);
+                    Joueur joueurActuel = RechercherJoueurPourLeRecrutementNonJouable(equipeClub.IdEquipe, equipeClub.Sexe, nat, indexCandidat, nb_annee_meltania, _joueursLibres);
                     if (joueurActuel != null)
                     {
                         actuel++;
@@ -361,9 +361,9 @@ namespace LibSVC.Contrats
                     {
                         if (equipes[i].ListeJoueurs.Count < nb)
                         {
-                            int piou = _random.Next(0, 5);
+                            int indexCandidat = _random.Next(0, 5);
                             int nat = -1;
-                            Joueur joueurActuel = RechercherJoueurPourLeRecrutementNonJouable(equipes[i].IdEquipe, equipes[i].Sexe, nat, piou, nb_annee_meltania, _joueursLibres);
+                            Joueur joueurActuel = RechercherJoueurPourLeRecrutementNonJouable(equipes[i].IdEquipe, equipes[i].Sexe, nat, indexCandidat, nb_annee_meltania, _joueursLibres);
                             if (joueurActuel != null)
                             {
                                 _joueursLibres.Remove(joueurActuel);

@@ -308,15 +308,15 @@ namespace LibSVC.Evenements
         {
             try
             {
-                Competition esport = Competitions_SVC.RechercherCompetitionParId(44);
-                if (esport == null) return;
-                DateTime date_draft = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(esport);
-                AjouterEvenement(0, 20, 06, date_draft.Year, new GenererTirageAuSortDraft(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
-                AjouterEvenement(0, 15, 06, date_draft.Year, new GenererJoueursInscritsALaDraft(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
+                Competition competitionDraft = Competitions_SVC.RechercherCompetitionParId(44);
+                if (competitionDraft == null) return;
+                DateTime date_draft = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(competitionDraft);
+                AjouterEvenement(0, 20, 06, date_draft.Year, new GenererTirageAuSortDraft(), competitionDraft.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
+                AjouterEvenement(0, 15, 06, date_draft.Year, new GenererJoueursInscritsALaDraft(), competitionDraft.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
                 // Example: a draft on 25 June gives a message date of 25 March.
-                DateTime datedolph = date_draft.AddMonths(-3);
-                AjouterEvenement(0, datedolph.Day, datedolph.Month, datedolph.Year, new EnvoyerDesMessagesSurLesJoueursProbablesALaDraftMilieuDeSaison(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
-                AjouterEvenement(0, date_draft.Day, date_draft.Month, date_draft.Year, new SimulerLaDraft(), esport.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
+                DateTime date_messages = date_draft.AddMonths(-3);
+                AjouterEvenement(0, date_messages.Day, date_messages.Month, date_messages.Year, new EnvoyerDesMessagesSurLesJoueursProbablesALaDraftMilieuDeSaison(), competitionDraft.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
+                AjouterEvenement(0, date_draft.Day, date_draft.Month, date_draft.Year, new SimulerLaDraft(), competitionDraft.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
             }
             catch (Exception e)
             {
@@ -933,11 +933,11 @@ namespace LibSVC.Evenements
                                 pourc += q.Next(-30, 31);
                                 pourc /= 100;
 
-                                double gggg = pourc * (b.JourMax - b.JourMini);
+                                double joursRetires = pourc * (b.JourMax - b.JourMini);
                                 // The number of days out is the maximum minus the share times the
                                 // range. Example: with a minimum of 10, a maximum of 20 and a share
                                 // of 0.5, the player is out 20-5=15 days.
-                                idblesse = b.JourMax - System.Convert.ToInt32(Math.Round(gggg, 0));
+                                idblesse = b.JourMax - System.Convert.ToInt32(Math.Round(joursRetires, 0));
 
                                 res[0] = b.id;
                                 res[1] = idblesse;

@@ -39,7 +39,7 @@ namespace LibMETIER.Matchs.Joue
                 // built from the TypeDefense code and his DefenseurPoste.
                 int numeroEquipeQuiDefend = GetRangEquipeQuiDefend();
 
-                for (int lapin = 0; lapin < 5; lapin++)
+                for (int indexJoueur = 0; indexJoueur < 5; indexJoueur++)
                 {
                     FondamentalDefensif systemeDeDefense = null;
                     switch (Equipes[numeroEquipeQuiDefend].TypeDefense)
@@ -47,37 +47,37 @@ namespace LibMETIER.Matchs.Joue
                         case 0:
                             systemeDeDefense = new IndivDemiTerrain
                             {
-                                JoueurSurLequelJeDefend = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                JoueurSurLequelJeDefend = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         case 1:
                             systemeDeDefense = new IndivToutTerrain
                             {
-                                JoueurSurLequelJeDefend = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                JoueurSurLequelJeDefend = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         case 4:
                             systemeDeDefense = new Zone131
                             {
-                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         case 2:
                             systemeDeDefense = new Zone23
                             {
-                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         case 3:
                             systemeDeDefense = new Zone32
                             {
-                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         case 5:
                             systemeDeDefense = new ZonePress
                             {
-                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[lapin].DefenseurPoste
+                                PosteDeDefense = Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].DefenseurPoste
                             };
                             break;
                         // An unknown TypeDefense leaves the element null, and the objective is
@@ -91,7 +91,7 @@ namespace LibMETIER.Matchs.Joue
                         EstAtteint = false
                     };
 
-                    Equipes[numeroEquipeQuiDefend].Joueurs[lapin].AjouterObjectifARealiser(objectif);
+                    Equipes[numeroEquipeQuiDefend].Joueurs[indexJoueur].AjouterObjectifARealiser(objectif);
                 }
             }
             catch (Exception ex)

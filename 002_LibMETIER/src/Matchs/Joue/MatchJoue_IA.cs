@@ -18,17 +18,17 @@ namespace LibMETIER.Matchs.Joue
                 if (nb < 3)
                 {
                     int j = 0;
-                    JoueurMatchJoue peanut = null;
+                    JoueurMatchJoue titulaire = null;
                     JoueurMatchJoue n = null;
                     while (j < 5 && nb <= 3)
                     {
-                        peanut = this.Equipes[index_equipe].Joueurs[j];
+                        titulaire = this.Equipes[index_equipe].Joueurs[j];
                         // A starter is considered only if more than 150000 has passed since
                         // TempsTerrain, or more than 30000 in the last quarter or later.
-                        if (((this.Score.TempsEcoule - peanut.TempsTerrain) > 150000 || ((this.Score.TempsEcoule - peanut.TempsTerrain) > 30000 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps)))
+                        if (((this.Score.TempsEcoule - titulaire.TempsTerrain) > 150000 || ((this.Score.TempsEcoule - titulaire.TempsTerrain) > 30000 && this.Score.QuartTempsActuel >= this.Score.ReglesDuMatch.NbQuartTemps)))
                         {
                             int homme_en_vue = -1;
-                            double moyenne = peanut.ObjetJoueur.Moyenne;
+                            double moyenne = titulaire.ObjetJoueur.Moyenne;
                             if (j == 0)
                             {
                                 for (int i = Constantes_Match.MATCH_NB_JOUEURS_TERRAIN; i < this.Equipes[index_equipe].NbJoueur; i++)

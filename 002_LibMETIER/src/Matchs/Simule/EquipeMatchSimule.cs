@@ -167,11 +167,11 @@ namespace LibMETIER.Matchs.Simule
                     IsTitulaire = 0;
                 }
 
-                JoueurMatchSimule BKJO = new JoueurMatchSimule(compoEquipe.JoueurObjetMatch.ObjetJoueur, IsTitulaire, compoEquipe, game);
-                BKJO.Stats.TempsDeJeu = compoEquipe.TempsJeu;
+                JoueurMatchSimule joueurSimule = new JoueurMatchSimule(compoEquipe.JoueurObjetMatch.ObjetJoueur, IsTitulaire, compoEquipe, game);
+                joueurSimule.Stats.TempsDeJeu = compoEquipe.TempsJeu;
                 // The composition entry is reused, with its player wrapper replaced by a simulated
                 // one.
-                compoEquipe.JoueurObjetMatch = BKJO;
+                compoEquipe.JoueurObjetMatch = joueurSimule;
                 _joueurs.Add(compoEquipe);
             }
             catch (Exception ex)

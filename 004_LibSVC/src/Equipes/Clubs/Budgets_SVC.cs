@@ -50,33 +50,33 @@ namespace LibSVC.Equipes.Clubs
                 Random random = Partie_Memoire.random;
 
                 List<Objectif> ListeObj = LibDAO.Objectifs.Objectif_DAO.RechercheTousLesObjectifsByEquipe(satis.Id_equipe);
-                byte myny = 0;
+                byte noteSatis = 0;
                 // Each objective contributes a multiplier near 1.0 scaled by its weight: weight 1
                 // uses the first-competition curve, weight 2 counts fully, 3, 4 and 5 count for
                 // 0.85, 0.6 and 0.5, any other weight is ignored.
                 for (int i = 0; i < ListeObj.Count; i++)
                 {
-                    myny = ListeObj[i].Note_satisfaction;
+                    noteSatis = ListeObj[i].Note_satisfaction;
                     switch (ListeObj[i].Poid_competition)
                     {
                         case 1:
-                            reputation = reputation + EvolutionCompetititionPremiere(myny, bud.Budget_init);
+                            reputation = reputation + EvolutionCompetititionPremiere(noteSatis, bud.Budget_init);
                             comptour = comptour + 1;
                             break;
                         case 2:
-                            reputation = reputation + EvolutionCompetititionAutre(myny, bud.Budget_init);
+                            reputation = reputation + EvolutionCompetititionAutre(noteSatis, bud.Budget_init);
                             comptour = comptour + 1;
                             break;
                         case 3:
-                            reputation = reputation + 0.85 * EvolutionCompetititionAutre(myny, bud.Budget_init);
+                            reputation = reputation + 0.85 * EvolutionCompetititionAutre(noteSatis, bud.Budget_init);
                             comptour = comptour + 0.85;
                             break;
                         case 4:
-                            reputation = reputation + 0.6 * EvolutionCompetititionAutre(myny, bud.Budget_init);
+                            reputation = reputation + 0.6 * EvolutionCompetititionAutre(noteSatis, bud.Budget_init);
                             comptour = comptour + 0.6;
                             break;
                         case 5:
-                            reputation = reputation + 0.5 * EvolutionCompetititionAutre(myny, bud.Budget_init);
+                            reputation = reputation + 0.5 * EvolutionCompetititionAutre(noteSatis, bud.Budget_init);
                             comptour = comptour + 0.5;
                             break;
                         default:

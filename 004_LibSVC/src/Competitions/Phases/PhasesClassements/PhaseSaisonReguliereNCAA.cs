@@ -395,10 +395,10 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                                         // This continues the numbering after the 12 non-conference
                                         // rounds. For example, day 3 of the first cycle is round
                                         // 15.
-                                        int chokpom = nb_adapted_jour + 12 + ((intFonctionnement - 1) * hn);
+                                        int idJournee = nb_adapted_jour + 12 + ((intFonctionnement - 1) * hn);
 
                                         EquipeClub equipeRecup = Equipes.EquipesClubs_SVC.RechercherEquipeParId(idEquipeDomicile);
-                                        CalendrierMatch leMatch = new CalendrierMatch(_idCompetition, idEquipeDomicile, idEquipeExterieur, equipeRecup.IdSalle, tmpDateLundi, competition.ChampionnatPays, 0, 0, competition.TypeCompetition, chokpom, 0, _id, 0);
+                                        CalendrierMatch leMatch = new CalendrierMatch(_idCompetition, idEquipeDomicile, idEquipeExterieur, equipeRecup.IdSalle, tmpDateLundi, competition.ChampionnatPays, 0, 0, competition.TypeCompetition, idJournee, 0, _id, 0);
 
                                         determinerDateMatch.DeterminerDateDuMatch(leMatch);
                                         Calendrier_DAO.PersisterUnMatch(leMatch);

@@ -60,13 +60,13 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
                     if (req.Parent.Equipes[req.RangEquipeDuJoueurConcerne].FaireUneFauteDirectement)
                         this._vitesse = Systemes_CONSTANTES.GetVitesseMs((byte)4);
 
-                    Position vribe = this.DeplaceMoiPourDefendre(req);
-                    req.JoueurConcerne.AjouterPosition(vribe, req.Parent.GetPositionCible(!req.Parent.Score.IsDroite), this);
+                    Position positionDestination = this.DeplaceMoiPourDefendre(req);
+                    req.JoueurConcerne.AjouterPosition(positionDestination, req.Parent.GetPositionCible(!req.Parent.Score.IsDroite), this);
 
                     this.NombreIterations++;
                     // Fatigue is charged on the distance actually covered this tick, measured from
                     // the position held before the move.
-                    this.FatiguerLeJoueur(req, Position.RetourneDistanceEntreDeuxPositions(pos, vribe));
+                    this.FatiguerLeJoueur(req, Position.RetourneDistanceEntreDeuxPositions(pos, positionDestination));
                 }
             }
             catch (Exception exc)
@@ -88,12 +88,12 @@ namespace LibMETIER.Systemes.ElementsSystemes.Defense.Zone
                 // previous action is pending.
                 if (req.Parent.ActionPrecedente == null)
                 {
-                    Position vribe = this.DeplaceMoiPourDefendreRapidement(req);
+                    Position positionDestination = this.DeplaceMoiPourDefendreRapidement(req);
                     // The same position is passed as target and destination, so the fast path has
                     // no separate facing point.
-                    req.JoueurConcerne.AjouterPosition(vribe, vribe, this);
+                    req.JoueurConcerne.AjouterPosition(positionDestination, positionDestination, this);
 
-                    this.FatiguerLeJoueur(req, Position.RetourneDistanceEntreDeuxPositions(pos, vribe));
+                    this.FatiguerLeJoueur(req, Position.RetourneDistanceEntreDeuxPositions(pos, positionDestination));
                 }
             }
             catch (Exception exc)
