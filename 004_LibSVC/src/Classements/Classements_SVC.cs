@@ -702,7 +702,7 @@ namespace LibSVC.Classements
                     bool en_championnat = false;
 
                     // S'il s'agit du d'un championnat NFL il faut autant le mettre à jour qu'il y a de matchs à jouer
-                    if (id_competition == 44)
+                    if (id_competition == Competition.Championnat_MELTANIA_ID)
                     {
                         en_championnat = true;
                         // IHM_Memoire controls are read here, so the result depends on what the
@@ -1778,7 +1778,7 @@ namespace LibSVC.Classements
                     // the phase type, and Conferences phases are not ranked in the default branch.
                     switch (competition.Id)
                     {
-                        case 44:
+                        case Competition.Championnat_MELTANIA_ID:
                             // Faire le classement des divisions
                             FaireLeClassementDesDivisions(competition.Id, LePhaseDeLaCompetition.Id);
 

@@ -287,7 +287,7 @@ namespace LibSVC.Coachs
                     // In league 44 a club offer needs experience above 10, or the user-controlled
                     // flag plus a 1-in-4 roll. On top of that there is a 1-in-5 roll. When these
                     // fail, the club sends the refusal mail.
-                    if (eclub.ChampionnatId == 44 && (c.AttributExperience > 10.0 || (c.Attribut_controle_user == 1 && Partie_Memoire.random.Next(0, 4) == 1)) && Partie_Memoire.random.Next(0, 5) == 1)
+                    if (eclub.ChampionnatId == Competition.Championnat_MELTANIA_ID && (c.AttributExperience > 10.0 || (c.Attribut_controle_user == 1 && Partie_Memoire.random.Next(0, 4) == 1)) && Partie_Memoire.random.Next(0, 5) == 1)
                     {
                         // The offered monthly wage is the payroll divided by 144, that is a yearly
                         // share of one twelfth spread over 12 months. It is raised to the payroll
@@ -310,7 +310,7 @@ namespace LibSVC.Coachs
 
                         GestionContrats.EnvoyerContratCoach(val, c.IdCoach, idt);
                     }
-                    else if (eclub.ChampionnatId != 44)
+                    else if (eclub.ChampionnatId != Competition.Championnat_MELTANIA_ID)
                     {
                         double val2 = eclub.MasseSalariale / 144.0;
                         long bonus2 = Budgets_SVC.RechercherSalaireParEquipe(eclub.IdEquipe, false, false);

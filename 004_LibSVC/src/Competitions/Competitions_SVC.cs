@@ -778,7 +778,7 @@ namespace LibSVC.Competitions
 					text = phaseCompetition.NomPhase;
 				}
 				// Competition 44 never shows the round number.
-				if (phaseCompetition is PhaseClassement && journee > 0 && id_competition != 44)
+				if (phaseCompetition is PhaseClassement && journee > 0 && id_competition != Competition.Championnat_MELTANIA_ID)
 				{
 					text = text + "  " + Localisation.GetStringFromResources("JOURNEE") + " " + journee;
 				}

@@ -1,6 +1,7 @@
 using System;
 using LibBDD;
 using LibDAO.Classements;
+using LibMETIER.Competitions;
 using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Competitions
@@ -81,7 +82,7 @@ namespace LibSVC.Competitions
                     }
                     // A run is handled on the step after it stops growing. No ratio tiebreak is
                     // applied when IDL is 44 or when the run is a single team.
-                    if (nb2 == nb && IDL != 44 && nb != 1)
+                    if (nb2 == nb && IDL != Competition.Championnat_MELTANIA_ID && nb != 1)
                     {
                         // i - 1 is the last index of the run and nb its length. For example, nb =
                         // 3 and i = 6 rework slots 3..5.
@@ -95,7 +96,7 @@ namespace LibSVC.Competitions
                     nb2 = nb;
                 }
                 // A run that reaches the end of the table is handled here.
-                if (IDL != 44 && nb != 1)
+                if (IDL != Competition.Championnat_MELTANIA_ID && nb != 1)
                     TrierSelonDifference(connev, i - 1, nb);
             }
             catch (Exception ex) {

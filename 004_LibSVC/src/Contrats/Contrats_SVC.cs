@@ -307,7 +307,7 @@ namespace LibSVC.Contrats
             CompetitionNiveauMoyenPro niveauMoyen = CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyen(competition.Reputation, competition.Sexe);
 
             // Competition 44 is the only one handled here. Every other id returns an empty list.
-            if (id_competition == 44)
+            if (id_competition == Competition.Championnat_MELTANIA_ID)
             {
                 for (int i = 0; i < equipes.Count; i++)
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LibMETIER.Competitions;
 using LibSVC.Messageries;
 using LibMEMOIRE.Partie;
 using LibMEMOIRE.Options;
@@ -323,7 +324,7 @@ namespace LibSVC.Contrats
 
                     // League 44 uses a fixed range of 500000 to 10000000 and age 30. Other leagues
                     // use a band of about ±5000 around the given maximum, with age left at 0.
-                    if (idChampionnat == 44)
+                    if (idChampionnat == Competition.Championnat_MELTANIA_ID)
                     {
                         sal_max = 10000000;
                         sal_min = 500000;
@@ -572,7 +573,7 @@ namespace LibSVC.Contrats
 
                             if (numSaison > 0)
                             {
-                                var hasardId = Drafts_SVC.PositionAuPremierTourDraft(contrats_update[i].Id_joueur, year, 44);
+                                var hasardId = Drafts_SVC.PositionAuPremierTourDraft(contrats_update[i].Id_joueur, year, Competition.Championnat_MELTANIA_ID);
                                 if (hasardId != -1 && numSaison < 4)
                                 {
                                     contrats_update[i].SalaireAnnuel = MELTANIA_DAO.RechercherSalairePremierTourDraft(hasardId, numSaison);

@@ -452,7 +452,7 @@ namespace LibSVC.Contrats
                 nbStars1 = 0;
                 var random = Partie_Memoire.random;
                 // Teams in championship 44 get no star bonus.
-                if (equipe.ChampionnatId != 44)
+                if (equipe.ChampionnatId != Competition.Championnat_MELTANIA_ID)
                 {
                     if (equipe.MasseSalariale > 5000000)
                     {

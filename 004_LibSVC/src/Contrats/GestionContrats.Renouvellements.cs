@@ -206,7 +206,7 @@ namespace LibSVC.Contrats
 
                 int nbAnneesContrat = 0;
                 // The maximum salary depends on the years completed in competition 44.
-                int salaireMaxJoueur = ContratMELTANIA_SVC.RechercherSalaireMaximum(joueur.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees, ancien_contrat);
+                int salaireMaxJoueur = ContratMELTANIA_SVC.RechercherSalaireMaximum(joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees, ancien_contrat);
 
                 if (joueur.EtatCivil.Moyenne >= niveauCompetition.Min_star + 1)
                 {

@@ -464,7 +464,7 @@ namespace LibSVC.Equipes
                 {
                     // Lists the active teams in championnat 44 that have fewer than nbjoueurmin
                     // players, leaving out the player's team.
-                    if (EquipesClubs_Memoire.ListeEquipe[i].IsEquipeActive && EquipesClubs_Memoire.ListeEquipe[i].ChampionnatId == 44 && EquipesClubs_Memoire.ListeEquipe[i].ListeJoueurs.Count < nbjoueurmin && EquipesClubs_Memoire.ListeEquipe[i].IdEquipe != Partie_Memoire.Equipe_id)
+                    if (EquipesClubs_Memoire.ListeEquipe[i].IsEquipeActive && EquipesClubs_Memoire.ListeEquipe[i].ChampionnatId == Competition.Championnat_MELTANIA_ID && EquipesClubs_Memoire.ListeEquipe[i].ListeJoueurs.Count < nbjoueurmin && EquipesClubs_Memoire.ListeEquipe[i].IdEquipe != Partie_Memoire.Equipe_id)
                     {
                         resultat.Add(EquipesClubs_Memoire.ListeEquipe[i]);
                     }
@@ -880,7 +880,7 @@ namespace LibSVC.Equipes
                             // also counted in NbUSA, except in championnat 44. A national player
                             // with Nationalite 2 is always counted in NbUSA, whatever the
                             // championnat.
-                            if (me.ChampionnatId != 44 && natio == 2 && natiobis == 0)
+                            if (me.ChampionnatId != Competition.Championnat_MELTANIA_ID && natio == 2 && natiobis == 0)
                             {
                                 me.NbUSA++;
                             }

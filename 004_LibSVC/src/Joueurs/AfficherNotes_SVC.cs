@@ -1,4 +1,5 @@
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
 using LibMETIER.Equipes;
 using LibMETIER.Equipes.Clubs;
 using LibMETIER.Joueurs;
@@ -121,7 +122,7 @@ namespace LibSVC.Joueurs
 
                 // Teams whose championship id is 44 always get full visibility here, unlike in
                 // Update.
-                if (affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe((int)affichage.IdEquipe) == 44)
+                if (affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe((int)affichage.IdEquipe) == Competition.Championnat_MELTANIA_ID)
                 {
                     reput = -1;
                 }

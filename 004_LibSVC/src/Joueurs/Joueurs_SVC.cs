@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using System.Diagnostics;
 using System.Data.SQLite;
+using LibMETIER.Competitions;
 using LibMETIER.Joueurs;
 using LibSVC.Design;
 
@@ -546,7 +547,7 @@ namespace LibSVC.Joueurs
 
                 // On recherche dans les équipes de division sup
                 // On garde un joueur
-                int id_j = RechercherJoueursChampionnat(44).Where(i => i.EtatCivil.IdEquipe != id_equipe && LibCONSTANTES.Competitions.Clubs.MELTANIA_CONSTANTES.IDT_EQUIPES.Contains(i.EtatCivil.IdEquipe)
+                int id_j = RechercherJoueursChampionnat(Competition.Championnat_MELTANIA_ID).Where(i => i.EtatCivil.IdEquipe != id_equipe && LibCONSTANTES.Competitions.Clubs.MELTANIA_CONSTANTES.IDT_EQUIPES.Contains(i.EtatCivil.IdEquipe)
                      && ((poste[1] > -1 && i.Aptitudes.Aptitude_meneur == 100 && i.EtatCivil.Moyenne > poste[1] + 0.5) ||
                     (poste[2] > -1 && i.Aptitudes.Aptitude_arriere == 100 && i.EtatCivil.Moyenne > poste[2] + 0.5) ||
                     (poste[3] > -1 && i.Aptitudes.Aptitude_ailier == 100 && i.EtatCivil.Moyenne > poste[3] + 0.5) ||
@@ -667,7 +668,7 @@ namespace LibSVC.Joueurs
                 // Competition 44 has no foreigner limit. In every other competition, reaching the
                 // foreigner maximum bans both foreigners and Nationalite 2. Reaching only the
                 // NbUSA maximum bans Nationalite 2 alone.
-                if (_me.ChampionnatId != 44) // Pas de contrainte pour le draft
+                if (_me.ChampionnatId != Competition.Championnat_MELTANIA_ID) // Pas de contrainte pour le draft
                 {
                     if (_me.NbEtrangers >= LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherEtrangerMax(comp))
                     {
@@ -718,7 +719,7 @@ namespace LibSVC.Joueurs
                                 if (_temp != null && (etrangers || (!etrangers && id_pays == _temp.EtatCivil.Nationalite))
                                     && ( _temp.Statut == 0)
                                     && (US || (!US && _temp.EtatCivil.Nationalite != 2)  )
-                                    && (_temp.EtatCivil.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(_temp.EtatCivil.IdEquipe) != 44)
+                                    && (_temp.EtatCivil.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(_temp.EtatCivil.IdEquipe) != Competition.Championnat_MELTANIA_ID)
                                     && _temp.Blesse <= 1
                                     && _temp.Aptitudes.Valeur >= valmin && _temp.Aptitudes.Valeur <= valmax
                                     && postej[1] >= Poste[1] && postej[2] >= Poste[2] && postej[3] >= Poste[3] && postej[4] >= Poste[4] && postej[5] >= Poste[5]
@@ -759,7 +760,7 @@ namespace LibSVC.Joueurs
                                 if (_temp != null && (etrangers || (!etrangers && id_pays == _temp.EtatCivil.Nationalite))
                                     && (_temp.Statut == 0)
                                     && (US || (!US && _temp.EtatCivil.Nationalite != 2))
-                                    &&  (_temp.EtatCivil.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(_temp.EtatCivil.IdEquipe) != 44)    
+                                    &&  (_temp.EtatCivil.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(_temp.EtatCivil.IdEquipe) != Competition.Championnat_MELTANIA_ID)    
                                     && _temp.EtatCivil.Moyenne >= moyenne_equipe - 0.5 && _temp.EtatCivil.Moyenne < moyenne_equipe + 2
                                     && _temp.Blesse <= 1
                                     && postej[1] >= Poste[1] && postej[2] >= Poste[2] && postej[3] >= Poste[3] && postej[4] >= Poste[4] && postej[5] >= Poste[5]
@@ -814,7 +815,7 @@ namespace LibSVC.Joueurs
                                             // 44 never signs a free agent here, because the first
                                             // test already makes the whole expression true. Other
                                             // teams take the first matching player.
-                                            if (id_championnat_idequipe == 44 && (id_championnat_idequipe == 44 || _temp.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1 && !(_temp.Aptitudes.Moyenne > 10) && rd.Next(0, 4) != 1))
+                                            if (id_championnat_idequipe == Competition.Championnat_MELTANIA_ID && (id_championnat_idequipe == Competition.Championnat_MELTANIA_ID || _temp.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees <= 1 && !(_temp.Aptitudes.Moyenne > 10) && rd.Next(0, 4) != 1))
                                             {
 
                                             }
@@ -956,7 +957,7 @@ namespace LibSVC.Joueurs
                 bool etrangers = true;
                 bool US = true;
 
-                if (_me.ChampionnatId != 44) // Pas de contrainte pour le draft
+                if (_me.ChampionnatId != Competition.Championnat_MELTANIA_ID) // Pas de contrainte pour le draft
                 {
                     if (_me.NbEtrangers >= LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherEtrangerMax(comp))
                     {
@@ -1112,7 +1113,7 @@ namespace LibSVC.Joueurs
                                         // Si c'est un joueur jeune de l'année ou du N2 de l'année on le prend à 75%
                                         // Si c'est un joueur qui a fait + d'une année en N3 et qui a une moyenne < 10 on le prend pas
                                         int id_championnat_idequipe = LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(idt);
-                                        if (id_championnat_idequipe == 44 && (id_championnat_idequipe == 44 || _temp.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1 && !(_temp.Aptitudes.Moyenne > 10) && rd.Next(0, 4) != 1))
+                                        if (id_championnat_idequipe == Competition.Championnat_MELTANIA_ID && (id_championnat_idequipe == Competition.Championnat_MELTANIA_ID || _temp.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees <= 1 && !(_temp.Aptitudes.Moyenne > 10) && rd.Next(0, 4) != 1))
                                         {
 
                                         }
@@ -1173,17 +1174,17 @@ namespace LibSVC.Joueurs
                 // true.
                 switch (_me.ChampionnatId)
                 {
-                    case 44:
+                    case Competition.Championnat_MELTANIA_ID:
                         if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 71)
                             ok_joueur = false;
                         break;
                     case 71:
-                        if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 44)
+                        if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == Competition.Championnat_MELTANIA_ID)
                             ok_joueur = false;
                         break;
                     default:
                         id_comp_jou = LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe);
-                        if (id_comp_jou == 44 || id_comp_jou == 71)
+                        if (id_comp_jou == Competition.Championnat_MELTANIA_ID || id_comp_jou == 71)
                             ok_joueur = false;
                         break;
                 }

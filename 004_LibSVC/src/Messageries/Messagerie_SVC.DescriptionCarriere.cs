@@ -41,7 +41,7 @@ namespace LibSVC.Messageries
             // Only players with Sexe 0 are looked up in competition 44. For other players the
             // draft is null and the whole draft block is skipped, so the career goes through
             // RechercherDescriptionCarriereJoueurNonDrafte instead.
-            var competitionDraft = ((JoueurEtatCivil)joueur.EtatCivil).Sexe == 0? Competitions_SVC.RechercherCompetitionParId(44) : null;
+            var competitionDraft = ((JoueurEtatCivil)joueur.EtatCivil).Sexe == 0? Competitions_SVC.RechercherCompetitionParId(Competition.Championnat_MELTANIA_ID) : null;
             var draft = competitionDraft != null ? Drafts_SVC.RechercherDraftPickByJoueur(((JoueurEtatCivil)joueur.EtatCivil).IdJoueur, competitionDraft.Id) : null;
             string prefix_sexe = Design.Design_SVC.RechercherStringSexe(((JoueurEtatCivil)joueur.EtatCivil).Sexe);
             var list_stats = StatistiquesArchivesJoueurs_SVC.CalculerLesStatistiquesAArchiver(((JoueurEtatCivil)joueur.EtatCivil).IdJoueur, false, date_max).Stats;
@@ -505,7 +505,7 @@ namespace LibSVC.Messageries
                         .Select(u => new { IdCompetition = u.Key, Liste = u.ToList() }).ToList();
                     for (int j = 0; j < recompensesByCompet.Count; j++)
                     {
-                        if (recompensesByCompet.Count > 1 || recompensesByCompet[j].IdCompetition != 44)
+                        if (recompensesByCompet.Count > 1 || recompensesByCompet[j].IdCompetition != Competition.Championnat_MELTANIA_ID)
                         {
                             var competition = Competitions_SVC.RechercherCompetitionParId(recompensesByCompet[j].IdCompetition);
                             if (j > 0) content_recompense += "; ";

@@ -4,6 +4,7 @@ using LibCONSTANTES;
 using LibDAO;
 using LibLOCA;
 using LibMETIER;
+using LibMETIER.Competitions;
 using LibMETIER.Joueurs;
 using LibMETIER.Recompenses;
 using LibMETIER.Statistiques;
@@ -778,7 +779,7 @@ namespace LibSVC.Messageries
                     {
                         // The competition prefix is written when there are several groups or the
                         // competition id is not 44.
-                        if (liste_competitions.Count > 1 || liste_competitions[i].IdCompetition != 44)
+                        if (liste_competitions.Count > 1 || liste_competitions[i].IdCompetition != Competition.Championnat_MELTANIA_ID)
                         {
                             var competition_temp = Competitions_SVC.RechercherCompetitionParId(liste_competitions[i].IdCompetition);
                             if (i > 0)

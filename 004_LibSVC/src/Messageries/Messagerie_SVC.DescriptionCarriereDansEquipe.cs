@@ -209,7 +209,7 @@ namespace LibSVC.Messageries
                         // The competition label is left out only when every award comes from
                         // competition 44. In every other case each group starts with a linked
                         // competition name.
-                        if (compet.Count > 1 || compet[i].ID_COMPET != 44)
+                        if (compet.Count > 1 || compet[i].ID_COMPET != Competition.Championnat_MELTANIA_ID)
                         {
                             if (i > 0)
                                 s_compet += "; ";

@@ -327,7 +327,7 @@ namespace LibSVC.Messageries
                         // When every award belongs to competition 44, that competition's name
                         // label is left out, but its awards are still listed. When several
                         // competitions are present, competition 44 gets its label like any other.
-                        if (!(liste_finale.Count == 1 && liste_finale[j].IdCompetition == 44))
+                        if (!(liste_finale.Count == 1 && liste_finale[j].IdCompetition == Competition.Championnat_MELTANIA_ID))
                         {
                             Competition c = Competitions_SVC.RechercherCompetitionParId(liste_finale[j].IdCompetition);
 

@@ -1,5 +1,6 @@
 using LibLOCA;
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.MELTANIA;
 using LibMETIER.Contrats;
 using LibMETIER.Equipes;
@@ -341,7 +342,7 @@ namespace LibSVC.Messageries
             string contenu = Id_J1_message + ";" + Id_J2_message + ";" + Id_J3_message + ";" + Idt1_message + ";" + Idt2_message + ";" + Idt3_message;
 
             // The sex passed is always taken from team Idt1.
-            LibSVC.Competitions.InformationsChampionnat_SVC.envoyerInformationLigue(Partie_Memoire.DateActuelle, 44, sujet, 28, _trade.Id, _trade.Idt1, _trade.Idt2, _trade.Idt3, _randomTypeMessage, 0, 0, 0, LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(_trade.Idt1).Sexe, contenu);
+            LibSVC.Competitions.InformationsChampionnat_SVC.envoyerInformationLigue(Partie_Memoire.DateActuelle, Competition.Championnat_MELTANIA_ID, sujet, 28, _trade.Id, _trade.Idt1, _trade.Idt2, _trade.Idt3, _randomTypeMessage, 0, 0, 0, LibSVC.Equipes.Equipes_SVC.RechercherEquipeParId(_trade.Idt1).Sexe, contenu);
         }
     }
 }

@@ -239,7 +239,7 @@ namespace LibSVC.Objectifs
                         // the property access throws.
                         objcoupe = RechercherObjectifSTAEnFonctionDeLaRenomee(listeEquipesQuiParticipentALaCompetition.Count(u => u.IdEquipe != equipe.IdEquipe && (u as EquipeClub).RenomeeNationale >= (equipe as EquipeClub).RenomeeNationale) + 1 + decalage_budget_renomee, objectifsSTA);
                     }
-                    else if (competition.Id == 44)
+                    else if (competition.Id == Competition.Championnat_MELTANIA_ID)
                     {
                         double moyenne = EquipesClubs_SVC.GetMoyenneEquipe(equipe.IdEquipe);
                         // Competition 44 ranks by team average. GetMoyenneEquipe runs once per

@@ -14,6 +14,7 @@ using LibDAO.Parties;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Coachs;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Contrats;
 using LibMETIER.Evenements;
@@ -500,7 +501,7 @@ namespace LibSVC.Partie
                     using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_contrat SET accepte=" + (int)EnumAcceptContrat.Archive + " WHERE accepte=" + (int)EnumAcceptContrat.Encours + " AND id_joueur IN (SELECT joueur_id FROM DYN_joueur WHERE team_id=0)", databaseInfos.Item1))
                         command.ExecuteNonQuery();
 
-                    Drafts_SVC.GenererTousLesPicks(44);
+                    Drafts_SVC.GenererTousLesPicks(Competition.Championnat_MELTANIA_ID);
 
                     if (worker != null)
                         worker.ReportProgress(Utils.ConvertPercentageForLoading(80, minPercentage, maxPercentage));

@@ -1,4 +1,5 @@
 using LibDAO.Statistiques;
+using LibMETIER.Competitions;
 using LibSVC.Competitions;
 using LibTRANSVERSE.Helper;
 using System;
@@ -1335,7 +1336,7 @@ namespace LibSVC.Recompenses
             // the list comes back empty, and GetMeilleurs5Rookies then awards no young five.
             switch (_competition.Id)
             {
-                case (byte)44:
+                case Competition.Championnat_MELTANIA_ID:
                     for (int i = 0; i < liste.Count; i++)
                     {
                         if (liste[i].Joueur != null)

@@ -191,7 +191,7 @@ namespace LibSVC.Simulations
                 // SimulerMatch.
                 Competitions_Memoire.DemanderAFaireLeClassement(cm.IdCompetition);
                 Competitions_Memoire.SetJourneeChampionnat(cm.IdCompetition, cm.Journee, cm.IdPhase);
-                if (cm.IdCompetition == 44)
+                if (cm.IdCompetition == Competition.Championnat_MELTANIA_ID)
                 {
                     // A tie goes to the home team, because the away team wins only on a strictly
                     // greater value.

@@ -1,3 +1,4 @@
+using LibMETIER.Competitions;
 using LibMETIER.Equipes.Clubs;
 using System;
 using System.Xml.Linq;
@@ -1721,7 +1722,7 @@ namespace LibMETIER.Equipes.Salle
                 int prixTribune2 = 10, prixTribune3 = 20;
                 // The two championship ids are checked before the renown thresholds, so they take
                 // priority over renown. Id 71 happens to get the same prices as renown above 70.
-                if (id_championnat == 44)
+                if (id_championnat == Competition.Championnat_MELTANIA_ID)
                 {
                     prixTribune0 = 60;
                     prixTribune1 = 90;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 
 using LibBDD;
+using LibMETIER.Competitions;
 using LibTRANSVERSE.Helper;
 using LibCONSTANTES.Competitions.Clubs;
 using LibMETIER.Joueurs;
@@ -556,7 +557,7 @@ namespace LibMETIER.Matchs.Joue
                         int bonusProlongation = 0;
                         // Competition 44 adds 8 to the points target, so teams in that competition
                         // are pushed less often to shoot late.
-                        if(_matchParent.ObjetMatch.IdCompetition == 44)
+                        if(_matchParent.ObjetMatch.IdCompetition == Competition.Championnat_MELTANIA_ID)
                         {
                             bonusProlongation = 8; // En prolongations, on sera moins pressé de tirer
                         }

@@ -1,3 +1,4 @@
+using LibMETIER.Competitions;
 using LibTRANSVERSE.Classes;
 using System;
 using System.Collections.Generic;
@@ -513,7 +514,7 @@ namespace LibMETIER.Matchs.Joue {
                     byte _vitesse = 1;
                     // Competition 44 starts with speed 2. The value is replaced for every player
                     // below.
-                    if (CompetitionDuMatch.Id == 44)
+                    if (CompetitionDuMatch.Id == Competition.Championnat_MELTANIA_ID)
                         _vitesse = 2;
                     //le premier joueur doit monter la balle
                     if (i == 0) {

@@ -744,7 +744,7 @@ namespace LibMETIER.Matchs.Simule
                                         if (_equipes[rang_equipe].Joueurs[rang_joueur].JoueurObjetMatch.Stats.TempsDeJeu >= 0.90 * maxms)
                                         {
                                             double ptemps = 1;
-                                            if (CompetitionDuMatch.Id == 44)
+                                            if (CompetitionDuMatch.Id == Competition.Championnat_MELTANIA_ID)
                                                 ptemps = _random.Next(78, 101) / 100.0;
                                             else
                                                 ptemps = _random.Next(90, 101) / 100.0;
@@ -754,7 +754,7 @@ namespace LibMETIER.Matchs.Simule
                                         else if (_equipes[rang_equipe].Joueurs[rang_joueur].JoueurObjetMatch.Stats.TempsDeJeu >= 0.8 * maxms)
                                         {
                                             double ptemps = 1;
-                                            if (CompetitionDuMatch.Id == 44)
+                                            if (CompetitionDuMatch.Id == Competition.Championnat_MELTANIA_ID)
                                                 ptemps = _random.Next(90, 101) / 100.0;
                                             else
                                                 ptemps = _random.Next(95, 101) / 100.0;

@@ -5,6 +5,7 @@ using LibDAO.Classements;
 using LibDAO.Contrats;
 using LibDAO.Objectifs;
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibMETIER.Contrats.ExceptionMELTANIA;
@@ -67,7 +68,7 @@ namespace LibSVC.Contrats.ContratChoix
                 // is kept. The query also reads the player's past contracts, so
                 // _anciensContratsDuJoueur must be filled before this runs.
                 int[] tab = Contrats_SVC.RechercherLesMeilleuresOffresRaisonablesQueLeJoueurPeutAvoirDansLaCompetition(Joueur,
-                                44,
+                                Competition.Championnat_MELTANIA_ID,
                                 _anciensContratsDuJoueur,
                                 contratEnCours)
                                 .OrderByDescending(u=>u[1])
@@ -160,7 +161,7 @@ namespace LibSVC.Contrats.ContratChoix
             // Players aged 22 or under, or with more than five seasons in the league, get the full
             // 25. Everyone else gets 0, but the weight is still added.
             if(joueur.EtatCivil.Age <= 22
-               || joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44,true).AnneesEffectuees > 5)
+               || joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID,true).AnneesEffectuees > 5)
             {
                 //c'est un jeune ou un vieux
                 calcul += 25;
@@ -532,7 +533,7 @@ namespace LibSVC.Contrats.ContratChoix
                 {
                     // Rookies with at most one season in the league are scored against the best
                     // reachable offer, not against the exception bounds.
-                    if (joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1)
+                    if (joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees <= 1)
                     {
                         notation += 300;
                         // The offered salary is expressed as a percentage of the best offer the
@@ -638,7 +639,7 @@ namespace LibSVC.Contrats.ContratChoix
                 else
                 {
                     //si c'est un joueur qui fait parti de ses 10 rookies
-                    if (joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44, true).AnneesEffectuees <= 1)
+                    if (joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees <= 1)
                     {
                         // This is the same percentage formula as for the younger rookies, with a
                         // base of 350 instead of 300.
@@ -867,7 +868,7 @@ namespace LibSVC.Contrats.ContratChoix
             // Players with three seasons or fewer get 150, which is then capped at 50. For others
             // the value follows the salary position in the exception range: 150 * 0.5 = 75, which
             // is capped to 50. A zero-width range leaves 0.
-            if (joueur.RechercherLeCursusDuJoueurDansLaCompetition(44,true).AnneesEffectuees <= 3)//si moins de 3 années jouées
+            if (joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID,true).AnneesEffectuees <= 3)//si moins de 3 années jouées
             {
                 mult = 150;
             }
@@ -897,7 +898,7 @@ namespace LibSVC.Contrats.ContratChoix
             ExceptionMELTANIA exceptionMELTANIA = null;
             // The exception bounds depend on the seasons played in competition 44 and on the most
             // recent contract.
-            Byte anneesEffectuee = this.joueur.RechercherLeCursusDuJoueurDansLaCompetition(44,true).AnneesEffectuees;
+            Byte anneesEffectuee = this.joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID,true).AnneesEffectuees;
             int salaire_min = ContratMELTANIA_SVC.RechercherSalaireMinimum(anneesEffectuee);
             int salaireActuel = 0;
             LibMETIER.Contrats.ContratJoueur contratPrecedant = Contrats_SVC.RechercherContratJoueurEnCours(this.joueur.EtatCivil.IdJoueur);
@@ -1063,7 +1064,7 @@ namespace LibSVC.Contrats.ContratChoix
         protected void EvalEquipe()
         {
             //on commence par regarder si le joueur est rookie
-            if(joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(44,true ).AnneesEffectuees <= 2)
+            if(joueur.EtatCivil.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID,true ).AnneesEffectuees <= 2)
             {
                 calcul += 300;
 
@@ -1135,7 +1136,7 @@ namespace LibSVC.Contrats.ContratChoix
             // Only the team's objective for competition 44 is used. With no such objective,
             // nothing is added to the value or the total.
             Objectif objectif = LibSVC.Objectifs.Objectifs_SVC.RechercheTousLesObjectifsByEquipe(this.equipe.IdEquipe)
-                .Where(u => u.IdCompetition == 44).FirstOrDefault();
+                .Where(u => u.IdCompetition == Competition.Championnat_MELTANIA_ID).FirstOrDefault();
 
             if(objectif != null)
             {
@@ -1512,7 +1513,7 @@ namespace LibSVC.Contrats.ContratChoix
             int result = 0;
             // The team's final ranking in competition 44 is taken from the season before the
             // current one.
-            int niveauEquipe = Classements_SVC.RechercherClassementFinalDepuisEquipeId(this.Equipe.IdEquipe,44, (short)(Calculs.GetAnneeDebut() - 1));
+            int niveauEquipe = Classements_SVC.RechercherClassementFinalDepuisEquipeId(this.Equipe.IdEquipe,Competition.Championnat_MELTANIA_ID, (short)(Calculs.GetAnneeDebut() - 1));
             // Rank 0 or below misses the top tiers and falls to the first bound it meets, so it is
             // scored like rank 3 or 4 in the base scale.
             if (niveauEquipe <= 2 && niveauEquipe > 0)

@@ -141,7 +141,7 @@ namespace LibSVC.Equipes.Clubs
                         // others the rate steps down with reputation: 100%, 90%, 60% or 45%, and 25%
                         // with no competition. For example, a Budget_init of 1200000 with a yearly
                         // rate of 0.05 at reputation 60 gives 1200000 * 0.045 / 12 = 4500.
-                        if (ListeClubs[i].ChampionnatId == 44)
+                        if (ListeClubs[i].ChampionnatId == Competition.Championnat_MELTANIA_ID)
                             chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_MELTANIA / 12f)));
                         else if (ListeClubs[i].ChampionnatId == 71)
                             chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NCAA / 12f)));
@@ -168,7 +168,7 @@ namespace LibSVC.Equipes.Clubs
                         // pays a yearly rate on Budget_init divided by 12. Running costs use the same
                         // reputation tiers as staff charges but with the factors 100%, 85%, 65% and
                         // 45%, and 25% when there is no competition.
-                        if (ListeClubs[i].ChampionnatId == 44)
+                        if (ListeClubs[i].ChampionnatId == Competition.Championnat_MELTANIA_ID)
                         {
                             IT = Banque_CONSTANTES.FRAIS_MENSUEL_IMPOT_TAXE_CHARGE_MELTANIA;
                             fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_MELTANIA / 12f)));
@@ -200,7 +200,7 @@ namespace LibSVC.Equipes.Clubs
                         //FRAIS DE DEPLACEMENT
                         int[] nbMatch = Calendrier_SVC.nbMatchExterieurMensuel(ListeClubs[i].IdEquipe, ListeClubs[i].ChampionnatId, dateAct, Partie_Memoire.DateActuelle);
                         int fraisDeplacement = 0;
-                        if (ListeClubs[i].ChampionnatId == 44)
+                        if (ListeClubs[i].ChampionnatId == Competition.Championnat_MELTANIA_ID)
                         {
                             fraisDeplacement = 12000 * nbMatch[0];
                         }
