@@ -6,6 +6,7 @@ using LibCONSTANTES.Contrats;
 using LibDAO.Contrats;
 using LibMEMOIRE.Equipes;
 using LibMEMOIRE.Partie;
+using LibMETIER.Competitions;
 using LibMETIER.Competitions.Clubs;
 using LibMETIER.Competitions.Clubs.Draft;
 using LibMETIER.Competitions.MELTANIA;
@@ -121,7 +122,7 @@ namespace LibSVC.Contrats
         public static ExceptionMELTANIA RechercheExceptionByConstante(int salaire_annuel, ContratJoueur ancien_contrat)
         {
             Joueur joueur = Joueurs.Joueurs_SVC.RechercherJoueurParId(ancien_contrat.Id_joueur);
-            byte annees = joueur == null ? (byte)0 : joueur.RechercherLeCursusDuJoueurDansLaCompetition(CompetitionConstantes.COMPETITION_MELTANIA, true).AnneesEffectuees;
+            byte annees = joueur == null ? (byte)0 : joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees;
             int minimum = RechercherSalaireMinimum(annees);
             int maximum = RechercherSalaireMaximum(annees, ancien_contrat);
             switch (ChoixExceptionPourRenouvellement(ancien_contrat))
@@ -251,7 +252,7 @@ namespace LibSVC.Contrats
         {
             try
             {
-                byte annees = joueur.RechercherLeCursusDuJoueurDansLaCompetition(CompetitionConstantes.COMPETITION_MELTANIA, true).AnneesEffectuees;
+                byte annees = joueur.RechercherLeCursusDuJoueurDansLaCompetition(Competition.Championnat_MELTANIA_ID, true).AnneesEffectuees;
                 ContratJoueur precedent = contrat_en_cours ?? (anciens_contrats == null ? null : anciens_contrats.FirstOrDefault());
                 int minimum = RechercherSalaireMinimum(annees);
                 int maximum = RechercherSalaireMaximum(annees, precedent);

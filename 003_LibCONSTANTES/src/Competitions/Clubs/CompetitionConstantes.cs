@@ -5,7 +5,6 @@ namespace LibCONSTANTES.Competitions.Clubs
     /// </summary>
     public static class CompetitionConstantes
     {
-        public const int COMPETITION_MELTANIA = 44;
         /// <summary>Le championnat universitaire</summary>
         public const int COMPETITION_NCAA = 71;
     }
