@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LibMETIER.Competitions;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.IHM;
 using LibMETIER.Statistiques;
 using LibSVC.Design;
@@ -170,14 +171,14 @@ namespace LibSVC.Messageries
                     switch (recompense_palmares.Periodicite)
                     {
                         case 3: meme_milestone = (recompense_palmares.Annee == recompense.Annee); break;
-                        case 2: meme_milestone = (recompense_palmares.Annee == annee_debut && recompense_palmares.Mois >= 7) || recompense_palmares.Annee == annee_debut + 1; break;
+                        case 2: meme_milestone = (recompense_palmares.Annee == annee_debut && recompense_palmares.Mois >= CompetitionCoupure.MOIS_DEBUT_SAISON) || recompense_palmares.Annee == annee_debut + 1; break;
                         case 4: meme_milestone = (recompense_palmares.Annee == recompense.Annee); break;
                         case 1:
                             //Récompense du joueur
                             DateTime premiere_date_recompense = Date_Utils.GetFirstDateOfWeek(recompense_palmares.Annee, recompense_palmares.Journee);
                             // A week starting from July of the start year to June of the next
                             // counts as the same season.
-                            meme_milestone = (premiere_date_recompense.Month >= 7 && premiere_date_recompense.Year == annee_debut) || (premiere_date_recompense.Month < 7 && premiere_date_recompense.Year == annee_debut + 1);
+                            meme_milestone = (premiere_date_recompense.Month >= CompetitionCoupure.MOIS_DEBUT_SAISON && premiere_date_recompense.Year == annee_debut) || (premiere_date_recompense.Month < CompetitionCoupure.MOIS_DEBUT_SAISON && premiere_date_recompense.Year == annee_debut + 1);
                             break;
                     }
                     if (meme_milestone)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using LibBDD;
 using LibMEMOIRE.Tutoriels;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Dates;
 using LibMETIER.Tutoriels;
 using LibTRANSVERSE.Helper;
@@ -63,7 +64,7 @@ namespace LibSVC.Tutoriels
                 foreach (Tutoriel tutoriel in tutoriels)
                 {
                     // July to December belong to the first year of the season, January to June to the second
-                    int annee = tutoriel.Date.Month >= 7 ? annee_debut : annee_debut + 1;
+                    int annee = tutoriel.Date.Month >= CompetitionCoupure.MOIS_DEBUT_SAISON ? annee_debut : annee_debut + 1;
                     int jour = Math.Min(tutoriel.Date.Day, DateTime.DaysInMonth(annee, tutoriel.Date.Month));
                     using (SQLiteCommand command = new SQLiteCommand("UPDATE DYN_tutoriel SET date=@date, actif=1 WHERE id=@id", infos.Item1))
                     {

@@ -6,6 +6,7 @@ using LibBDD;
 using LibMETIER.Calendrier;
 using LibMETIER.Competitions;
 using LibMETIER.Competitions.Phases;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Dates;
 using LibMETIER.Equipes;
 using LibMETIER.Journal;
@@ -35,7 +36,7 @@ namespace LibDAO.Calendriers
 		/// <summary>Les bornes de la saison qui commence le 1er juillet de l'année</summary>
 		private static SQLiteParameter[] Saison(int annee)
 		{
-			return new SQLiteParameter[] { P("@debut_saison", Secondes(new DateTime(annee, 7, 1))), P("@fin_saison", Secondes(new DateTime(annee + 1, 7, 1))) };
+			return new SQLiteParameter[] { P("@debut_saison", Secondes(new DateTime(annee, CompetitionCoupure.MOIS_DEBUT_SAISON, 1))), P("@fin_saison", Secondes(new DateTime(annee + 1, CompetitionCoupure.MOIS_DEBUT_SAISON, 1))) };
 		}
 
 		/// <summary>Les bornes du jour de la date</summary>

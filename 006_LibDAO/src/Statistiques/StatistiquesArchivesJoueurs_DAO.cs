@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Dates;
 using LibMETIER.Equipes;
 using LibMETIER.Statistiques;
@@ -23,7 +24,7 @@ namespace LibDAO.Statistiques
 		/// </summary>
 		private static int Saison(StatistiquesArchivesJoueur stat)
 		{
-			return stat.DateDebutPeriode.Month < 7 ? stat.DateDebutPeriode.Year - 1 : stat.DateDebutPeriode.Year;
+			return stat.DateDebutPeriode.Month < CompetitionCoupure.MOIS_DEBUT_SAISON ? stat.DateDebutPeriode.Year - 1 : stat.DateDebutPeriode.Year;
 		}
 
 		/// <summary>

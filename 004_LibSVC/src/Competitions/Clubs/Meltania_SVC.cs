@@ -3,6 +3,7 @@ using LibCONSTANTES.Competitions.Clubs;
 using LibDAO.Contrats;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.Clubs;
+using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Contrats.ContratsMELTANIA;
 using LibSVC.Contrats;
 using LibTRANSVERSE.Helper;
@@ -37,7 +38,7 @@ namespace LibSVC.Competitions.Clubs
                 bool premier_tour = pick.tour == 1;
                 int position = premier_tour ? pick.position : MELTANIA_CONSTANTES.IDT_EQUIPES.Count;
                 DateTime aujourdhui = Partie_Memoire.DateActuelle;
-                DateTime debut = aujourdhui.Month < 7 ? new DateTime(aujourdhui.Year, 7, 1) : aujourdhui;
+                DateTime debut = aujourdhui.Month < CompetitionCoupure.MOIS_DEBUT_SAISON ? new DateTime(aujourdhui.Year, CompetitionCoupure.MOIS_DEBUT_SAISON, 1) : aujourdhui;
 
                 Contrat_Rookie_scale contrat = new Contrat_Rookie_scale();
                 contrat.Id_joueur = pick.joueur_choisi;
