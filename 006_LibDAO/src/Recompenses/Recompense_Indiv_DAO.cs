@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 using LibBDD;
+using LibCONSTANTES.Parties;
 using LibMETIER.Competitions.Regles.Phases;
 using LibMETIER.Equipes;
 using LibMETIER.Recompenses;
@@ -68,7 +69,7 @@ namespace LibDAO.Recompenses
 		{
 			bool club = recompense.Id_competition < 10000;
 			if (recompense.Mois == byte.MaxValue)
-				return club ? new DateTime(recompense.Annee + 1, 6, 30) : new DateTime(recompense.Annee, 12, 31);
+				return club ? new DateTime(recompense.Annee + 1, Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day) : new DateTime(recompense.Annee, 12, 31);
 			int annee = club && recompense.Mois < CompetitionCoupure.MOIS_DEBUT_SAISON ? recompense.Annee + 1 : recompense.Annee;
 			return new DateTime(annee, Math.Max(1, Math.Min(12, (int)recompense.Mois)), 1);
 		}

@@ -1,5 +1,6 @@
 using System;
 using LibCONSTANTES.Competitions.Clubs;
+using LibCONSTANTES.Parties;
 using LibDAO.Contrats;
 using LibMEMOIRE.Partie;
 using LibMETIER.Competitions.Clubs;
@@ -45,7 +46,7 @@ namespace LibSVC.Competitions.Clubs
                 contrat.Id_equipe = pick.idt;
                 contrat.DateEmissionContrat = aujourdhui;
                 contrat.DateDebutContrat = debut;
-                contrat.DateFinContrat = new DateTime(Calculs.GetAnneeDebut(debut) + (premier_tour ? DUREE_CONTRAT_PREMIER_TOUR : DUREE_CONTRAT_AUTRES_TOURS), 6, 30);
+                contrat.DateFinContrat = new DateTime(Calculs.GetAnneeDebut(debut) + (premier_tour ? DUREE_CONTRAT_PREMIER_TOUR : DUREE_CONTRAT_AUTRES_TOURS), Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day);
                 contrat.SalaireAnnuel = MELTANIA_DAO.RechercherSalairePremierTourDraft(position, 1);
                 contrat.Accepte = LibCONSTANTES.Contrats.StatutContrat.EN_ATTENTE;
 
