@@ -3,6 +3,7 @@ using LibDAO.Competitions.Nationales;
 using LibMETIER.Equipes;
 using LibMETIER.Evenements;
 using LibSVC.Equipes;
+using LibSVC.Partie;
 
 namespace LibSVC.Evenements
 {
@@ -22,7 +23,7 @@ namespace LibSVC.Evenements
         {
             RepEvenement rep = new RepEvenement();
             int id = req.Evenement.Arg_id;
-            Equipe favori = (id < 10000 ? EquipesClubs_SVC.RechercherEquipeParChampionnat(id).Cast<Equipe>()
+            Equipe favori = (id < ChargementDonneesPartie_SVC.ID_MIN_COMPETITION_INTERNATIONALE ? EquipesClubs_SVC.RechercherEquipeParChampionnat(id).Cast<Equipe>()
                 : CompetitionsNationales_DAO.RechercherEquipesQualifiees(id, Calculs.GetAnneeDebut()).Select(Equipes_SVC.RechercherEquipeParId))
                 .OrderByDescending(u => Equipes_SVC.RechercherMoyenneEquipe(u.IdEquipe)).FirstOrDefault();
             // A competition without teams has no favourite, and no news is published.

@@ -24,6 +24,7 @@ using LibSVC.Design;
 using LibSVC.Equipes;
 using LibSVC.Joueurs;
 using LibSVC.Messageries;
+using LibSVC.Partie;
 using LibTRANSVERSE;
 using LibTRANSVERSE.Helper;
 using System;
@@ -70,7 +71,7 @@ namespace LibSVC.Recompenses
         // National competitions (ids from 10000 on, as for the team above) use the current
         // calendar year. A national competition played in 2025 is stored under 2025, not under
         // the season's starting year.
-        if (id_competition >= 10000)
+        if (id_competition >= ChargementDonneesPartie_SVC.ID_MIN_COMPETITION_INTERNATIONALE)
         {
           DateTime dateTime = Partie_Memoire.DateActuelle;
           anneeDebut = (short) dateTime.Year;

@@ -11,6 +11,7 @@ using LibMETIER.Competitions.Phases;
 using LibMETIER.Recompenses;
 using LibSVC.Calendriers;
 using LibSVC.Competitions;
+using LibSVC.Partie;
 using LibTRANSVERSE.Helper;
 
 namespace LibSVC.Recompenses
@@ -80,7 +81,7 @@ namespace LibSVC.Recompenses
                 DateTime date = Partie_Memoire.DateActuelle;
                 foreach (Competition competition in Competitions_SVC.RechercherToutesLesCompetitionsQuiOntDesRecompensesSemaines())
                 {
-                    short annee = competition.Id >= 10000 ? (short)date.Year : Calculs.GetAnneeDebut();
+                    short annee = competition.Id >= ChargementDonneesPartie_SVC.ID_MIN_COMPETITION_INTERNATIONALE ? (short)date.Year : Calculs.GetAnneeDebut();
                     int semaine = (int)Math.Floor((date.Date - Date_Utils.GetFirstDateOfWeek(annee, 1)).TotalDays / 7) + 1;
                     PhaseCompetition phase = RechercherLaPhaseEnCours(competition);
                     if (phase != null)
