@@ -133,7 +133,7 @@ namespace LibSVC.Messageries
 		{
 			// Two ranges raise a simulation notice: any type from 10000 up except 10002, and any
 			// type from 5000 to 9999 except 5001 and 5002. Everything below 5000 is left out.
-			if ((email.TypeEmail >= 10000 && email.TypeEmail != 10002) || (email.TypeEmail >= 5000 && email.TypeEmail < 10000 && email.TypeEmail != 5001 && email.TypeEmail != 5002))
+			if ((email.TypeEmail >= Messagerie_DAO.TYPE_EMAIL_BLOQUANT && email.TypeEmail != 10002) || (email.TypeEmail >= Messagerie_DAO.TYPE_EMAIL_IMPORTANT && email.TypeEmail < Messagerie_DAO.TYPE_EMAIL_BLOQUANT && email.TypeEmail != 5001 && email.TypeEmail != 5002))
 			{
 				// The notice carries the message built in memory with id 0, not the stored row, so
 				// it cannot be used to find the stored message by id.
