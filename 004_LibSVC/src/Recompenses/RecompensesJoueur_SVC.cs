@@ -89,23 +89,23 @@ namespace LibSVC.Recompenses
           case 1:
           case 2:
             Joueur joueur1 = Joueurs_SVC.RechercherJoueurParId(list.Item1);
-            EtatJoueurs_SVC.AjouterMoralJoueur(joueur1, (FacteurMoral) new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur1.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 8));
+            EtatJoueurs_SVC.AjouterMoralJoueur(joueur1, new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur1.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 8));
             break;
           case 0:
           case 3:
           case 4:
             Joueur joueur2 = Joueurs_SVC.RechercherJoueurParId(list.Item1);
-            EtatJoueurs_SVC.AjouterMoralJoueur(joueur2, (FacteurMoral) new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur2.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 12));
+            EtatJoueurs_SVC.AjouterMoralJoueur(joueur2, new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur2.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 12));
             break;
           case 5:
           case 6:
           case 13:
             Joueur joueur3 = Joueurs_SVC.RechercherJoueurParId(list.Item1);
-            EtatJoueurs_SVC.AjouterMoralJoueur(joueur3, (FacteurMoral) new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur3.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 6));
+            EtatJoueurs_SVC.AjouterMoralJoueur(joueur3, new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur3.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 6));
             break;
           case 53:
             Joueur joueur4 = Joueurs_SVC.RechercherJoueurParId(list.Item1);
-            EtatJoueurs_SVC.AjouterMoralJoueur(joueur4, (FacteurMoral) new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur4.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 7));
+            EtatJoueurs_SVC.AjouterMoralJoueur(joueur4, new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur4.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 7));
             break;
           case 30:
           case 31:
@@ -116,7 +116,7 @@ namespace LibSVC.Recompenses
           case 57:
           case 58:
             Joueur joueur5 = Joueurs_SVC.RechercherJoueurParId(list.Item1);
-            EtatJoueurs_SVC.AjouterMoralJoueur(joueur5, (FacteurMoral) new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur5.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 4));
+            EtatJoueurs_SVC.AjouterMoralJoueur(joueur5, new FacteurMoralRecompenseIndividuelle(((JoueurEtatCivil) joueur5.EtatCivil).IdJoueur, Partie_Memoire.DateActuelle, (byte) 0, id_competition, ((RecompenseIndividuelle) individuelleJoueur).Id, (byte) 4));
             break;
         }
         return individuelleJoueur;
@@ -275,11 +275,11 @@ namespace LibSVC.Recompenses
               for (int index = 0; index < recompenses.Count; ++index)
               {
                 // 255 in the matchday slot marks the award as not tied to a matchday.
-                RecompenseIndividuelle recompense = RecompensesJoueur_SVC.PersistRecompenseIndivJoueur(recompenses[index], competition.Id, (byte) byte.MaxValue, (byte) 2, id_phase);
+                RecompenseIndividuelle recompense = RecompensesJoueur_SVC.PersistRecompenseIndivJoueur(recompenses[index], competition.Id, byte.MaxValue, (byte) 2, id_phase);
                 if (recompense != null)
                   RecompensesJoueur_SVC.EnvoyerEmailJoueur(recompenses[index].Item1, recompense, competition);
               }
-              RecompensesJoueur_SVC.EnvoyerInfosLigue((byte) 2, competition.Id, id_phase, (byte) byte.MaxValue, "");
+              RecompensesJoueur_SVC.EnvoyerInfosLigue((byte) 2, competition.Id, id_phase, byte.MaxValue, "");
             }
           }
         }
@@ -308,11 +308,11 @@ namespace LibSVC.Recompenses
         {
           for (int index = 0; index < recompenses.Count; ++index)
           {
-            RecompenseIndividuelle recompense = RecompensesJoueur_SVC.PersistRecompenseIndivJoueur(recompenses[index], competition.Id, (byte) byte.MaxValue, (byte) 3, (int) byte.MaxValue);
+            RecompenseIndividuelle recompense = RecompensesJoueur_SVC.PersistRecompenseIndivJoueur(recompenses[index], competition.Id, byte.MaxValue, (byte) 3, (int) byte.MaxValue);
             if (recompense != null)
               RecompensesJoueur_SVC.EnvoyerEmailJoueur(recompenses[index].Item1, recompense, competition);
           }
-          RecompensesJoueur_SVC.EnvoyerInfosLigue((byte) 3, competition.Id, (int) byte.MaxValue, (byte) byte.MaxValue, "");
+          RecompensesJoueur_SVC.EnvoyerInfosLigue((byte) 3, competition.Id, (int) byte.MaxValue, byte.MaxValue, "");
         }
       }
       catch (Exception ex)
