@@ -104,7 +104,7 @@ namespace LibSVC.Matchs
                         // holder" wording. 5475 days is 15 × 365, so leap days are not counted. A
                         // record set 5480 days ago qualifies, while one set 5470 days ago does
                         // not.
-                        if (statsPointsGeneralGeneral != null && statsPointsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPointsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
+                        if (statsPointsGeneralGeneral != null && statsPointsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - statsPointsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
                         {
                             liste.Add(5); // Record du championnat (non battu depuis plusieurs années)
                         }
@@ -159,7 +159,7 @@ namespace LibSVC.Matchs
                                 // This case is offered only when the record list has exactly one
                                 // entry older than 15 × 365 days, so [0] and its Date are present
                                 // here.
-                                TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPointsGeneralGeneral[0].Date;
+                                TimeSpan age = Partie_Memoire.DateActuelle - statsPointsGeneralGeneral[0].Date;
                                 // This counts whole 365-day years, rounded down. For example, 5600
                                 // days gives 5600 / 365 ≈ 15.34, and the message shows 15.
                                 int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
@@ -236,7 +236,7 @@ namespace LibSVC.Matchs
                         // an equalled record is worded as matching someone rather than surpassing
                         // them.
                         List<int> liste = new List<int>() { 1, 2 };
-                        if (statsPointsGeneralGeneral != null && statsPointsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPointsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
+                        if (statsPointsGeneralGeneral != null && statsPointsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - statsPointsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
                         {
                             liste.Add(5); // Record du championnat (non battu depuis plusieurs années)
                         }
@@ -276,7 +276,7 @@ namespace LibSVC.Matchs
                                 break;
 
                             case 5: // Record en competition sur la compétition remonté à X années
-                                TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPointsGeneralGeneral[0].Date;
+                                TimeSpan age = Partie_Memoire.DateActuelle - statsPointsGeneralGeneral[0].Date;
                                 int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                 sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_145_4" + sexe)
                                                 .Replace("#j1", joueursTriesParPoints[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -336,7 +336,7 @@ namespace LibSVC.Matchs
                         {
                             string sexe = Design.Design_SVC.RechercherStringSexe(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.Sexe);
                             List<int> liste = new List<int>() { 1, 2 };
-                            if (statsPointsEquipe != null && statsPointsEquipe.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPointsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
+                            if (statsPointsEquipe != null && statsPointsEquipe.Count == 1 && Partie_Memoire.DateActuelle - statsPointsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
                             {
                                 // Entry 4 here selects the years-old wording of the club messages
                                 // (144). The numbering of liste in these club blocks is separate
@@ -380,7 +380,7 @@ namespace LibSVC.Matchs
                                     // This case is offered only after the single-holder and
                                     // 15-year test, so the cast of Date and the [0] lookup apply
                                     // to that record.
-                                    TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPointsEquipe[0].Date;
+                                    TimeSpan age = Partie_Memoire.DateActuelle - statsPointsEquipe[0].Date;
                                     int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                     sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_144_4" + sexe)
                                                     .Replace("#j1", joueursTriesParPoints[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -431,7 +431,7 @@ namespace LibSVC.Matchs
                         {
                             string sexe = Design.Design_SVC.RechercherStringSexe(joueursTriesParPoints[0].ObjetJoueur.EtatCivil.Sexe);
                             List<int> liste = new List<int>() { 1, 2 };
-                            if (statsPointsEquipe != null && statsPointsEquipe.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPointsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
+                            if (statsPointsEquipe != null && statsPointsEquipe.Count == 1 && Partie_Memoire.DateActuelle - statsPointsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
                             {
                                 liste.Add(4);
                             }
@@ -463,7 +463,7 @@ namespace LibSVC.Matchs
                                     break;
 
                                 case 4:
-                                    TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPointsEquipe[0].Date;
+                                    TimeSpan age = Partie_Memoire.DateActuelle - statsPointsEquipe[0].Date;
                                     int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                     sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_144_4" + sexe)
                                                     .Replace("#j1", joueursTriesParPoints[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -536,7 +536,7 @@ namespace LibSVC.Matchs
                         List<int> liste = new List<int>() { 1, 2 }; // Record du jour dans la competition, record personnel battu
                         // These are the same shared-record and 15 × 365-day tests as for points,
                         // applied to rebounds.
-                        if (statsRebondsGeneralGeneral != null && statsRebondsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsRebondsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
+                        if (statsRebondsGeneralGeneral != null && statsRebondsGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - statsRebondsGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
                         {
                             liste.Add(5); // Record du championnat (non battu depuis plusieurs années)
                         }
@@ -577,7 +577,7 @@ namespace LibSVC.Matchs
                                 break;
 
                             case 5: // Record en competition sur la compétition remonté à X années
-                                TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsRebondsGeneralGeneral[0].Date;
+                                TimeSpan age = Partie_Memoire.DateActuelle - statsRebondsGeneralGeneral[0].Date;
                                 int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                 sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_145_4" + sexe)
                                                 .Replace("#j1", joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -641,7 +641,7 @@ namespace LibSVC.Matchs
                         {
                             string sexe = Design.Design_SVC.RechercherStringSexe(joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.Sexe);
                             List<int> liste = new List<int>() { 1, 2 };
-                            if (statsRebondsEquipe != null && statsRebondsEquipe.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsRebondsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
+                            if (statsRebondsEquipe != null && statsRebondsEquipe.Count == 1 && Partie_Memoire.DateActuelle - statsRebondsEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
                             {
                                 liste.Add(4);
                             }
@@ -677,7 +677,7 @@ namespace LibSVC.Matchs
                                     break;
 
                                 case 4:
-                                    TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsRebondsEquipe[0].Date;
+                                    TimeSpan age = Partie_Memoire.DateActuelle - statsRebondsEquipe[0].Date;
                                     int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                     sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_144_4" + sexe)
                                                     .Replace("#j1", joueursTriesParRebonds[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -754,7 +754,7 @@ namespace LibSVC.Matchs
                         List<int> liste = new List<int>() { 1, 2 }; // Record du jour dans la competition, record personnel battu
                         // These are the same shared-record and 15-year tests as in the other
                         // categories.
-                        if (statsPassesGeneralGeneral != null && statsPassesGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPassesGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
+                        if (statsPassesGeneralGeneral != null && statsPassesGeneralGeneral.Count == 1 && Partie_Memoire.DateActuelle - statsPassesGeneralGeneral[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans le championnat
                         {
                             liste.Add(5); // Record du championnat (non battu depuis plusieurs années)
                         }
@@ -794,7 +794,7 @@ namespace LibSVC.Matchs
                                 break;
 
                             case 5: // Record en competition sur la compétition remonté à X années
-                                TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPassesGeneralGeneral[0].Date;
+                                TimeSpan age = Partie_Memoire.DateActuelle - statsPassesGeneralGeneral[0].Date;
                                 int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                 sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_145_4" + sexe)
                                                 .Replace("#j1", joueursTriesParPasses[0].ObjetJoueur.EtatCivil.NomCourt)
@@ -855,7 +855,7 @@ namespace LibSVC.Matchs
                         {
                             string sexe = Design.Design_SVC.RechercherStringSexe(joueursTriesParPasses[0].ObjetJoueur.EtatCivil.Sexe);
                             List<int> liste = new List<int>() { 1, 2 };
-                            if (statsPassesEquipe != null && statsPassesEquipe.Count == 1 && Partie_Memoire.DateActuelle - (DateTime)statsPassesEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
+                            if (statsPassesEquipe != null && statsPassesEquipe.Count == 1 && Partie_Memoire.DateActuelle - statsPassesEquipe[0].Date > new TimeSpan(5475, 0, 0, 0, 0)) // Record vieux de plus de 15 ans dans l'équipe
                             {
                                 liste.Add(4);
                             }
@@ -891,7 +891,7 @@ namespace LibSVC.Matchs
                                     break;
 
                                 case 4:
-                                    TimeSpan age = Partie_Memoire.DateActuelle - (DateTime)statsPassesEquipe[0].Date;
+                                    TimeSpan age = Partie_Memoire.DateActuelle - statsPassesEquipe[0].Date;
                                     int nb_annee = Convert.ToInt32(Math.Floor(age.TotalDays / 365));
                                     sujetMessage = Localisation.GetStringFromResources("SUJET_MESSAGE_144_4" + sexe)
                                                     .Replace("#j1", joueursTriesParPasses[0].ObjetJoueur.EtatCivil.NomCourt)
