@@ -51,7 +51,7 @@ namespace LibCONSTANTES.Systemes
         /// </summary>
         public static double GetVitesseMs(byte vitesse)
         {
-            return VITESSES_MS[Math.Min((int)vitesse, VITESSES_MS.Length - 1)];
+            return VITESSES_MS[Math.Min(vitesse, VITESSES_MS.Length - 1)];
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace LibSVC.Joueurs
                         {
                             // The reputation tenth, less the gap in divisions with the manager's
                             // league: a reputation of 47 one division away gives 4 - 1 = 3.
-                            reput = Convert.ToInt32(Math.Floor((double)compet.Reputation / 10)) - Convert.ToInt32(Math.Abs((double)compet.Division - (double)competGestion.Division));
+                            reput = Convert.ToInt32(Math.Floor((double)compet.Reputation / 10)) - Convert.ToInt32(Math.Abs((double)compet.Division - competGestion.Division));
                         }
                         else
                         {
@@ -122,7 +122,7 @@ namespace LibSVC.Joueurs
 
                 // Teams whose championship id is 44 always get full visibility here, unlike in
                 // Update.
-                if (affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe((int)affichage.IdEquipe) == Competition.Championnat_MELTANIA_ID)
+                if (affichage.IdEquipe > 0 && LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(affichage.IdEquipe) == Competition.Championnat_MELTANIA_ID)
                 {
                     reput = -1;
                 }

@@ -234,7 +234,7 @@ namespace LibSVC.Simulations
                             int rand = Partie_Memoire.random.Next(30, 34);
                             // The season ends in the year after its starting year. An injury ending
                             // after that date counts as lasting past the season.
-                            bool finSaison = new DateTime((int)Calculs.GetAnneeDebut() + 1, Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day) < injury.DateFinBlessure;
+                            bool finSaison = new DateTime(Calculs.GetAnneeDebut() + 1, Partie_CONSTANTES.DATE_FIN_SAISON.Month, Partie_CONSTANTES.DATE_FIN_SAISON.Day) < injury.DateFinBlessure;
                             // Variant 31 is kept only for injuries that run past the end of the
                             // season; otherwise it is redrawn. The loop ends as soon as 30, 32 or
                             // 33 comes up.

@@ -37,7 +37,7 @@ namespace LibMETIER.Competitions.Regles.Phases
         private static DateTime RechercherDateDansLaSaison(byte jour, byte mois, short annee_debut)
         {
             int annee = (mois >= MOIS_DEBUT_SAISON) ? annee_debut : annee_debut + 1;
-            return new DateTime(annee, mois, Math.Min((int)jour, DateTime.DaysInMonth(annee, mois)));
+            return new DateTime(annee, mois, Math.Min(jour, DateTime.DaysInMonth(annee, mois)));
         }
 
         /// <summary>
