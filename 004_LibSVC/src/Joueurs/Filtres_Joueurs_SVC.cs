@@ -171,9 +171,9 @@ namespace LibSVC.Joueurs
             // Unlike the loop-based filters, an unknown operator here returns the input list
             // itself, not a copy.
             if (operateur == 5)
-                return mj = mj.Where(u => u.EtatCivil.Sexe != sexe).ToList();
+                return mj.Where(u => u.EtatCivil.Sexe != sexe).ToList();
             if (operateur == 4)
-                return mj = mj.Where(u => u.EtatCivil.Sexe == sexe).ToList();
+                return mj.Where(u => u.EtatCivil.Sexe == sexe).ToList();
 
             return mj;
         }
@@ -187,9 +187,9 @@ namespace LibSVC.Joueurs
         {
             // As with sex, an unknown operator returns the same list instance unfiltered.
             if (operateur == 5)
-                return mj = mj.Where(u => u.Statut != statut).ToList();
+                return mj.Where(u => u.Statut != statut).ToList();
             if (operateur == 4)
-                return mj = mj.Where(u => u.Statut == statut).ToList();
+                return mj.Where(u => u.Statut == statut).ToList();
 
             return mj;
         }
@@ -208,10 +208,10 @@ namespace LibSVC.Joueurs
                 // whom it does.
                 case 7:
                 case 9:
-                    return mj = mj.Where(u => u.EtatCivil.RechercherLaLangueParleeParLeJoueur(id_langue, 70) == null).ToList();
+                    return mj.Where(u => u.EtatCivil.RechercherLaLangueParleeParLeJoueur(id_langue, 70) == null).ToList();
                 case 6:
                 case 8:
-                    return mj = mj.Where(u => u.EtatCivil.RechercherLaLangueParleeParLeJoueur(id_langue, 70) != null).ToList();
+                    return mj.Where(u => u.EtatCivil.RechercherLaLangueParleeParLeJoueur(id_langue, 70) != null).ToList();
                 default:
                     return mj;
             }
