@@ -33,14 +33,12 @@ namespace LibSVC.Humains
 
         public static List<Retraite> RechercherTousLesDesirsDeRetraites()
         {
-            List<Retraite> listeDesirs = Retraite_DAO.RechercherTousLesDesirsDeRetraites();
-            return listeDesirs;
+            return Retraite_DAO.RechercherTousLesDesirsDeRetraites();
         }
 
         public static Retraite RechercherLeDesirDeRetraiteDUnJoueur(int id_joueur)
         {
-            Retraite retraite = Retraite_DAO.RechercherLeDesirDeRetraiteDUnJoueur(id_joueur);
-            return retraite;
+            return Retraite_DAO.RechercherLeDesirDeRetraiteDUnJoueur(id_joueur);
         }
 
         public static void InsererDesDesirsDeRetraite(List<Retraite> listeRetraites)
