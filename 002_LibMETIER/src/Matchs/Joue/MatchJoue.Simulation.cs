@@ -733,9 +733,9 @@ namespace LibMETIER.Matchs.Joue
                     byte rg_eq = GetRangEquipeQuiALaBalle();
                     for( int i = 0; i < 5 && est_ce_qu_il_faut_on_repositionner_les_joueurs; i++ )
                     {
-                        // GetObjectifARealiserEnCours must return an objective for every one of
-                        // the first five players here; unlike the loops above, the objective
-                        // itself is not null-checked.
+                        // GetObjectifARealiserEnCours never returns null: a player with no
+                        // objective left gets a fresh wait objective, which is not a bring-up, so
+                        // the objective needs no null check here.
                         FondamentalBasket j = this.Equipes[ rg_eq ].Joueurs[ i ].GetObjectifARealiserEnCours().ElementDESystemeAAccomplir;
                         if( j != null && j is FondamentalOffensif && ( (FondamentalOffensif)j ).IsMonteeDeBalle )
                         {

@@ -160,9 +160,9 @@ namespace LibMETIER.Matchs.Joue {
                     // The system is set up only when no attacker still has a bring-up objective
                     // running. One player still bringing the ball up delays it to a later tick.
                     for (int i = 0; i < 5 && isMonteeDeBalleTerminee; i++) {
-                        // GetObjectifARealiserEnCours is dereferenced without a null check. An
-                        // attacker with no objective left throws here, and the exception is only
-                        // logged.
+                        // GetObjectifARealiserEnCours never returns null: an attacker with no
+                        // objective left gets a fresh wait objective, which is not a bring-up and
+                        // so does not hold the system back.
                         LibMETIER.Systemes.ElementsSystemes.FondamentalBasket _fondamental_offensif = Equipes[rangEquipeQuiALaballe].Joueurs[i].GetObjectifARealiserEnCours().ElementDESystemeAAccomplir;
                         if (_fondamental_offensif != null && _fondamental_offensif is LibMETIER.Systemes.ElementsSystemes.FondamentalOffensif && ((LibMETIER.Systemes.ElementsSystemes.FondamentalOffensif)_fondamental_offensif).IsMonteeDeBalle) {
                             isMonteeDeBalleTerminee = false;
