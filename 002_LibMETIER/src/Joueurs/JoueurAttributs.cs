@@ -934,7 +934,7 @@ namespace LibMETIER.Joueurs
         }
 
         /// <summary>
-        /// Note du joueur Ã  la motivation au match.
+        /// Note du joueur à la motivation au match.
         /// </summary>
         public int MotivationMatch
         {

@@ -278,7 +278,7 @@ namespace LibMETIER.Matchs.Joue
                     moyennesEquipes[i] /= 5;
                 }
 
-                // En dessous de 12, les joueurs sont vraiment trops mauvais, il faut que les faibles équipes soit cast√©es par les bonnes ! Bonus aux équipes faibles c'est la note de moins de 12 que l'on considère
+                // En dessous de 12, les joueurs sont vraiment trops mauvais, il faut que les faibles équipes soit castées par les bonnes ! Bonus aux équipes faibles c'est la note de moins de 12 que l'on considère
                 double note_considere_comme_correct = 12;
 
                 // Si match MELTANIA, on est un peu plus sévère

@@ -24,20 +24,20 @@ namespace LibMETIER.Matchs.Joue
     public class JoueurMatchJoue : JoueurMatch   , System.ComponentModel.INotifyPropertyChanged
     {        
         #region Les variables
-        // Propri√©t√©s    
-        // Equipe associ√©e    
+        // Propriétés    
+        // Equipe associée    
         private EquipeMatchJoue _equipeAssociee ;
         // Maillot    
         public Byte NumeroMaillot ;
-        // Dernier changement d'agressivit√©    
+        // Dernier changement d'agressivité    
         private int _DernierChangementDAgressivite ;
-        // 3 points Autoris√©  
+        // 3 points Autorisé  
         private int _3pts_autorisation ;
-        // 2 Points Autoris√©  
+        // 2 Points Autorisé  
         private int _2pts_autorisation ;
-        // P√©n√©tration Autoris√©  
+        // Pénétration Autorisé  
         private int Pene2 ;
-        // Tir Int√©rieur    
+        // Tir Intérieur    
         private int _tirInterieur ;
         // Rebond offensif    
         private Byte _offensiveRebound ;
@@ -89,29 +89,29 @@ namespace LibMETIER.Matchs.Joue
         } //Fin Constructeur
         
         /// <summary>
-        /// Modification prise en compte des stats de d√©part
+        /// Modification prise en compte des stats de départ
         /// </summary>
         public override void Initialiser()
         {
             try
             {
-                //On initialise les √©l√©ments de forme, d'opposition et de fatigue
+                //On initialise les éléments de forme, d'opposition et de fatigue
                 FormeDuJour = 0;
-                //On pr√©pare un nouveau g√©n√©rateur al√©atoire
+                //On prépare un nouveau générateur aléatoire
                 System.Random predictif = new System.Random(Guid.NewGuid().GetHashCode());
-                //La forme du joueur √©volue alors en fonction de celle-ci
+                //La forme du joueur évolue alors en fonction de celle-ci
                 FormeDuJour = ((ObjetJoueur.EtatDuJoueur.Forme * 0.12) + predictif.Next(-2, 5));
                 // FormeJoueur keeps the stored form rounded to a whole number. FormeDuJour is the
                 // separate 0–20 match value.
                 FormeJoueur = Convert.ToInt32(Math.Round(ObjetJoueur.EtatDuJoueur.Forme, 0));
 
-                //Vu les changements sur la fatigue et l'√©tat physique, il faut impacter la fatigue.
+                //Vu les changements sur la fatigue et l'état physique, il faut impacter la fatigue.
                 CalculerFatigueMax();
 
                 // Calcul le moral en fonction de l'etat du joueur
                 CalculerMoralInitial();
 
-                //L'influence de la R√âGULARIT√â sur la FORME est plus r√©duite qu'auparavant
+                //L'influence de la RÉGULARITÉ sur la FORME est plus réduite qu'auparavant
                 int bonus = ObjetJoueur.Attributs.RegulariteMatch / 2;
 
 
@@ -124,13 +124,13 @@ namespace LibMETIER.Matchs.Joue
                     // upper one.
                     int RealDice = predictif.Next(-4 + Convert.ToInt32(Math.Round(Convert.ToDouble(ObjetJoueur.Attributs.RegulariteMatch / 20), 0)) + predictif.Next(-1, 2), 6 + Convert.ToInt32(Math.Round(Convert.ToDouble(ObjetJoueur.Attributs.RegulariteMatch / 20), 0)) + predictif.Next(-1, 2));
                     FormeDuJour +=RealDice;
-                    //S'il est tr√®s peu en forme, un √©cart de plus de 2 diminue encore la forme
+                    //S'il est très peu en forme, un écart de plus de 2 diminue encore la forme
                     if (RealDice <= -3 && predictif.Next(0, 18) == 2)
                         FormeDuJour += predictif.Next(-3, 0);
-                    //S'il est tr√®s forme, un √©cart de plus de 2 augmente encore de 1 point
+                    //S'il est très forme, un écart de plus de 2 augmente encore de 1 point
                     if (RealDice >= 3 && predictif.Next(0, 18) == 2)
                         FormeDuJour += predictif.Next(1, 4);
-                    //S'il est tr√®s peu en forme, il peut se relever gr√¢ce √† la r√©gularit√©
+                    //S'il est très peu en forme, il peut se relever grâce à la régularité
                     if (FormeDuJour < 6)
                         FormeDuJour += predictif.Next(-1, 6);
                     //Plus il est en forme, plus il risque de passer au-dessus des 15
@@ -175,11 +175,11 @@ namespace LibMETIER.Matchs.Joue
         {
             try
             {
-                //On initialise les √©l√©ments de forme, d'opposition et de fatigue
+                //On initialise les éléments de forme, d'opposition et de fatigue
                 FormeDuJour = 0;
-                //On pr√©pare un nouveau g√©n√©rateur al√©atoire
+                //On prépare un nouveau générateur aléatoire
                 System.Random predictif = new System.Random(Guid.NewGuid().GetHashCode());
-                //La forme du joueur √©volue alors en fonction de celle-ci
+                //La forme du joueur évolue alors en fonction de celle-ci
                 FormeDuJour = predictif.Next(8,12);
 
 
@@ -267,7 +267,7 @@ namespace LibMETIER.Matchs.Joue
         #endregion
         
         /// <summary>
-        /// Recupere l'objectif en cours dans le fil d'ex√©cution 
+        /// Recupere l'objectif en cours dans le fil d'exécution 
         /// </summary>
         /// <returns>Objectif en cours</returns>
         public override ObjectifARealiser GetObjectifARealiserEnCours()
@@ -288,7 +288,7 @@ namespace LibMETIER.Matchs.Joue
                 };            
         }// void Fin GetObjectifARealiserEnCours
         /// <summary>
-        /// Recuperation de la derni√®re action effectu√©e par le joueur
+        /// Recuperation de la dernière action effectuée par le joueur
         /// </summary>
         /// <returns>Action en cours</returns>
         public override ActionRealisee GetDerniereActionRealisee()
@@ -304,7 +304,7 @@ namespace LibMETIER.Matchs.Joue
                 };            
         }// void Fin GetDerniereActionRealisee
         /// <summary>
-        /// Recuperation de l'avant derni√®re action effectu√©e par le joueur
+        /// Recuperation de l'avant dernière action effectuée par le joueur
         /// </summary>
         /// <returns>Action en cours</returns>
         public override ActionRealisee GetAvantDerniereActionRealisee()
@@ -372,23 +372,23 @@ namespace LibMETIER.Matchs.Joue
             }
         } // void Fin AjouterDerniereAction
         /// <summary>
-        /// Changer l'aggressivit√© d√©fensive du joueur
+        /// Changer l'aggressivité défensive du joueur
         /// </summary>
-        /// <param name="ajout">Agressivit√© a ajouter</param>
+        /// <param name="ajout">Agressivité a ajouter</param>
         /// <param name="temps_ecoule_actuel">Temps actuel du match</param>
-        /// <param name="agressivite_complete">Est ce que l'agressivit√© est compl√®te ?</param>
-        /// <param name="forcer">Forcer la mise a jour defensive √† √™tre effectuer ?</param>
+        /// <param name="agressivite_complete">Est ce que l'agressivité est complète ?</param>
+        /// <param name="forcer">Forcer la mise a jour defensive à être effectuer ?</param>
         public void ChangerDAgressivite(Int32 ajout, Int32 temps_ecoule_actuel, Boolean agressivite_complete, Boolean forcer = false)
         {
-            // Changer les variable d'agressivit√© si : on force / temps depuis dernier changement
+            // Changer les variable d'agressivité si : on force / temps depuis dernier changement
             if (forcer || temps_ecoule_actuel - _DernierChangementDAgressivite > 120000)
             {
-                // Si l'agressivit√© est complette : on la met √† la valeur (Index du changement)
+                // Si l'agressivité est complette : on la met à la valeur (Index du changement)
                 if (agressivite_complete)
                     SetAgressiviteDefensive = ajout;
-                // Sinon on ajoute la valeur (Reactivit√©)
+                // Sinon on ajoute la valeur (Reactivité)
                 else SetAgressiviteDefensive += ajout;
-                // M√©moriser la date du dernier changement
+                // Mémoriser la date du dernier changement
                 _DernierChangementDAgressivite = temps_ecoule_actuel;
             }
         }// void Fin ChangerDAgressivite
@@ -398,7 +398,7 @@ namespace LibMETIER.Matchs.Joue
         /// <param name="supprimer_premier_objectif">On supprime le premier objectif ?</param>
         public void SupprimerLesObjectifsSuivants(Boolean supprimer_premier_objectif)
         {
-            // Tant qu'il reste des objectifs, supprimer le deuxi√®me
+            // Tant qu'il reste des objectifs, supprimer le deuxième
             while ( _listeDesObjectifsARealiser.Count > 1  )
             {
                 // Removing index 1 repeatedly keeps the current objective at index 0 and drops
@@ -606,7 +606,7 @@ namespace LibMETIER.Matchs.Joue
                 { Pene2 = 0 ; } }
         }
         /// <summary>
-        /// Prop boolean tir int√©rieur
+        /// Prop boolean tir intérieur
         /// </summary>
         public Boolean TirInterieurAutorisation
         {
@@ -618,7 +618,7 @@ namespace LibMETIER.Matchs.Joue
         }
         
         /// <summary>
-        /// On rafra√Æchit le nom de l'√©quipe (dynamique)
+        /// On rafraîchit le nom de l'équipe (dynamique)
         /// </summary>
         private String _equipe;
         public String Equipe
@@ -666,9 +666,9 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region R√®gularite
+        #region Règularite
         /// <summary>
-        /// Couleur Att R√®gularite
+        /// Couleur Att Règularite
         /// </summary>
         public Color Brush_Regularite
         {
@@ -686,7 +686,7 @@ namespace LibMETIER.Matchs.Joue
             return Couleurs.GetCouleurFromNote(note, Joueur.COEFFICIENT_MULTIPLICATEUR_DES_NOTES);         
         }
         #endregion
-        #region Tir Ext√©rieur
+        #region Tir Extérieur
         /// <summary>
         /// Couleur 3 points
         /// </summary>
@@ -732,7 +732,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region D√©fense Int
+        #region Défense Int
         /// <summary>
         /// Couleur Dint
         /// </summary>
@@ -744,7 +744,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region D√©fense Ext√©rieur
+        #region Défense Extérieur
         /// <summary>
         /// Couleur Dext
         /// </summary>
@@ -768,7 +768,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region Rebond D√©fensif
+        #region Rebond Défensif
         /// <summary>
         /// Couleur Rdef
         /// </summary>
@@ -814,7 +814,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region P√©n√©tration
+        #region Pénétration
         /// <summary>
         /// Couleur Pene
         /// </summary>
@@ -909,7 +909,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region D√©tente
+        #region Détente
         /// <summary>
         /// Couleur Det
         /// </summary>
@@ -933,7 +933,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region Exp√©rience
+        #region Expérience
         /// <summary>
         /// Couleur Experience
         /// </summary>
@@ -945,7 +945,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region Cr√©ation
+        #region Création
         /// <summary>
         /// Couleur Creation
         /// </summary>
@@ -957,9 +957,9 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region Explosivit√©
+        #region Explosivité
         /// <summary>
-        /// Couleur Explosivit√©
+        /// Couleur Explosivité
         /// </summary>
         public Color Brush_Explosivite
         {
@@ -969,7 +969,7 @@ namespace LibMETIER.Matchs.Joue
             }
         }
         #endregion
-        #region Acc√©l√©ration
+        #region Accélération
         /// <summary>
         /// Couleur Acceleration
         /// </summary>
@@ -985,11 +985,11 @@ namespace LibMETIER.Matchs.Joue
         
         #region Notification & INotifyPropertyChanged
         /// <summary>
-        /// Evenement de notification R√©action
+        /// Evenement de notification Réaction
         /// </summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         /// <summary>
-        /// D√©clencher la notification du changement de r√©action
+        /// Déclencher la notification du changement de réaction
         /// </summary>
         protected void OnPropertyChanged(String name)
         {
