@@ -1,4 +1,5 @@
 using LibBDD;
+using LibCONSTANTES.Competitions.Clubs;
 using LibDAO.Calendriers;
 using LibDAO.Classements;
 using LibDAO.Competitions.Clubs;
@@ -1786,7 +1787,7 @@ namespace LibSVC.Classements
                             FaireLeClassementDesConferences(competition.Id, LePhaseDeLaCompetition.Id);
                             break;
 
-                        case 71:
+                        case CompetitionConstantes.COMPETITION_NCAA:
                             FaireLeClassementDesConferencesNCAA(competition.Id, LePhaseDeLaCompetition.Id);
                             break;
 

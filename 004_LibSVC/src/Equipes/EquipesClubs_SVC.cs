@@ -569,7 +569,7 @@ namespace LibSVC.Equipes
                         {
                             // Championnat 71 also keeps the user's team, when it is left out, if
                             // it is in the same conference as itself.
-                            if (id_championnat == 71)
+                            if (id_championnat == CompetitionConstantes.COMPETITION_NCAA)
                             {
                                 if (CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(competition.ListEquipes[i]) == CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(id_equipe_user))
                                 {

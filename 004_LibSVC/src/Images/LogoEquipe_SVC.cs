@@ -3,6 +3,7 @@
 /// Les logos étant des images, les fonctions pour les récupérer seront retrouvées dans le projet LibSVC et non LibMETIER comme les autres objets.
 ///
 
+using LibCONSTANTES.Competitions.Clubs;
 using LibDAO.Images;
 using LibMETIER;
 using LibMETIER.Images;
@@ -124,7 +125,7 @@ namespace LibSVC.Images
                     if (forme.NomImage == "forme11" || forme.NomImage == "forme12" || forme.NomImage == "forme13" || forme.NomImage == "forme14")
                     {
                         // On réduit les chances que ce soit une forme spéciale
-                        if (equipe.ChampionnatId != 71)
+                        if (equipe.ChampionnatId != CompetitionConstantes.COMPETITION_NCAA)
                         {
                             // Setting null forces another draw in the while loop.
                             forme = null;

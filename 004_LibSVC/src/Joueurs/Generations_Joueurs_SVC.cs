@@ -1,4 +1,5 @@
 using LibBDD;
+using LibCONSTANTES.Competitions.Clubs;
 using LibDAO.Humains;
 using LibDAO.Joueurs;
 using LibMEMOIRE.Partie;
@@ -198,7 +199,7 @@ namespace LibSVC.Joueurs
                         // (10+2)*4 = 48.
                         int _nb_joueurs_par_poste = (_competitionNiveauMoyenEspoir.NbJoueur + 2) * EquipesGroupedByCountry[pays].Liste.Count;
                         // Pour que le niveau ne soit pas abberant car déjà beaucoup de joueurs, on retire les joueurs existants du nombre de joueurs générés
-                        if (competition_id == 71)
+                        if (competition_id == CompetitionConstantes.COMPETITION_NCAA)
                         {
                             // For this competition only, players already on the country's teams
                             // are subtracted, so the result can drop low or below zero before the

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Globalization;
 using System.Diagnostics;
 using System.Data.SQLite;
+using LibCONSTANTES.Competitions.Clubs;
 using LibMETIER.Competitions;
 using LibMETIER.Joueurs;
 using LibSVC.Design;
@@ -1175,16 +1176,16 @@ namespace LibSVC.Joueurs
                 switch (_me.ChampionnatId)
                 {
                     case Competition.Championnat_MELTANIA_ID:
-                        if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == 71)
+                        if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == CompetitionConstantes.COMPETITION_NCAA)
                             ok_joueur = false;
                         break;
-                    case 71:
+                    case CompetitionConstantes.COMPETITION_NCAA:
                         if (LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe) == Competition.Championnat_MELTANIA_ID)
                             ok_joueur = false;
                         break;
                     default:
                         id_comp_jou = LibSVC.Equipes.EquipesClubs_SVC.RechercherChampionnatIdFromEquipe(jou.EtatCivil.IdEquipe);
-                        if (id_comp_jou == Competition.Championnat_MELTANIA_ID || id_comp_jou == 71)
+                        if (id_comp_jou == Competition.Championnat_MELTANIA_ID || id_comp_jou == CompetitionConstantes.COMPETITION_NCAA)
                             ok_joueur = false;
                         break;
                 }

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Competitions.Clubs;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Coachs;
@@ -160,7 +161,7 @@ namespace LibSVC.Matchs
                 // Competition 71 is processed only from phase 2 onward, except for the manager's
                 // own team, which is always processed in it. All other competitions are always
                 // processed.
-                if (competition.Id != 71 || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
+                if (competition.Id != CompetitionConstantes.COMPETITION_NCAA || statistiquesJoueur.IdPhase >= 2 || equipe.IdEquipe == Partie_Memoire.Equipe_id)
                 {
                     if (joueur.Blesse == 0)
                     {

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Competitions.Clubs;
 using LibMETIER.Competitions;
 using LibMETIER.Equipes.Clubs;
 using System;
@@ -1729,7 +1730,7 @@ namespace LibMETIER.Equipes.Salle
                     prixTribune2 = 25;
                     prixTribune3 = 40;
                 }
-                else if (id_championnat == 71)
+                else if (id_championnat == CompetitionConstantes.COMPETITION_NCAA)
                 {
                     prixTribune0 = 20;
                     prixTribune1 = 30;

@@ -1,3 +1,4 @@
+using LibCONSTANTES.Competitions.Clubs;
 using LibMETIER.Coachs;
 using LibMETIER.Contrats;
 using LibMETIER.Contrats.ContratsMELTANIA;
@@ -1030,7 +1031,7 @@ namespace LibSVC.Contrats.ContratChoix
                 // The same nationality test as in EvalPays: a value-only penalty of 500 is applied
                 // on top of that one, with 0 added to the total, so the team percentage drops
                 // sharply.
-                if (joueur.EtatCivil.Nationalite == 2 && ((EquipeClub) equipe).ChampionnatId != 71)
+                if (joueur.EtatCivil.Nationalite == 2 && ((EquipeClub) equipe).ChampionnatId != CompetitionConstantes.COMPETITION_NCAA)
                 {
                     _interetPourEquipeTotal += 0;
                     _interetPourEquipeValeur += -500;

@@ -4,6 +4,7 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.Linq;
 using LibBDD;
+using LibCONSTANTES.Competitions.Clubs;
 using LibCONSTANTES.Equipes;
 using LibDAO.Equipes.Clubs;
 using LibLOCA;
@@ -143,7 +144,7 @@ namespace LibSVC.Equipes.Clubs
                         // rate of 0.05 at reputation 60 gives 1200000 * 0.045 / 12 = 4500.
                         if (ListeClubs[i].ChampionnatId == Competition.Championnat_MELTANIA_ID)
                             chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_MELTANIA / 12f)));
-                        else if (ListeClubs[i].ChampionnatId == 71)
+                        else if (ListeClubs[i].ChampionnatId == CompetitionConstantes.COMPETITION_NCAA)
                             chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NCAA / 12f)));
                         else if (ListeClubs[i].CategorieAgeCalendrier != 0)
                             chargesStaff = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_SALAIRE_ADMINISTRATIF_NON_PRO / 12f)));
@@ -173,7 +174,7 @@ namespace LibSVC.Equipes.Clubs
                             IT = Banque_CONSTANTES.FRAIS_MENSUEL_IMPOT_TAXE_CHARGE_MELTANIA;
                             fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_MELTANIA / 12f)));
                         }
-                        else if (ListeClubs[i].ChampionnatId == 71)
+                        else if (ListeClubs[i].ChampionnatId == CompetitionConstantes.COMPETITION_NCAA)
                         {
                             IT = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_IMPOT_TAXE_CHARGE / 12f)));
                             fonctionnementClub = (int)(Math.Round((budget.Budget_init * Banque_CONSTANTES.FRAIS_ANNUEL_FONCTIONNEMENT_CLUB_NCAA / 12f)));
