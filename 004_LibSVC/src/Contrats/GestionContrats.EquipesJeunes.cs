@@ -255,7 +255,7 @@ namespace LibSVC.Contrats
                         // After the seventh day of the month, competition 71 stops making offers
                         // once j passes half the team count. For example, with 10 teams, teams 0
                         // through 6 are processed.
-                        bool isMELTANIA = Partie_Memoire.DateActuelle.Day > 7 && idCompetition == 71;
+                        bool isNCAA = Partie_Memoire.DateActuelle.Day > 7 && idCompetition == 71;
                         bool tentativeOffre = true;
                         for (int j = 0; j < _listeEquipesAvecCompetitionEtSexes[i].ListeEquipes.Count && tentativeOffre; j++)
                         {
@@ -273,7 +273,7 @@ namespace LibSVC.Contrats
                                 _niveau,
                                 _competition,
                                 premierefin_mois);
-                            if (isMELTANIA && j > _listeEquipesAvecCompetitionEtSexes[i].ListeEquipes.Count / 2)
+                            if (isNCAA && j > _listeEquipesAvecCompetitionEtSexes[i].ListeEquipes.Count / 2)
                             {
                                 tentativeOffre = false;
                             }
