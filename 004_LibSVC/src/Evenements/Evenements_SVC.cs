@@ -308,7 +308,7 @@ namespace LibSVC.Evenements
         {
             try
             {
-                Competition competitionDraft = Competitions_SVC.RechercherCompetitionParId(44);
+                Competition competitionDraft = Competitions_SVC.RechercherCompetitionParId(Competition.Championnat_MELTANIA_ID);
                 if (competitionDraft == null) return;
                 DateTime date_draft = Drafts_SVC.RechercherLaDateDeLaProchaineDraft(competitionDraft);
                 AjouterEvenement(0, 20, 06, date_draft.Year, new GenererTirageAuSortDraft(), competitionDraft.Id, 0, 0, 0, 0, 0, 0, 0, 0, "");
