@@ -1,7 +1,7 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
-using System.Threading.Tasks;
+using System.Threading;
 using Jeu;
 using LibBDD;
 using LibMEMOIRE.Partie;
@@ -49,7 +49,9 @@ namespace Tests
             ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
             ChargementDonneesPartie_SVC.ChargerEquipe();
 
-            Assert.True(Task.Run(() => CompetitionsNationales_SVC.GenererLesLieuxDesCompetitions()).Wait(TimeSpan.FromSeconds(10)));
+            Thread choix = new Thread(() => CompetitionsNationales_SVC.GenererLesLieuxDesCompetitions()) { IsBackground = true };
+            choix.Start();
+            Assert.True(choix.Join(TimeSpan.FromSeconds(10)));
             Assert.Equal(2L, BaseDeTest.Nombre("SELECT MIN(id_pays) FROM DYN_competition_nationale_lieu WHERE id_competition = 10000 AND annee = 2016"));
         }
 
