@@ -110,6 +110,24 @@ namespace LibBDD
             {
                 Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
             }
+            TerminerTransaction();
+        }
+
+        public static void AnnulerTransaction(SQLiteTransaction transaction)
+        {
+            try
+            {
+                transaction.Rollback();
+            }
+            catch (Exception e)
+            {
+                Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod());
+            }
+            TerminerTransaction();
+        }
+
+        private static void TerminerTransaction()
+        {
             niveauTransaction--;
             if (niveauTransaction == 0 && ouverteParLaTransaction)
             {

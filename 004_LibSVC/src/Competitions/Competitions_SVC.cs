@@ -402,7 +402,7 @@ namespace LibSVC.Competitions
 				Monitoring.Exception(exc, "Competitions_SVC > " + MethodInfoHelper.GetCurrentMethod("MettreAJourLesTypesDeSimulationDesCompetitions"));
 				if (sQLiteTransaction != null && sQLiteTransaction.Connection != null)
 				{
-					sQLiteTransaction.Rollback();
+					Connexion_Bdd.AnnulerTransaction(sQLiteTransaction);
 				}
 			}
 		}

@@ -115,7 +115,7 @@ namespace LibSVC.Joueurs
                         }
                         catch
                         {
-                            transaction.Rollback();
+                            Connexion_Bdd.AnnulerTransaction(transaction);
                             throw;
                         }
                         finally

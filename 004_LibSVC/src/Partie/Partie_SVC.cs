@@ -393,7 +393,7 @@ namespace LibSVC.Partie
             }
             catch (Exception ex)
             {
-                transac.Rollback();
+                Connexion_Bdd.AnnulerTransaction(transac);
                 Monitoring.Exception(ex, $"Partie_SVC > {MethodInfoHelper.GetCurrentMethod("NettoyerLaSaison")}");
             }
         }
