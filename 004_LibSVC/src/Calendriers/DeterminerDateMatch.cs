@@ -85,7 +85,7 @@ namespace LibSVC.Calendriers
                     List<CalendrierMatch> matchs = Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(equipes[j]);
                     for (int i = 0; i < matchs.Count; i++)
                     {
-                        CalendrierMatch matchACharger = _matchs.Values.SelectMany(l => l).FirstOrDefault(u => u.IdMatch == matchs[i].IdMatch) ?? matchs[i];
+                        CalendrierMatch matchACharger = InstanceDejaChargee(matchs[i]);
                         if (_matchs.ContainsKey(matchACharger.EquipeHome) && !_matchs[matchACharger.EquipeHome].Contains(matchACharger))
                         {
                             _matchs[matchACharger.EquipeHome].Add(matchACharger);
@@ -221,25 +221,7 @@ namespace LibSVC.Calendriers
                                         cm.DateDuMatch = cm.DateDuMatch.AddDays(delai_decalage);
                                     }
 
-                                    if (matchVeilleHome != null)
-                                    {
-                                        DecalerUnMatch(matchVeilleHome, -1, cm);
-                                    }
-
-                                    if (matchVeilleAway != null)
-                                    {
-                                        DecalerUnMatch(matchVeilleAway, -1, cm);
-                                    }
-
-                                    if (matchLendemainHome != null)
-                                    {
-                                        DecalerUnMatch(matchLendemainHome, 1, cm);
-                                    }
-
-                                    if (matchLendemainAway != null)
-                                    {
-                                        DecalerUnMatch(matchLendemainAway, 1, cm);
-                                    }
+                                    DecalerLesMatchsVoisins(cm, matchVeilleHome, matchVeilleAway, matchLendemainHome, matchLendemainAway);
 
                                     dateTrouve = true;
                                     // The match already holds the day found, so the offset is
@@ -394,25 +376,7 @@ namespace LibSVC.Calendriers
                                             cm.DateDuMatch = cm.DateDuMatch.AddDays(delai_decalage);
                                         }
 
-                                        if (matchVeilleHome != null)
-                                        {
-                                            DecalerUnMatch(matchVeilleHome, -1, cm);
-                                        }
-
-                                        if (matchVeilleAway != null)
-                                        {
-                                            DecalerUnMatch(matchVeilleAway, -1, cm);
-                                        }
-
-                                        if (matchLendemainHome != null)
-                                        {
-                                            DecalerUnMatch(matchLendemainHome, 1, cm);
-                                        }
-
-                                        if (matchLendemainAway != null)
-                                        {
-                                            DecalerUnMatch(matchLendemainAway, 1, cm);
-                                        }
+                                        DecalerLesMatchsVoisins(cm, matchVeilleHome, matchVeilleAway, matchLendemainHome, matchLendemainAway);
 
                                         dateTrouve = true;
                                         delai_decalage = 0;
@@ -460,25 +424,7 @@ namespace LibSVC.Calendriers
                                     DecalerUnMatch(matchAujoueAway, 2, cm);
                                 }
 
-                                if (matchVeilleHome != null)
-                                {
-                                    DecalerUnMatch(matchVeilleHome, -1, cm);
-                                }
-
-                                if (matchVeilleAway != null)
-                                {
-                                    DecalerUnMatch(matchVeilleAway, -1, cm);
-                                }
-
-                                if (matchLendemainHome != null)
-                                {
-                                    DecalerUnMatch(matchLendemainHome, 1, cm);
-                                }
-
-                                if (matchLendemainAway != null)
-                                {
-                                    DecalerUnMatch(matchLendemainAway, 1, cm);
-                                }
+                                DecalerLesMatchsVoisins(cm, matchVeilleHome, matchVeilleAway, matchLendemainHome, matchLendemainAway);
                             }
                         }
                     }
@@ -709,6 +655,42 @@ namespace LibSVC.Calendriers
             }
         }
         /// <summary>
+        /// The neighbours found the day before are moved one day earlier, those of the day after
+        /// one day later.
+        /// </summary>
+        private void DecalerLesMatchsVoisins(CalendrierMatch cm, CalendrierMatch matchVeilleHome, CalendrierMatch matchVeilleAway, CalendrierMatch matchLendemainHome, CalendrierMatch matchLendemainAway)
+        {
+            if (matchVeilleHome != null)
+            {
+                DecalerUnMatch(matchVeilleHome, -1, cm);
+            }
+
+            if (matchVeilleAway != null)
+            {
+                DecalerUnMatch(matchVeilleAway, -1, cm);
+            }
+
+            if (matchLendemainHome != null)
+            {
+                DecalerUnMatch(matchLendemainHome, 1, cm);
+            }
+
+            if (matchLendemainAway != null)
+            {
+                DecalerUnMatch(matchLendemainAway, 1, cm);
+            }
+        }
+
+        /// <summary>
+        /// The instance of this match already indexed under another team, or the match itself, so
+        /// a moved or deleted match is seen by both teams.
+        /// </summary>
+        private CalendrierMatch InstanceDejaChargee(CalendrierMatch match)
+        {
+            return _matchs.Values.SelectMany(l => l).FirstOrDefault(u => u.IdMatch == match.IdMatch) ?? match;
+        }
+
+        /// <summary>
         /// A match with no competition (IdCompetition &lt;= 0) has the lowest priority, 0.
         /// Otherwise the priority comes from the phase of its competition.
         /// </summary>
@@ -793,7 +775,7 @@ namespace LibSVC.Calendriers
         {
             if (!_matchs.ContainsKey(id_equipe))
             {
-                _matchs.Add(id_equipe, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { id_equipe }).Select(m => _matchs.Values.SelectMany(l => l).FirstOrDefault(u => u.IdMatch == m.IdMatch) ?? m).ToList());
+                _matchs.Add(id_equipe, Calendrier_SVC.RechercherTousLesMatchsNonJouesDesEquipes(new List<int>() { id_equipe }).Select(InstanceDejaChargee).ToList());
             }
 
             return _matchs[id_equipe].Where(u => u.DateDuMatch.Day == date_a_chercher.Day && u.DateDuMatch.Month == date_a_chercher.Month && u.DateDuMatch.Year == date_a_chercher.Year).FirstOrDefault();
