@@ -155,6 +155,7 @@ namespace Tests
             Assert.Equal(0, joueur.Blesse);
             Assert.Equal(0L, Convert.ToInt64(BaseDeTest.Valeur("SELECT blesse FROM DYN_joueur WHERE joueur_id = 10")));
         }
+
         [Fact]
         public void LePigisteMedicalRecoitUneOffreEnregistreeQuiNommeLeJoueurBlesse()
         {
