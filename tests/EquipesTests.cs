@@ -105,6 +105,23 @@ namespace Tests
         }
 
         [Fact]
+        public void LesMinutesQuiManquentNeVontPasAuxBlessesHorsComposition()
+        {
+            PreparerUnMatchDuJour(0);
+            // Six blessés du club 3 sont hors composition (poste 7) : les 200 minutes vont aux six autres
+            foreach (int id in new[] { 306, 307, 308, 309, 310, 311 })
+                LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(id).Blesse = 10;
+            for (int graine = 0; graine < 10; graine++)
+            {
+                Partie_Memoire.random = new Random(graine);
+                List<LibMETIER.Equipes.CompositionEquipe> composition = LibSVC.Tactiques.Tactiques_SVC.CreerComposition(3, Calendrier_SVC.RechercherMatchParId(1), false);
+                Assert.Equal(6, composition.Count(u => u.Poste == 7));
+                Assert.All(composition.Where(u => u.Poste == 7), u => Assert.Equal(0, u.TempsJeu));
+                Assert.Equal(200 * 60000, composition.Sum(u => u.TempsJeu));
+            }
+        }
+
+        [Fact]
         public void LeDirigeantPrevientUneSemaineAvantLaFinDuRecrutementEtLeDernierJour()
         {
             BaseDeTest.CreerPartie();

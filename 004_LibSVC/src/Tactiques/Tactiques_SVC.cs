@@ -1199,10 +1199,11 @@ namespace LibSVC.Tactiques
                                 {
                                     if (supplement <= 120000)
                                     {
-                                        // Up to 50 redraws look for a player who can absorb the
-                                        // shortfall without exceeding the single-player maximum;
-                                        // after that the last draw is used and capped.
-                                        for (int i = 0; _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + supplement > temps_de_jeu_cinq_max_ms && i < 50; i++)
+                                        // Up to 50 redraws look for a player of the lineup (not
+                                        // position 7) who can absorb the shortfall without
+                                        // exceeding the single-player maximum; after that the last
+                                        // draw is used and capped.
+                                        for (int i = 0; (_composition[joueur_supselect].Poste == 7 || _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + supplement > temps_de_jeu_cinq_max_ms) && i < 50; i++)
                                         {
                                             joueur_supselect = Partie_Memoire.random.Next(0, _composition.Count);
                                         }
@@ -1216,7 +1217,7 @@ namespace LibSVC.Tactiques
                                     }
                                     else
                                     {
-                                        for (int i = 0; _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + 120000 > temps_de_jeu_cinq_max_ms && i < 50; i++)
+                                        for (int i = 0; (_composition[joueur_supselect].Poste == 7 || _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + 120000 > temps_de_jeu_cinq_max_ms) && i < 50; i++)
                                         {
                                             joueur_supselect = Partie_Memoire.random.Next(0, _composition.Count);
                                         }
@@ -1233,7 +1234,7 @@ namespace LibSVC.Tactiques
                                 {
                                     if (supplement < 150000)
                                     {
-                                        for (int i = 0; _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + supplement > temps_de_jeu_cinq_max_ms && i < 50; i++)
+                                        for (int i = 0; (_composition[joueur_supselect].Poste == 7 || _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + supplement > temps_de_jeu_cinq_max_ms) && i < 50; i++)
                                         {
                                             joueur_supselect = Partie_Memoire.random.Next(0, _composition.Count);
                                         }
@@ -1247,7 +1248,7 @@ namespace LibSVC.Tactiques
                                     }
                                     else
                                     {
-                                        for (int i = 0; _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + 150000 > temps_de_jeu_cinq_max_ms && i < 50; i++)
+                                        for (int i = 0; (_composition[joueur_supselect].Poste == 7 || _composition[joueur_supselect].JoueurObjetMatch.Stats.TempsDeJeu + 150000 > temps_de_jeu_cinq_max_ms) && i < 50; i++)
                                         {
                                             joueur_supselect = Partie_Memoire.random.Next(0, _composition.Count);
                                         }
