@@ -1,6 +1,7 @@
 using System;
 using System.Data.SQLite;
 using System.Linq;
+using System.Threading;
 using LibBDD;
 using LibDAO.Contrats;
 using LibMEMOIRE.Partie;
@@ -103,6 +104,19 @@ namespace Tests
             Assert.Equal(3, Contrats_DAO.RechercherToutesLesAnciensContratsJoueur(9, 50).Single().Id_equipe);
             Assert.Equal(budget + 100000, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
             Assert.Null(Transfert_DAO.RechercheTransfertEnCoursByIdjEtEmisParIdt(9, 4));
+        }
+
+        [Fact]
+        public void LeRecrutementDUnClubMELTANIASansJoueurLibreSeTermine()
+        {
+            Monde(() =>
+            {
+                BaseDeTest.Ligne("DYN_championnat", "id", 44, "nom", "MELTANIA", "championnat_pays", 1, "reputation", 60, "division", 1);
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", 5, "nom_equipe", "Club5", "nom_court_equipe", "C5", "championnat_id", 44, "joue", 1, "type_recrutement", 1, "pays_id", 1);
+            });
+            Thread recrutement = new Thread(GestionContrats.FaireLeRecrutementDesEquipesNonJouables) { IsBackground = true };
+            recrutement.Start();
+            Assert.True(recrutement.Join(TimeSpan.FromSeconds(30)));
         }
 
         [Fact]

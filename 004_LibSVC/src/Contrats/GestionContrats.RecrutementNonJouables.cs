@@ -342,8 +342,8 @@ namespace LibSVC.Contrats
         /// <summary>
         /// Fills every computer-run MELTANIA team in rounds, one signing per short team per round, so
         /// each pass spreads the best remaining free agents across the league instead of letting
-        /// the first team take them all. The loop ends only when a whole pass finds no team still
-        /// under the target.
+        /// the first team take them all. The loop ends when a whole pass leaves no team still under
+        /// the target after signing a player.
         /// </summary>
         private static void FaireLeRecrutementDUnesEquipesNonJouablesMELTANIA(List<EquipeClub> equipes, CompetitionNiveauMoyen niveau, Competition competition, List<Joueur> _joueursLibres, int nb_annee_meltania)
         {
@@ -369,10 +369,10 @@ namespace LibSVC.Contrats
                                 _joueursLibres.Remove(joueurActuel);
                                 FaireSignerUnJoueurDansUneEquipeNonJouable(Joueurs_SVC.RechercherJoueurParId(joueurActuel.EtatCivil.IdJoueur), equipes[i]);
                             }
-                            // The team is re-checked after the signing attempt: a team that got no
-                            // player this round still keeps cestfini false, so another pass is run
-                            // for it.
-                            if (equipes[i].ListeJoueurs.Count < nb)
+                            // The team is re-checked after the signing attempt: a team that signed
+                            // a player this round and is still short keeps cestfini false, so another
+                            // pass is run for it; one that got no player ends the search.
+                            if (joueurActuel != null && equipes[i].ListeJoueurs.Count < nb)
                             {
                                 cestfini = false;
                             }
