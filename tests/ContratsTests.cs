@@ -120,6 +120,19 @@ namespace Tests
         }
 
         [Fact]
+        public void UneOffreDeTransfertDUnClubDeDouzeJoueursProposeUnSalairePositif()
+        {
+            Monde(() =>
+            {
+                Joueur(9, 3, 1996);
+                for (int id = 20; id < 32; id++)
+                    Joueur(id, 4, 1996);
+            });
+            GestionContrats.EnvoyerOffreTransfert(new Transfert(9, 4, 3, 100000, Partie_Memoire.DateActuelle));
+            Assert.True(BaseDeTest.Nombre("SELECT salaire FROM DYN_contrat WHERE id_joueur = 9 AND id_equipe = 4") > 0);
+        }
+
+        [Fact]
         public void UnEntrainementFaitProgresserUnJeuneMaisPlusLePhysiqueDUnJoueurDePlusDeTrenteAns()
         {
             Monde(() =>

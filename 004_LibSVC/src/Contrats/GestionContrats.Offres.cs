@@ -441,9 +441,9 @@ namespace LibSVC.Contrats
                     nbStars1 = 2;
                 else if (equipe.MasseSalariale > 2000000)
                     nbStars1 = 1;
-                // The roster target is 10 minus current players plus the first star count. If this
-                // gives 0, the integer division throws and is logged.
-                var effectif_cible = 10 - equipe.ListeJoueurs.Count + nbStars1;
+                // The roster target is 10 minus current players plus the first star count, and at
+                // least 1, so a team of ten or more players shares the room over one place.
+                var effectif_cible = Math.Max(1, 10 - equipe.ListeJoueurs.Count + nbStars1);
                 // SMax / effectif_cible is an integer division, so the fraction is lost before the
                 // rounding.
                 var salaireMoyenStar = Math.Round(Convert.ToDouble(SMax / effectif_cible), 0);
