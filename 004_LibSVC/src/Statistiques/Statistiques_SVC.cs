@@ -248,10 +248,10 @@ namespace LibSVC.Statistiques
             catch (Exception e)
             {
                 Monitoring.Exception(e, nomClasse + " > " + MethodInfoHelper.GetCurrentMethod("ArchiverToutesLesStatistiques"));
-                // The statistics table is cleared even when archiving failed part way, so whatever
-                // was not yet archived or checked for records is lost; a failure here also escapes
-                // to the caller, since it is outside the try.
-                SupprimerToutesLesStatistiques();
+                // The statistics table is only cleared once everything is archived: a failure part
+                // way goes on to the caller, whose transaction (NettoyerLaSaison) is rolled back, so
+                // the statistics and what was archived of them stay as they were.
+                throw;
             }
         }
 
