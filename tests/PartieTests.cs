@@ -97,6 +97,16 @@ namespace Tests
             Assert.All(Tutoriels_Memoire._listeTutorielsMemoire, u => Assert.True(u.Actif));
         }
 
+        [Fact]
+        public void UneNouvellePartieCommenceLe1erJuilletDeLAnneeChoisie()
+        {
+            BaseDeTest.CreerPartie("INSERT INTO DYN_date VALUES (1, 7, 2016);");
+            // Le coach prend le club 3 pour une partie qui commence en 2020, pas l'année que la base donne
+            NouvellePartie_SVC.ValiderLeChoixDeLEquipe(null, "Coach", "User", 1, 1, 1980, 0, 3, 0, 2020, 1, new List<Tuple<int, byte>>(), 0, 0, 0, 0);
+            Assert.Equal(new DateTime(2020, 7, 1), Partie_Memoire.DateActuelle);
+            Assert.Equal(2020L, BaseDeTest.Nombre("SELECT debut_annee FROM DYN_contrat_coach WHERE id_equipe = 3"));
+        }
+
         /// <summary>
         /// On a Sunday the week's best player (by evaluation + 0.3 x points) among those who played two matches of the week
         /// in the phase being played gets the week's award (type 88), filed under the season's first year and the week counted

@@ -88,13 +88,13 @@ namespace LibSVC.Partie
             {
                 DatabaseInfos databaseInfos = Connexion_Bdd.getCurrentSQLiteConnection();
 
-                // This is read before DYN_date is rewritten with AnneeDebut below, so every date
-                // built from it in this method comes from that earlier lookup.
-                int nouvelleAnnee = RechercherDateDebutPartie();
-
                 // On change les valeurs de l'années de la table date
                 using (SQLiteCommand SQLiteCmdUpdate = new SQLiteCommand("UPDATE DYN_date SET date_annee=" + AnneeDebut, databaseInfos.Item1))
                     SQLiteCmdUpdate.ExecuteNonQuery();
+
+                // This is read after DYN_date is rewritten with AnneeDebut above, so every date
+                // built from it in this method is in the chosen year.
+                int nouvelleAnnee = RechercherDateDebutPartie();
 
                 int id_coach = 0;
                 // The new coach id is the highest existing id plus one. On an empty table
