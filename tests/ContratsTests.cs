@@ -10,6 +10,7 @@ using LibMETIER.Entrainements;
 using LibMETIER.Joueurs;
 using LibMETIER.Joueurs.Blessures;
 using LibSVC.Contrats;
+using LibSVC.Contrats.ContratChoix;
 using LibSVC.Entrainements;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
@@ -104,6 +105,20 @@ namespace Tests
             Assert.Equal(3, Contrats_DAO.RechercherToutesLesAnciensContratsJoueur(9, 50).Single().Id_equipe);
             Assert.Equal(budget + 100000, Budgets_SVC.GetBudgetActuelByIdEquipe(3));
             Assert.Null(Transfert_DAO.RechercheTransfertEnCoursByIdjEtEmisParIdt(9, 4));
+        }
+
+        [Fact]
+        public void UnEspoirPrefereLOffreQuiLuiPrometUnePlaceDeTitulaire()
+        {
+            Monde(() =>
+            {
+                Joueur(10, 0, 2003, "joueur_valeur", 30);
+                Joueur(11, 4, 1996, "joueur_valeur", 60);
+            });
+            DateTime d = Partie_Memoire.DateActuelle;
+            ContratChoixJoueurJeune titulaire = new ContratChoixJoueurJeune(new ContratJoueurEspoir(10, 3, 0, d, 1000, 0, Poste.Titulaire, 0, 2, d, 0, 2));
+            ContratChoixJoueurJeune sansRole = new ContratChoixJoueurJeune(new ContratJoueurEspoir(10, 3, 0, d, 1000, 0, Poste.SansIntéret, 0, 2, d, 0, 2));
+            Assert.True(titulaire.InteretGlobal > sansRole.InteretGlobal);
         }
 
         [Fact]

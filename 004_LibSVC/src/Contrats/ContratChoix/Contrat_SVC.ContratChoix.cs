@@ -851,6 +851,7 @@ namespace LibSVC.Contrats.ContratChoix
             EvalEquipe();
             EvalManifestationsInterets();
             EvalPays();
+            EvalRole();
         }
 
         private void EvalManifestationsInterets()
