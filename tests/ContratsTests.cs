@@ -135,6 +135,13 @@ namespace Tests
         }
 
         [Fact]
+        public void UnClubSansLigueTrouveSonNiveauDeRecrutement()
+        {
+            Monde(() => BaseDeTest.Ligne("STA_competition_niveau_moyen", "reputation", 0, "nb_joueur", 8));
+            Assert.NotNull(LibSVC.Competitions.Clubs.CompetitionNiveauMoyen_SVC.RechercherCompetitionProNiveauMoyenDeLEquipePourRecrutement(EquipesClubs_SVC.RechercherEquipeParId(3), null));
+        }
+
+        [Fact]
         public void UneOffreDeTransfertDUnClubDeDouzeJoueursProposeUnSalairePositif()
         {
             Monde(() =>

@@ -68,8 +68,8 @@ namespace LibSVC.Competitions.Clubs
 			int repmax = LibCONSTANTES.Contrats.Contrats_CONSTANTES.RechercherReputationRecrutementFromBudget(Budgets_SVC.RechercherBudgetParEquipe(equipe.IdEquipe).Budget_init);
 
 			// When the league outranks what the budget allows, a supplied level is returned as is;
-			// otherwise the league reputation becomes the target. Throws on a null champ, because
-			// champ.Sexe is read below.
+			// otherwise the league reputation becomes the target. With a null champ, the team's own
+			// sex picks the level below.
 			if (champ != null && champ.Reputation > repmax)
 			{
 				if (niveauCompetition != null)
@@ -82,7 +82,7 @@ namespace LibSVC.Competitions.Clubs
 				}
 			}
 
-			return RechercherCompetitionProNiveauMoyen(repmax, champ.Sexe);
+			return RechercherCompetitionProNiveauMoyen(repmax, champ != null ? champ.Sexe : equipe.Sexe);
 		}
 
 		// Generation des salaires annuels moyens par tranche de reputation et par sexe
