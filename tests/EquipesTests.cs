@@ -275,6 +275,20 @@ namespace Tests
         }
 
         [Fact]
+        public void EnNCAALesEquipesPourLEntrainementSontCellesDeLaConferenceDuClubSansLuiSaufSiOnLeDemande()
+        {
+            BaseDeTest.CreerPartie();
+            BaseDeTest.Ligne("DYN_championnat", "id", 71, "nom", "NCAA", "championnat_pays", 1, "joue", 1);
+            foreach (int equipe in new[] { 3, 4, 5 })
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 71, "joue", 1, "conference", equipe == 5 ? 2 : 1);
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            Assert.Equal(new[] { 4 }, EquipesClubs_SVC.RechercherEquipesParChampionnatPourEntrainement(71, false, 3).Select(u => u.IdEquipe));
+            Assert.Equal(new[] { 3, 4 }, EquipesClubs_SVC.RechercherEquipesParChampionnatPourEntrainement(71, true, 3).Select(u => u.IdEquipe));
+        }
+
+        [Fact]
         public void LaRechercheDEquipesIgnoreLesAccentsDesNomsCommeDesMotsCherches()
         {
             List<LibMETIER.Equipes.Equipe> equipes = new List<LibMETIER.Equipes.Equipe>

@@ -564,16 +564,13 @@ namespace LibSVC.Equipes
                         if (competition.ListEquipes[i] != id_equipe_user || equipe_user)
                         {
                             toAdd = true;
-                        }
-                        else
-                        {
-                            // Championnat 71 also keeps the user's team, when it is left out, if
-                            // it is in the same conference as itself.
+                            // Championnat 71 keeps only the teams in the same conference as the
+                            // user's team.
                             if (id_championnat == CompetitionConstantes.COMPETITION_NCAA)
                             {
-                                if (CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(competition.ListEquipes[i]) == CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(id_equipe_user))
+                                if (CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(competition.ListEquipes[i]) != CompetitionsClubs_SVC.RechercherConferenceIdDepuisEquipeId(id_equipe_user))
                                 {
-                                    toAdd = true;
+                                    toAdd = false;
                                 }
                             }
                         }
