@@ -163,6 +163,47 @@ namespace Tests
             Connexion_Bdd.resetCurrentSQLiteConnection();
         }
 
+        /// <summary>
+        /// A league whose fives of the year go by conference, the young ones chosen by age: its five of the year (type 30)
+        /// is awarded, and its players are not given the young five (type 33) with it
+        /// </summary>
+        [Fact]
+        public void LeCinqDeLAnneeParConferenceNeDevientPasLeCinqDesJeunes()
+        {
+            BaseDeTest.CreerPartie();
+            Partie_Memoire.DateActuelle = new DateTime(2025, 6, 1, 1, 0, 0);
+            Partie_Memoire.Equipe_id = 3;
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+            BaseDeTest.Ligne("STA_competition_regles", "ligue_id", 1);
+            BaseDeTest.Ligne("STA_competition_recompenses_informations", "id_competition", 1, "type_5_a_generer_annee", 2, "nombre_5_a_generer_annee", 1,
+                "type_5_jeune_a_generer_annee", 2, "nombre_5_jeune_a_generer_annee", 1, "age_maximum_jeune", 23);
+            BaseDeTest.Ligne("STA_conference_championnat", "id", 1, "id_competition", 1, "nom", "Est");
+            foreach (int equipe in new[] { 3, 4 })
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1, "conference", 1);
+            for (int m = 1; m <= 2; m++)
+                BaseDeTest.Ligne("DYN_calendrier", "match_id", m, "date", Secondes(new DateTime(2025, 5, m, 20, 0, 0)), "equipe_home", m == 1 ? 3 : 4, "equipe_away", m == 1 ? 4 : 3, "id_competition", 1, "pays_id", 1);
+            // Eight guards and five centres of 30, each with a match
+            Statistiques_DAO dao = new Statistiques_DAO();
+            for (int id = 301; id <= 313; id++)
+            {
+                BaseDeTest.Ligne("DYN_joueur", "joueur_id", id, "joueur_nom", "J" + id, "joueur_prenom", "P", "team_id", 3, "jour_naissance", 1, "mois_naissance", 1,
+                    "annee_naissance", 1995, id <= 308 ? "aptitude_meneur" : "aptitude_pivot", 100);
+                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 10, Points = 10 }, 1, id, 3, 1, 0, 1, 1, 0, false);
+            }
+            SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
+            ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+            ChargementDonneesPartie_SVC.ChargerJoueurs();
+
+            Recompenses_SVC.GenererRecompensesAnnee(1);
+
+            List<RecompenseIndividuelleJoueur> recompenses = RecompensesJoueur_SVC.RechercherToutesLesRecompenses(1, 3);
+            Assert.Equal(5, recompenses.Count(u => u.Type_recompense == 30));
+            Assert.DoesNotContain(recompenses, u => u.Type_recompense == 33);
+            Connexion_Bdd.resetCurrentSQLiteConnection();
+        }
+
         /// <summary>Runs the day's events as SimulerUnJour does: those of the game's date, each through GererJourSuivant</summary>
         private static void FaireLesEvenementsDuJour()
         {

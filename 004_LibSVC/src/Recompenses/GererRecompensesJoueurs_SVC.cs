@@ -518,9 +518,10 @@ namespace LibSVC.Recompenses
                     case (byte)TypeRepartition5Meilleurs.CONFERENCES:
                         foreach (LibMETIER.Competitions.Clubs.ConferenceChampionnat conf in LibSVC.Competitions.Clubs.CompetitionsClubs_SVC.RechercherLesConferencesDuChampionnat(competition.Id))
                         {
-                            // In the conference case, idj is only refreshed when TypeChoixJeune is
-                            // 1. Otherwise it keeps the array left by the senior fives above, or
-                            // the empty initial array.
+                            // In the conference case, the young fives are only chosen when
+                            // TypeChoixJeune is 1 (rookies). Otherwise idj stays all zeros, which
+                            // addRecompense discards, so no young five is awarded.
+                            idj = new int[nb5Jeune * 5];
                             if (InformationsRecompenses.TypeChoixJeune == 1)
                             { 
                                 idj = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, conf.Id, 0, (nb5Jeune * 5), InformationsRecompenses.AgeMaxJeune); 
