@@ -338,6 +338,26 @@ namespace Tests
             Assert.Equal(2, match.Score.Changement[1].Select(c => c.Item1).Distinct().Count());
         }
 
+        /// <summary>
+        /// After a shot-clock violation the side that gets the ball has its full clock: its throw-in takes the play its coach chose.
+        /// </summary>
+        [Fact]
+        public void ApresLaFinDesSecondesDePossessionLEquipeQuiRecupereLaBalleJoueLeSystemeChoisi()
+        {
+            MatchJoue match = CreerMatchJoue(false);
+            for (int tick = 0; tick < 200; tick++)
+                match.SimulerUnTick(1);
+            Systeme choisi = match.Systemes[0];
+            match.UserId = Match.GetEquipeAutre(match.Score.EquipeQuiPossedeLaBalle);
+            match.ChoixFuturSysteme = new ProchainSystemeObjet(match.UserId) { IdSysteme = choisi.IdSysteme };
+            match.Score.Horloge24 = 0;
+
+            new Fin24Secondes(false, match).FaireFinAction().MettreEnPlaceLAction();
+
+            Assert.Null(match.ChoixFuturSysteme);
+            Assert.Same(choisi, match.ProchainSysteme);
+        }
+
         [Fact]
         public void UnTirContreCompteUneFoisLeTirRateEtLeContre()
         {

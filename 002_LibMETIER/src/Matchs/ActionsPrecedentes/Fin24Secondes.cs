@@ -28,6 +28,8 @@ namespace LibMETIER.Matchs.ActionsPrecedentes
                 // Swapped after GererPositions so the venue update still sees the team that ran
                 // out of time.
                 Parent.Score.InverserPossession();
+                // The new clock belongs to the team receiving the ball, whose play is chosen on it.
+                new Reset24Secondes().AppliquerLEvenement(Parent);
                 _action = new RemiseEnJeuCote(Parent);
                 Parent.EtatDuMatch = 6;
             }
