@@ -92,6 +92,20 @@ namespace Tests
         }
 
         [Fact]
+        public void LeRapportSurUnJoueurDonneChacuneDeSesNotesMentales()
+        {
+            Carriere();
+            LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(13);
+            joueur.Mental.Patience = 4;
+            LibMETIER.Scouting.RapportScouting rapport = new LibMETIER.Scouting.RapportScouting();
+            // Un rapport sans erreur du scout : chaque note est celle du joueur
+            Scouting_SVC.FaireUnRapportCompletDuJoueur(joueur, true, rapport, false, true);
+
+            Assert.Equal(new[] { joueur.Mental.Travail, joueur.Mental.Comprehension, joueur.Mental.Confiance, joueur.Mental.Sociabilite, joueur.Mental.BesoinSociabilite, joueur.Mental.Patience, joueur.Mental.Diplomatie },
+                new[] { rapport.MentalTravail, rapport.MentalComprehension, rapport.MentalConfiance, rapport.MentalSociabilite, rapport.MentalBesoinSocial, rapport.MentalPatience, rapport.MentalDiplomatie });
+        }
+
+        [Fact]
         public void LesJoueursQuiParlentLaMemeLangueSeLientDAmitieAuPassageMensuel()
         {
             Carriere();

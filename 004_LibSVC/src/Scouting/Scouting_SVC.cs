@@ -529,7 +529,7 @@ namespace LibSVC.Scouting
 				// le rapport suit le joueur dans son équipe d'aujourd'hui
 				rapport.IdEquipe = joueur.EtatCivil.IdEquipe;
 				//avancer le rapport pour chaque type de joueur
-				for (int type = 0; type <= 6; type++)
+				for (int type = 0; type <= 13; type++)
 				{
 					AvancerLeRapportDUnScout(rapport, equipe,  joueur, indexRenommee,nb_rapports_faits, type, deactivate_errors);
 				}
@@ -761,22 +761,22 @@ namespace LibSVC.Scouting
 
 				case 7:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Travail, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalTravail = GetNoteMental(joueur.Mental.Travail, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 				case 8:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Comprehension, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalComprehension = GetNoteMental(joueur.Mental.Comprehension, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 				case 9:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Confiance, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalConfiance = GetNoteMental(joueur.Mental.Confiance, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 				case 10:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Sociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalSociabilite = GetNoteMental(joueur.Mental.Sociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 				case 11:
@@ -786,12 +786,12 @@ namespace LibSVC.Scouting
 					}
 				case 12:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.BesoinSociabilite, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalPatience = GetNoteMental(joueur.Mental.Patience, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 				case 13:
 					{
-						rapport.MentalBesoinSocial = GetNoteMental(joueur.Mental.Diplomatie, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
+						rapport.MentalDiplomatie = GetNoteMental(joueur.Mental.Diplomatie, indexRenommeeScout, nbRapportsFaitsSurCeJoueur, deactivate_errors);
 						break;
 					}
 			}
@@ -1393,9 +1393,8 @@ namespace LibSVC.Scouting
 										isInterieur = true;
 									}
 								}
-								// MentalPatience, MentalSociabilite and MentalTravail are never
-								// set in this file, so these remarks depend on values already
-								// stored in the report.
+								// MentalPatience, MentalSociabilite and MentalTravail are the
+								// blurred mental notes that this report has just set.
 								if (rapport.MentalPatience <= 4)
 								{
 									double scoreShootFinal = rapport.MentalPatience * 5;
