@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Jeu;
 using LibBDD;
 using LibDAO.Contrats;
@@ -103,6 +104,18 @@ namespace Tests
 
             Assert.Equal(new[] { joueur.Mental.Travail, joueur.Mental.Comprehension, joueur.Mental.Confiance, joueur.Mental.Sociabilite, joueur.Mental.BesoinSociabilite, joueur.Mental.Patience, joueur.Mental.Diplomatie },
                 new[] { rapport.MentalTravail, rapport.MentalComprehension, rapport.MentalConfiance, rapport.MentalSociabilite, rapport.MentalBesoinSocial, rapport.MentalPatience, rapport.MentalDiplomatie });
+        }
+
+        [Fact]
+        public void UneRechercheDeJoueursDansUnPaysSansPosteChoisiTrouveDesJoueurs()
+        {
+            Carriere();
+            LibMETIER.Scouting.ScoutingPays recherche = new LibMETIER.Scouting.ScoutingPays { PaysId = 1 };
+            List<LibMETIER.Competitions.Clubs.CompetitionClub> ligues = CompetitionsClubs_SVC.RechercherToutesLesCompetitions(false).Where(u => u.ChampionnatPays == 1).ToList();
+            LibMETIER.Equipes.Staffs.Scout scout = new LibMETIER.Equipes.Staffs.Scout(50, 1, 1000, Partie_Memoire.DateActuelle.AddYears(1), "Nom", "Prenom", 1, 1, 1980, 36, 1, 0, 0, 0, 0, 0, 0);
+
+            // Un an plus tard, quand les joueurs des rapports du lancement peuvent être proposés de nouveau
+            Assert.NotEmpty(LibDAO.Scouting.Scouting_DAO.RechercherListeJoueursScoutes(recherche, ligues, scout, ligues[0], Partie_Memoire.DateActuelle.AddYears(1)));
         }
 
         [Fact]

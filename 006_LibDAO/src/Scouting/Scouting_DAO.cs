@@ -828,10 +828,12 @@ namespace LibDAO.Scouting
                     else
                     {
                         recherchesDyn.Append(" AND (");
+                        existeDejaUnCritereSurUnPoste = true;
                     }
                     recherchesDyn.Append("aptitude_pivot >= " + (byte)80);
                 }
-                recherchesDyn.Append(")");
+                if (existeDejaUnCritereSurUnPoste)
+                    recherchesDyn.Append(")");
 
                 // StatutJoueurs: 0 means any status, 1 free agents only, 2 contracted players
                 // only. Any other value adds no filter.
