@@ -107,6 +107,19 @@ namespace Tests
         }
 
         [Fact]
+        public void UnJoueurSansCoequipierDeSonAgeEstSignaleParLEcartDAgeEtNonCommeTravailleur()
+        {
+            Carriere();
+            LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(13);
+            joueur.EtatCivil.Age = 45;
+            LibMETIER.Scouting.RapportScouting rapport = new LibMETIER.Scouting.RapportScouting();
+            Scouting_SVC.FaireUnRapportCompletDuJoueur(joueur, true, rapport, false, true);
+
+            Assert.Contains(rapport.Items, u => u is LibMETIER.Scouting.Items.ItemScoutingDifferenceAge);
+            Assert.DoesNotContain(rapport.Items, u => u is LibMETIER.Scouting.Items.ItemScoutingTravailleur);
+        }
+
+        [Fact]
         public void UneRechercheDeJoueursDansUnPaysSansPosteChoisiTrouveDesJoueurs()
         {
             Carriere();

@@ -1438,7 +1438,7 @@ namespace LibSVC.Scouting
 							double scoreSoc = (nbPlayersEcart) * 5;
 							if (scoreSoc > 25)
 								scoreSoc = 25;
-							rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingTravailleur(rapport.Id, Convert.ToByte(scoreSoc)));
+							rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingDifferenceAge(rapport.Id, Convert.ToByte(scoreSoc)));
 						}
 
 					//comparaison des tailles
