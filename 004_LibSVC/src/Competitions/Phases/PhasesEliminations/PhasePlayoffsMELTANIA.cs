@@ -526,10 +526,10 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                     id_conference, this._id);
                                 }
                             }
-
-                            // on incremente le match
-                            index_match++;
                         }
+
+                        // on incremente le match
+                        index_match++;
                     }
                 }
                 //on rajoute 2 jours (au cas ou la derniere date match est dans un delais de moins de 2 jours) 
