@@ -450,9 +450,9 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                 else
                 {
                     byte tour = Calendrier_CONSTANTES.RechercherTourSuivant(tour_termine);
-                    // No round is created when the next round is the regular season or equals
-                    // _tourMax.
-                    if (tour != (byte)TypesToursCompetition.TourREGULARSEASON && tour != _tourMax)
+                    // No round is created when the next round is the regular season or passes
+                    // _tourMax (0 means no limit).
+                    if (tour != (byte)TypesToursCompetition.TourREGULARSEASON && (_tourMax == 0 || tour <= _tourMax))
                     {
                         CreerTourSuivant(competition, tour, tour_termine);
                     }

@@ -81,7 +81,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                     tour = Calendrier_CONSTANTES.RechercherTourSuivant(tour_termine);
 
                     //on verifie que l'on n'a pas depasse le tour maximal
-                    if (tour != 200 && tour != this._tourMax)
+                    if (tour != 200 && (this._tourMax == 0 || tour <= this._tourMax))
                     {
                         //on crée le tour suivant 
                         this.CreerTourSuivantMELTANIA(competition, tour, tour_termine);
