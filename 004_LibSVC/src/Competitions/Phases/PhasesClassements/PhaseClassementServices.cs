@@ -494,11 +494,11 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                         // Si premiere phase
                         les_equipes_qualifiees = Phases_SVC.RechercherLesEquipesQualifieesDebutDepuisLeChampionnat(this, competition);
                         break;
-                    // This reads element 0 of _listeEquipesDejaQualifiees, so that list must not
-                    // be empty for this origin.
+                    // With teams already qualified, the first of them is passed as the reference
+                    // team; with none, zero is passed.
                     case (byte)TypeProvenanceEquipes.AutreCompetition:
                         // Recherche de l'id dans l'autre compétition
-                        les_equipes_qualifiees = Phases_SVC.RechercherLesEquipesQualifieesDepuisUneAutreCompetition(competition, this, _listeEquipesDejaQualifiees[0], _listeEquipesDejaQualifiees, annee, base.ListeEquipesQualifiees);
+                        les_equipes_qualifiees = Phases_SVC.RechercherLesEquipesQualifieesDepuisUneAutreCompetition(competition, this, _listeEquipesDejaQualifiees.Count > 0 ? _listeEquipesDejaQualifiees[0] : 0, _listeEquipesDejaQualifiees, annee, base.ListeEquipesQualifiees);
                         break;
                     case (byte)TypeProvenanceEquipes.Invitation:
                         // Invitation uses the same lookup but passes 0 where AutreCompetition
