@@ -422,6 +422,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                                   + "AND DYN_playoff_correspondance.tour=@tour "
                                   + "AND DYN_playoff_correspondance.annee=@annee "
                                   + "AND DYN_playoff_correspondance.conference=@conference "
+                                  + "AND DYN_playoff_correspondance.groupe=@groupe "
                                   + "AND DYN_playoff_correspondance.index_match=@index_match", d.Item1))
                         {
                             sqlcom_classement_playoff.Parameters.AddWithValue("@id_competition", id_comp);
@@ -429,6 +430,7 @@ namespace LibSVC.Competitions.Phases.PhasesEliminations
                             sqlcom_classement_playoff.Parameters.AddWithValue("@tour", this_tour_internal);
                             sqlcom_classement_playoff.Parameters.AddWithValue("@annee", annee);
                             sqlcom_classement_playoff.Parameters.AddWithValue("@conference", id_conference);
+                            sqlcom_classement_playoff.Parameters.AddWithValue("@groupe", groupe);
                             sqlcom_classement_playoff.Parameters.AddWithValue("@index_match", m);
 
                             using (SQLiteDataReader dr = sqlcom_classement_playoff.ExecuteReader())
