@@ -738,6 +738,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     {
                         //gestion du pour les n premier du groupesReels|
                         int equipeReelEncours = this.NombreEquipesQualifieesParGroupe + 1 - k;
+                        // The middle group of an odd count is its own mirror: each of its pairs is taken once
+                        if (i == equipegroupeReel && equipeReelEncours < k)
+                            continue;
                         retour[j] = new List<int>() {  //equipegroupe k avec num i 
                         LibDAO.Classements.Classements_DAO.RechercherEquipeIdEnFonctionDuClassementPoule(competition.Id, (byte)i, (byte)k, annee, this.Id),
                     //equipegroupeReel equipeReelEncours

@@ -358,6 +358,9 @@ namespace LibSVC.Competitions.Phases.PhasesClassements
                     {
                         //(3 pour 3 matchs / 8 pour 8 matchs)
                         int indexPositionOpposee = NombreEquipesQualifieesParGroupe + 1 - j;
+                        // The middle group of an odd count is its own mirror: each of its pairs is taken once
+                        if (i == indexGroupeOpposition && indexPositionOpposee < j)
+                            continue;
 
                         liste[indexListe] = new List<int>()
                         {
