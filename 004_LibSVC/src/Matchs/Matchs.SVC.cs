@@ -380,6 +380,18 @@ namespace LibSVC.Matchs
                 // for others null is passed to the progression step.
                 CompetitionNiveauMoyen cnm = ms.CompetitionDuMatch is CompetitionClub ? CompetitionNiveauMoyen_SVC.RechercherCompetitionNiveauMoyen(ms.CompetitionDuMatch) : null;
 
+                // The records of my teams are looked up before either side's statistics of this match
+                // are saved, so that the home side's never count as records my players beat
+                for (int numEquipe = 0; numEquipe <= 1; numEquipe++)
+                {
+                    if (Equipes_SVC.EstCeQueJeControleCetteEquipe(((EquipeMatch)ms.Equipes[numEquipe]).ObjetEquipe))
+                    {
+                        List<JoueurMatch> liste_joueurs_adverses = ms.Equipes[numEquipe == 0 ? 1 : 0].Joueurs.Select(u => u.JoueurObjetMatch).ToList();
+                        EnvoyerLesMessagesPourLesRecordsDeMonEquipe(ms.ObjetMatch, ms.CompetitionDuMatch,
+                            ((EquipeMatch)ms.Equipes[numEquipe]).ObjetEquipe, ms.Equipes[numEquipe].Joueurs.Select(u => u.JoueurObjetMatch).ToList(), liste_joueurs_adverses);
+                    }
+                }
+
                 for (int numEquipe = 0; numEquipe <= 1; numEquipe++)
                 {
                     double niveau_plus_eleve_FF_double = 0;
@@ -428,13 +440,6 @@ namespace LibSVC.Matchs
                     {
                         EstPerdant = true;
                         EstGagnant = false;
-                    }
-
-                    if (Equipes_SVC.EstCeQueJeControleCetteEquipe(((EquipeMatch)ms.Equipes[numEquipe]).ObjetEquipe))
-                    {
-                        List<JoueurMatch> liste_joueurs_adverses = ms.Equipes[numEquipe == 0 ? 1 : 0].Joueurs.Select(u => u.JoueurObjetMatch).ToList();
-                        EnvoyerLesMessagesPourLesRecordsDeMonEquipe(ms.ObjetMatch, ms.CompetitionDuMatch,
-                            ((EquipeMatch)ms.Equipes[numEquipe]).ObjetEquipe, liste_joueurs, liste_joueurs_adverses);
                     }
 
                     while (numJoueur < ((EquipeMatch)ms.Equipes[numEquipe]).NbJoueur)
