@@ -288,6 +288,19 @@ namespace Tests
             Assert.Equal(new[] { 3, 4 }, EquipesClubs_SVC.RechercherEquipesParChampionnatPourEntrainement(71, true, 3).Select(u => u.IdEquipe));
         }
 
+        /// <summary>A childhood friend, player or coach, who is no longer in the game still names the relation</summary>
+        [Fact]
+        public void UnAmiDEnfanceQuiNEstPlusDansLaPartieNommeEncoreLaRelation()
+        {
+            BaseDeTest.CreerPartie();
+            ChargementDonneesPartie_SVC.ChargerJoueurs();
+            ChargementDonneesPartie_SVC.ChargerCoachs();
+            string ami = LibLOCA.Localisation.GetStringFromResources("HUMAIN_RELATION_AMI_ENFANCE");
+            Assert.Equal(ami, LibSVC.Humains.Affinites_SVC.RechercherLeNomDuTypeDAffinite(0, 3, new LibMETIER.Humains.Affinites.AffiniteJoueurJoueur(21, 50, 1, 99)));
+            Assert.Equal(ami, LibSVC.Humains.Affinites_SVC.RechercherLeNomDuTypeDAffinite(0, 3, new LibMETIER.Humains.Affinites.AffiniteJoueurCoach(21, 50, 0, 1, 1, 99)));
+            Connexion_Bdd.resetCurrentSQLiteConnection();
+        }
+
         [Fact]
         public void LaRechercheDEquipesIgnoreLesAccentsDesNomsCommeDesMotsCherches()
         {

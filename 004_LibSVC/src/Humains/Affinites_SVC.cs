@@ -66,17 +66,18 @@ namespace LibSVC.Humains
                     break;
                 case 21:
                     byte sexe_ami = 0;
-                    // Unlike types 23 and 25, the lookup result is not checked for null here, so a
-                    // missing player or coach throws.
+                    // As for types 23 and 25, a missing player or coach keeps the masculine label.
                     if (affinite is LibMETIER.Humains.Affinites.AffiniteJoueurJoueur)
                     {
                         var joueurAmi = LibSVC.Joueurs.Joueurs_SVC.RechercherJoueurParId(affinite.IdPersonneAimee);
-                        sexe_ami = joueurAmi.EtatCivil.Sexe;
+                        if (joueurAmi != null)
+                            sexe_ami = joueurAmi.EtatCivil.Sexe;
                     }
                     else if (affinite is LibMETIER.Humains.Affinites.AffiniteJoueurCoach)
                     {
                         var coach = LibSVC.Coachs.Coachs_SVC.RechercherCoachParId(affinite.IdPersonneAimee);
-                        sexe_ami = coach.Sexe;
+                        if (coach != null)
+                            sexe_ami = coach.Sexe;
                     }
                     switch (sexe_ami)
                     {
