@@ -119,6 +119,22 @@ namespace Tests
             Assert.DoesNotContain(rapport.Items, u => u is LibMETIER.Scouting.Items.ItemScoutingTravailleur);
         }
 
+        /// <summary>A player weak from both ranges is an unreliable shooter; one weak from afar only is not</summary>
+        [Fact]
+        public void LeRapportDitPeuFiableLeTireurFaibleDeLoinCommeAMiDistanceSeulement()
+        {
+            Carriere();
+            LibMETIER.Joueurs.Joueur joueur = Joueurs_SVC.RechercherJoueurParId(13);
+            joueur.Attributs.Attribut_3_points = 3;
+            foreach (double tirA2Points in new[] { 3, 15 })
+            {
+                joueur.Attributs.Attribut_2_points = tirA2Points;
+                LibMETIER.Scouting.RapportScouting rapport = new LibMETIER.Scouting.RapportScouting();
+                Scouting_SVC.FaireUnRapportCompletDuJoueur(joueur, true, rapport, false, true);
+                Assert.Equal(tirA2Points == 3, rapport.Items.Any(u => u is LibMETIER.Scouting.Items.ItemScoutingTirNonFiable));
+            }
+        }
+
         [Fact]
         public void UneRechercheDeJoueursDansUnPaysSansPosteChoisiTrouveDesJoueurs()
         {

@@ -1292,7 +1292,7 @@ namespace LibSVC.Scouting
 								scoreShootFinal = 100;
 							rapport.Items.Add(new LibMETIER.Scouting.Items.ItemScoutingShootFiable(rapport.Id, Convert.ToByte(scoreShootFinal), 0));
 						}
-						else if (joueur.Attributs.Attribut_3_points <= 5 && joueur.Attributs.Attribut_2_points >= 5)
+						else if (joueur.Attributs.Attribut_3_points <= 5 && joueur.Attributs.Attribut_2_points <= 5)
 						{
 							double scoreShootFinal = 0 + (scoreShoot * 5);
 							if (scoreShootFinal > 25)
