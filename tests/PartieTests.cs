@@ -170,38 +170,62 @@ namespace Tests
         [Fact]
         public void LeCinqDeLAnneeParConferenceNeDevientPasLeCinqDesJeunes()
         {
+            List<RecompenseIndividuelleJoueur> recompenses = CinqsDeLAnnee(1, 2, 8, 5, 0);
+            Assert.Equal(5, recompenses.Count(u => u.Type_recompense == 30));
+            Assert.DoesNotContain(recompenses, u => u.Type_recompense == 33);
+        }
+
+        /// <summary>
+        /// In the MELTANIA league the national young five of the year goes to rookies: players with two seasons done in the
+        /// league get the five of the year and not the young one, whatever the young players' maximum age (23)
+        /// </summary>
+        [Fact]
+        public void LeCinqDesJeunesDeLAnneeNeVaPasAuxJoueursQuiOntDejaDeuxSaisonsDansLaLigue()
+        {
+            List<RecompenseIndividuelleJoueur> recompenses = CinqsDeLAnnee(LibMETIER.Competitions.Competition.Championnat_MELTANIA_ID, 1, 15, 10, 2);
+            Assert.Equal(5, recompenses.Count(u => u.Type_recompense == 30));
+            Assert.DoesNotContain(recompenses, u => u.Type_recompense == 33);
+        }
+
+        /// <summary>
+        /// The yearly awards of a league of two clubs (the user's, 3, and 4) whose fives of the year and young fives go one
+        /// way (1 national, 2 by conference, one conference): guards then centres of 30, each with a match and the given
+        /// seasons done in the league
+        /// </summary>
+        private static List<RecompenseIndividuelleJoueur> CinqsDeLAnnee(int ligue, byte repartition, int meneurs, int pivots, byte saisonsFaites)
+        {
             BaseDeTest.CreerPartie();
             Partie_Memoire.DateActuelle = new DateTime(2025, 6, 1, 1, 0, 0);
             Partie_Memoire.Equipe_id = 3;
-            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
-            BaseDeTest.Ligne("STA_competition_regles", "ligue_id", 1);
-            BaseDeTest.Ligne("STA_competition_recompenses_informations", "id_competition", 1, "type_5_a_generer_annee", 2, "nombre_5_a_generer_annee", 1,
-                "type_5_jeune_a_generer_annee", 2, "nombre_5_jeune_a_generer_annee", 1, "age_maximum_jeune", 23);
-            BaseDeTest.Ligne("STA_conference_championnat", "id", 1, "id_competition", 1, "nom", "Est");
+            BaseDeTest.Ligne("DYN_championnat", "id", ligue, "nom", "Ligue", "championnat_pays", 1, "joue", 1);
+            BaseDeTest.Ligne("STA_competition_regles", "ligue_id", ligue);
+            BaseDeTest.Ligne("STA_competition_recompenses_informations", "id_competition", ligue, "type_5_a_generer_annee", repartition, "nombre_5_a_generer_annee", 1,
+                "type_5_jeune_a_generer_annee", repartition, "nombre_5_jeune_a_generer_annee", 1, "age_maximum_jeune", 23);
+            BaseDeTest.Ligne("STA_conference_championnat", "id", 1, "id_competition", ligue, "nom", "Est");
             foreach (int equipe in new[] { 3, 4 })
-                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", 1, "joue", 1, "conference", 1);
+                BaseDeTest.Ligne("DYN_equipe", "id_equipe", equipe, "nom_equipe", "Club" + equipe, "championnat_id", ligue, "joue", 1, "conference", 1);
             for (int m = 1; m <= 2; m++)
-                BaseDeTest.Ligne("DYN_calendrier", "match_id", m, "date", Secondes(new DateTime(2025, 5, m, 20, 0, 0)), "equipe_home", m == 1 ? 3 : 4, "equipe_away", m == 1 ? 4 : 3, "id_competition", 1, "pays_id", 1);
-            // Eight guards and five centres of 30, each with a match
+                BaseDeTest.Ligne("DYN_calendrier", "match_id", m, "date", Secondes(new DateTime(2025, 5, m, 20, 0, 0)), "equipe_home", m == 1 ? 3 : 4, "equipe_away", m == 1 ? 4 : 3, "id_competition", ligue, "pays_id", 1);
             Statistiques_DAO dao = new Statistiques_DAO();
-            for (int id = 301; id <= 313; id++)
+            for (int id = 301; id < 301 + meneurs + pivots; id++)
             {
                 BaseDeTest.Ligne("DYN_joueur", "joueur_id", id, "joueur_nom", "J" + id, "joueur_prenom", "P", "team_id", 3, "jour_naissance", 1, "mois_naissance", 1,
-                    "annee_naissance", 1995, id <= 308 ? "aptitude_meneur" : "aptitude_pivot", 100);
-                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 10, Points = 10 }, 1, id, 3, 1, 0, 1, 1, 0, false);
+                    "annee_naissance", 1995, id < 301 + meneurs ? "aptitude_meneur" : "aptitude_pivot", 100);
+                dao.AjouterStatistiqueJoueur(new StatistiquesJoueur(0) { Evaluation = 10, Points = 10 }, 1, id, 3, ligue, 0, 1, 1, 0, false);
             }
             SQLiteConnection connexion = Connexion_Bdd.getCurrentSQLiteConnection().Item1;
             ChargementDonneesPartie_SVC.ChargerGeographie(connexion);
             ChargementDonneesPartie_SVC.ChargerChampionnats(connexion);
             ChargementDonneesPartie_SVC.ChargerEquipe();
             ChargementDonneesPartie_SVC.ChargerJoueurs();
+            for (int id = 301; id < 301 + meneurs + pivots; id++)
+                Joueurs_SVC.RechercherJoueurParId(id).AjouterUnCursus(new LibMETIER.Joueurs.JoueurCursus(id, ligue) { AnneesEffectuees = saisonsFaites });
 
-            Recompenses_SVC.GenererRecompensesAnnee(1);
+            Recompenses_SVC.GenererRecompensesAnnee(ligue);
 
-            List<RecompenseIndividuelleJoueur> recompenses = RecompensesJoueur_SVC.RechercherToutesLesRecompenses(1, 3);
-            Assert.Equal(5, recompenses.Count(u => u.Type_recompense == 30));
-            Assert.DoesNotContain(recompenses, u => u.Type_recompense == 33);
+            List<RecompenseIndividuelleJoueur> recompenses = RecompensesJoueur_SVC.RechercherToutesLesRecompenses(ligue, 3);
             Connexion_Bdd.resetCurrentSQLiteConnection();
+            return recompenses;
         }
 
         /// <summary>Runs the day's events as SimulerUnJour does: those of the game's date, each through GererJourSuivant</summary>

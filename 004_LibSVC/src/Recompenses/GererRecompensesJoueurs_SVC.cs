@@ -505,7 +505,7 @@ namespace LibSVC.Recompenses
                 switch (InformationsRecompenses.Type5JeuneAGenererAnnee)
                 {
                     case (byte)TypeRepartition5Meilleurs.NATIONAL:
-                        idj = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, 0, 0, (nb5Jeune * 5), InformationsRecompenses.AgeMaxJeune);
+                        idj = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, 0, 0, (nb5Jeune * 5), 0);
                         for (int i = 0; i < nb5Jeune; i++)
                         {
                             int min = i * 5;
@@ -524,7 +524,7 @@ namespace LibSVC.Recompenses
                             idj = new int[nb5Jeune * 5];
                             if (InformationsRecompenses.TypeChoixJeune == 1)
                             { 
-                                idj = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, conf.Id, 0, (nb5Jeune * 5), InformationsRecompenses.AgeMaxJeune); 
+                                idj = GetMeilleurs5Rookies(_nombreDeMatchsAJouerPourEtreDansLesRecompenses, conf.Id, 0, (nb5Jeune * 5), 0);
                             }
                             for (int i = 0; i < nb5Jeune; i++)
                             {
@@ -1342,8 +1342,8 @@ namespace LibSVC.Recompenses
                     {
                         if (liste[i].Joueur != null)
                         {
-                            // Here, young means at most nb_annees_max_ligue completed years in
-                            // this competition. The caller passes AgeMaxJeune as that limit.
+                            // Here, young means at most nb_annees_max_ligue completed years in this
+                            // competition. The callers pass 0, so only rookies count, as in GetMeilleurRookie.
                             if (liste[i].Joueur.RechercherLeCursusDuJoueurDansLaCompetition(_competition.Id, true).AnneesEffectuees <= nb_annees_max_ligue)
                             {
                                 if (liste[i].Nb_match >= nb)
