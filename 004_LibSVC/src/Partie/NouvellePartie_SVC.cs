@@ -510,7 +510,7 @@ namespace LibSVC.Partie
                     // Any coach with a club but no current club contract receives one. It runs two
                     // years from 1 July of the start year at a salary of 2000. A failure on one
                     // coach is logged and the loop moves on to the next.
-                    using (SQLiteCommand SQLiteCmd = new SQLiteCommand("SELECT * FROM DYN_coach WHERE equipe_id>0 AND id_coach NOT IN (SELECT id_coach FROM DYN_contrat_coach WHERE accepte=" + (int)EnumAcceptContrat.Encours + " AND type_contrat=" + (int)typeContratCoach.CDDClub + ")", databaseInfos.Item1))
+                    using (SQLiteCommand SQLiteCmd = new SQLiteCommand("SELECT * FROM DYN_coach WHERE equipe_id>0 AND id_coach NOT IN (SELECT id_coach FROM DYN_contrat_coach WHERE accepte=" + (int)EnumAcceptContrat.EncoursCoach + " AND type_contrat=" + (int)typeContratCoach.CDDClub + ")", databaseInfos.Item1))
                     using (SQLiteDataReader li_donnee_sqlite = SQLiteCmd.ExecuteReader())
                     {
                         while (li_donnee_sqlite.Read())
@@ -531,7 +531,7 @@ namespace LibSVC.Partie
 
                     #region Début de saison coachs Sélections
                     // Same rule for national team coaches, using the national contract type.
-                    using (SQLiteCommand SQLiteCmd = new SQLiteCommand("SELECT * FROM DYN_coach WHERE equipe_nationale_id>0 AND id_coach NOT IN (SELECT id_coach FROM DYN_contrat_coach WHERE accepte=" + (int)EnumAcceptContrat.Encours + " AND type_contrat=" + (int)typeContratCoach.SelectionNationale + ")", databaseInfos.Item1))
+                    using (SQLiteCommand SQLiteCmd = new SQLiteCommand("SELECT * FROM DYN_coach WHERE equipe_nationale_id>0 AND id_coach NOT IN (SELECT id_coach FROM DYN_contrat_coach WHERE accepte=" + (int)EnumAcceptContrat.EncoursCoach + " AND type_contrat=" + (int)typeContratCoach.SelectionNationale + ")", databaseInfos.Item1))
                     using (SQLiteDataReader li_donnee_sqlite = SQLiteCmd.ExecuteReader())
                     {
                         while (li_donnee_sqlite.Read())
