@@ -1929,9 +1929,9 @@ namespace LibSVC.Objectifs
                 short nb = 0;
                 for (int i = 0; i < promotions.Count; i++)
                 {
-                    // OrdrePhase is used as an index into ListePhases; a value of 255 for a
-                    // final-ranking rule would throw here.
-                    short z = promotions[i].RechercherPosition((int)competition.Regles.ListePhases[promotions[i].OrdrePhase].NombreEquipesTotal,0);
+                    // A final-ranking rule (255) counts every team of the competition, which the
+                    // first phase holds.
+                    short z = promotions[i].RechercherPosition((int)competition.Regles.ListePhases[promotions[i].OrdrePhase == 255 ? 0 : promotions[i].OrdrePhase].NombreEquipesTotal,0);
                     if (z > nb)
                     {
                         nb = z;
@@ -1965,7 +1965,7 @@ namespace LibSVC.Objectifs
                 short nb = 0;
                 for (int i = 0; i < relegations.Count; i++)
                 {
-                    short z = relegations[i].RechercherPosition((int)competition.Regles.ListePhases[relegations[i].OrdrePhase].NombreEquipesTotal,0);
+                    short z = relegations[i].RechercherPosition((int)competition.Regles.ListePhases[relegations[i].OrdrePhase == 255 ? 0 : relegations[i].OrdrePhase].NombreEquipesTotal,0);
                     if (z > nb)
                     {
                         nb = z;
