@@ -1946,10 +1946,10 @@ namespace LibSVC.Objectifs
             }
             //pour l'objectif de qual Pays(phase)
             int qualificationPays = 0;
-            // Phase goals run from the last phase down to just after phase_actuelle. Each tier
-            // covers the new places that phase opens. Example: phases of 4 and 8 teams give tiers
-            // 4 then 4.
-            for (int i = competition.Regles.ListePhases.Count - 1; i > phase_actuelle; i--)
+            // Phase goals run from the last phase down to just after phase_actuelle (after the
+            // first phase when 255 asks for all goals). Each tier covers the new places that phase
+            // opens. Example: phases of 4 and 8 teams give tiers 4 then 4.
+            for (int i = competition.Regles.ListePhases.Count - 1; i > (phase_actuelle == 255 ? 0 : phase_actuelle); i--)
             {
                 liste.Add(new ObjectifCompetition(competition.Id, (byte)i, 5, (short)(competition.Regles.ListePhases[i].NombreEquipesTotal - qualificationPays), competition.Id));
                 // Holds the size of the deeper phase, so the next, shallower phase only counts its
