@@ -12,6 +12,8 @@ using LibMEMOIRE.Partie;
 using LibMETIER.Dates;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
+using LibSVC.Evenements;
+using LibMETIER.Evenements;
 using LibSVC.Messageries;
 using LibSVC.Partie;
 using LibSVC.Calendriers;
@@ -310,6 +312,29 @@ namespace Tests
                 new LibMETIER.Equipes.Equipe { NomEquipe = "Paris", NomCourtEquipe = "PAR" }
             };
             Assert.Equal(new[] { "Real Sévilla" }, Filtres_Equipes_SVC.TrierSelonNom(new[] { "Sév" }, equipes).Select(u => u.NomEquipe));
+        }
+
+        /// <summary>A youth club whose coach aims higher than its board gets the same budget rise as a professional club, not half its budget more</summary>
+        [Fact]
+        public void UnClubDeJeunesQuiVisePlusHautQueSesDirigeantsGagneLaMemeHausseDeBudgetQuUnClubPro()
+        {
+            BaseDeTest.CreerPartie(@"
+                INSERT INTO STA_competition_objectifs VALUES (1, 0, 3, 7, 0), (1, 0, 8, 4, 0), (1, 0, 16, 2, 0);
+                INSERT INTO DYN_objectif VALUES (3, 1, 2, 0, 0, 7, 0, 0, 0, 1);
+                INSERT INTO DYN_budget VALUES (3, 1000000, 1000000, 400000, 0, 0, 0, 0, 0);");
+            Partie_Memoire.DateActuelle = new DateTime(2021, 8, 1);
+            Partie_Memoire.Equipe_id = 3;
+            BaseDeTest.Ligne("DYN_championnat", "id", 1, "nom", "Ligue", "championnat_pays", 1, "joue", 1, "reputation", 60, "categorie_age_calendrier", 1);
+            BaseDeTest.Ligne("DYN_equipe", "id_equipe", 3, "nom_equipe", "Club", "nom_court_equipe", "Club", "championnat_id", 1, "joue", 1, "budget", 1000000, "categorie_age_calendrier", 1);
+            ChargementDonneesPartie_SVC.ChargerGeographie(Connexion_Bdd.getCurrentSQLiteConnection().Item1);
+            ChargementDonneesPartie_SVC.ChargerChampionnats(Connexion_Bdd.getCurrentSQLiteConnection().Item1);
+            ChargementDonneesPartie_SVC.ChargerEquipe();
+
+            new FinDeModificationDesObjectifs().Start(new ReqEvenement { Evenement = new Evenement(0, 11, 8, 2021, null, 3, 1, 0, 0, 0, 0, 0, 0, 0, "") });
+
+            // Two tiers above the board's goal in a competition of weight 1: 1.2 * 1.1, so 32% more
+            Assert.Equal(1320000, Budgets_SVC.RechercherBudgetParEquipe(3).Budget_init);
+            Connexion_Bdd.resetCurrentSQLiteConnection();
         }
     }
 }

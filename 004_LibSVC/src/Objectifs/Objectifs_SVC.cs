@@ -1865,9 +1865,9 @@ namespace LibSVC.Objectifs
                     }
                     else
                     {
-                        // Other categories use mod - 0.5, so they always gain at least 52% of the
-                        // initial budget, with no wage bill change.
-                        ajoutBudget = System.Convert.ToInt32((modBudget - 0.5) * budget.Budget_init);
+                        // Other categories add (mod - 1) times the initial budget too, with no
+                        // wage bill change.
+                        ajoutBudget = System.Convert.ToInt32((modBudget - 1) * budget.Budget_init);
                         budget.Budget_init += ajoutBudget;
                         budget.Budget_actuel += ajoutBudget;
                     }
