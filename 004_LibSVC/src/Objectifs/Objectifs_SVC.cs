@@ -814,7 +814,7 @@ namespace LibSVC.Objectifs
                     }   
                 }
                 //trouver la note
-                double bilan = nombre_defaite > 0 ? (double)(nombre_victoire / (double)nombre_defaite) : 1;
+                double bilan = nombre_defaite > 0 || nombre_victoire > 0 ? (double)(nombre_victoire / (double)nombre_defaite) : 1;
                 if (bilan >= 1.4)
                 {
                     satinit = 17;
@@ -1248,14 +1248,14 @@ namespace LibSVC.Objectifs
                 // and 0.5 if it is missing.
                 if (obj.OrdrePhaseObjectifCoach == 255)//final
                 {
-                    bilan = (double)classement.Defaites > 0 ? (double)classement.Victoires / (double)classement.Defaites : 1;
+                    bilan = (double)classement.Defaites > 0 || classement.Victoires > 0 ? (double)classement.Victoires / (double)classement.Defaites : 1;
                 }
                 else
                 {
                     LibMETIER.Classements.Classement classement_final = LibSVC.Classements.Classements_SVC.RechercherLeClassementDeLEquipe(competition.Regles.ListePhases[obj.OrdrePhaseObjectifCoach], Calculs.GetAnneeDebut(), obj.Id_equipe);
                     if (classement_final != null)
                     {
-                        bilan = (double)classement_final.Defaites > 0 ? (double)classement_final.Victoires / (double)classement_final.Defaites : 1;
+                        bilan = (double)classement_final.Defaites > 0 || classement_final.Victoires > 0 ? (double)classement_final.Victoires / (double)classement_final.Defaites : 1;
                     }
                     else
                     {
