@@ -1,5 +1,7 @@
 using System;
 using Jeu;
+using LibBDD;
+using LibDAO.Contrats;
 using LibLOCA;
 using LibMEMOIRE.Partie;
 using LibMETIER.Contrats;
@@ -9,6 +11,7 @@ using LibSVC.Coachs;
 using LibSVC.Contrats;
 using LibSVC.Equipes;
 using LibSVC.Equipes.Clubs;
+using LibSVC.Evenements;
 using Xunit;
 
 namespace Tests
@@ -132,6 +135,28 @@ namespace Tests
             Program.NouvelleCarriere("SansMod");
             Assert.Equal("", Partie_Memoire.PATH_FOLDER_MODDING);
             Assert.Equal("", BaseDeTest.Valeur("SELECT path_mod_associe || id_mod_associe FROM DYN_param_partie"));
+        }
+
+        /// <summary>A champion with a player out of contract does not stop the other champions' bonuses</summary>
+        [Fact]
+        public void UnChampionAvecUnJoueurSansContratNEmpechePasLesPrimesDesAutresChampions()
+        {
+            DateTime d = new DateTime(2021, 7, 10);
+            ContratsTests.Monde(() =>
+            {
+                ContratsTests.Joueur(20, 3, 1996);
+                ContratsTests.Joueur(21, 4, 1996);
+                Contrats_DAO.PersistContratJoueur(new ContratJoueurSimple(21, 4, 0, d, d.AddYears(2), 3000, false, false, 0, 0, 0, 0, d, 0, 7000, 0, 0, false, false));
+                foreach (int equipe in new[] { 3, 4 })
+                {
+                    BaseDeTest.Ligne("DYN_contrat_coach", "id_coach", equipe, "id_equipe", equipe);
+                    BaseDeTest.Ligne("DYN_classement_final", "id_competition", equipe, "id_equipe", equipe, "position", 1, "annee", 2021);
+                }
+            });
+            int budget = Budgets_SVC.GetBudgetActuelByIdEquipe(4);
+            Evenements_SVC.DonnerPrimes();
+            Assert.Equal(budget - 7000, Budgets_SVC.GetBudgetActuelByIdEquipe(4));
+            Connexion_Bdd.resetCurrentSQLiteConnection();
         }
     }
 }

@@ -696,9 +696,8 @@ namespace LibSVC.Evenements
                         {
                             ContratJoueur cont = Contrats_SVC.RechercherContratJoueurEnCours(joueurs[j].EtatCivil.IdJoueur);
 
-                            // A player with no current contract would cause an exception here,
-                            // which stops the bonuses for all the teams still to be processed.
-                            prime2 += cont.Victoire_championnat;
+                            // A player with no current contract has no bonus.
+                            if (cont != null) prime2 += cont.Victoire_championnat;
                         }
 
                         if (e.CoachId > 0)
